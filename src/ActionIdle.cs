@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Full-body idle action; entering it resets the camera with argument 0 and shows the sniper aim
+/// cross.
+/// </summary>
+public class ActionIdle : BaseAction {
+    public ActionIdle(Animator _animator)
+    {
+        this.m_animator = _animator;
+        m_ActionType = GameDefine.RoleActionType.E_Idle;
+    }
+
+    public override void ActionHandle()
+    {
+        m_animator.SetInteger("State", (int)m_ActionType);
+        m_RoleController.CameraMoveFirst(0);
+        m_RoleController.ShowSniperAimCross();
+    }
+
+    public override void Update()
+    {
+    }
+}

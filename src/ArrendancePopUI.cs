@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour; it holds no logic.
+/// </summary>
+public class ArrendancePopUI : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

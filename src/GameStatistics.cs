@@ -1,0 +1,240 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+
+/// <summary>
+/// Per-level combat counters kept in static fields; ResetData must be called between levels or they
+/// carry over.
+/// </summary>
+public class GameStatistics
+{
+    private static bool m_killAllEnemy;
+    private static int m_killEnemyCount;
+    private static int m_maxCommboCount;
+    private static int m_hitHeadCount;
+    private static int m_grenadeHitHeadCount;
+    private static int m_snipeHitHeadCount;
+    private static int m_addHPHitHeadCount;
+    private static int m_rpgHitHeadCount;
+    private static int m_MACHI_HitHeadCount;
+    private static int m_crateCount;
+    private static int m_hpPercent;
+    private static int m_costTime;
+    private static int m_grenadeCount;
+    private static int m_hpItemCount;
+    private static int m_rpgCount;
+    private static bool m_only_weapon;
+
+
+
+    public static void addKillEnemyCount(int enemyCount)
+    {
+        // The check reads the count before this kill is added, so the guide event fires from the
+        // call after the total passes 10, and on every call after that.
+        if (m_killEnemyCount > 10)
+        {
+            vp_GlobalEvent<int>.Send("GUIDE_START", 15);
+        }
+        // Session counters are added to the persistent totals, the daily data and the activity
+        // statistics in the same call.
+        m_killEnemyCount += enemyCount;
+        PlayerDataManager.GetInstance().P_gameData.m_KillNum += enemyCount;
+        SaveManager.Instance.SaveGameData(PlayerDataManager.GetInstance().P_gameData);
+        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_killNum, enemyCount);
+        UDActMgr.Instance.StatisticsData(EN_CDTYPE.KillEnemy, enemyCount);
+    }
+
+    public static int GetKillEnemyCount()
+    {
+        return m_killEnemyCount;
+    }
+
+    public static void setOnlyUseWeapon(bool isOnly)
+    {
+        m_only_weapon = isOnly;
+    }
+
+    public static bool getIsOnlyWeapon()
+    {
+        return m_only_weapon;
+    }
+
+    public static void SetKillAllEnemy()
+    {
+        m_killAllEnemy = true;
+    }
+
+    public static bool GetKillAllEnemy()
+    {
+        return m_killAllEnemy;
+    }
+
+    /// <summary>
+    /// Only a new maximum is stored and saved, so lower combo values never overwrite it.
+    /// </summary>
+    public static void setMaxCommboCount(int commboCount)
+    {
+        if (commboCount > m_maxCommboCount)
+        {
+            m_maxCommboCount = commboCount;
+            SaveManager.saveCommboNum(m_maxCommboCount);
+        }
+    }
+
+    public static int GettMaxCommboCount()
+    {
+        return m_maxCommboCount;
+    }
+
+    public static void addCrateCount(int crateCount)
+    {
+        m_crateCount += crateCount;
+    }
+
+    public static int GetCrateCount()
+    {
+        return m_crateCount;
+    }
+
+    /// <summary>
+    /// Every headshot counts toward the overall total; enemy types 2 to 6 also feed their own
+    /// counter, and other types feed only the total.
+    /// </summary>
+    public static void addHitHeadCount(int hitEnemyCount, int enemyType)
+    {
+        m_hitHeadCount += hitEnemyCount;
+        if (enemyType == 2)
+        {
+            m_addHPHitHeadCount += hitEnemyCount;
+        }
+        else if (enemyType == 3)
+        {
+            m_snipeHitHeadCount += hitEnemyCount;
+        }
+        else if (enemyType == 4)
+        {
+            m_grenadeHitHeadCount += hitEnemyCount;
+        }
+        else if (enemyType == 6)
+        {
+            m_rpgHitHeadCount += hitEnemyCount;
+        }
+        else if (enemyType == 5)
+        {
+            m_MACHI_HitHeadCount += hitEnemyCount;
+        }
+
+        PlayerDataManager.GetInstance().P_gameData.m_HeadShootNum += hitEnemyCount;
+        SaveManager.Instance.SaveGameData(PlayerDataManager.GetInstance().P_gameData);
+        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_headShoot, hitEnemyCount);
+        UDActMgr.Instance.StatisticsData(EN_CDTYPE.HeadShoot, hitEnemyCount);
+    }
+
+    public static int GetHitHeadCount()
+    {
+        return GetHitHeadCount((int)MissionType.HeadShootEnemy);
+    }
+    /// <summary>
+    /// Mission types that have no headshot counter return 0.
+    /// </summary>
+    public static int GetHitHeadCount(int missionType)
+    {
+        if (missionType == (int)MissionType.HeadShootEnemy)
+        {
+            return m_hitHeadCount;
+        }
+        else if (missionType == (int)MissionType.HeadShootGrenadeEnemy)
+        {
+            return m_grenadeHitHeadCount;
+        }
+        else if (missionType == (int)MissionType.HeadShootSnipeEnemy)
+        {
+            return m_snipeHitHeadCount;
+        }
+        else if (missionType == (int)MissionType.HeadShootAddHPEnemy)
+        {
+            return m_addHPHitHeadCount;
+        }
+        else if (missionType == (int)MissionType.HeadShootRPGEnemy)
+        {
+            return m_rpgHitHeadCount;
+        }
+        else if (missionType == (int)MissionType.HeadShootMACHI)
+        {
+            return m_MACHI_HitHeadCount;
+        }
+        return 0;
+    }
+
+    public static void setHpPercent(int hpPercent)
+    {
+        m_hpPercent = hpPercent;
+    }
+
+    public static int GetHpPercent()
+    {
+        return m_hpPercent;
+    }
+
+    public static void setCostTime(int time)
+    {
+        m_costTime = time;
+    }
+
+    public static int GetCostTime()
+    {
+        return m_costTime;
+    }
+
+    public static void addGreanadeCount(int grenadeCount)
+    {
+        m_grenadeCount += grenadeCount;
+        UDActMgr.Instance.StatisticsData(EN_CDTYPE.Grenade, grenadeCount);
+    }
+
+    public static int GetGreanadeCount()
+    {
+        return m_grenadeCount;
+    }
+
+    public static void addHpItemCount(int hpItemCount)
+    {
+        m_hpItemCount += hpItemCount;
+        UDActMgr.Instance.StatisticsData(EN_CDTYPE.CureBag, hpItemCount);
+    }
+
+    public static int GetHpItemCount()
+    {
+        return m_hpItemCount;
+    }
+
+    public static void addRPGCount(int rpgCount)
+    {
+        m_rpgCount += rpgCount;
+    }
+
+    public static int GetRPGCount()
+    {
+        return m_rpgCount;
+    }
+
+    /// <summary>
+    /// m_only_weapon is not cleared here and keeps its last value across resets.
+    /// </summary>
+    public static void ResetData()
+    {
+        m_killAllEnemy = false;
+        m_killEnemyCount = 0;
+        m_maxCommboCount = 0;
+        m_hitHeadCount = 0;
+        m_grenadeHitHeadCount = 0;
+        m_snipeHitHeadCount = 0;
+        m_addHPHitHeadCount = 0;
+        m_rpgHitHeadCount = 0;
+        m_MACHI_HitHeadCount = 0;
+        m_crateCount = 0;
+        m_hpPercent = 0;
+        m_costTime = 0;
+        m_grenadeCount = 0;
+        m_hpItemCount = 0;
+        m_rpgCount = 0;
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+/// <summary>
+/// Forwards clicks to ItemManager.buy.
+/// </summary>
+public class ItemBuy : MonoBehaviour,IPointerClickHandler {
+    // Use this for initialization
+    void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+    public void OnPointerClick(PointerEventData eventData) {
+        ItemManager.instance.buy();
+    }
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Broadcasts the back event to every existing menu; each listener decides whether it is the one
+/// open.
+/// </summary>
+public class MenuBack : MonoBehaviour, IPointerDownHandler
+{
+    void Start()
+    {
+
+    }
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        Debug.Log("ssssUnity_MENUBACK_0");
+        AudioMusicManager.PlayEffectByID("UI_button");
+        // The main menu gets its own event, and only when it is the current menu.
+        if (MainFunc.m_currentMenu == MainFunc.m_mainMenu)
+        {
+            // DontRequireReceiver keeps a menu with no registered handler from reporting an error.
+            vp_TargetEvent.Send(MainFunc.m_mainMenu.transform, EventName.MAINMENUBACKFROMMAIN, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_shopMenu != null)
+        {
+            vp_TargetEvent.Send(MainFunc.m_shopMenu.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_missionMenu != null)
+        {
+            vp_TargetEvent.Send(MainFunc.m_missionMenu.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_rankCanvas != null)
+        {
+            vp_TargetEvent.Send(MainFunc.m_rankCanvas.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_roleCanvas != null)
+        {
+            vp_TargetEvent.Send(MainFunc.m_roleCanvas.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_levelMenu != null)
+        {
+            vp_TargetEvent.Send(MainFunc.m_levelMenu.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_equipMenu != null)
+        {
+            // The equip menu listens on its child named Panel instead of its root.
+            vp_TargetEvent.Send(MainFunc.m_equipMenu.transform.Find("Panel"), EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_weponMenu != null)
+        {
+            vp_TargetEvent.Send(MainFunc.m_weponMenu.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+
+        if (MainFunc.m_itemMenu != null)
+        {
+            vp_TargetEvent.Send(MainFunc.m_itemMenu.transform, EventName.MAINMENUBACK, vp_TargetEventOptions.DontRequireReceiver);
+        }
+    }
+}

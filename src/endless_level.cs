@@ -1,0 +1,22 @@
+public class endless_level : CSVReader
+{
+	private static volatile endless_level _instance = null;
+
+	private static readonly object lockHelper = new object();
+
+	public static endless_level Instance()
+	{
+		if (_instance == null)
+		{
+			lock (lockHelper)
+			{
+				if (_instance == null)
+				{
+					_instance = new endless_level();
+				}
+				_instance.Load("endless_level");
+			}
+		}
+		return _instance;
+	}
+}

@@ -1,0 +1,22 @@
+public class endless_reward : CSVReader
+{
+	private static volatile endless_reward _instance = null;
+
+	private static readonly object lockHelper = new object();
+
+	public static endless_reward Instance()
+	{
+		if (_instance == null)
+		{
+			lock (lockHelper)
+			{
+				if (_instance == null)
+				{
+					_instance = new endless_reward();
+				}
+				_instance.Load("endless_reward");
+			}
+		}
+		return _instance;
+	}
+}

@@ -1,0 +1,22 @@
+public class enemy : CSVReader
+{
+	private static volatile enemy _instance = null;
+
+	private static readonly object lockHelper = new object();
+
+	public static enemy Instance()
+	{
+		if (_instance == null)
+		{
+			lock (lockHelper)
+			{
+				if (_instance == null)
+				{
+					_instance = new enemy();
+				}
+				_instance.Load("enemy");
+			}
+		}
+		return _instance;
+	}
+}

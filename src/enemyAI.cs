@@ -1,0 +1,22 @@
+public class enemyAI : CSVReader
+{
+	private static volatile enemyAI _instance = null;
+
+	private static readonly object lockHelper = new object();
+
+	public static enemyAI Instance()
+	{
+		if (_instance == null)
+		{
+			lock (lockHelper)
+			{
+				if (_instance == null)
+				{
+					_instance = new enemyAI();
+				}
+				_instance.Load("enemyAI");
+			}
+		}
+		return _instance;
+	}
+}

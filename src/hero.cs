@@ -1,0 +1,22 @@
+public class hero : CSVReader
+{
+	private static volatile hero _instance = null;
+
+	private static readonly object lockHelper = new object();
+
+	public static hero Instance()
+	{
+		if (_instance == null)
+		{
+			lock (lockHelper)
+			{
+				if (_instance == null)
+				{
+					_instance = new hero();
+				}
+				_instance.Load("hero");
+			}
+		}
+		return _instance;
+	}
+}
