@@ -59,7 +59,7 @@ public class AddBulletButtonPress : MonoBehaviour, IPointerClickHandler
 
         // During early guide steps of mini level 1, magazines are set to 999 so reloading is not
         // needed.
-        if(GlobalData.CurModeType == GlobalData.EM_ModeType.Mini && GlobalData.levelNum == 1 && GuideManager.Instance().GetCurrentID() < 18)
+        if(GlobalData.CurModeType == EN_MODETYPE.E_RookieGuide && GlobalData.levelNum == 1 && GuideManager.Instance().GetCurrentID() < 18)
         {
             for (int j = 0; j < 3; j++)
             {

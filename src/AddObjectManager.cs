@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System;
-using GameDefine;
+using static GameDefine;
 
 
 /// <summary>

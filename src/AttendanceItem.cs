@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDefine;
+using static GameDefine;
 
 /// <summary>
 /// One day cell on the monthly calendar; its day number is parsed from the "attItem_N" name.

@@ -3,7 +3,7 @@ using System;
 using UnityEngine.UI;
 using DG.Tweening;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDefine;
+using static GameDefine;
 
 public class AttendanceMonth : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-using DamageInfo;
+using static DamageInfo;
 using UnityEngine;
 
 /// <summary>

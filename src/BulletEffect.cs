@@ -72,7 +72,7 @@ public class BulletEffect : MonoBehaviour
     }
     void EventLastbullet()
     {
-        BattleUIManager.Instance.HideEventMask();
+        BattleUIManager.Instance.HideEventMask(false, BattleUIManager.HideMaskType.E_BulletEffect);
         
         vp_GlobalEvent<bool>.Send(EventName.DISABLE_BATTLEUI, true);
         

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using com.ootii.Messages;
 using System;
 using com.tinylabproductions.TLPLib.Android;
-using GameDefine;
+using static GameDefine;
 using UnityEngine;
 
 public class BuyManager
@@ -445,7 +445,7 @@ public class BuyManager
         CurBuyKindType = kindId;
         if (IsOutUpLine(kindId)) return;
 
-        if (SdkManager.GetInstance().m_type == SdkManager.PlatformType.e_None)
+        if (SdkManager.GetInstance().m_type == SdkManager.EN_SdkType.e_free)
         {
             SdkManager.GetInstance().BuyCallBack(BuyManager.GetInstance().GetBuyIdBuKindId(kindId),"1", "0", "free", "");
         }

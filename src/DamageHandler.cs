@@ -127,7 +127,7 @@ public class DamageHandler : MonoBehaviour
             // The Shooter effect is shown only on the hit that brings health to zero.
             if (m_CurrentHealth <= 0)
                 if (m_enemyModel.Shooter && m_enemyModel.Shooter)
-                    m_enemyModel.Shooter.ShowEffect();
+                    m_enemyModel.Shooter.ShowEffect(-1);
 
             // A killing player bullet on the last enemy, or on the mode 4 and mode 6 targets
             // listed here, hides the bullet and hands off to the last-shot sequence; the hit

@@ -5,6 +5,7 @@ using System;
 using LogSystem;
 using DG.Tweening;
 using BehaviorDesigner.Runtime;
+using Nightmare.Effect;
 
 /// <summary>
 /// 敌人生命管理器

@@ -98,7 +98,7 @@ public class EnemyLevelTips : MonoBehaviour
 			if (IsLeft(item))
 			{
 				LeftRightData[0] = LeftRightData[0] + 1;
-				if (type == (int)EnemyModel.E_ENEMY_TYPE.BOMBMAN)
+				if (type == (int)EnemyModel.E_ENEMY_TYPE.BUST)
 				{
 					LeftRightData[2] = LeftRightData[2] + 1;
 				}
@@ -106,7 +106,7 @@ public class EnemyLevelTips : MonoBehaviour
 			if (IsRight(item))
 			{
 				LeftRightData[1] = LeftRightData[1] + 1;
-				if (type == (int)EnemyModel.E_ENEMY_TYPE.BOMBMAN)
+				if (type == (int)EnemyModel.E_ENEMY_TYPE.BUST)
 				{
 					LeftRightData[3] = LeftRightData[3] + 1;
 				}

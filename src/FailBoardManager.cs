@@ -23,7 +23,7 @@ public class FailBoardManager : MonoBehaviour
 	void OnEnable()
 	{
 		// Normal mode levels 1 to 4 keep all exits disabled.
-		if (GlobalData.CurModeType == EN_MODE_TYPE.e_normal &&GlobalData.levelNum<=4)
+		if (GlobalData.CurModeType == EN_MODETYPE.E_NORMAL &&GlobalData.levelNum<=4)
 		{
 			m_gotoEquipButton.interactable = false;
 			m_gotoWeaponButton.interactable = false;

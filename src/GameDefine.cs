@@ -109,6 +109,7 @@ public class GameDefine
         E_RPG_Fire = 101, //开火
         E_AvatarSkill = 102, //变身 
         E_Vectory = 1000,//胜利
+        E_None = -2,    //未设置: a sentinel that nothing assigns, kept clear of the ActionEvent values
     };
 
     /// <summary>
@@ -425,6 +426,77 @@ public class GameDefine
         E_SNIPE,    //狙击
         E_MACHINE,  //机枪
         E_KNIFE = 5,     //刀
+    }
+
+    /// <summary>
+    /// 活动任务状态: 2 = can get, 3 = got (UDActMgr numbers the task states 0..3)
+    /// </summary>
+    public enum EN_ROLEGIFTLINGQU
+    {
+        ROLEGIFTLINGQU_CANGET = 2,
+        ROLEGIFTLINGQU_HASGOT = 3,
+    }
+
+    /// <summary>
+    /// 活动任务计数中 (UDActMgr.InitTaskStateByTye sets state 1)
+    /// </summary>
+    public enum EN_ActStatus
+    {
+        e_Normal = 1,
+    }
+
+    /// <summary>
+    /// active_mission.mission_complete_type, read as the mission table's column of the same name:
+    /// 1 = the counter is set (not added to), 2 = the counter is added to.
+    /// </summary>
+    public enum EN_ActReadType
+    {
+        e_Initiative = 1,
+        e_Passive = 2,
+    }
+
+    /// <summary>
+    /// 活动类型 (UDAct.m_mode): 1 is the chapter activity. e_Sign isn't pinned by the code; 5 (the
+    /// text-only panel, no tasks) is the one mode where CheckActTask's "false" changes nothing.
+    /// </summary>
+    public enum EN_ActType
+    {
+        e_Growth = 1,
+        e_Sign = 5,
+    }
+
+    /// <summary>
+    /// The server's activity Status; the value is the server's, not pinned by the code.
+    /// </summary>
+    public enum EN_ActivityStatus
+    {
+        e_Open = 1,
+    }
+
+    /// <summary>
+    /// The server's activity Classify: 活动 or 公告; the values are the server's, not pinned by the code.
+    /// </summary>
+    public enum EN_ActivityClassify
+    {
+        HUODONG = 1,
+        GONGGAO = 2,
+    }
+
+    /// <summary>
+    /// GuideManager.SetGuideModeStatus ids; BuyManager marks weapon 1201 with 3 as well.
+    /// </summary>
+    public enum EN_GuideType
+    {
+        Guide_pre_enterBattle = 3,
+    }
+
+    /// <summary>
+    /// 关卡状态: 0 locked, 1 open, 2 passed (SaveManager / ModeData)
+    /// </summary>
+    public enum EN_LevelStatus
+    {
+        LEVEL_LOCK = 0,
+        LEVEL_STAR = 2,
     }
 
 

@@ -6,6 +6,11 @@ public enum EN_MODETYPE
 {
     E_Adventure,
     E_Infinite,
+    // The level modes are all the adventure levels: SetModeType is only given E_Adventure or
+    // E_Infinite, and the value indexes SaveManager.ModeGroup.
+    E_NORMAL = E_Adventure,
+    E_Battle = E_Adventure,
+    E_RookieGuide = E_Adventure,
 }
 /// <summary>
 /// Process-wide static game state. Nothing here is saved, so all values reset to these initial

@@ -180,7 +180,7 @@ public class GoodModel : MonoBehaviour
         m_goodIcon.GetComponent<Image>().SetNativeSize();
         // Goods without a kind have no price or purchase data, so the method stops after the name
         // and icon; the "not for sale" state is shown only when sell_icon is 1.
-        if (m_goodInfo.kindsId == BuyManager.EN_KindType.ENULL)
+        if (m_goodInfo.kindsId == BuyManager.EN_KindType.e_Null)
         {
             if (shop.Instance().getIntById(m_goodInfo.goodId.ToString(), "sell_icon") == 1)
             {

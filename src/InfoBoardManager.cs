@@ -59,7 +59,7 @@ public class InfoBoardManager : MonoBehaviour
             // total star count; param holds the level id or threshold.
             if (level.Instance().getIntById(levelNum.ToString(), "condition_" + i.ToString() + "_type") == 1)
             {
-                if (SaveManager.Instance.loadLevelStatusForLevel(level.Instance().getIntById(levelNum.ToString(), "condition_" + i.ToString() + "_param")) != GameDefine.EN_LevelStatus.LEVEL_STAR)
+                if (SaveManager.Instance.loadLevelStatusForLevel(level.Instance().getIntById(levelNum.ToString(), "condition_" + i.ToString() + "_param")) != (int)GameDefine.EN_LevelStatus.LEVEL_STAR)
                 {
                     count++;
                     ShowConditionLock();

@@ -58,7 +58,7 @@ public class ItemSingleGet : MonoBehaviour
 
         // The go button keeps the first sprite and stays disabled while the level is locked; any
         // other status swaps the sprite and enables it.
-        if (SaveManager.Instance.loadLevelStatusForLevel(m_levelId) != GameDefine.EN_LevelStatus.LEVEL_LOCK)
+        if (SaveManager.Instance.loadLevelStatusForLevel(m_levelId) != (int)GameDefine.EN_LevelStatus.LEVEL_LOCK)
         {
             m_imgGoGet.image.sprite = IconManager.Instance.GetSpriteByImgName("text_item5");
             m_bCanGo = true;

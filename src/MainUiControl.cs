@@ -509,7 +509,7 @@ public class MainUiControl : MonoBehaviour
         m_timeValue = 0;
         for (int i = 0; i < SaveManager.Instance.OnlineStates.Length; i++)
         {
-            if (SaveManager.Instance.OnlineStates[i] == SaveManager.EN_OnlineState.e_finish)
+            if (SaveManager.Instance.OnlineStates[i] == (int)SaveManager.EN_OnlineState.e_finish)
             {
                 m_onlineTipGo.SetActive(true);
                 m_onlineTimeText.text = "可领取";
@@ -544,12 +544,12 @@ public class MainUiControl : MonoBehaviour
                 bool isShowed = false;
                 for(int i = 0; i < SaveManager.Instance.OnlineStates.Length; i ++)
                 {
-                    if(SaveManager.Instance.OnlineStates[i] == SaveManager.EN_OnlineState.e_finish)
+                    if(SaveManager.Instance.OnlineStates[i] == (int)SaveManager.EN_OnlineState.e_finish)
                     {
                         OnlineInit();
                         return;
                     }
-                    else if(SaveManager.Instance.OnlineStates[i] == SaveManager.EN_OnlineState.e_notFinish)
+                    else if(SaveManager.Instance.OnlineStates[i] == (int)SaveManager.EN_OnlineState.e_notFinish)
                     {
                         isShowed = true;
                         m_timeValue = SaveManager.Instance.m_onlineCondition[i] - SaveManager.Instance.OnlineTime;

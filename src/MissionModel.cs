@@ -93,7 +93,7 @@ public class MissionModel : MonoBehaviour {
                     stateGo.transform.Find("State_2").gameObject.SetActive(true);
                 }
                 break;
-            case MissionDataManager.EN_missionState.e_complete:
+            case MissionDataManager.EN_missionState.e_completeUnGet:
                 break;
         }
     }

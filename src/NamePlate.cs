@@ -81,7 +81,7 @@ public class NamePlate : MonoBehaviour
 
     // In TotalKill a boss gets no plate. Note that LateUpdate returns early while the object is
     // inactive.
-    if (GlobalData.CurModeType == GlobalData.ModeType.TotalKill && e.IsBoss())
+    if (GlobalData.CurModeType == EN_MODETYPE.E_Battle && e.IsBoss())
     {
       this.gameObject.SetActive(false);
     }

@@ -25,6 +25,11 @@ public class SaveManager
     /// reached. CheckState moves them forward in that order.
     /// </summary>
     public ObscuredInt[] OnlineStates;
+    public enum EN_OnlineState
+    {
+        e_notFinish = 1,
+        e_finish = 2,
+    }
     public float OnlineTime;
     public float[] m_onlineCondition;
 

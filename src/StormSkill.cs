@@ -1,4 +1,5 @@
 using UnityEngine;
+using Nightmare.Effect;
 
 /// <summary>
 /// Boss storm attack: after a delay a warning marker points at the target, then area damage is

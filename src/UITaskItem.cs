@@ -1,5 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDefine;
+using static GameDefine;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,6 +2,7 @@ using System;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
+using Nightmare.Effect;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using Nightmare.Effect;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using Nightmare.Effect;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {
@@ -46,7 +47,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             Vector3 angles = transform.eulerAngles;
             // Pitch is dropped so the world effect stays level, keeping yaw and roll.
             Quaternion rotate = Quaternion.Euler(new Vector3(0, angles.y, angles.z));
-            PlayEffectView.Play(m_effectName, m_destroy, transform.position, rotate);
+            PlayEffectView.Play(m_effectName, m_destroy, transform.position, rotate, null);
         }
     }
 }

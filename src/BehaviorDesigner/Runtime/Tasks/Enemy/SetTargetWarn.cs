@@ -1,6 +1,7 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
+using Nightmare.Effect;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {

@@ -1,0 +1,408 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 装备强化界面 (EquipCanvas/Panel). The player wears one equipment per role slot, the rows of the
+/// equip table in order; a slot of PlayerDataManager.P_playerData.m_equipID holds equip id * 1000
+/// + level, as HeroData reads it. Upgrades: gold + materials with the equip_up success chance,
+/// diamonds (sure), the paid one-key max (BuyManager e_OnceMaxLevel) and a level for a watched
+/// video (UIData viewstate 1).
+/// </summary>
+public class EquipManager : MonoBehaviour
+{
+    /// <summary>
+    /// Null until the equipment screen exists.
+    /// </summary>
+    public static EquipManager Instance;
+
+    private EquipUIData[] m_equips;
+    private int m_curIndex;
+
+    private Button[] m_equipButtons;
+    private Text[] m_equipLevelTexts;
+    private Text m_nameText;
+    private Text m_levelText;
+    private Text m_curText;
+    private Text m_nextText;
+    private Text m_goldText;
+    private Text m_diamondText;
+    private Text m_successText;
+    private Text m_resultText;
+    private EquipMaterItem m_materItem;
+    private List<EquipMaterItem> m_materItems = new List<EquipMaterItem>();
+    private Button m_upgradeButton;
+    private Button m_quickButton;
+    private Button m_maxButton;
+    private Button m_videoButton;
+    private GameObject m_maxLevelGo;
+    private GameObject m_itemGetGo;
+
+    void Awake()
+    {
+        Instance = this;
+        Transform trans = transform;
+        m_nameText = trans.Find("info/nameText").GetComponent<Text>();
+        m_levelText = trans.Find("info/levelText").GetComponent<Text>();
+        m_curText = trans.Find("info/curText").GetComponent<Text>();
+        m_nextText = trans.Find("info/nextText").GetComponent<Text>();
+        m_goldText = trans.Find("cost/goldText").GetComponent<Text>();
+        m_diamondText = trans.Find("cost/diamondText").GetComponent<Text>();
+        m_successText = trans.Find("cost/successText").GetComponent<Text>();
+        m_materItem = trans.Find("cost/materGrid/materItem").GetComponent<EquipMaterItem>();
+        m_materItem.gameObject.SetActive(false);
+        m_upgradeButton = trans.Find("upgradeButton").GetComponent<Button>();
+        m_quickButton = trans.Find("quickButton").GetComponent<Button>();
+        m_maxButton = trans.Find("maxButton").GetComponent<Button>();
+        m_videoButton = trans.Find("videoButton").GetComponent<Button>();
+        m_maxLevelGo = trans.Find("maxLevel").gameObject;
+        m_resultText = trans.Find("resultText").GetComponent<Text>();
+        m_resultText.text = "";
+        m_itemGetGo = trans.Find("ItemGetUi").gameObject;
+        m_itemGetGo.SetActive(false);
+
+        LoadEquips();
+        m_equipButtons = new Button[m_equips.Length];
+        m_equipLevelTexts = new Text[m_equips.Length];
+        for (int i = 0; i < m_equips.Length; i++)
+        {
+            Transform item = trans.Find("equipList/equip_" + (i + 1));
+            m_equipButtons[i] = item.GetComponent<Button>();
+            m_equipLevelTexts[i] = item.Find("levelText").GetComponent<Text>();
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+            Instance = null;
+    }
+
+    void OnEnable()
+    {
+        for (int i = 0; i < m_equipButtons.Length; i++)
+        {
+            int index = i;
+            m_equipButtons[i].onClick.AddListener(() => ChooseEquip(index));
+        }
+        m_upgradeButton.onClick.AddListener(OnUpgrade);
+        m_quickButton.onClick.AddListener(OnQuickUpgrade);
+        m_maxButton.onClick.AddListener(OnBuyMaxLevel);
+        m_videoButton.onClick.AddListener(OnWatchVideo);
+        vp_GlobalEvent.Register(EventName.PLAYERDATACHANGE, RefreshUI);
+        vp_GlobalEvent<int>.Register(EventName.ITEMSOURCEOFGETOPEN, ShowItemSourceOfGet);
+        m_resultText.text = "";
+        RefreshUI();
+    }
+
+    void OnDisable()
+    {
+        for (int i = 0; i < m_equipButtons.Length; i++)
+            m_equipButtons[i].onClick.RemoveAllListeners();
+        m_upgradeButton.onClick.RemoveAllListeners();
+        m_quickButton.onClick.RemoveAllListeners();
+        m_maxButton.onClick.RemoveAllListeners();
+        m_videoButton.onClick.RemoveAllListeners();
+        vp_GlobalEvent.Unregister(EventName.PLAYERDATACHANGE, RefreshUI);
+        vp_GlobalEvent<int>.Unregister(EventName.ITEMSOURCEOFGETOPEN, ShowItemSourceOfGet);
+    }
+
+    #region 对外接口
+    /// <summary>
+    /// Red dot of the main menu: some equipment has the gold and materials for its next level.
+    /// </summary>
+    public bool EquipCanUpgrade()
+    {
+        for (int i = 0; i < m_equips.Length; i++)
+        {
+            if (m_equips[i] != null && m_equips[i].CheckUpgradeCondition())
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Levels still open over all equipment (WeaponDataManager.GetAllWeaponUpCount for guns).
+    /// </summary>
+    public int GetAllEquipUpCount()
+    {
+        int count = 0;
+        for (int i = 0; i < m_equips.Length; i++)
+        {
+            if (m_equips[i] != null)
+                count += m_equips[i].GetEquipCanUpCout();
+        }
+        return count;
+    }
+
+    /// <summary>
+    /// The paid one-key max was bought (BuyManager, OnceUpgrade 2): the chosen equipment goes to
+    /// its top level for free.
+    /// </summary>
+    public void OnceUpgradeMax()
+    {
+        EquipUIData data = CurEquip();
+        if (data == null || data.m_isMax)
+            return;
+        data.OnceMaxLevel();
+        OnLevelUp();
+    }
+
+    /// <summary>
+    /// The video (UIData viewstate 1) was watched: one free level for the chosen equipment.
+    /// </summary>
+    public void viewLevelUpsuccess()
+    {
+        EquipUIData data = CurEquip();
+        if (data == null || data.m_isMax)
+            return;
+        data.LevelUp();
+        OnLevelUp();
+    }
+    #endregion
+
+    #region 按钮
+    void ChooseEquip(int index)
+    {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        m_curIndex = index;
+        m_resultText.text = "";
+        RefreshUI();
+    }
+
+    /// <summary>
+    /// Gold and materials are spent whether or not the roll succeeds.
+    /// </summary>
+    void OnUpgrade()
+    {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        EquipUIData data = CurEquip();
+        if (data == null || data.m_isMax)
+            return;
+        if (!data.IsMoneyEnough())
+        {
+            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ABigGold, true);
+            return;
+        }
+        if (!data.CheckMater())
+        {
+            ShowMissingMater(data);
+            return;
+        }
+        PlayerDataManager.GetInstance().MoneyChange(-data.m_nowData.m_need_gold);
+        data.CostMater();
+        if (data.CanSuccess())
+        {
+            GuideManager.Instance().SetGuideModeStatus(2);
+            data.LevelUp();
+            OnLevelUp();
+        }
+        else
+        {
+            CountUpgrade();
+            m_resultText.text = "强化失败";
+            RefreshUI();
+        }
+    }
+
+    void OnQuickUpgrade()
+    {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        EquipUIData data = CurEquip();
+        if (data == null || data.m_isMax || !data.IsShowQuickUpgrade())
+            return;
+        if (!PlayerDataManager.GetInstance().DiamondsChange(-data.m_nowData.m_need_diamond))
+        {
+            PopUiManager.GetInstance().ShowDiamondGift((float)(int)data.m_nowData.m_need_diamond);
+            return;
+        }
+        data.LevelUp();
+        OnLevelUp();
+    }
+
+    void OnBuyMaxLevel()
+    {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        EquipUIData data = CurEquip();
+        if (data == null || data.m_isMax)
+            return;
+        BuyManager.OnceUpgrade = 2;
+        BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_OnceMaxLevel);
+    }
+
+    void OnWatchVideo()
+    {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        EquipUIData data = CurEquip();
+        if (data == null || data.m_isMax)
+            return;
+        UIData._Instance.viewstate = 1;
+        UIData._Instance.ShowAdXX();
+    }
+    #endregion
+
+    #region 内部
+    private EquipUIData CurEquip()
+    {
+        if (m_curIndex < 0 || m_curIndex >= m_equips.Length)
+            return null;
+        return m_equips[m_curIndex];
+    }
+
+    /// <summary>
+    /// Each role slot keeps its saved equipment; an empty slot gets the next equip row nobody
+    /// wears, at level 1.
+    /// </summary>
+    private void LoadEquips()
+    {
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredInt[] slots = PlayerDataManager.GetInstance().P_playerData.m_equipID;
+        List<int> free = new List<int>();
+        foreach (string key in equip.Instance().Datadic.Keys)
+        {
+            int id;
+            if (int.TryParse(key, out id) && id > 0)
+                free.Add(id);
+        }
+        for (int i = 0; i < slots.Length; i++)
+            free.Remove(EquipIdOf(slots[i]));
+        m_equips = new EquipUIData[slots.Length];
+        bool added = false;
+        for (int i = 0; i < slots.Length; i++)
+        {
+            int value = slots[i];
+            int id = EquipIdOf(value);
+            int level = value >= 1000 ? value % 1000 : 1;
+            if (value <= 0)
+            {
+                if (free.Count == 0)
+                    continue;
+                id = free[0];
+                free.RemoveAt(0);
+                added = true;
+            }
+            EquipUIData data = new EquipUIData(id);
+            data.m_mainData.m_level = Mathf.Max(1, level);
+            data.SetEquipMaxState();
+            data.SetUpData();
+            m_equips[i] = data;
+        }
+        if (added)
+            SaveEquips();
+    }
+
+    /// <summary>
+    /// equip id of a slot value (id * 1000 + level, or a bare id).
+    /// </summary>
+    private static int EquipIdOf(int value)
+    {
+        return value >= 1000 ? value / 1000 : value;
+    }
+
+    /// <summary>
+    /// Writes the levels to the role data and rebuilds the hero and guns with the new bonuses.
+    /// </summary>
+    private void SaveEquips()
+    {
+        PlayerDataManager manager = PlayerDataManager.GetInstance();
+        for (int i = 0; i < m_equips.Length; i++)
+        {
+            if (m_equips[i] != null)
+                manager.P_playerData.m_equipID[i] = m_equips[i].m_mainData.m_id * 1000 + m_equips[i].m_mainData.m_level;
+        }
+        manager.SavePlayerData();
+        manager.initPlayerData();
+        manager.initWeapenData();
+    }
+
+    private void CountUpgrade()
+    {
+        SaveManager.Instance.addEquipUpNum(1);
+        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_equipUp, 1);
+    }
+
+    private void OnLevelUp()
+    {
+        CountUpgrade();
+        SaveEquips();
+        AudioMusicManager.PlayEffectByID(GameDefine.MUSIC_EQUIPLEVELUP);
+        m_resultText.text = "强化成功";
+        RefreshUI();
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
+    }
+
+    private void ShowMissingMater(EquipUIData data)
+    {
+        for (int i = 0; i < data.m_nowData.m_request_maters.Length; i++)
+        {
+            EquipUIData.ST_EQUIPREQUESTINFO mater = data.m_nowData.m_request_maters[i];
+            if (ItemManager.instance.getItemNumById(mater.m_id) < mater.m_count)
+            {
+                ShowItemSourceOfGet(mater.m_id);
+                return;
+            }
+        }
+    }
+
+    private void ShowItemSourceOfGet(int id)
+    {
+        m_itemGetGo.SetActive(true);
+        m_itemGetGo.GetComponent<ItemGet>().setData(id);
+        Button closeBtn = m_itemGetGo.transform.Find("Panel/Button").GetComponent<Button>();
+        closeBtn.onClick.RemoveAllListeners();
+        closeBtn.onClick.AddListener(() => m_itemGetGo.SetActive(false));
+    }
+
+    private void RefreshUI()
+    {
+        for (int i = 0; i < m_equips.Length; i++)
+        {
+            m_equipButtons[i].gameObject.SetActive(m_equips[i] != null);
+            if (m_equips[i] != null)
+                m_equipLevelTexts[i].text = "Lv." + m_equips[i].m_mainData.m_level;
+        }
+        for (int i = 0; i < m_materItems.Count; i++)
+            m_materItems[i].gameObject.SetActive(false);
+
+        EquipUIData data = CurEquip();
+        bool has = data != null;
+        bool isMax = has && data.m_isMax;
+        m_upgradeButton.gameObject.SetActive(has && !isMax);
+        m_quickButton.gameObject.SetActive(has && !isMax && data.IsShowQuickUpgrade());
+        m_maxButton.gameObject.SetActive(has && !isMax);
+        m_videoButton.gameObject.SetActive(has && !isMax);
+        m_maxLevelGo.SetActive(isMax);
+        if (!has)
+            return;
+
+        m_nameText.text = data.m_mainData.m_name;
+        m_levelText.text = isMax ? "Lv.Max" : "Lv." + data.m_mainData.m_level;
+        m_curText.text = AttrText(data.m_nowData);
+        m_nextText.text = isMax ? "" : AttrText(data.m_nextData);
+        m_goldText.text = isMax ? "" : data.m_nowData.m_need_gold.ToString();
+        m_diamondText.text = isMax ? "" : data.m_nowData.m_need_diamond.ToString();
+        m_successText.text = isMax ? "" : string.Format("{0}%", Mathf.RoundToInt(Mathf.Clamp01(data.m_nowData.m_success) * 100));
+        if (isMax)
+            return;
+        for (int i = 0; i < data.m_nowData.m_request_maters.Length; i++)
+        {
+            if (i >= m_materItems.Count)
+            {
+                GameObject go = Instantiate(m_materItem.gameObject);
+                go.transform.SetParent(m_materItem.transform.parent);
+                go.transform.localPosition = Vector3.zero;
+                go.transform.localEulerAngles = Vector3.zero;
+                go.transform.localScale = Vector3.one;
+                m_materItems.Add(go.GetComponent<EquipMaterItem>());
+            }
+            // Init switches the row on and binds its button once; it was switched off above.
+            m_materItems[i].InitUIByEquipData(data.m_nowData.m_request_maters[i]);
+        }
+    }
+
+    private static string AttrText(EquipUIData.ST_EQUIPINFO info)
+    {
+        return string.Format("战力+{0}\n生命+{1}\n防御+{2}\n暴击+{3}\n换弹+{4}\n冷却{5}\n移速+{6}\n道具威力+{7}",
+            info.m_power, info.m_hp, info.m_defense, info.m_crit, info.m_reloadSpeed, info.m_cool, info.m_heroSpeed, info.m_itemPower);
+    }
+    #endregion
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Guide lock thresholds for LevelLockManager.GetInterfaceIsLock. The code doesn't pin them:
+/// the joystick opens with the fire button (1), the left button with the right one (3, as
+/// RightDirectionButtonPress checks).
+/// </summary>
+public enum LevelLockType
+{
+    E_rightButton = 1,
+    E_leftButton = 3,
+}

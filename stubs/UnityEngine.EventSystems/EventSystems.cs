@@ -1,0 +1,191 @@
+// Stand-in for UnityEngine.EventSystems (UIBehaviour, EventSystem, event data, pointer/drag handler interfaces): holds the current selection; no input module sends events, a test calls the handlers.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+
+        public bool IsDestroyed()
+        {
+            return this == null;
+        }
+    }
+
+    // current is the enabled EventSystem enabled last.
+    public class EventSystem : UIBehaviour
+    {
+        private static readonly List<EventSystem> s_Systems = new List<EventSystem>();
+
+        private GameObject m_Selected;
+
+        public GameObject firstSelectedGameObject;
+
+        public int pixelDragThreshold = 5;
+
+        public static EventSystem current
+        {
+            get
+            {
+                for (int i = s_Systems.Count - 1; i >= 0; i--)
+                {
+                    if (s_Systems[i] != null && s_Systems[i].isActiveAndEnabled)
+                    {
+                        return s_Systems[i];
+                    }
+                }
+                return null;
+            }
+            set
+            {
+                if (value != null && s_Systems.Remove(value))
+                {
+                    s_Systems.Add(value);
+                }
+            }
+        }
+
+        public GameObject currentSelectedGameObject
+        {
+            get { return m_Selected; }
+        }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            m_Selected = selected;
+        }
+
+        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
+        {
+            m_Selected = selected;
+        }
+
+        private void OnEnable()
+        {
+            s_Systems.RemoveAll(s => s == null || ReferenceEquals(s, this));
+            s_Systems.Add(this);
+        }
+
+        private void OnDisable()
+        {
+            s_Systems.Remove(this);
+        }
+    }
+
+    public abstract class AbstractEventData
+    {
+        protected bool m_Used;
+
+        public virtual bool used
+        {
+            get { return m_Used; }
+        }
+
+        public virtual void Use()
+        {
+            m_Used = true;
+        }
+
+        public virtual void Reset()
+        {
+            m_Used = false;
+        }
+    }
+
+    public class BaseEventData : AbstractEventData
+    {
+        private readonly EventSystem m_EventSystem;
+
+        public BaseEventData(EventSystem eventSystem)
+        {
+            m_EventSystem = eventSystem;
+        }
+
+        public GameObject selectedObject
+        {
+            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
+            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton
+        {
+            Left = 0,
+            Right = 1,
+            Middle = 2,
+        }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+
+        public int pointerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 delta { get; set; }
+
+        public Vector2 pressPosition { get; set; }
+
+        public float clickTime { get; set; }
+
+        public int clickCount { get; set; }
+
+        public bool dragging { get; set; }
+
+        public bool eligibleForClick { get; set; }
+
+        public InputButton button { get; set; }
+
+        public GameObject pointerEnter { get; set; }
+
+        public GameObject pointerPress { get; set; }
+
+        public GameObject pointerDrag { get; set; }
+    }
+
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public interface IPointerDownHandler : IEventSystemHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler : IEventSystemHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IBeginDragHandler : IEventSystemHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler : IEventSystemHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IDropHandler : IEventSystemHandler
+    {
+        void OnDrop(PointerEventData eventData);
+    }
+}

@@ -1,0 +1,646 @@
+// Stand-ins for UnityEngine's Time, Application, Debug, PlayerPrefs, Resources, TextAsset,
+// ScriptableObject and the script attributes (the engine can't be installed here).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public sealed class Time
+    {
+        private static float s_time;
+
+        private static float s_realtime;
+
+        private static float s_deltaTime;
+
+        internal static float s_levelLoadTime;
+
+        public static float timeScale = 1f;
+
+        public static float fixedDeltaTime = Engine.FrameTime;
+
+        public static float time
+        {
+            get { return s_time; }
+        }
+
+        public static float deltaTime
+        {
+            get { return s_deltaTime; }
+        }
+
+        public static float unscaledDeltaTime
+        {
+            get { return Engine.FrameTime; }
+        }
+
+        public static float realtimeSinceStartup
+        {
+            get { return s_realtime; }
+        }
+
+        public static float unscaledTime
+        {
+            get { return s_realtime; }
+        }
+
+        public static float timeSinceLevelLoad
+        {
+            get { return s_time - s_levelLoadTime; }
+        }
+
+        public static int frameCount
+        {
+            get { return Engine.FrameCount; }
+        }
+
+        internal static void Advance(float frame)
+        {
+            s_deltaTime = frame * timeScale;
+            s_time += s_deltaTime;
+            s_realtime += frame;
+        }
+
+        internal static void ResetClock()
+        {
+            s_time = 0f;
+            s_realtime = 0f;
+            s_deltaTime = 0f;
+            s_levelLoadTime = 0f;
+            timeScale = 1f;
+        }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13
+    }
+
+    public sealed class Application
+    {
+        internal static string s_loadedLevelName = "";
+
+        public static int targetFrameRate = -1;
+
+        public static bool runInBackground;
+
+        // The game's target: purchases and ads go through the phone's Java side.
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static bool isMobilePlatform
+        {
+            get { return true; }
+        }
+
+        public static string unityVersion
+        {
+            get { return "2017.4.0f1"; }
+        }
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
+        // The folder named by GAME_DATA, else a folder under the temp folder.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA");
+                if (string.IsNullOrEmpty(dir))
+                {
+                    dir = Path.Combine(Path.GetTempPath(), "game-data");
+                }
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory; }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
+        }
+
+        public static string loadedLevelName
+        {
+            get { return s_loadedLevelName; }
+        }
+
+        // The level loads at the end of the current frame: every object not kept by DontDestroyOnLoad
+        // is destroyed, and the level's objects are built by Engine.LevelLoaded's handlers.
+        public static void LoadLevel(string name)
+        {
+            Engine.s_pendingLevel = name;
+        }
+
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            AsyncOperation op = new AsyncOperation { m_level = name };
+            Engine.s_pendingAsync = op;
+            return op;
+        }
+
+        public static void Quit()
+        {
+            Engine.Broadcast("OnApplicationQuit");
+        }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL " + url);
+        }
+    }
+
+    public enum LogType
+    {
+        Error,
+        Assert,
+        Warning,
+        Log,
+        Exception
+    }
+
+    public sealed class Debug
+    {
+        public static bool isDebugBuild
+        {
+            get { return false; }
+        }
+
+        public static void Log(object message)
+        {
+            Engine.AddLog(Convert.ToString(message));
+        }
+
+        public static void Log(object message, Object context)
+        {
+            Log(message);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Log(string.Format(format, args));
+        }
+
+        public static void LogWarning(object message)
+        {
+            Engine.AddLog("Warning: " + message);
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            LogWarning(message);
+        }
+
+        public static void LogError(object message)
+        {
+            Engine.AddLog("Error: " + message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            LogError(message);
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            LogError(string.Format(format, args));
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Engine.AddLog("Exception: " + exception);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+        {
+        }
+    }
+
+    // Kept in a file under Application.persistentDataPath, written at the end of a frame when changed.
+    public sealed class PlayerPrefs
+    {
+        private static Dictionary<string, object> s_values;
+
+        private static string s_file;
+
+        private static bool s_dirty;
+
+        private static Dictionary<string, object> Values
+        {
+            get
+            {
+                string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+                if (s_values == null || s_file != file)
+                {
+                    s_file = file;
+                    s_values = Read(file);
+                    s_dirty = false;
+                }
+                return s_values;
+            }
+        }
+
+        private static Dictionary<string, object> Read(string file)
+        {
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            if (!File.Exists(file))
+            {
+                return values;
+            }
+            foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
+            {
+                string[] parts = line.Split('\t');
+                if (parts.Length != 3)
+                {
+                    continue;
+                }
+                string key = Uri.UnescapeDataString(parts[1]);
+                string text = Uri.UnescapeDataString(parts[2]);
+                switch (parts[0])
+                {
+                    case "i":
+                        values[key] = int.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+                        break;
+                    case "f":
+                        values[key] = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+                        break;
+                    default:
+                        values[key] = text;
+                        break;
+                }
+            }
+            return values;
+        }
+
+        internal static void Flush()
+        {
+            if (!s_dirty || s_values == null)
+            {
+                return;
+            }
+            s_dirty = false;
+            StringBuilder sb = new StringBuilder();
+            foreach (KeyValuePair<string, object> pair in s_values)
+            {
+                string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
+                string text = pair.Value is float f ? f.ToString("R", System.Globalization.CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, System.Globalization.CultureInfo.InvariantCulture);
+                sb.Append(kind).Append('\t').Append(Uri.EscapeDataString(pair.Key)).Append('\t').Append(Uri.EscapeDataString(text)).Append('\n');
+            }
+            File.WriteAllText(s_file, sb.ToString(), Encoding.UTF8);
+        }
+
+        static PlayerPrefs()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Flush();
+        }
+
+        private static T Get<T>(string key, T defaultValue)
+        {
+            return Values.TryGetValue(key, out object v) && v is T t ? t : defaultValue;
+        }
+
+        private static void Set(string key, object value)
+        {
+            Values[key] = value;
+            s_dirty = true;
+        }
+
+        public static int GetInt(string key)
+        {
+            return Get(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return Get(key, defaultValue);
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Set(key, value);
+        }
+
+        public static float GetFloat(string key)
+        {
+            return Get(key, 0f);
+        }
+
+        public static float GetFloat(string key, float defaultValue)
+        {
+            return Get(key, defaultValue);
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Set(key, value);
+        }
+
+        public static string GetString(string key)
+        {
+            return Get(key, "");
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            return Get(key, defaultValue);
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Set(key, value ?? "");
+        }
+
+        public static bool HasKey(string key)
+        {
+            return Values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key))
+            {
+                s_dirty = true;
+            }
+        }
+
+        public static void DeleteAll()
+        {
+            Values.Clear();
+            s_dirty = true;
+        }
+
+        public static void Save()
+        {
+            Flush();
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        private string m_text = "";
+
+        private byte[] m_bytes = new byte[0];
+
+        public TextAsset()
+        {
+        }
+
+        internal TextAsset(byte[] bytes)
+        {
+            m_bytes = bytes;
+            m_text = Encoding.UTF8.GetString(bytes);
+        }
+
+        public string text
+        {
+            get { return m_text; }
+        }
+
+        public byte[] bytes
+        {
+            get { return m_bytes; }
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            return (ScriptableObject)Activator.CreateInstance(type, true);
+        }
+    }
+
+    // The game's Resources folder is `Resources/` beside the build output. A data file loads as a
+    // TextAsset; a blank placeholder file names an asset's kind by its extension (`.controller`: an
+    // animator controller; `.asset`: the ScriptableObject type written on its first line); art that
+    // isn't there loads as a blank placeholder of the requested type (an empty GameObject by default).
+    public sealed class Resources
+    {
+        private static readonly string[] s_textExtensions = { ".csv", ".txt", ".json", ".xml", ".bytes", ".yaml" };
+
+        private static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+
+        public static string Folder
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_RESOURCES");
+                return string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "Resources") : dir;
+            }
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return (T)Load(path, typeof(T));
+        }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = path + "|" + systemTypeInstance.FullName;
+            if (s_cache.TryGetValue(key, out Object cached) && cached)
+            {
+                return cached;
+            }
+            Object asset = LoadFile(path, systemTypeInstance) ?? Placeholder(path, systemTypeInstance);
+            s_cache[key] = asset;
+            return asset;
+        }
+
+        private static Object LoadFile(string path, Type type)
+        {
+            string dir = Path.GetDirectoryName(Path.Combine(Folder, path));
+            string file = Path.GetFileName(path);
+            if (!Directory.Exists(dir))
+            {
+                return null;
+            }
+            foreach (string candidate in Directory.GetFiles(dir, file + ".*"))
+            {
+                if (Path.GetFileNameWithoutExtension(candidate) != file)
+                {
+                    continue;
+                }
+                string ext = Path.GetExtension(candidate).ToLowerInvariant();
+                Object asset = null;
+                if (Array.IndexOf(s_textExtensions, ext) >= 0)
+                {
+                    asset = new TextAsset(File.ReadAllBytes(candidate));
+                }
+                else if (ext == ".controller")
+                {
+                    asset = new RuntimeAnimatorController();
+                }
+                else if (ext == ".asset")
+                {
+                    Type t = FindType(File.ReadAllText(candidate).Trim());
+                    asset = t == null ? null : (Object)Activator.CreateInstance(t, true);
+                }
+                if (asset != null && type.IsInstanceOfType(asset))
+                {
+                    asset.name = file;
+                    return asset;
+                }
+            }
+            return null;
+        }
+
+        private static Type FindType(string fullName)
+        {
+            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = a.GetType(fullName);
+                if (t != null)
+                {
+                    return t;
+                }
+            }
+            return null;
+        }
+
+        private static Object Placeholder(string path, Type type)
+        {
+            string name = Path.GetFileName(path);
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject go = GameObject.CreateAsset(name);
+                if (type == typeof(Transform))
+                {
+                    return go.transform;
+                }
+                if (typeof(Component).IsAssignableFrom(type))
+                {
+                    return go.AddComponent(type);
+                }
+                return go;
+            }
+            if (type.IsAbstract)
+            {
+                return null;
+            }
+            Object asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return AsyncOperation.Done();
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+        }
+    }
+
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
+    public abstract class PropertyAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class TooltipAttribute : PropertyAttribute
+    {
+        public readonly string tooltip;
+
+        public TooltipAttribute(string tooltip)
+        {
+            this.tooltip = tooltip;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+
+        public Type m_Type1;
+
+        public Type m_Type2;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            m_Type0 = requiredComponent;
+        }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2)
+        {
+            m_Type0 = requiredComponent;
+            m_Type1 = requiredComponent2;
+        }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
+        {
+            m_Type0 = requiredComponent;
+            m_Type1 = requiredComponent2;
+            m_Type2 = requiredComponent3;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class ContextMenu : Attribute
+    {
+        public readonly string menuItem;
+
+        public ContextMenu(string itemName)
+        {
+            menuItem = itemName;
+        }
+    }
+}

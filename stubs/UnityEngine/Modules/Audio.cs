@@ -1,0 +1,178 @@
+// Stand-in for UnityEngine.AudioSource and AudioClip: keeps the settings and whether a clip is playing, for as long as the clip lasts; plays no sound.
+using System;
+
+namespace UnityEngine
+{
+    // A clip lasts `length` seconds: 1 s for a blank one, lengthSamples / frequency for Create.
+    public sealed class AudioClip : Object
+    {
+        private float m_Length = 1f;
+
+        private int m_Samples;
+
+        private int m_Channels = 1;
+
+        private int m_Frequency;
+
+        public float length
+        {
+            get { return m_Length; }
+        }
+
+        public int samples
+        {
+            get { return m_Samples; }
+        }
+
+        public int channels
+        {
+            get { return m_Channels; }
+        }
+
+        public int frequency
+        {
+            get { return m_Frequency; }
+        }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            AudioClip clip = new AudioClip();
+            clip.name = name;
+            clip.m_Samples = lengthSamples;
+            clip.m_Channels = channels;
+            clip.m_Frequency = frequency;
+            clip.m_Length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
+            return clip;
+        }
+    }
+
+    // Play starts the clip (nothing without one); it plays for clip.length / |pitch| seconds of
+    // game time unless it loops, after a PlayDelayed delay. Disabling the source stops it, and
+    // playOnAwake starts it when enabled. One-shots leave isPlaying alone.
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+
+        public bool loop;
+
+        public bool mute;
+
+        public bool playOnAwake = true;
+
+        public float volume = 1f;
+
+        public float pitch = 1f;
+
+        public float dopplerLevel = 1f;
+
+        public float spatialBlend;
+
+        public float minDistance = 1f;
+
+        public float maxDistance = 500f;
+
+        public int priority = 128;
+
+        private bool m_Playing;
+
+        private float m_Delay;
+
+        private float m_Time;
+
+        public bool isPlaying
+        {
+            get { return m_Playing && m_Delay <= 0f; }
+        }
+
+        public float time
+        {
+            get { return m_Time; }
+            set { m_Time = value; }
+        }
+
+        public void Play()
+        {
+            PlayDelayed(0f);
+        }
+
+        public void PlayDelayed(float delay)
+        {
+            if (clip == null)
+            {
+                return;
+            }
+            m_Playing = true;
+            m_Delay = delay;
+            m_Time = 0f;
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+        }
+
+        public void Stop()
+        {
+            m_Playing = false;
+            m_Delay = 0f;
+            m_Time = 0f;
+        }
+
+        public void Pause()
+        {
+            m_Playing = false;
+        }
+
+        public void UnPause()
+        {
+            if (clip != null)
+            {
+                m_Playing = true;
+            }
+        }
+
+        private void OnEnable()
+        {
+            if (playOnAwake && clip != null)
+            {
+                Play();
+            }
+        }
+
+        private void OnDisable()
+        {
+            Stop();
+        }
+
+        private void Update()
+        {
+            if (!m_Playing)
+            {
+                return;
+            }
+            float dt = Time.deltaTime;
+            if (m_Delay > 0f)
+            {
+                m_Delay -= dt;
+                if (m_Delay > 0f)
+                {
+                    return;
+                }
+                dt = -m_Delay;
+                m_Delay = 0f;
+            }
+            m_Time += dt * Math.Abs(pitch);
+            if (clip == null || (!loop && m_Time >= clip.length))
+            {
+                Stop();
+            }
+            else if (loop && clip.length > 0f)
+            {
+                m_Time %= clip.length;
+            }
+        }
+    }
+}

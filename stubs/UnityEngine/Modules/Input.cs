@@ -1,0 +1,187 @@
+// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode: nothing is pressed or touched unless a test says so through the Set* methods (not Unity API).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4,
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 rawPosition { get; set; }
+
+        public Vector2 deltaPosition { get; set; }
+
+        public float deltaTime { get; set; }
+
+        public int tapCount { get; set; }
+
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Tab = 9,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+    }
+
+    // Keys (by Unity's names: "a", "space", "escape"), buttons ("Fire1") and mouse buttons are
+    // held from SetKey(name, true) until SetKey(name, false). Pressing makes Get*Down true and
+    // releasing makes Get*Up true, for the rest of the current frame and all of the next one.
+    // Axes hold the value set; touches are the ones given to SetTouches until it is called again.
+    // ResetInputAxes (Unity's own) releases everything.
+    public sealed class Input
+    {
+        private static readonly HashSet<string> s_Held = new HashSet<string>();
+
+        private static readonly Dictionary<string, int> s_Down = new Dictionary<string, int>();
+
+        private static readonly Dictionary<string, int> s_Up = new Dictionary<string, int>();
+
+        private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+
+        private static Touch[] s_Touches = new Touch[0];
+
+        public static Vector3 mousePosition { get; set; }
+
+        public static bool multiTouchEnabled = true;
+
+        public static bool touchSupported
+        {
+            get { return true; }
+        }
+
+        // ---- What the game reads ----
+
+        public static bool GetKey(string name) { return s_Held.Contains(Key(name)); }
+        public static bool GetKey(KeyCode key) { return GetKey(NameOf(key)); }
+        public static bool GetKeyDown(string name) { return Edge(s_Down, Key(name)); }
+        public static bool GetKeyDown(KeyCode key) { return GetKeyDown(NameOf(key)); }
+        public static bool GetKeyUp(string name) { return Edge(s_Up, Key(name)); }
+        public static bool GetKeyUp(KeyCode key) { return GetKeyUp(NameOf(key)); }
+
+        public static bool GetButton(string buttonName) { return s_Held.Contains(Button(buttonName)); }
+        public static bool GetButtonDown(string buttonName) { return Edge(s_Down, Button(buttonName)); }
+        public static bool GetButtonUp(string buttonName) { return Edge(s_Up, Button(buttonName)); }
+
+        public static bool GetMouseButton(int button) { return s_Held.Contains(Mouse(button)); }
+        public static bool GetMouseButtonDown(int button) { return Edge(s_Down, Mouse(button)); }
+        public static bool GetMouseButtonUp(int button) { return Edge(s_Up, Mouse(button)); }
+
+        public static float GetAxis(string axisName)
+        {
+            float v;
+            return s_Axes.TryGetValue(axisName ?? "", out v) ? v : 0f;
+        }
+
+        public static float GetAxisRaw(string axisName)
+        {
+            float v = GetAxis(axisName);
+            return v > 0f ? 1f : v < 0f ? -1f : 0f;
+        }
+
+        public static bool anyKey
+        {
+            get { return s_Held.Count > 0; }
+        }
+
+        public static int touchCount
+        {
+            get { return s_Touches.Length; }
+        }
+
+        public static Touch[] touches
+        {
+            get { return (Touch[])s_Touches.Clone(); }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= s_Touches.Length)
+            {
+                throw new ArgumentException("Index out of bounds.");
+            }
+            return s_Touches[index];
+        }
+
+        public static void ResetInputAxes()
+        {
+            s_Held.Clear();
+            s_Down.Clear();
+            s_Up.Clear();
+            s_Axes.Clear();
+            s_Touches = new Touch[0];
+        }
+
+        // ---- What a test sets ----
+
+        public static void SetKey(string name, bool held) { Set(Key(name), held); }
+        public static void SetKey(KeyCode key, bool held) { SetKey(NameOf(key), held); }
+        public static void SetButton(string buttonName, bool held) { Set(Button(buttonName), held); }
+        public static void SetMouseButton(int button, bool held) { Set(Mouse(button), held); }
+
+        public static void SetAxis(string axisName, float value)
+        {
+            s_Axes[axisName ?? ""] = value;
+        }
+
+        public static void SetTouches(params Touch[] touches)
+        {
+            s_Touches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
+        }
+
+        private static void Set(string id, bool held)
+        {
+            if (held && s_Held.Add(id))
+            {
+                s_Down[id] = Time.frameCount;
+            }
+            else if (!held && s_Held.Remove(id))
+            {
+                s_Up[id] = Time.frameCount;
+            }
+        }
+
+        private static bool Edge(Dictionary<string, int> edges, string id)
+        {
+            int frame;
+            return edges.TryGetValue(id, out frame) && (Time.frameCount == frame || Time.frameCount == frame + 1);
+        }
+
+        private static string Key(string name)
+        {
+            return "key:" + (name ?? "").ToLowerInvariant();
+        }
+
+        private static string Button(string name)
+        {
+            return "button:" + name;
+        }
+
+        private static string Mouse(int button)
+        {
+            return "mouse:" + button;
+        }
+
+        private static string NameOf(KeyCode key)
+        {
+            return key.ToString().ToLowerInvariant();
+        }
+    }
+}

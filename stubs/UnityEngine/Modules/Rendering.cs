@@ -1,0 +1,537 @@
+// Stand-in for UnityEngine's cameras, canvases, renderers, materials, meshes, textures, sprites and particle systems: they keep their values and draw nothing; Camera projects points with a plain pinhole model over the 1280x720 screen.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Screen
+    {
+        public static int width
+        {
+            get { return 1280; }
+        }
+
+        public static int height
+        {
+            get { return 720; }
+        }
+
+        public static float dpi
+        {
+            get { return 0f; }
+        }
+    }
+
+    // Camera.main is the first enabled camera on an active object tagged "MainCamera". Points
+    // project through a pinhole at the camera's position looking along its forward axis, with
+    // the vertical field of view over Screen.height (rotation comes in through forward/right/up).
+    public sealed class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+
+        public float nearClipPlane = 0.3f;
+
+        public float farClipPlane = 1000f;
+
+        public float depth;
+
+        public int cullingMask = -1;
+
+        public bool orthographic;
+
+        public float orthographicSize = 5f;
+
+        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (Object o in FindObjectsOfType(typeof(Camera)))
+                {
+                    Camera c = (Camera)o;
+                    if (c.enabled && c.gameObject.CompareTag("MainCamera"))
+                    {
+                        return c;
+                    }
+                }
+                return null;
+            }
+        }
+
+        public int pixelWidth
+        {
+            get { return Screen.width; }
+        }
+
+        public int pixelHeight
+        {
+            get { return Screen.height; }
+        }
+
+        public float aspect
+        {
+            get { return (float)Screen.width / Screen.height; }
+        }
+
+        // Pixels per unit of distance at depth 1.
+        private float Focal
+        {
+            get { return Screen.height * 0.5f / (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0); }
+        }
+
+        // x, y in pixels from the bottom-left corner, z the depth along the view axis.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Transform t = transform;
+            Vector3 d = position - t.position;
+            float z = Vector3.Dot(d, t.forward);
+            float x = Vector3.Dot(d, t.right), y = Vector3.Dot(d, t.up);
+            if (orthographic)
+            {
+                float unit = Screen.height * 0.5f / orthographicSize;
+                return new Vector3(Screen.width * 0.5f + x * unit, Screen.height * 0.5f + y * unit, z);
+            }
+            if (Math.Abs(z) < 1e-6f)
+            {
+                return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, z);
+            }
+            float f = Focal / z;
+            return new Vector3(Screen.width * 0.5f + x * f, Screen.height * 0.5f + y * f, z);
+        }
+
+        // The inverse of WorldToScreenPoint: z is the depth along the view axis.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Transform t = transform;
+            float unit = orthographic ? orthographicSize / (Screen.height * 0.5f) : position.z / Focal;
+            float x = (position.x - Screen.width * 0.5f) * unit, y = (position.y - Screen.height * 0.5f) * unit;
+            return t.position + t.forward * position.z + t.right * x + t.up * y;
+        }
+
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Transform t = transform;
+            if (orthographic)
+            {
+                return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), t.forward);
+            }
+            float f = Focal;
+            Vector3 dir = t.forward + t.right * ((position.x - Screen.width * 0.5f) / f) + t.up * ((position.y - Screen.height * 0.5f) / f);
+            return new Ray(t.position, dir);
+        }
+    }
+
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay = 0,
+        ScreenSpaceCamera = 1,
+        WorldSpace = 2,
+    }
+
+    public sealed class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+
+        public RenderMode renderMode;
+
+        public int sortingOrder;
+
+        public float planeDistance = 100f;
+    }
+
+    public class Texture : Object
+    {
+        internal int m_Width;
+
+        internal int m_Height;
+
+        public int width
+        {
+            get { return m_Width; }
+        }
+
+        public int height
+        {
+            get { return m_Height; }
+        }
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        public Texture2D()
+        {
+        }
+
+        public Texture2D(int width, int height)
+        {
+            m_Width = width;
+            m_Height = height;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        private Texture2D m_Texture;
+
+        private Rect m_Rect;
+
+        private Vector2 m_Pivot;
+
+        private float m_PixelsPerUnit = 100f;
+
+        public Texture2D texture
+        {
+            get { return m_Texture; }
+        }
+
+        public Rect rect
+        {
+            get { return m_Rect; }
+        }
+
+        public Rect textureRect
+        {
+            get { return m_Rect; }
+        }
+
+        // In pixels, as Unity gives it.
+        public Vector2 pivot
+        {
+            get { return m_Pivot; }
+        }
+
+        public float pixelsPerUnit
+        {
+            get { return m_PixelsPerUnit; }
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return Create(texture, rect, pivot, 100f);
+        }
+
+        // No texture gives no sprite. A rect outside a texture of known size is refused; a blank
+        // placeholder texture has no size and takes any rect.
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            if (texture == null)
+            {
+                return null;
+            }
+            bool sized = texture.width > 0 && texture.height > 0;
+            if (sized && (rect.x < 0f || rect.y < 0f || rect.xMax > texture.width || rect.yMax > texture.height))
+            {
+                throw new ArgumentException("Could not create sprite (" + rect.x + ", " + rect.y + ", " + rect.width + ", " + rect.height + ") from a " + texture.width + "x" + texture.height + " texture.");
+            }
+            Sprite s = new Sprite();
+            s.name = texture.name;
+            s.m_Texture = texture;
+            s.m_Rect = rect;
+            s.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
+            s.m_PixelsPerUnit = pixelsPerUnit;
+            return s;
+        }
+    }
+
+    // Texture offsets and scales are kept by property name; "_MainTex" is mainTexture's.
+    public class Material : Object
+    {
+        private const string MainTex = "_MainTex";
+
+        private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+
+        private readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
+
+        private readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
+
+        public Color color = Color.white;
+
+        public Material()
+        {
+        }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            color = source.color;
+            foreach (KeyValuePair<string, Texture> p in source.m_Textures) m_Textures[p.Key] = p.Value;
+            foreach (KeyValuePair<string, Vector2> p in source.m_Offsets) m_Offsets[p.Key] = p.Value;
+            foreach (KeyValuePair<string, Vector2> p in source.m_Scales) m_Scales[p.Key] = p.Value;
+        }
+
+        public Texture mainTexture
+        {
+            get { return GetTexture(MainTex); }
+            set { SetTexture(MainTex, value); }
+        }
+
+        public Vector2 mainTextureOffset
+        {
+            get { return GetTextureOffset(MainTex); }
+            set { SetTextureOffset(MainTex, value); }
+        }
+
+        public Vector2 mainTextureScale
+        {
+            get { return GetTextureScale(MainTex); }
+            set { SetTextureScale(MainTex, value); }
+        }
+
+        public Texture GetTexture(string name)
+        {
+            Texture t;
+            return m_Textures.TryGetValue(name, out t) ? t : null;
+        }
+
+        public void SetTexture(string name, Texture value)
+        {
+            m_Textures[name] = value;
+        }
+
+        public Vector2 GetTextureOffset(string name)
+        {
+            Vector2 v;
+            return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero;
+        }
+
+        public void SetTextureOffset(string name, Vector2 value)
+        {
+            m_Offsets[name] = value;
+        }
+
+        public Vector2 GetTextureScale(string name)
+        {
+            Vector2 v;
+            return m_Scales.TryGetValue(name, out v) ? v : Vector2.one;
+        }
+
+        public void SetTextureScale(string name, Vector2 value)
+        {
+            m_Scales[name] = value;
+        }
+    }
+
+    // One material (made blank on first use when none was given); `materials` holds more.
+    public class Renderer : Component
+    {
+        private bool m_Enabled = true;
+
+        private Material m_Material;
+
+        private Material[] m_Materials;
+
+        public int sortingOrder;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+
+        public bool isVisible
+        {
+            get { return false; }
+        }
+
+        public Material material
+        {
+            get
+            {
+                if (m_Material == null)
+                {
+                    m_Material = new Material();
+                }
+                return m_Material;
+            }
+            set
+            {
+                m_Material = value;
+                if (m_Materials != null && m_Materials.Length > 0)
+                {
+                    m_Materials[0] = value;
+                }
+            }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return material; }
+            set { material = value; }
+        }
+
+        public Material[] materials
+        {
+            get { return m_Materials != null && m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new[] { material }; }
+            set
+            {
+                m_Materials = value == null ? null : (Material[])value.Clone();
+                m_Material = m_Materials != null && m_Materials.Length > 0 ? m_Materials[0] : null;
+            }
+        }
+
+        public Material[] sharedMaterials
+        {
+            get { return materials; }
+            set { materials = value; }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh;
+    }
+
+    public sealed class LineRenderer : Renderer
+    {
+        private Vector3[] m_Positions = new Vector3[2];
+
+        public float startWidth = 1f;
+
+        public float endWidth = 1f;
+
+        public bool useWorldSpace = true;
+
+        public int positionCount
+        {
+            get { return m_Positions.Length; }
+            set { Array.Resize(ref m_Positions, Math.Max(0, value)); }
+        }
+
+        public int numPositions
+        {
+            get { return positionCount; }
+            set { positionCount = value; }
+        }
+
+        public void SetVertexCount(int count)
+        {
+            positionCount = count;
+        }
+
+        public void SetWidth(float start, float end)
+        {
+            startWidth = start;
+            endWidth = end;
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index < 0 || index >= m_Positions.Length)
+            {
+                Debug.LogError("LineRenderer.SetPosition index " + index + " out of bounds (" + m_Positions.Length + " positions)");
+                return;
+            }
+            m_Positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index)
+        {
+            return index >= 0 && index < m_Positions.Length ? m_Positions[index] : Vector3.zero;
+        }
+    }
+
+    public sealed class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+
+        public int[] triangles = new int[0];
+    }
+
+    public sealed class MeshFilter : Component
+    {
+        private Mesh m_Mesh;
+
+        public Mesh mesh
+        {
+            get { return m_Mesh; }
+            set { m_Mesh = value; }
+        }
+
+        public Mesh sharedMesh
+        {
+            get { return m_Mesh; }
+            set { m_Mesh = value; }
+        }
+    }
+
+    // Play/Stop/Pause only switch its state; no particle is made.
+    public sealed class ParticleSystem : Component
+    {
+        private bool m_Playing;
+
+        private bool m_Paused;
+
+        public bool isPlaying
+        {
+            get { return m_Playing && !m_Paused; }
+        }
+
+        public bool isPaused
+        {
+            get { return m_Paused; }
+        }
+
+        public bool isStopped
+        {
+            get { return !m_Playing; }
+        }
+
+        public void Play()
+        {
+            Play(true);
+        }
+
+        public void Play(bool withChildren)
+        {
+            m_Playing = true;
+            m_Paused = false;
+            if (withChildren)
+            {
+                ForChildren(p => p.Play(false));
+            }
+        }
+
+        public void Stop()
+        {
+            Stop(true);
+        }
+
+        public void Stop(bool withChildren)
+        {
+            m_Playing = false;
+            m_Paused = false;
+            if (withChildren)
+            {
+                ForChildren(p => p.Stop(false));
+            }
+        }
+
+        public void Pause()
+        {
+            if (m_Playing)
+            {
+                m_Paused = true;
+            }
+        }
+
+        public void Clear()
+        {
+        }
+
+        private void ForChildren(Action<ParticleSystem> act)
+        {
+            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
+            {
+                if (p != this)
+                {
+                    act(p);
+                }
+            }
+        }
+    }
+}
