@@ -8,7 +8,7 @@ public class GuideManager   {
 	/// <summary>
 	/// While true, InitData overwrites the save with step 42, and GuideStart skips the level check.
 	/// </summary>
-	public static bool is_guide_debug = true;
+	public static bool is_guide_debug = false;
 
     /// <summary>
     /// Static, so there is one guide at a time across scenes. GuideStart ignores new starts while

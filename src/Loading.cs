@@ -55,8 +55,8 @@ public class Loading : MonoBehaviour
 	IEnumerator loadScene()
 	{
         Text t = GameObject.Find("TextTip").GetComponent<Text>();
-        // Range on ints excludes the upper bound, so with n tips the index runs 0..n-2.
-        int num = UnityEngine.Random.Range(0, tips.Instance().num() - 1);
+        // Range on ints excludes the upper bound, so with n tips the index runs 0..n-1.
+        int num = UnityEngine.Random.Range(0, tips.Instance().num());
         t.text = tips.Instance().get(num, "tips_word");
 
         // The coroutine sets async; Update reads it every frame after Start.

@@ -36,7 +36,7 @@ public class SaveManager
     private int[] m_levelStatus;
     private int[] m_levelStar; 
     private int[] m_itemNum;
-    private int[] m_guide;
+    private int[] m_guide = new int[0];
 
     private SaveManager()
     {
@@ -900,7 +900,7 @@ public class SaveManager
     {
         if (m_guide.Length == 0)
         {
-            m_guide = loadLevelStatus();
+            loadGuide(type);
         }
         m_guide[(int)type - 1] = (int)guideStep;
         SaveUtilty.SetIntArray("guideData", m_guide);

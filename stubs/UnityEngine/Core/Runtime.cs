@@ -456,7 +456,8 @@ namespace UnityEngine
 
     // The game's Resources folder is `Resources/` beside the build output. A data file loads as a
     // TextAsset; a blank placeholder file names an asset's kind by its extension (`.controller`: an
-    // animator controller; `.asset`: the ScriptableObject type written on its first line); art that
+    // animator controller; `.asset`: the ScriptableObject type written on its first line; `.prefab`:
+    // a prefab whose lines give a child path, `.` for the root, and the scripts it carries); art that
     // isn't there loads as a blank placeholder of the requested type (an empty GameObject by default).
     public sealed class Resources
     {
@@ -519,6 +520,14 @@ namespace UnityEngine
                 {
                     asset = new RuntimeAnimatorController();
                 }
+                else if (ext == ".prefab")
+                {
+                    asset = Prefab(file, File.ReadAllLines(candidate));
+                    if (typeof(Component).IsAssignableFrom(type))
+                    {
+                        asset = ((GameObject)asset).GetComponent(type) ?? ((GameObject)asset).AddComponent(type);
+                    }
+                }
                 else if (ext == ".asset")
                 {
                     Type t = FindType(File.ReadAllText(candidate).Trim());
@@ -533,11 +542,51 @@ namespace UnityEngine
             return null;
         }
 
-        private static Type FindType(string fullName)
+        private static GameObject Prefab(string name, string[] lines)
+        {
+            GameObject root = GameObject.CreateAsset(name);
+            foreach (string line in lines)
+            {
+                string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 0)
+                {
+                    continue;
+                }
+                Transform t = root.transform;
+                foreach (string step in parts[0].Split('/'))
+                {
+                    if (step == "." || step == "")
+                    {
+                        continue;
+                    }
+                    Transform child = t.Find(step);
+                    if (child == null)
+                    {
+                        GameObject go = GameObject.CreateAsset(step);
+                        go.transform.SetParentInternal(t, false);
+                        child = go.transform;
+                    }
+                    t = child;
+                }
+                for (int i = 1; i < parts.Length; i++)
+                {
+                    Type ct = FindType(parts[i]);
+                    if (ct == null)
+                    {
+                        throw new TypeLoadException("Prefab " + name + ": no script " + parts[i]);
+                    }
+                    t.gameObject.AddComponent(ct);
+                }
+            }
+            return root;
+        }
+
+        // A type by its full name, or by its bare name in the game or in UnityEngine.
+        private static Type FindType(string name)
         {
             foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type t = a.GetType(fullName);
+                Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name) ?? a.GetType("UnityEngine.UI." + name);
                 if (t != null)
                 {
                     return t;
