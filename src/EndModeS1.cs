@@ -24,7 +24,7 @@ public class EndModeS1 : MonoBehaviour
         }
     }
 
-    public void SetModel(EnemyModel enemyModel)
+    public bool SetModel(EnemyModel enemyModel)
     {
         m_count++;
         // Success is sent once, on the call that brings the count to TotalCount; with TotalCount
@@ -33,5 +33,6 @@ public class EndModeS1 : MonoBehaviour
         {
             vp_GlobalEvent.Send(EventName.GAMESUCESS);
         }
+        return m_totalCount == m_count;
     }
 }

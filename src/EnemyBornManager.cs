@@ -152,16 +152,16 @@ public partial class EnemyBornManager : MonoBehaviour
     void Awake() 
     {
         isFade = true;
+        // Added before the UI, whose BattleUIManager sends the endless starting score.
+        if (GlobalData.CurModeType == EN_MODETYPE.E_Infinite)
+        {
+            this.gameObject.AddComponent<EndlessCalculation>();
+        }
         var ui = Instantiate(Resources.Load("battleui/sceneUI")) as GameObject;
         ui.name = "sceneUI";
         m_sceneUI = ui;
 
         GameModeManager.Instance.Init();
-
-        if (GlobalData.CurModeType == EN_MODETYPE.E_Infinite)
-        {
-            this.gameObject.AddComponent<EndlessCalculation>();
-        }
 
         // Instance is set only after the UI is built and the mode initialised, so code run earlier
         // in Awake sees the previous instance.

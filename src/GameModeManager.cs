@@ -133,8 +133,10 @@ public class GameModeManager : MonoBehaviour
             // In DARK_KILL the result board needs the total number of escaping enemies in the
             // level.
             esm1.TotalCount = GetLevelTarget(EnemyModel.E_ENEMY_TYPE.ESCAPEENMEY);
-            esm1.SetModel(enemyModel);
-            GameEnd();
+            if (esm1.SetModel(enemyModel))
+            {
+                GameEnd();
+            }
         }
         else if (m_gameMode == (int)E_MODE.BOSS)
         {
@@ -186,14 +188,13 @@ public class GameModeManager : MonoBehaviour
                     }
                     else
                     {
-                        // When no body point exists, the result falls back to this manager's own
-                        // transform, not the hostage's.
-                        enemyTargetTransform = transform;
+                        // When no body point exists, the result falls back to the hostage's root.
+                        enemyTargetTransform = kidnapModel.transform;
                     }
                 }
                 else
                 {
-                    enemyTargetTransform = transform;
+                    enemyTargetTransform = kidnapModel.transform;
                 }
             }
         }

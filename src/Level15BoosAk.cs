@@ -47,10 +47,10 @@ public class Level15BoosAk : MonoBehaviour
     }
     void SendGun()
     {
-        // Resumes play before sending the guide award 2, then removes the canvas so the button
-        // can't be pressed again.
+        // Resumes play before sending the guide award 2 with an M4A1 (gun 1101, level 40), then
+        // removes the canvas so the button can't be pressed again.
         PauseGameManager.Instance().ResumeGame();
-        vp_GlobalEvent<int>.Send(EventName.SENDGUIDEAWARD, 2);
+        vp_GlobalEvent<int, int>.Send(EventName.SENDGUIDEAWARD, 2, 1101040);
         m_bu.onClick.RemoveListener(SendGun);
         Destroy(m_guid);
     }

@@ -53,14 +53,6 @@ public class SucessBoardManager2 : MonoBehaviour
         showMoney();
         showSucessBoard();
 
-        // Kill and headshot totals are added to the lifetime and daily counters before the game
-        // data is saved.
-        PlayerDataManager.GetInstance().P_gameData.m_KillNum += GameStatistics.GetKillEnemyCount();
-        PlayerDataManager.GetInstance().P_gameData.m_HeadShootNum += GameStatistics.GetHitHeadCount();
-
-        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_killNum, GameStatistics.GetKillEnemyCount());
-        SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_headShoot, GameStatistics.GetHitHeadCount());
-
         SaveManager.Instance.SaveGameData(PlayerDataManager.GetInstance().P_gameData);
 
         vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, true);

@@ -37,8 +37,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             {
                 var stormObj = ResoucesLoading.Instance.Instantiate("Storm");
                 var stormSkill = stormObj.GetComponent<StormSkill>();
-                // The storm spawns at HitPoint; params 2 to 6 of the current skill go in as
-                // distance, hurt, cd, last and time.
+                // The storm spawns at HitPoint; params 2 to 6 of the current skill are its range,
+                // damage, delay before the warning, damage duration and warning time.
                 stormObj.transform.position = m_enemyModel.HitPoint.transform.position;
 
                 var dis = m_enemyModel.GetSkillFloatValue(m_curSkillId.Value, "param_2");
@@ -47,7 +47,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                 var last = m_enemyModel.GetSkillFloatValue(m_curSkillId.Value, "param_5");
                 var time = m_enemyModel.GetSkillFloatValue(m_curSkillId.Value, "param_6");
 
-                stormSkill.InitSkill(dis, hurt, cd, last, time, m_enemyModel);
+                stormSkill.InitSkill(cd, time, last, dis, hurt, m_enemyModel);
 
                 return TaskStatus.Success;
             }

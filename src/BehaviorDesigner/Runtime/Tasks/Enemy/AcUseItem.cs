@@ -75,7 +75,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             {
                 // GetComponentInParent lets a child collider resolve to its owning enemy.
                 var e = cols[i].GetComponentInParent<EnemyModel>();
-                ok = AddHp(e);
+                ok = AddHp(e) || ok;
             }
 
             return ok;

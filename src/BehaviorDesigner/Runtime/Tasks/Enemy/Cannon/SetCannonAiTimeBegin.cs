@@ -30,11 +30,11 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy.Cannon
 			TaskStatus result;
 			if ((base.Owner.GetVariable("m_aiTime") as SharedFloat).Value <= 0f)
 			{
-				// A non-empty m_lowtime selects the sheet value, and that value is read by the
-				// m_uppertime name.
+				// A non-empty m_lowtime selects a random time between the sheet values read by the
+				// m_lowtime and m_uppertime names.
 				if (this.m_lowtime != null && !this.m_lowtime.Equals(""))
 				{
-					float randomValueByName = this.m_cannon.getValueByName(this.m_uppertime);
+					float randomValueByName = UnityEngine.Random.Range((float)this.m_cannon.getValueByName(this.m_lowtime), this.m_cannon.getValueByName(this.m_uppertime));
 					base.Owner.SetVariableValue("m_aiTime", Time.time + randomValueByName);
 				}
 				else

@@ -124,7 +124,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy.escape
 						base.Owner.SetVariableValue("NextPointDir", this.m_PointDir.Value * -1);
 					}
 				}
-				else if (num - 1 > 0)
+				else if (num - 1 >= 0)
 				{
 					num--;
 				}
