@@ -44,6 +44,7 @@ public class CoreTests : GameTest
     [Fact]
     public void PlayerDataComesBackFromTheSave()
     {
+        WeaponDataManager.instance.weaponDataInitLocal();
         PlayerDataManager player = PlayerDataManager.GetInstance();
         player.initDefaultData();
         player.Init();
