@@ -68,6 +68,7 @@ public class ActionManager : MonoBehaviour {
         m_actSwap = new ActionSwap(m_animator);
         m_actVictory = new ActionVictory(m_animator);
         m_actUpIdle = new ActionUpIdle(m_animator);
+        m_actUpEmpty = new ActionUpEmpty(m_animator);
         m_ActionCall = new ActionCall(m_animator);
         // Idle and upper-body idle get the controller before OnStart because their start path uses
         // it; the loop below sets it again for every action.
@@ -91,6 +92,7 @@ public class ActionManager : MonoBehaviour {
         m_ActionList.Add(m_actSwap);
         m_ActionList.Add(m_actVictory);
         m_ActionList.Add(m_actUpIdle);
+        m_ActionList.Add(m_actUpEmpty);
         m_ActionList.Add(m_ActionCall);
         // m_RoleID is copied into the actions here, so a role ID changed after Awake does not
         // reach them.

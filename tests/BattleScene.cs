@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+
+// A battle scene (PlayScene_<n>) as its scene file would hold it: the objects the battle scripts look
+// up by name, with the inspector values those scripts rely on. The prefabs they instantiate are
+// placeholders under Resources/ (see README); Build also gives the loaded prefab assets what a prefab
+// file holds beyond its scripts (layers, sizes, inspector fields).
+//
+//   Player (PlayerRootController, NavMeshAgent)          at the origin, facing +z
+//     CameraRoot (CameraRootController) / Main Camera (Camera, FPSCameraController, Shoot,
+//       CrossHairSight) / MuzzleFlashOwer                 the shot's origin and direction
+//     Police (RoleController, ActionManager, PlayerData, ...; role 11) with its hands, gun, hit
+//       and body points, laser and muzzle-fire owners, LastBullet (BulletEffect)
+//   barrier / cover_1..3 (SceneCover, tags 1..3)          covers at x -6, 0, 6, z 5, facing the player
+//   bornPoint / spawnPoint_1..4                           at x -6, -2, 2, 6, z 25, facing the player
+//   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1, Cam_2
+//   EnemyBornManager                                      builds battleui/sceneUI in its Awake
+public static class BattleScene
+{
+    public static readonly Vector3[] Covers = { new Vector3(-6, 0, 5), new Vector3(0, 0, 5), new Vector3(6, 0, 5) };
+    public static readonly Vector3[] Spawns = { new Vector3(-6, 0, 25), new Vector3(-2, 0, 25), new Vector3(2, 0, 25), new Vector3(6, 0, 25) };
+
+    public static RoleController Role
+    {
+        get { return GameObject.Find("Police").GetComponent<RoleController>(); }
+    }
+
+    public static Transform CameraRoot
+    {
+        get { return GameObject.Find("CameraRoot").transform; }
+    }
+
+    // Starts the game as a new player does (the title scene's TitleMain.initGameData), picks the
+    // level as the level screen does, loads its scene, builds its objects and runs the first frames
+    // (Start: NEWLEVEL, the run to the first cover begins).
+    public static RoleController Start(int level)
+    {
+        new GameObject("uief_zhujiemiantexiao");
+        GameObject title = new GameObject("TitleScene");
+        Transform panel = Child(Child(title.transform, "TitleCanvas"), "MainPanel");
+        Child(panel, "startGame").gameObject.AddComponent<Image>();
+        Child(panel, "versionsText").gameObject.AddComponent<Text>();
+        title.AddComponent<GameStart>();
+        title.AddComponent<TitleMain>();
+        Engine.Step(2);
+        SaveManager.Instance.loadLevelStatus();
+        GlobalData.SetModeType(EN_MODETYPE.E_Adventure);
+        GlobalData.levelNum = level;
+        Application.LoadLevel(GlobalData.m_nextScene);
+        Engine.Step(1);
+        Build();
+        Engine.Step(2);
+        return Role;
+    }
+
+    // The scene's objects for GlobalData.levelNum; their Awake runs here, Start on the next frame.
+    public static void Build()
+    {
+        Prefabs();
+        GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List { Value = new List<Vector3>() });
+
+        GameObject barrier = new GameObject("barrier");
+        for (int i = 0; i < Covers.Length; i++)
+        {
+            Transform cover = Place(barrier.transform, "cover_" + (i + 1), Covers[i], 180f);
+            cover.localScale = new Vector3(2, 1, 2);
+            cover.gameObject.AddComponent<SceneCover>().m_tag = i + 1;
+        }
+        GameObject bornPoint = new GameObject("bornPoint");
+        for (int i = 0; i < Spawns.Length; i++)
+        {
+            Place(bornPoint.transform, "spawnPoint_" + (i + 1), Spawns[i], 180f);
+        }
+        GameObject blindage = new GameObject("blindage");
+        for (int i = 0; i < Covers.Length; i++)
+        {
+            Place(blindage.transform, "blindage_" + (i + 1), Covers[i] + new Vector3(0, 0, 15), 180f);
+        }
+        Place(new GameObject("BattleGroundCenter").transform, "CenterPoint_1", new Vector3(0, 0, 15), 0f);
+        Place(null, "Cam_1", new Vector3(0, 3, 10), 0f);
+        Place(null, "Cam_2", new Vector3(0, 5, 20), 180f);
+
+        GameObject player = Inactive("Player", null);
+        player.AddComponent<NavMeshAgent>();
+        player.AddComponent<PlayerRootController>();
+        GameObject cameraRoot = Inactive("CameraRoot", player.transform);
+        cameraRoot.transform.localPosition = new Vector3(0, 1.6f, 0);
+        cameraRoot.AddComponent<CameraRootController>();
+        GameObject camera = Inactive("Main Camera", cameraRoot.transform);
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<FPSCameraController>();
+        Shoot shoot = camera.AddComponent<Shoot>();
+        shoot.ProjectilePrefab = (GameObject)Resources.Load("bullet/PlayerGunBullet");
+        shoot.MuzzleFlashPrefab = (GameObject)Resources.Load("effect/ef_gunfire");
+        camera.AddComponent<CrossHairSight>();
+        Inactive("MuzzleFlashOwer", camera.transform).AddComponent<MuzzleFlashOwer>();
+        Inactive("BulletCameraRoot", camera.transform);
+
+        GameObject police = Inactive("Police", player.transform);
+        police.layer = Layers.Police;
+        police.AddComponent<Animator>();
+        police.AddComponent<AudioSource>();
+        police.AddComponent<PlayerData>();
+        police.AddComponent<CoversManager>().m_RoleID = 11;
+        police.AddComponent<CannonsManager>().m_RoleID = 11;
+        police.AddComponent<RoleController>().m_RoleID = 11;
+        police.AddComponent<ActionManager>().m_RoleID = 11;
+        police.AddComponent<DamageHandler>();
+        Inactive("RightHand", police.transform).AddComponent<RightHand>();
+        Inactive("LeftHand", police.transform).AddComponent<LeftHand>();
+        GameObject gun = Inactive("PlayerGun", police.transform);
+        gun.AddComponent<MeshFilter>();
+        gun.AddComponent<MeshRenderer>();
+        gun.AddComponent<PlayerGun>();
+        Inactive("ZJ001", police.transform).AddComponent<SkinnedMeshRenderer>();
+        Collider head = Inactive("head", police.transform).AddComponent<HitPoint>().gameObject.AddComponent<BoxCollider>();
+        head.transform.localPosition = new Vector3(0, 1.7f, 0);
+        Collider body = Inactive("body", police.transform).AddComponent<BodyPoint>().gameObject.AddComponent<BoxCollider>();
+        body.transform.localPosition = new Vector3(0, 1.1f, 0);
+        head.gameObject.layer = body.gameObject.layer = Layers.Police;
+        Inactive("LaserOwer", police.transform).AddComponent<LaserOwer>();
+        GameObject fire = Inactive("MuzzleFireOwer", police.transform);
+        fire.transform.localPosition = new Vector3(0.2f, 1.4f, 0.5f);
+        fire.AddComponent<MuzzleFireOwer>();
+        GameObject lastBullet = Inactive("LastBullet", fire.transform);
+        lastBullet.AddComponent<AudioSource>();
+        Inactive("bullet", lastBullet.transform);
+        Inactive("BulletCameraRoot", lastBullet.transform);
+        player.SetActive(true);
+        lastBullet.AddComponent<BulletEffect>();
+
+        new GameObject("EnemyBornManager").AddComponent<EnemyBornManager>();
+    }
+
+    // Turns the camera root as a drag on the screen would, so the sight is on the point.
+    public static void AimAt(Vector3 point)
+    {
+        CameraRoot.rotation = Quaternion.LookRotation(point - CameraRoot.position);
+    }
+
+    // What the prefab files hold beyond their scripts.
+    private static void Prefabs()
+    {
+        for (int i = 1; i <= 5; i++)
+        {
+            Transform enemy = Resources.Load<Transform>("actor/enemy/enemy" + i);
+            Collider head = enemy.Find("model/head").GetComponent<Collider>();
+            head.transform.localPosition = new Vector3(0, 1.7f, 0);
+            ((BoxCollider)head).size = new Vector3(0.3f, 0.3f, 0.3f);
+            Collider body = enemy.Find("model/body").GetComponent<Collider>();
+            body.transform.localPosition = new Vector3(0, 1.1f, 0);
+            ((BoxCollider)body).size = new Vector3(0.6f, 0.9f, 0.4f);
+            enemy.Find("model/RightHand").localPosition = new Vector3(0.3f, 1.3f, 0.3f);
+            head.gameObject.layer = body.gameObject.layer = Layers.Enemy;
+        }
+        Transform ui = ((GameObject)Resources.Load("battleui/sceneUI")).transform;
+        Transform drops = ui.Find("Canvas/joyStickControl/DropBg");
+        drops.Find("diamond").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
+        drops.Find("equip").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
+        drops.Find("kill").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_kill;
+        drops.Find("head").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_head;
+        foreach (Image image in ui.GetComponentsInChildren<Image>(true))
+        {
+            image.sprite = Resources.Load<Sprite>("battleUI/" + image.name);
+        }
+    }
+
+    private static Transform Place(Transform parent, string name, Vector3 position, float yaw)
+    {
+        Transform t = new GameObject(name).transform;
+        t.SetParent(parent, false);
+        t.position = position;
+        t.rotation = Quaternion.Euler(0, yaw, 0);
+        return t;
+    }
+
+    private static Transform Child(Transform parent, string name)
+    {
+        Transform t = new GameObject(name).transform;
+        t.SetParent(parent, false);
+        return t;
+    }
+
+    private static GameObject Inactive(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name);
+        if (parent == null)
+        {
+            go.SetActive(false);
+        }
+        else
+        {
+            go.transform.SetParent(parent, false);
+        }
+        return go;
+    }
+}
