@@ -477,16 +477,21 @@ public partial class EnemyBornManager : MonoBehaviour
             string id2 = m_levelData.getById(id, "pm_ID");
             if (id2 != "-1")
             {
+                if (e != null)
+                {
+                    m_allenemys.Add(e.ID, e);
+                    e.BehaviorTree.EnableBehavior();
+                }
                 if (GlobalData.CurModeType == EN_MODETYPE.E_Infinite)
                 {
-                    // The civilian is taken from the pool with the row's enemy_ID, then given the
+                    // The civilian is taken from the pool with the row's pm_ID, then given the
                     // "people" prefix and ID.
-                    e = ResoucesLoading.Instance.GetAndSetEnemy(monId);
+                    e = ResoucesLoading.Instance.GetAndSetEnemy(id2);
                     SetEnemyData(id, "people", e);
                 }
                 else
                 {
-                    e = ResoucesLoading.Instance.GetAndSetEnemy(monId);
+                    e = ResoucesLoading.Instance.GetAndSetEnemy(id2);
                     SetEnemyData(id, "people", e);
                 }
             }
@@ -651,7 +656,7 @@ public partial class EnemyBornManager : MonoBehaviour
         m_waveCount[wave] = m_waveCount[wave]-1;
         int spawn_pos = m_levelData.getIntById(id, "spawn_pos");
         string[] attack_pos = m_levelData.getArrayById(id,"attack_pos");
-        float delayActive = m_levelData.getIntById(id, "spawn_delay");
+        float delayActive = m_levelData.getFloatById(id, "spawn_delay");
         //取
         EnemyModel e = GetEnemy(id);
         if (e == null)
@@ -703,7 +708,7 @@ public partial class EnemyBornManager : MonoBehaviour
         //民众出生点
         int spawn_pos = m_levelData.getIntById(id, "pm_spawn");
         int wave = m_levelData.getIntById(id, "wave");
-        float delayActive = m_levelData.getIntById(id, "pm_delay");
+        float delayActive = m_levelData.getFloatById(id, "pm_delay");
         //遮荫点
         string[] attack_pos = m_levelData.getArrayById(id, "pm_move");
 

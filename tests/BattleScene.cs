@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
+using NS_AI;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -17,6 +18,8 @@ using UnityEngine.UI;
 //   barrier / cover_1..3 (SceneCover, tags 1..3)          covers at x -6, 0, 6, z 5, facing the player
 //   bornPoint / spawnPoint_1..4                           at x -6, -2, 2, 6, z 25, facing the player
 //   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1, Cam_2
+//   ResoucesLoading (kept across scenes: its pools, the enemy trees, which get the shared variable
+//     m_aiState their assets hold)
 //   EnemyBornManager                                      builds battleui/sceneUI in its Awake
 public static class BattleScene
 {
@@ -61,6 +64,11 @@ public static class BattleScene
     {
         Prefabs();
         GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List { Value = new List<Vector3>() });
+        ResoucesLoading loading = ResoucesLoading.Instance;
+        foreach (int type in System.Enum.GetValues(typeof(EnemyModel.E_ENEMY_TYPE)))
+        {
+            AIBehaviorTreeCache.Instance.Get(type).SetVariable("m_aiState", new SharedInt());
+        }
 
         GameObject barrier = new GameObject("barrier");
         for (int i = 0; i < Covers.Length; i++)

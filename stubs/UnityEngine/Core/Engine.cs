@@ -558,14 +558,18 @@ namespace UnityEngine
 
         // ---- Reset ----
 
-        // Empties the scene (DontDestroyOnLoad objects too), the timers and the time: a fresh start.
+        // Empties the scene (DontDestroyOnLoad objects too, and those an OnDestroy makes on the way),
+        // the timers and the time: a fresh start.
         public static void Reset()
         {
-            foreach (GameObject go in SceneObjects())
+            for (int pass = 0; pass < 3; pass++)
             {
-                if (go.transform.m_parent == null)
+                foreach (GameObject go in SceneObjects())
                 {
-                    DestroyNow(go);
+                    if (go.transform.m_parent == null)
+                    {
+                        DestroyNow(go);
+                    }
                 }
             }
             s_objects.Clear();
