@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+// Enemies and their trees as the enemy prefabs and the tree assets would hold them: the tree graphs are editor
+// assets, so a test builds the tree from the game's own tasks.
+public static class Ai
+{
+    // Behavior Designer's Sequence (a stock task src doesn't hold): children in order while they succeed.
+    public class Sequence : ParentTask
+    {
+        private int m_index;
+        private TaskStatus m_status;
+
+        public override void OnStart()
+        {
+            m_index = 0;
+            m_status = TaskStatus.Inactive;
+        }
+
+        public override bool CanExecute()
+        {
+            return m_index < Children.Count && m_status != TaskStatus.Failure;
+        }
+
+        public override void OnChildExecuted(TaskStatus childStatus)
+        {
+            m_index++;
+            m_status = childStatus;
+        }
+    }
+
+    // A game task by its class name (several are internal), with its inspector fields set: name, value, ...
+    public static Task T(string name, params object[] fields)
+    {
+        Type type = typeof(EnemyModel).Assembly.GetType("BehaviorDesigner.Runtime.Tasks." + name, true);
+        Task task = (Task)Activator.CreateInstance(type, true);
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            FieldInfo f = null;
+            for (Type t = type; f == null; t = t.BaseType)
+            {
+                f = t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            }
+            f.SetValue(task, fields[i + 1] is string s && f.FieldType.IsEnum ? Enum.Parse(f.FieldType, s) : fields[i + 1]);
+        }
+        return task;
+    }
+
+    public static ParentTask Tree(ParentTask parent, params Task[] children)
+    {
+        foreach (Task c in children)
+        {
+            parent.AddChild(c);
+        }
+        return parent;
+    }
+
+    public static Task Seq(params Task[] children)
+    {
+        return Tree(new Sequence(), children);
+    }
+
+    public static Task Until(Task child)
+    {
+        return Tree(new UntilSuccess(), child);
+    }
+
+    // An enemy prefab: the model with its animator, head and body points, a right hand, an agent and a tree.
+    public static EnemyModel Enemy(string name, Vector3 pos, int type = 1)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = pos;
+        GameObject model = new GameObject("model");
+        model.transform.SetParent(go.transform, false);
+        model.AddComponent<Animator>();
+        Part<HitPoint>(model.transform, "head", new Vector3(0f, 1.7f, 0f));
+        Part<BodyPoint>(model.transform, "body", new Vector3(0f, 1.1f, 0f));
+        go.AddComponent<NavMeshAgent>();
+        go.AddComponent<BehaviorTree>();
+        EnemyModel e = go.AddComponent<EnemyModel>();
+        e.enemy_type = type;
+        e.enemy_model = "1";
+        e.Enemy_speed = 4f;
+        e.WeaponData = new WeaponData();
+        e.WeaponData.LoadDataById("21001");
+        Declare(e.BehaviorTree.SetVariable);
+        if (GlobalVariables.Instance.GetVariable("m_allNextTarget") == null)
+        {
+            GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List());
+        }
+        (GlobalVariables.Instance.GetVariable("m_allNextTarget") as SharedVec3List).Value.Clear();
+        return e;
+    }
+
+    // The variables the enemy tree assets declare, with their types.
+    public static void Declare(Action<string, SharedVariable> set)
+    {
+        foreach (string n in new[] { "m_aiState", "m_lastAiState", "m_hit", "m_stand", "m_currentBulletCount", "NextPointDir", "m_guidspecial" })
+        {
+            set(n, new SharedInt());
+        }
+        foreach (string n in new[] { "m_aiTime", "m_cdTime", "m_aniTime", "m_aiRandom", "m_axeTime", "m_flyTim", "m_sheetTime", "m_TimeCount", "m_r_aim" })
+        {
+            set(n, new SharedFloat());
+        }
+        foreach (string n in new[] { "m_nextTarget", "m_lastTarget", "m_target", "m_rpg_target" })
+        {
+            set(n, new SharedVector3());
+        }
+        set("m_allTarget", new SharedVec3List());
+        set("m_allBlindageTarget", new SharedVec3List());
+        set("m_allTargetDic", new SharedDicVec3());
+        set("m_skillCdTime", new SharedFloatDic());
+        set("m_lskillIds", new SharedListStr());
+        set("m_curSkillId", new SharedString());
+        set("m_aimTarget", new SharedTransform());
+        set("SurrenderGo", new SharedGameObject());
+        set("KidnapGO", new SharedGameObject());
+    }
+
+    // The tree assets (Resources/<name>.asset) with the variables they declare; the tree cache clones them.
+    public static void Assets()
+    {
+        foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"), "*.asset"))
+        {
+            Declare(((ExternalBehaviorTree)Resources.Load(System.IO.Path.GetFileNameWithoutExtension(f))).SetVariable);
+        }
+    }
+
+    public static T Part<T>(Transform parent, string name, Vector3 localPos) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = localPos;
+        go.AddComponent<BoxCollider>();
+        return go.AddComponent<T>();
+    }
+
+    public static void Run(EnemyModel e, Task root)
+    {
+        e.BehaviorTree.RootTask = root;
+        e.BehaviorTree.EnableBehavior();
+    }
+
+    public static object Var(EnemyModel e, string name)
+    {
+        return e.BehaviorTree.GetVariable(name).GetValue();
+    }
+
+    // The battle's spawn manager as far as the tasks reach it (its cover and spawn roots), without a level.
+    public static EnemyBornManager Born()
+    {
+        GameObject go = new GameObject("EnemyBornManager");
+        go.SetActive(false);
+        EnemyBornManager m = go.AddComponent<EnemyBornManager>();
+        typeof(EnemyBornManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, m);
+        return m;
+    }
+
+    public static Transform Cover(string name, Vector3 pos)
+    {
+        GameObject root = GameObject.Find("blindage") ?? new GameObject("blindage");
+        GameObject c = new GameObject(name);
+        c.transform.SetParent(root.transform, false);
+        c.transform.position = pos;
+        return c.transform;
+    }
+}
+
+public class AiTests : GameTest
+{
+    // J11: a normal enemy waits to be loaded, takes a free point behind its cover, runs there, then waits its gap.
+    [Fact]
+    public void NormalEnemyTakesAFreeCoverPointRunsThereAndWaitsItsGap()
+    {
+        Ai.Born();
+        Ai.Cover("blindage_1", new Vector3(0f, 0f, 10f));
+        EnemyModel a = Ai.Enemy("a", new Vector3(0f, 0f, 30f));
+        EnemyModel b = Ai.Enemy("b", new Vector3(5f, 0f, 30f));
+        foreach (EnemyModel e in new[] { a, b })
+        {
+            e.attack_pos = new[] { "1" };
+            e.gap_lowerlimit = 2f;
+            e.gap_upperlimit = 2f;
+            Ai.Run(e, Ai.Seq(Ai.T("Enemy.SetAiAllTarget"), Ai.T("Enemy.AcMove"), Ai.Until(Ai.T("Enemy.IsAiArrived")),
+                Ai.T("Enemy.SetCdTimeBegin"), Ai.Until(Ai.T("Enemy.IsCdTimeOver")), Ai.T("Enemy.SetAiState", "m_status", 5),
+                Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 6))));
+        }
+        Engine.Step(3);
+        Assert.Equal(new Vector3(0f, 0f, 30f), a.transform.position);
+
+        a.Loaded = b.Loaded = true;
+        Engine.Step(2);
+        Vector3 pa = (Vector3)Ai.Var(a, "m_nextTarget");
+        Vector3 pb = (Vector3)Ai.Var(b, "m_nextTarget");
+        Assert.NotEqual(pa, pb);
+        Assert.Equal(8.5f, pa.z, 3);
+        Assert.Equal(30, (int)Ai.Var(a, "m_currentBulletCount"));
+
+        Engine.Run(6f);
+        Assert.True(Vector3.Distance(pa, a.transform.position) < 0.5f);
+        float cd = (float)Ai.Var(a, "m_cdTime");
+        Assert.InRange(cd - Time.time, 0f, 2f);
+        Assert.Equal(0, (int)Ai.Var(a, "m_aiState"));
+        Engine.Run(2f);
+        Assert.Equal(5, (int)Ai.Var(a, "m_aiState"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // An escaping enemy walking its points up and down turns at both ends, the first point included.
+    [Fact]
+    public void UpAndDownWalkReachesTheFirstPointBeforeTurning()
+    {
+        EnemyModel e = Ai.Enemy("runner", Vector3.zero, 9);
+        Vector3[] points = { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 5f), new Vector3(0f, 0f, 10f) };
+        ((SharedVec3List)e.BehaviorTree.GetVariable("m_allTarget")).Value.AddRange(points);
+        e.BehaviorTree.SetVariableValue("m_nextTarget", points[2]);
+        e.BehaviorTree.SetVariableValue("NextPointDir", -1);
+        Ai.Run(e, Ai.T("Enemy.escape.SetNextPointByType", "m_nextPointType", "T_OrderUpAndDowm"));
+
+        List<Vector3> walked = new List<Vector3>();
+        for (int i = 0; i < 4; i++)
+        {
+            Engine.Step(1);
+            walked.Add(e.NextTarget);
+        }
+        Assert.Equal(new[] { points[1], points[0], points[2], points[0] }, walked);
+    }
+}
