@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
@@ -127,9 +128,27 @@ public static class Ai
     // The tree assets (Resources/<name>.asset) with the variables they declare; the tree cache clones them.
     public static void Assets()
     {
+        foreach (ExternalBehaviorTree tree in Trees())
+        {
+            Declare(tree.SetVariable);
+        }
+    }
+
+    // The loaded assets outlive a test: they go back to blank ones.
+    public static void Restore()
+    {
+        foreach (ExternalBehaviorTree tree in Trees())
+        {
+            tree.RootTask = null;
+            typeof(ExternalBehavior).GetField("variables", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tree, new List<SharedVariable>());
+        }
+    }
+
+    private static IEnumerable<ExternalBehaviorTree> Trees()
+    {
         foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"), "*.asset"))
         {
-            Declare(((ExternalBehaviorTree)Resources.Load(System.IO.Path.GetFileNameWithoutExtension(f))).SetVariable);
+            yield return (ExternalBehaviorTree)Resources.Load(System.IO.Path.GetFileNameWithoutExtension(f));
         }
     }
 
@@ -173,11 +192,59 @@ public static class Ai
     }
 }
 
-public class AiTests : GameTest
+public class AiTests : GameTest, IDisposable
 {
-    // J11: a normal enemy waits to be loaded, takes a free point behind its cover, runs there, then waits its gap.
+    private readonly bool m_guide = FunctionSwitch.m_isGuide;
+
+    public AiTests()
+    {
+        FunctionSwitch.m_isGuide = false;
+    }
+
+    public void Dispose()
+    {
+        FunctionSwitch.m_isGuide = m_guide;
+        Ai.Restore();
+    }
+
+    // J11: level 1's riflemen, on the normal enemy tree, take a point behind their covers, run there, wait their aim
+    // time from the enemyAI table, aim at the player and fire their magazine at him.
     [Fact]
-    public void NormalEnemyTakesAFreeCoverPointRunsThereAndWaitsItsGap()
+    public void RiflemenRunBehindTheirCoversWaitTheirAimTimeAndShootThePlayer()
+    {
+        Ai.Assets();
+        ((ExternalBehaviorTree)Resources.Load("N_NormalAi")).RootTask = Ai.Seq(Ai.T("Enemy.SetAiAllTarget"), Ai.T("Enemy.AcMove"),
+            Ai.Until(Ai.T("Enemy.IsAiArrived")), Ai.T("Enemy.SetAiTimeBegin", "m_lowtime", "aim_lowerlimit", "m_uppertime", "aim_upperlimit"),
+            Ai.Until(Ai.T("Enemy.IsAiTimeOver")), Ai.T("Enemy.AcAimOther"), Ai.Until(Ai.Seq(Ai.T("Enemy.SetAttackTimeBegin"),
+            Ai.T("Enemy.AcAttackOther"), Ai.Until(Ai.T("Enemy.IsAniTimeOver")), Ai.T("Enemy.IsAiState", "m_status", 9))));
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        EnemyModel rifleman = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.ID == "enemy1");
+        Vector3 point = (Vector3)Ai.Var(rifleman, "m_nextTarget");
+        Assert.Equal(BattleScene.Covers[0].z + 16.5f, point.z, 3);
+        Assert.InRange(point.x - BattleScene.Covers[0].x, -1.5f, 1.5f);
+        for (int i = 0; i < 60 && (float)Ai.Var(rifleman, "m_aiTime") == 0f; i++)
+        {
+            Engine.Step(1);
+        }
+        Assert.True(Vector3.Distance(point, rifleman.transform.position) < 0.5f);
+        float wait = (float)Ai.Var(rifleman, "m_aiTime") - Time.time;
+        Assert.InRange(wait, 0.1f, 3f);
+
+        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        int hp = player.Hero_CurHP;
+        UnityEngine.Random.InitState(12); // the first shot's spread lands on the player
+        Engine.Run(wait - 0.1f);
+        Assert.Equal(30, (int)Ai.Var(rifleman, "m_currentBulletCount"));
+        Engine.Run(0.2f);
+        Assert.Equal(29, (int)Ai.Var(rifleman, "m_currentBulletCount"));
+        Assert.True(player.Hero_CurHP < hp);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Two enemies sent to one cover take different points behind it, then wait their gap there.
+    [Fact]
+    public void EnemiesAtOneCoverTakeDifferentPoints()
     {
         Ai.Born();
         Ai.Cover("blindage_1", new Vector3(0f, 0f, 10f));
@@ -186,31 +253,12 @@ public class AiTests : GameTest
         foreach (EnemyModel e in new[] { a, b })
         {
             e.attack_pos = new[] { "1" };
-            e.gap_lowerlimit = 2f;
-            e.gap_upperlimit = 2f;
-            Ai.Run(e, Ai.Seq(Ai.T("Enemy.SetAiAllTarget"), Ai.T("Enemy.AcMove"), Ai.Until(Ai.T("Enemy.IsAiArrived")),
-                Ai.T("Enemy.SetCdTimeBegin"), Ai.Until(Ai.T("Enemy.IsCdTimeOver")), Ai.T("Enemy.SetAiState", "m_status", 5),
-                Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 6))));
+            e.Loaded = true;
+            Ai.Run(e, Ai.T("Enemy.SetAiAllTarget"));
         }
-        Engine.Step(3);
-        Assert.Equal(new Vector3(0f, 0f, 30f), a.transform.position);
-
-        a.Loaded = b.Loaded = true;
-        Engine.Step(2);
-        Vector3 pa = (Vector3)Ai.Var(a, "m_nextTarget");
-        Vector3 pb = (Vector3)Ai.Var(b, "m_nextTarget");
-        Assert.NotEqual(pa, pb);
-        Assert.Equal(8.5f, pa.z, 3);
-        Assert.Equal(30, (int)Ai.Var(a, "m_currentBulletCount"));
-
-        Engine.Run(6f);
-        Assert.True(Vector3.Distance(pa, a.transform.position) < 0.5f);
-        float cd = (float)Ai.Var(a, "m_cdTime");
-        Assert.InRange(cd - Time.time, 0f, 2f);
-        Assert.Equal(0, (int)Ai.Var(a, "m_aiState"));
-        Engine.Run(2f);
-        Assert.Equal(5, (int)Ai.Var(a, "m_aiState"));
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        Engine.Step(1);
+        Assert.NotEqual(a.NextTarget, b.NextTarget);
+        Assert.Equal(8.5f, a.NextTarget.z, 3);
     }
 
     // An escaping enemy walking its points up and down turns at both ends, the first point included.

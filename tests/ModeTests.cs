@@ -17,6 +17,7 @@ public class ModeTests : GameTest, IDisposable
     public void Dispose()
     {
         FunctionSwitch.m_isGuide = m_guide;
+        Ai.Restore();
     }
 
     private static EnemyModel[] Enemies()

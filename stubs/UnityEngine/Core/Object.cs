@@ -403,11 +403,14 @@ namespace UnityEngine
             if (t.IsSerializable && !(value is IDictionary) && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 object copy = Activator.CreateInstance(t);
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                for (Type ft = t; ft != null; ft = ft.BaseType)
                 {
-                    if (!f.IsInitOnly)
+                    foreach (FieldInfo f in ft.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        f.SetValue(copy, CloneValue(f.GetValue(value), map, depth + 1));
+                        if (!f.IsInitOnly)
+                        {
+                            f.SetValue(copy, CloneValue(f.GetValue(value), map, depth + 1));
+                        }
                     }
                 }
                 return copy;
