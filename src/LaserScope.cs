@@ -37,7 +37,7 @@ public class LaserScope : MonoBehaviour
 
     void Start()
     {
-        ChoseNewAnimationTargetCoroutine();
+        StartCoroutine(ChoseNewAnimationTargetCoroutine());
         // How long each type 1 flash lasts, fixed once for each instance.
         m_enableTimeC = UnityEngine.Random.Range(0.2f, 0.4f);
     }

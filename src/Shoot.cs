@@ -96,9 +96,9 @@ public class Shoot : MonoBehaviour
         {
             case 1:
                 {
-                    // The flash name is always prefixed with transform.name, so it only equals
-                    // "fireEffect" when that name is empty; otherwise this branch always rebuilds.
-                    if (m_MuzzleFlash == null || !m_MuzzleFlash.name.Equals("fireEffect"))
+                    // The default flash, named transform.name + "fireEffect", is kept; any other
+                    // flash is rebuilt with the white lines.
+                    if (m_MuzzleFlash == null || !m_MuzzleFlash.name.EndsWith("fireEffect"))
                     {
                         m_MuzzleFlash = (GameObject)Object.Instantiate(MuzzleFlashPrefab, fire.position, fire.rotation);
                         m_MuzzleFlash.name = transform.name + "fireEffect";

@@ -5,17 +5,25 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
-using Act = GameDefine.ActionEvent;
+using Ev = GameDefine.ActionEvent;
 
 // The battle jobs, driven as the battle scene's buttons, animation events and engine drive them
 // (tests/BattleScene.cs builds the scene's objects).
-public class BattleTests : GameTest
+// The tutorial (BUILD_CONFIG isGuide) is off: a player past it, with every battle control unlocked.
+public class BattleTests : GameTest, IDisposable
 {
     private readonly ITestOutputHelper m_out;
+    private readonly bool m_guide = FunctionSwitch.m_isGuide;
 
     public BattleTests(ITestOutputHelper output)
     {
         m_out = output;
+        FunctionSwitch.m_isGuide = false;
+    }
+
+    public void Dispose()
+    {
+        FunctionSwitch.m_isGuide = m_guide;
     }
 
     private void Dump()
@@ -39,7 +47,7 @@ public class BattleTests : GameTest
         return GameObject.Find("sceneUI").transform.Find("Canvas/joyStickControl/" + path).GetComponent<T>();
     }
 
-    private static void Act(Act e)
+    private static void Act(Ev e)
     {
         vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.ACTIONEVENT, e, 11);
         Engine.Step(1);
@@ -124,5 +132,122 @@ public class BattleTests : GameTest
         Assert.Equal(new[] { "enemy1", "enemy2", "people1" }, out_.Select(e => e.ID));
         Assert.Equal(8, out_[2].enemy_type);
         Assert.Equal(BattleScene.Spawns[3], out_[2].transform.position);
+    }
+
+    [Fact]
+    public void DirectionButtonsRunThePlayerFromCoverToCoverUpToTheLast()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        Transform player = GameObject.Find("Player").transform;
+        RightDirectionButtonPress right = Ui<RightDirectionButtonPress>("rightDirection");
+        for (int i = 1; i < 3; i++)
+        {
+            right.OnPointerDown(new PointerEventData(null));
+            Engine.Run(0.5f);
+            Assert.Equal((int)GameDefine.RoleActionType.E_Run, RoleAnimator.GetInteger("State"));
+            Engine.Run(3f);
+            Assert.Equal(BattleScene.Covers[i].x, player.position.x, 1);
+            Assert.Equal(31, RoleAnimator.GetInteger("State"));
+        }
+        Assert.False(right.GetComponent<Button>().enabled);
+        right.OnPointerDown(new PointerEventData(null));
+        Engine.Run(3f);
+        Assert.Equal(BattleScene.Covers[2].x, player.position.x, 1);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    private static void UpAct(Ev e)
+    {
+        vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.UPACTIONEVENT, e, 11);
+        Engine.Step(1);
+    }
+
+    [Fact]
+    public void ActionRulesMoveTheRoleBetweenCrouchFireReloadAndDeath()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        Animator animator = RoleAnimator;
+        Assert.Equal(32, animator.GetInteger("State"));
+        Act(Ev.Event_Idle);
+        Assert.Equal(0, animator.GetInteger("State"));
+        Act(Ev.Event_Fire);
+        Assert.Equal(2, animator.GetInteger("State"));
+        Act(Ev.Event_Crouch);
+        Assert.Equal(32, animator.GetInteger("State"));
+
+        UpAct(Ev.Event_Reload);
+        Assert.Equal(41, animator.GetInteger("UpState"));
+        Engine.Run(2.5f);
+        Assert.Equal(-10, animator.GetInteger("UpState"));
+
+        Act(Ev.Event_Dead);
+        Assert.Equal(10, animator.GetInteger("State"));
+        Assert.Equal(-11, animator.GetInteger("UpState"));
+        UpAct(Ev.Event_Reload);
+        Act(Ev.Event_Fire);
+        Assert.Equal(10, animator.GetInteger("State"));
+        Assert.Equal(-11, animator.GetInteger("UpState"));
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    private static void Tap<T>(string path) where T : Component, IPointerDownHandler, IPointerUpHandler
+    {
+        T button = Ui<T>(path);
+        button.OnPointerDown(new PointerEventData(null));
+        Engine.Step(2);
+        button.OnPointerUp(new PointerEventData(null));
+        Engine.Step(2);
+    }
+
+    [Fact]
+    public void FireButtonSpendsTheMagazineThenReloadsItAfterTheReloadTime()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        AddBulletButtonPress clip = Ui<AddBulletButtonPress>("addBulletButton");
+        Text shown = Ui<Text>("wp_change/reloadbulletNum");
+        Assert.Equal("30/30", shown.text);
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(30, (int)clip.getCurrentBullet());
+        Assert.Equal(0, RoleAnimator.GetInteger("State"));
+        for (int i = 1; i <= 30; i++)
+        {
+            Tap<FireButtonPress>("fireButton");
+        }
+        Assert.Equal(0, (int)clip.getCurrentBullet());
+        Assert.True(clip.getAddBulletStatus());
+        Assert.Equal(41, RoleAnimator.GetInteger("UpState"));
+        Engine.Run(1.5f);
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(0, (int)clip.getCurrentBullet());
+        Engine.Run(0.6f);
+        Assert.Equal(30, (int)clip.getCurrentBullet());
+        Assert.Equal("30/30", shown.text);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AShotAtAnEnemysBodyHitsItForTheGunsPowerLessItsArmour()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        EnemyModel target = Enemies()[1];
+        BattleScene.AimAt(target.GetComponentInChildren<BodyPoint>().transform.position);
+        Tap<FireButtonPress>("fireButton");
+        Tap<FireButtonPress>("fireButton");
+        float damage = 100 - target.Enemy_CurrentHp;
+        Assert.InRange(damage, 30 - 5, (30 - 5) * 1.5f + 2);
+        Assert.Equal(((int)damage).ToString(), GameObject.Find("EnemyBlood001").transform.Find("Blood").GetComponent<Text>().text);
+        Assert.Equal(100, Enemies()[0].Enemy_CurrentHp);
+        Transform fire = BattleScene.Role.GetComponentInChildren<MuzzleFireOwer>().transform;
+        Assert.Single(fire.GetComponentsInChildren<PlayerLaser>(true));
+        Assert.NotEqual(0.002f, BattleScene.Role.GetComponentInChildren<LaserScope>().minWidth);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 }
