@@ -169,8 +169,10 @@ public static class BattleScene
         Transform drops = ui.Find("Canvas/joyStickControl/DropBg");
         drops.Find("diamond").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         drops.Find("equip").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
-        drops.Find("kill").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_kill;
-        drops.Find("head").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_head;
+        Transform board = ui.Find("Canvas/resultSucess/resultSucessImage");
+        board.gameObject.SetActive(false);
+        board.Find("exitButtonFirst").GetComponent<Button>().interactable = false;
+        board.Find("nextLevel").GetComponent<Button>().interactable = false;
         foreach (Image image in ui.GetComponentsInChildren<Image>(true))
         {
             image.sprite = Resources.Load<Sprite>("battleUI/" + image.name);

@@ -19,6 +19,9 @@ public class BattleTests : GameTest, IDisposable
     {
         m_out = output;
         FunctionSwitch.m_isGuide = false;
+        GameStatistics.ResetData();
+        SetStatic(typeof(PauseGameManager), "m_Instance", null);
+        SetStatic(typeof(PopUiManager), "m_popUiManager", null);
     }
 
     public void Dispose()
@@ -247,6 +250,92 @@ public class BattleTests : GameTest, IDisposable
         Transform fire = BattleScene.Role.GetComponentInChildren<MuzzleFireOwer>().transform;
         Assert.Single(fire.GetComponentsInChildren<PlayerLaser>(true));
         Assert.NotEqual(0.002f, BattleScene.Role.GetComponentInChildren<LaserScope>().minWidth);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Kills the level's enemies wave by wave as the player's explosions would.
+    private static void ClearLevel()
+    {
+        Engine.Run(3f);
+        for (EnemyModel[] live = Enemies(); live.Length > 0; live = Enemies())
+        {
+            foreach (EnemyModel e in live)
+            {
+                Blast(e, 5000);
+            }
+            Engine.Run(2f);
+        }
+    }
+
+    [Fact]
+    public void VictoryShowsTheBoardWithItsStarsThenGrantsTheRewardsAndOpensTheNextLevel()
+    {
+        BattleScene.Start(1);
+        int gold = PlayerDataManager.GetInstance().GoldMoney;
+        ClearLevel();
+        Assert.Equal(1000, RoleAnimator.GetInteger("State"));
+        Assert.False(GameObject.Find("sceneUI").transform.Find("Canvas/joyStickControl").gameObject.activeSelf);
+        BattleScene.Role.SendMessage("AniEventSucessEnd");
+        Engine.Step(2);
+        Transform board = GameObject.Find("resultSucess").transform.Find("resultSucessImage");
+        Assert.True(board.gameObject.activeSelf);
+        Assert.Equal("120", board.Find("passImg/goldImg/coin_value").GetComponent<Text>().text);
+        Assert.Equal("3", board.Find("passImg/diamondImg/diamond_value").GetComponent<Text>().text);
+        Assert.Equal(3, SaveManager.Instance.loadLevelStarForLevel(1));
+        Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
+        Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
+        Assert.False(board.Find("nextLevel").GetComponent<Button>().interactable);
+        Engine.Run(5f);
+        Assert.True(board.Find("nextLevel").GetComponent<Button>().interactable);
+        Assert.Equal(gold + 120, (int)PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(50 + 3, (int)PlayerDataManager.GetInstance().Diamonds);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AKilledEnemyFallsDropsItsLootIsCountedAndLeavesTheField()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        EnemyModel enemy = Enemies()[0];
+        Rigidbody body = enemy.GetComponentInChildren<BodyPoint>().GetComponent<Rigidbody>();
+        Assert.True(body.isKinematic);
+        Blast(enemy, 5000);
+        Assert.False(body.isKinematic);
+        Assert.NotEqual(Vector3.zero, body.velocity);
+        Assert.Equal("1", Ui<Text>("DropBg/diamond/dropDiamondNum").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("GameData_m_KillNum"));
+        Engine.Run(4.1f);
+        Assert.Equal(Vector3.one * -255, enemy.transform.position);
+        Assert.False(enemy.Animator.gameObject.activeSelf);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void WhenTheTimeRunsOutTheFailBoardPausesTheGameAndLeadsBackToTheMenu()
+    {
+        BattleScene.Start(6);
+        Text clock = Ui<Text>("timeText");
+        Assert.Equal("3 : 00", clock.text);
+        Engine.Run(179.5f);
+        Assert.Equal("0 : 01", clock.text);
+        Engine.Run(1f);
+        Assert.Equal("0 : 00", clock.text);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
+        FailBoardManager board = GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>();
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Button weapons = board.transform.Find("gotoWeaponButton").GetComponent<Button>();
+        Assert.True(weapons.interactable);
+        weapons.onClick.Invoke();
+        Assert.True(GlobalData.m_exitToWeapon);
+        Assert.Equal(1f, Time.timeScale);
+        Engine.Step(1);
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal("MenuScene", GlobalData.m_nextScene);
         Dump();
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
