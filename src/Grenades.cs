@@ -144,9 +144,8 @@ public class Grenades : MonoBehaviour
         m_IsThrow = false;
         if (gameObject.activeSelf)
         {
-            // Starts the coroutine by name; the extra argument is passed to a method that takes
-            // none.
-            StartCoroutine("KeepOnHand", 10);
+            // Starts the coroutine by name.
+            StartCoroutine("KeepOnHand");
         }
     }
 

@@ -36,10 +36,16 @@ public static class BattleScene
         get { return GameObject.Find("CameraRoot").transform; }
     }
 
-    // Starts the game as a new player does (the title scene's TitleMain.initGameData), picks the
-    // level as the level screen does, loads its scene, builds its objects and runs the first frames
-    // (Start: NEWLEVEL, the run to the first cover begins).
+    // Starts the game as a new player does, then plays the level.
     public static RoleController Start(int level)
+    {
+        Boot();
+        return Load(level);
+    }
+
+    // The title scene: TitleMain.initGameData (a new player) and UIData, the phone's bridge kept
+    // across scenes.
+    public static void Boot()
     {
         new GameObject("uief_zhujiemiantexiao");
         GameObject title = new GameObject("TitleScene");
@@ -48,7 +54,14 @@ public static class BattleScene
         Child(panel, "versionsText").gameObject.AddComponent<Text>();
         title.AddComponent<GameStart>();
         title.AddComponent<TitleMain>();
+        new GameObject("UIData").AddComponent<UIData>();
         Engine.Step(2);
+    }
+
+    // Picks the level as the level screen does, loads its scene, builds its objects and runs the
+    // first frames (Start: NEWLEVEL, the run to the first cover begins).
+    public static RoleController Load(int level)
+    {
         SaveManager.Instance.loadLevelStatus();
         GlobalData.SetModeType(EN_MODETYPE.E_Adventure);
         GlobalData.levelNum = level;

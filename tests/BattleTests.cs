@@ -339,4 +339,136 @@ public class BattleTests : GameTest, IDisposable
         Dump();
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
+
+    // An enemy grenade's blast on the player's body, as Explosion sends it.
+    private static void BlastPlayer(float damage)
+    {
+        EnemyModel enemy = Enemies()[0];
+        DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyExplosion, enemy.transform, damage);
+        d.Hit = new Hit { hit = BattleScene.Role.GetComponentInChildren<BodyPoint>().GetComponent<Collider>() };
+        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
+    }
+
+    private static ReBornManager Die()
+    {
+        BlastPlayer(5000);
+        Engine.Step(2);
+        Assert.Equal(10, RoleAnimator.GetInteger("State"));
+        Assert.Equal("0/0", Ui<Text>("hpProgress/hpProgressText").text);
+        BattleScene.Role.SendMessage("AniEventDieEnd");
+        Engine.Step(1);
+        Assert.Equal(0f, Time.timeScale);
+        return UnityEngine.Object.FindObjectOfType<ReBornManager>();
+    }
+
+    [Fact]
+    public void APaidRevivalBringsTheDeadPlayerBackAtFullHealthAndBrieflyUnhurt()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        ReBornManager reborn = Die();
+        reborn.ClickButton(33);
+        Engine.Step(2);
+        Assert.NotNull(reborn);
+        UIData._Instance.buysuccess("fhb");
+        Engine.Step(3);
+        Assert.True(reborn == null);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Assert.Equal(32, RoleAnimator.GetInteger("State"));
+        BlastPlayer(100);
+        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Engine.Run(3f);
+        BlastPlayer(100);
+        Assert.Equal("900/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void WithoutARevivalTheCountdownCountsAFailAndLeavesForTheMenu()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        ReBornManager reborn = Die();
+        Engine.Run(8.5f);
+        Assert.Equal("0 0 : 0 1 Auto Off", reborn.transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>().text);
+        Engine.Run(1f);
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("MenuScene", GlobalData.m_nextScene);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Items as the pre-battle shop or a drop adds them.
+    private static void Give(int item, int count)
+    {
+        GameDefine.ObjectInfo info = default(GameDefine.ObjectInfo);
+        info.objectType = GameDefine.EN_ObjectType.ObjectItem;
+        info.objectId = item;
+        info.objectNum = count;
+        AddObjectManager.Instance.AddObjectByObjectInfo(info);
+    }
+
+    [Fact]
+    public void AGrenadeThrownAtTheSightBlowsUpTheEnemiesAroundWhereItLands()
+    {
+        BattleScene.Boot();
+        Give(401, 2);
+        BattleScene.Load(2);
+        Engine.Run(3f);
+        EnemyModel[] wave = Enemies();
+        BattleScene.AimAt(wave[1].GetComponentInChildren<BodyPoint>().transform.position);
+        Engine.Run(0.2f);
+        Ui<ThrowGrenades>("itemManager/item_2").OnPointerClick(new PointerEventData(null));
+        Engine.Step(2);
+        Assert.Equal(6, RoleAnimator.GetInteger("State"));
+        Transform hand = BattleScene.Role.GetComponentInChildren<LeftHand>().transform;
+        Assert.Equal(hand.position.z, UnityEngine.Object.FindObjectOfType<Grenades>().transform.position.z, 1);
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(7, RoleAnimator.GetInteger("State"));
+        Assert.Equal("1", Ui<Text>("itemManager/item_2/Text").text);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(401));
+        BattleScene.Role.SendMessage("AniGrenadeFire");
+        RoleAnimator.Play("FireGrenadeTree");
+        BattleScene.Role.SendMessage("AniGrenadeFireEnd");
+        Engine.Step(2);
+        Assert.Equal(32, RoleAnimator.GetInteger("State"));
+        Assert.Equal(2, wave.Count(e => e.Enemy_CurrentHp == 100));
+        Engine.Run(1.5f);
+        Assert.Equal(0, wave.Count(e => e.Enemy_CurrentHp == 100));
+        Assert.Empty(wave.Where(e => e.Loaded));
+
+        UpAct(Ev.Event_Reload);
+        Assert.Equal(41, RoleAnimator.GetInteger("UpState"));
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void TheRpgFiresOnlyAfterItsAimAnimationAndItsRocketBlowsUpTheTarget()
+    {
+        BattleScene.Boot();
+        Give(402, 1);
+        BattleScene.Load(2);
+        Engine.Run(3f);
+        EnemyModel target = Enemies()[1];
+        BattleScene.AimAt(target.GetComponentInChildren<BodyPoint>().transform.position);
+        Engine.Run(0.2f);
+        Ui<ThrowGrenades>("itemManager/item_1").OnPointerClick(new PointerEventData(null));
+        Engine.Step(2);
+        Assert.Equal(100, RoleAnimator.GetInteger("State"));
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(100, RoleAnimator.GetInteger("State"));
+        BattleScene.Role.SendMessage("AniEventRPGAimEnd");
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(101, RoleAnimator.GetInteger("State"));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(402));
+        Engine.Run(1f);
+        Assert.Equal(0, target.Enemy_CurrentHp);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
 }
