@@ -5,17 +5,28 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
-using Act = GameDefine.ActionEvent;
+using Ev = GameDefine.ActionEvent;
 
 // The battle jobs, driven as the battle scene's buttons, animation events and engine drive them
 // (tests/BattleScene.cs builds the scene's objects).
-public class BattleTests : GameTest
+// The tutorial (BUILD_CONFIG isGuide) is off: a player past it, with every battle control unlocked.
+public class BattleTests : GameTest, IDisposable
 {
     private readonly ITestOutputHelper m_out;
+    private readonly bool m_guide = FunctionSwitch.m_isGuide;
 
     public BattleTests(ITestOutputHelper output)
     {
         m_out = output;
+        FunctionSwitch.m_isGuide = false;
+        GameStatistics.ResetData();
+        SetStatic(typeof(PauseGameManager), "m_Instance", null);
+        SetStatic(typeof(PopUiManager), "m_popUiManager", null);
+    }
+
+    public void Dispose()
+    {
+        FunctionSwitch.m_isGuide = m_guide;
     }
 
     private void Dump()
@@ -39,7 +50,7 @@ public class BattleTests : GameTest
         return GameObject.Find("sceneUI").transform.Find("Canvas/joyStickControl/" + path).GetComponent<T>();
     }
 
-    private static void Act(Act e)
+    private static void Act(Ev e)
     {
         vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.ACTIONEVENT, e, 11);
         Engine.Step(1);
@@ -124,5 +135,340 @@ public class BattleTests : GameTest
         Assert.Equal(new[] { "enemy1", "enemy2", "people1" }, out_.Select(e => e.ID));
         Assert.Equal(8, out_[2].enemy_type);
         Assert.Equal(BattleScene.Spawns[3], out_[2].transform.position);
+    }
+
+    [Fact]
+    public void DirectionButtonsRunThePlayerFromCoverToCoverUpToTheLast()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        Transform player = GameObject.Find("Player").transform;
+        RightDirectionButtonPress right = Ui<RightDirectionButtonPress>("rightDirection");
+        for (int i = 1; i < 3; i++)
+        {
+            right.OnPointerDown(new PointerEventData(null));
+            Engine.Run(0.5f);
+            Assert.Equal((int)GameDefine.RoleActionType.E_Run, RoleAnimator.GetInteger("State"));
+            Engine.Run(3f);
+            Assert.Equal(BattleScene.Covers[i].x, player.position.x, 1);
+            Assert.Equal(31, RoleAnimator.GetInteger("State"));
+        }
+        Assert.False(right.GetComponent<Button>().enabled);
+        right.OnPointerDown(new PointerEventData(null));
+        Engine.Run(3f);
+        Assert.Equal(BattleScene.Covers[2].x, player.position.x, 1);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    private static void UpAct(Ev e)
+    {
+        vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.UPACTIONEVENT, e, 11);
+        Engine.Step(1);
+    }
+
+    [Fact]
+    public void ActionRulesMoveTheRoleBetweenCrouchFireReloadAndDeath()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        Animator animator = RoleAnimator;
+        Assert.Equal(32, animator.GetInteger("State"));
+        Act(Ev.Event_Idle);
+        Assert.Equal(0, animator.GetInteger("State"));
+        Act(Ev.Event_Fire);
+        Assert.Equal(2, animator.GetInteger("State"));
+        Act(Ev.Event_Crouch);
+        Assert.Equal(32, animator.GetInteger("State"));
+
+        UpAct(Ev.Event_Reload);
+        Assert.Equal(41, animator.GetInteger("UpState"));
+        Engine.Run(2.5f);
+        Assert.Equal(-10, animator.GetInteger("UpState"));
+
+        Act(Ev.Event_Dead);
+        Assert.Equal(10, animator.GetInteger("State"));
+        Assert.Equal(-11, animator.GetInteger("UpState"));
+        UpAct(Ev.Event_Reload);
+        Act(Ev.Event_Fire);
+        Assert.Equal(10, animator.GetInteger("State"));
+        Assert.Equal(-11, animator.GetInteger("UpState"));
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    private static void Tap<T>(string path) where T : Component, IPointerDownHandler, IPointerUpHandler
+    {
+        T button = Ui<T>(path);
+        button.OnPointerDown(new PointerEventData(null));
+        Engine.Step(2);
+        button.OnPointerUp(new PointerEventData(null));
+        Engine.Step(2);
+    }
+
+    [Fact]
+    public void FireButtonSpendsTheMagazineThenReloadsItAfterTheReloadTime()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        AddBulletButtonPress clip = Ui<AddBulletButtonPress>("addBulletButton");
+        Text shown = Ui<Text>("wp_change/reloadbulletNum");
+        Assert.Equal("30/30", shown.text);
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(30, (int)clip.getCurrentBullet());
+        Assert.Equal(0, RoleAnimator.GetInteger("State"));
+        for (int i = 1; i <= 30; i++)
+        {
+            Tap<FireButtonPress>("fireButton");
+        }
+        Assert.Equal(0, (int)clip.getCurrentBullet());
+        Assert.True(clip.getAddBulletStatus());
+        Assert.Equal(41, RoleAnimator.GetInteger("UpState"));
+        Engine.Run(1.5f);
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(0, (int)clip.getCurrentBullet());
+        Engine.Run(0.6f);
+        Assert.Equal(30, (int)clip.getCurrentBullet());
+        Assert.Equal("30/30", shown.text);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AShotAtAnEnemysBodyHitsItForTheGunsPowerLessItsArmour()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        EnemyModel target = Enemies()[1];
+        BattleScene.AimAt(target.GetComponentInChildren<BodyPoint>().transform.position);
+        Tap<FireButtonPress>("fireButton");
+        Tap<FireButtonPress>("fireButton");
+        float damage = 100 - target.Enemy_CurrentHp;
+        Assert.InRange(damage, 30 - 5, (30 - 5) * 1.5f + 2);
+        Assert.Equal(((int)damage).ToString(), GameObject.Find("EnemyBlood001").transform.Find("Blood").GetComponent<Text>().text);
+        Assert.Equal(100, Enemies()[0].Enemy_CurrentHp);
+        Transform fire = BattleScene.Role.GetComponentInChildren<MuzzleFireOwer>().transform;
+        Assert.Single(fire.GetComponentsInChildren<PlayerLaser>(true));
+        Assert.NotEqual(0.002f, BattleScene.Role.GetComponentInChildren<LaserScope>().minWidth);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Kills the level's enemies wave by wave as the player's explosions would.
+    private static void ClearLevel()
+    {
+        Engine.Run(3f);
+        for (EnemyModel[] live = Enemies(); live.Length > 0; live = Enemies())
+        {
+            foreach (EnemyModel e in live)
+            {
+                Blast(e, 5000);
+            }
+            Engine.Run(2f);
+        }
+    }
+
+    [Fact]
+    public void VictoryShowsTheBoardWithItsStarsThenGrantsTheRewardsAndOpensTheNextLevel()
+    {
+        BattleScene.Start(1);
+        int gold = PlayerDataManager.GetInstance().GoldMoney;
+        ClearLevel();
+        Assert.Equal(1000, RoleAnimator.GetInteger("State"));
+        Assert.False(GameObject.Find("sceneUI").transform.Find("Canvas/joyStickControl").gameObject.activeSelf);
+        BattleScene.Role.SendMessage("AniEventSucessEnd");
+        Engine.Step(2);
+        Transform board = GameObject.Find("resultSucess").transform.Find("resultSucessImage");
+        Assert.True(board.gameObject.activeSelf);
+        Assert.Equal("120", board.Find("passImg/goldImg/coin_value").GetComponent<Text>().text);
+        Assert.Equal("3", board.Find("passImg/diamondImg/diamond_value").GetComponent<Text>().text);
+        Assert.Equal(3, SaveManager.Instance.loadLevelStarForLevel(1));
+        Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
+        Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
+        Assert.False(board.Find("nextLevel").GetComponent<Button>().interactable);
+        Engine.Run(5f);
+        Assert.True(board.Find("nextLevel").GetComponent<Button>().interactable);
+        Assert.Equal(gold + 120, (int)PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(50 + 3, (int)PlayerDataManager.GetInstance().Diamonds);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AKilledEnemyFallsDropsItsLootIsCountedAndLeavesTheField()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        EnemyModel enemy = Enemies()[0];
+        Rigidbody body = enemy.GetComponentInChildren<BodyPoint>().GetComponent<Rigidbody>();
+        Assert.True(body.isKinematic);
+        Blast(enemy, 5000);
+        Assert.False(body.isKinematic);
+        Assert.NotEqual(Vector3.zero, body.velocity);
+        Assert.Equal("1", Ui<Text>("DropBg/diamond/dropDiamondNum").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("GameData_m_KillNum"));
+        Engine.Run(4.1f);
+        Assert.Equal(Vector3.one * -255, enemy.transform.position);
+        Assert.False(enemy.Animator.gameObject.activeSelf);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void WhenTheTimeRunsOutTheFailBoardPausesTheGameAndLeadsBackToTheMenu()
+    {
+        BattleScene.Start(6);
+        Text clock = Ui<Text>("timeText");
+        Assert.Equal("3 : 00", clock.text);
+        Engine.Run(179.5f);
+        Assert.Equal("0 : 01", clock.text);
+        Engine.Run(1f);
+        Assert.Equal("0 : 00", clock.text);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
+        FailBoardManager board = GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>();
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Button weapons = board.transform.Find("gotoWeaponButton").GetComponent<Button>();
+        Assert.True(weapons.interactable);
+        weapons.onClick.Invoke();
+        Assert.True(GlobalData.m_exitToWeapon);
+        Assert.Equal(1f, Time.timeScale);
+        Engine.Step(1);
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal("MenuScene", GlobalData.m_nextScene);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // An enemy grenade's blast on the player's body, as Explosion sends it.
+    private static void BlastPlayer(float damage)
+    {
+        EnemyModel enemy = Enemies()[0];
+        DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyExplosion, enemy.transform, damage);
+        d.Hit = new Hit { hit = BattleScene.Role.GetComponentInChildren<BodyPoint>().GetComponent<Collider>() };
+        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
+    }
+
+    private static ReBornManager Die()
+    {
+        BlastPlayer(5000);
+        Engine.Step(2);
+        Assert.Equal(10, RoleAnimator.GetInteger("State"));
+        Assert.Equal("0/0", Ui<Text>("hpProgress/hpProgressText").text);
+        BattleScene.Role.SendMessage("AniEventDieEnd");
+        Engine.Step(1);
+        Assert.Equal(0f, Time.timeScale);
+        return UnityEngine.Object.FindObjectOfType<ReBornManager>();
+    }
+
+    [Fact]
+    public void APaidRevivalBringsTheDeadPlayerBackAtFullHealthAndBrieflyUnhurt()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        ReBornManager reborn = Die();
+        reborn.ClickButton(33);
+        Engine.Step(2);
+        Assert.NotNull(reborn);
+        UIData._Instance.buysuccess("fhb");
+        Engine.Step(3);
+        Assert.True(reborn == null);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Assert.Equal(32, RoleAnimator.GetInteger("State"));
+        BlastPlayer(100);
+        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Engine.Run(3f);
+        BlastPlayer(100);
+        Assert.Equal("900/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void WithoutARevivalTheCountdownCountsAFailAndLeavesForTheMenu()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        ReBornManager reborn = Die();
+        Engine.Run(8.5f);
+        Assert.Equal("0 0 : 0 1 Auto Off", reborn.transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>().text);
+        Engine.Run(1f);
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("MenuScene", GlobalData.m_nextScene);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Items as the pre-battle shop or a drop adds them.
+    private static void Give(int item, int count)
+    {
+        GameDefine.ObjectInfo info = default(GameDefine.ObjectInfo);
+        info.objectType = GameDefine.EN_ObjectType.ObjectItem;
+        info.objectId = item;
+        info.objectNum = count;
+        AddObjectManager.Instance.AddObjectByObjectInfo(info);
+    }
+
+    [Fact]
+    public void AGrenadeThrownAtTheSightBlowsUpTheEnemiesAroundWhereItLands()
+    {
+        BattleScene.Boot();
+        Give(401, 2);
+        BattleScene.Load(2);
+        Engine.Run(3f);
+        EnemyModel[] wave = Enemies();
+        BattleScene.AimAt(wave[1].GetComponentInChildren<BodyPoint>().transform.position);
+        Engine.Run(0.2f);
+        Ui<ThrowGrenades>("itemManager/item_2").OnPointerClick(new PointerEventData(null));
+        Engine.Step(2);
+        Assert.Equal(6, RoleAnimator.GetInteger("State"));
+        Transform hand = BattleScene.Role.GetComponentInChildren<LeftHand>().transform;
+        Assert.Equal(hand.position.z, UnityEngine.Object.FindObjectOfType<Grenades>().transform.position.z, 1);
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(7, RoleAnimator.GetInteger("State"));
+        Assert.Equal("1", Ui<Text>("itemManager/item_2/Text").text);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(401));
+        BattleScene.Role.SendMessage("AniGrenadeFire");
+        RoleAnimator.Play("FireGrenadeTree");
+        BattleScene.Role.SendMessage("AniGrenadeFireEnd");
+        Engine.Step(2);
+        Assert.Equal(32, RoleAnimator.GetInteger("State"));
+        Assert.Equal(2, wave.Count(e => e.Enemy_CurrentHp == 100));
+        Engine.Run(1.5f);
+        Assert.Equal(0, wave.Count(e => e.Enemy_CurrentHp == 100));
+        Assert.Empty(wave.Where(e => e.Loaded));
+
+        UpAct(Ev.Event_Reload);
+        Assert.Equal(41, RoleAnimator.GetInteger("UpState"));
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void TheRpgFiresOnlyAfterItsAimAnimationAndItsRocketBlowsUpTheTarget()
+    {
+        BattleScene.Boot();
+        Give(402, 1);
+        BattleScene.Load(2);
+        Engine.Run(3f);
+        EnemyModel target = Enemies()[1];
+        BattleScene.AimAt(target.GetComponentInChildren<BodyPoint>().transform.position);
+        Engine.Run(0.2f);
+        Ui<ThrowGrenades>("itemManager/item_1").OnPointerClick(new PointerEventData(null));
+        Engine.Step(2);
+        Assert.Equal(100, RoleAnimator.GetInteger("State"));
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(100, RoleAnimator.GetInteger("State"));
+        BattleScene.Role.SendMessage("AniEventRPGAimEnd");
+        Tap<FireButtonPress>("fireButton");
+        Assert.Equal(101, RoleAnimator.GetInteger("State"));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(402));
+        Engine.Run(1f);
+        Assert.Equal(0, target.Enemy_CurrentHp);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 }
