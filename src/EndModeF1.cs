@@ -21,6 +21,11 @@ public class EndModeF1 : MonoBehaviour
 
     public void SetModel(EnemyModel enemyModel, string s)
     {
+        // KillPeople's BasicDead reports the same hostage again while its close-up runs.
+        if (m_enemyModel == enemyModel)
+        {
+            return;
+        }
         m_enemyModel = enemyModel;
         if (m_feature == null)
         {
