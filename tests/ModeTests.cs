@@ -81,4 +81,82 @@ public class ModeTests : GameTest, IDisposable
         Assert.Equal(3, (int)PlayerDataManager.GetInstance().P_gameData.m_KillNum);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
+
+    // J14, bust: the bomber runs to its cover and plants its bomb; when the countdown ends the blast hurts everyone
+    // and the level fails with no revival.
+    [Fact]
+    public void ABombersCountdownEndsInABlastThatFailsTheLevel()
+    {
+        SetStatic(typeof(CountDownCtrl), "m_instance", null);
+        Ai.Assets();
+        ((BehaviorDesigner.Runtime.ExternalBehaviorTree)Resources.Load("BustAi")).RootTask = Ai.Seq(Ai.T("Enemy.SetAiAllTarget"),
+            Ai.T("Enemy.AcMove"), Ai.Until(Ai.T("Enemy.IsAiArrived")), Ai.T("Enemy.PlantBomb"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
+        BattleScene.Start(5);
+        CountDownView view = null;
+        for (int i = 0; i < 150 && view == null; i++)
+        {
+            Engine.Step(1);
+            view = UnityEngine.Object.FindObjectOfType<CountDownView>();
+        }
+        EnemyModel bomber = Enemies().Single(e => e.ID == "enemy2");
+        Assert.True(Vector3.Distance((Vector3)Ai.Var(bomber, "m_nextTarget"), bomber.transform.position) < 0.5f);
+        Engine.Step(1);
+        Assert.Equal("1", view.transform.Find("Time/NumText").GetComponent<Text>().text);
+        Assert.True(UnityEngine.Object.FindObjectOfType<BombModel>().transform.Find("Flash").gameObject.activeSelf);
+        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        int hp = player.Hero_CurHP;
+
+        Engine.Run(1f);
+        Assert.Equal(hp - 100, (int)player.Hero_CurHP);
+        Assert.Equal(0f, bomber.Enemy_CurrentHp);
+        Engine.Run(1.5f);
+        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
+        Assert.NotNull(GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>());
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Guard mode: enemies aim at the hostage (root, head or body); its death shows the close-up and fails the level.
+    [Fact]
+    public void InGuardModeEnemiesAimAtTheHostageWhoseDeathFailsTheLevel()
+    {
+        Ai.Assets();
+        BattleScene.Start(25);
+        Engine.Run(3f);
+        EnemyModel hostage = Enemies().Single(e => e.ID == "people1");
+        Assert.Same(hostage.HitPoint.transform, GameModeManager.Instance.GetEnemyTarget(1));
+        Assert.Same(hostage.transform, GameModeManager.Instance.GetEnemyTarget(3));
+
+        Blast(hostage, 500);
+        Engine.Run(1f);
+        Text feature = UnityEngine.Object.FindObjectOfType<FeatureUI>().transform.Find("featureCanvas/featureText").GetComponent<Text>();
+        Assert.Equal("Hostages die, game fails", feature.text);
+        Assert.True(feature.gameObject.activeSelf);
+        Engine.Run(3f);
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
+        Assert.NotNull(GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>());
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Dark-kill mode: the battle goes on after the first target's death; the last target's death wins.
+    [Fact]
+    public void InDarkKillModeOnlyTheLastTargetsDeathEndsTheBattle()
+    {
+        Ai.Assets();
+        BattleScene.Start(20);
+        Engine.Run(3f);
+        bool won = false;
+        vp_GlobalEvent.Register(EventName.GAMESUCESS, () => won = true);
+        Blast(Enemies().Single(e => e.ID == "enemy1"), 500);
+        Engine.Run(1f);
+        EnemyModel rifleman = Enemies().Single(e => e.ID == "enemy2");
+        Assert.False(won);
+        Assert.True(GameObject.Find("joyStickControl").activeSelf);
+
+        Blast(Enemies().Single(e => e.ID == "enemy3"), 500);
+        Engine.Step(1);
+        Assert.True(won);
+        Assert.False(rifleman.Loaded);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
 }
