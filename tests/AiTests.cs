@@ -6,6 +6,7 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.UI;
 using Xunit;
 
 // Enemies and their trees as the enemy prefabs and the tree assets would hold them: the tree graphs are editor
@@ -123,6 +124,7 @@ public static class Ai
         set("m_aimTarget", new SharedTransform());
         set("SurrenderGo", new SharedGameObject());
         set("KidnapGO", new SharedGameObject());
+        set("m_sceneUI", new SharedGameObject());
     }
 
     // The tree assets (Resources/<name>.asset) with the variables they declare; the tree cache clones them.
@@ -239,6 +241,44 @@ public class AiTests : GameTest, IDisposable
         Engine.Run(0.2f);
         Assert.Equal(29, (int)Ai.Var(rifleman, "m_currentBulletCount"));
         Assert.True(player.Hero_CurHP < hp);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // J12: the Shield King shows its health bar, readies its skills on their cooldowns, and its axe, the first ready,
+    // is thrown at the warned point, where it lands after the distance over its speed.
+    [Fact]
+    public void ShieldKingThrowsItsAxeWhenItsCooldownEndsAndItLandsOnTheWarnedPoint()
+    {
+        Ai.Assets();
+        ((ExternalBehaviorTree)Resources.Load("KingShield")).RootTask = Ai.Seq(Ai.T("Enemy.SetFightUi", "m_bVisible", true),
+            Ai.T("Enemy.KingInit"), Ai.T("Enemy.SetSkillId", "m_skillNum", 3), Ai.T("Enemy.SetAllSkillCdBegin", "m_param", "param_1"),
+            Ai.Until(Ai.T("Enemy.SetCurSkillId")), Ai.T("Enemy.SetKingSkillStatus", "m_shieldState", 1, "m_axeState", 2, "m_jumpState", 3),
+            Ai.T("Enemy.IsAiState", "m_status", 2), Ai.T("Enemy.SetTargetWarn"), Ai.T("Enemy.SetAxeTimeBegin", "m_skillId", "1302", "m_param", "param_6"),
+            Ai.T("Enemy.AcThrowAxe"), Ai.Until(Ai.T("Enemy.SetAxeEnd")), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
+        BattleScene.Start(15);
+        Engine.Run(3f);
+        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
+        {
+            ModeTests.Blast(e, 500);
+        }
+        Engine.Run(2f);
+        EnemyModel king = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.Loaded);
+        Assert.Equal("Shield King", GameObject.Find("BossUI").transform.Find("BossBlood/BossName").GetComponent<Text>().text);
+        Dictionary<string, float> ready = (Dictionary<string, float>)Ai.Var(king, "m_skillCdTime");
+        Assert.Equal(new[] { 12f, 0f, 7f }, new[] { "1301", "1302", "1303" }.Select(id => ready[id] - ready["1302"]));
+        Engine.Run(ready["1302"] - Time.time + 0.1f);
+        Assert.Equal("1302", (string)Ai.Var(king, "m_curSkillId"));
+        Vector3 warned = (Vector3)Ai.Var(king, "m_target");
+        Assert.Equal(GameObject.Find("Police").GetComponentInChildren<HitPoint>().transform.position, warned);
+
+        Transform axe = GameObject.Find("KingShieldAxe001").transform;
+        float landing = (float)Ai.Var(king, "m_axeTime");
+        float flight = Vector3.Distance(king.transform.position, warned) / 10f;
+        Assert.InRange(landing - Time.time, flight - 0.2f, flight);
+        Engine.Run(landing - Time.time - 0.1f);
+        Assert.True(Vector3.Distance(warned, axe.position) < 1.5f);
+        Engine.Run(0.2f);
+        Assert.False(axe.gameObject.activeSelf);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
