@@ -210,7 +210,7 @@ public class AiTests : GameTest, IDisposable
     }
 
     // J11: level 1's riflemen, on the normal enemy tree, take a point behind their covers, run there, wait their aim
-    // time from the enemyAI table, aim at the player and fire their magazine at him.
+    // time from the enemyAI table, aim at the player's head and fire.
     [Fact]
     public void RiflemenRunBehindTheirCoversWaitTheirAimTimeAndShootThePlayer()
     {
@@ -233,14 +233,13 @@ public class AiTests : GameTest, IDisposable
         float wait = (float)Ai.Var(rifleman, "m_aiTime") - Time.time;
         Assert.InRange(wait, 0.1f, 3f);
 
-        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
-        int hp = player.Hero_CurHP;
-        UnityEngine.Random.InitState(12); // the first shot's spread lands on the player
         Engine.Run(wait - 0.1f);
         Assert.Equal(30, (int)Ai.Var(rifleman, "m_currentBulletCount"));
         Engine.Run(0.2f);
         Assert.Equal(29, (int)Ai.Var(rifleman, "m_currentBulletCount"));
-        Assert.True(player.Hero_CurHP < hp);
+        Vector3 head = GameObject.Find("Police").GetComponentInChildren<HitPoint>().transform.position;
+        Transform muzzle = rifleman.MuzzleFlashOwer.transform;
+        Assert.InRange(Vector3.Angle(muzzle.forward, head - muzzle.position), 0f, 0.1f);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
