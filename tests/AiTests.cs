@@ -174,6 +174,18 @@ public static class Ai
         return e.BehaviorTree.GetVariable(name).GetValue();
     }
 
+    // An endless run continued from the given round, as the rank screen starts it (after the title scene's start):
+    // the battle scene is built and its objects have woken; Start runs on the next frame.
+    public static void Endless(int round)
+    {
+        GlobalData.InfiniteLevelCount = round;
+        GlobalData.SetModeType(EN_MODETYPE.E_Infinite);
+        Application.LoadLevel(GlobalData.m_nextScene);
+        Engine.Step(1);
+        Assets();
+        BattleScene.Build();
+    }
+
     // The battle's spawn manager as far as the tasks reach it (its cover and spawn roots), without a level.
     public static EnemyBornManager Born()
     {
@@ -278,6 +290,55 @@ public class AiTests : GameTest, IDisposable
         Assert.True(Vector3.Distance(warned, axe.position) < 1.5f);
         Engine.Run(0.2f);
         Assert.False(axe.gameObject.activeSelf);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // J13: the first endless round puts up the scene's three friendly cannons with item 801; each waits a time drawn
+    // between the item's low and upper aim times, then turns to the nearest live enemy in its arc and fires at it.
+    [Fact]
+    public void FriendlyCannonsWaitTheirAimTimeThenTurnToTheNearestEnemyAndFire()
+    {
+        BuildTitleScene();
+        Engine.Step(2);
+        ((ExternalBehaviorTree)Resources.Load("CannonAi")).RootTask = Ai.Seq(Ai.T("Enemy.Cannon.AICannonInit"),
+            Ai.T("Enemy.Cannon.SetCannonAiTimeBegin", "m_lowtime", "aim_lowerlimit", "m_uppertime", "aim_upperlimit"),
+            Ai.Until(Ai.T("Enemy.IsAiTimeOver")), Ai.T("Enemy.Cannon.AcScan"), Ai.T("Enemy.Cannon.AcCannonAim"),
+            Ai.T("Enemy.Cannon.AcCannonFire"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
+        Ai.Endless(0);
+        GameObject root = new GameObject("cannons");
+        Cannon[] cannons = new Cannon[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject go = new GameObject("cannon_" + (i + 1));
+            go.SetActive(false);
+            go.transform.SetParent(root.transform, false);
+            go.transform.position = new Vector3(5f * i - 5f, 0f, 3f);
+            GameObject up = new GameObject("up");
+            up.transform.SetParent(new GameObject("m010_cannon").transform, false);
+            up.transform.parent.SetParent(go.transform, false);
+            up.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
+            new GameObject("RightHand").AddComponent<RightHand>().transform.SetParent(up.transform, false);
+            go.AddComponent<SceneCannon>().m_tag = i + 1;
+            go.AddComponent<BehaviorTree>().ExternalBehavior = (ExternalBehaviorTree)Resources.Load("CannonAi");
+            cannons[i] = go.AddComponent<Cannon>();
+        }
+        Engine.Step(2);
+        Assert.All(cannons, c => Assert.True(c.gameObject.activeSelf));
+        float[] waits = cannons.Select(c => (float)c.GetComponent<BehaviorTree>().GetVariable("m_aiTime").GetValue() - Time.time).ToArray();
+        Assert.All(waits, w => Assert.InRange(w, 0.9f, 2f));
+        Assert.Equal(3, waits.Distinct().Count());
+
+        Engine.Run(6f);
+        EnemyModel[] enemies = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).OrderBy(e => e.ID).ToArray();
+        for (int i = 0; i < 3; i += 2)
+        {
+            Transform turret = cannons[i].transform.Find("m010_cannon/up");
+            Vector3 enemy = enemies[i / 2].transform.position;
+            Assert.Same(enemies[i / 2].transform, cannons[i].m_scanTarget);
+            Assert.InRange(Vector3.Angle(turret.rotation * Vector3.down, enemy - turret.position), 0f, 1f);
+        }
+        PathologicalGames.SpawnPool pool = PathologicalGames.PoolManager.Pools["MyGame"];
+        Assert.Contains(pool.GetComponentsInChildren<HitScanBullet>(true), b => b.name.StartsWith("PlayerGunBullet") && pool.IsSpawned(b.transform));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 

@@ -45,12 +45,7 @@ public class ModeTests : GameTest, IDisposable
     {
         BuildTitleScene();
         Engine.Step(2);
-        GlobalData.InfiniteLevelCount = 10;
-        GlobalData.SetModeType(EN_MODETYPE.E_Infinite);
-        Application.LoadLevel(GlobalData.m_nextScene);
-        Engine.Step(1);
-        Ai.Assets();
-        BattleScene.Build();
+        Ai.Endless(10);
         GameObject board = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("battleui/resultSucessImage2"));
         board.name = "resultSucessImage2";
         board.transform.SetParent(GameObject.Find("resultSucess").transform, false);
