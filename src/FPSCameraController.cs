@@ -510,8 +510,8 @@ public class FPSCameraController : MonoBehaviour
         if (!m_IsBackToNormal)
         {
             float erro = 0.08f;//误差
-            // Each axis steps m_back_speed * 100 degrees per second toward the original angle.
-            // With a back_speed of 0.25 at 60 fps, that is about 0.42 per frame.
+            // Each axis steps m_back_speed * 100 degrees per second toward the original angle, no
+            // further than it. With a back_speed of 0.25 at 60 fps, that is about 0.42 per frame.
             float _speed = m_back_speed * Time.deltaTime * 100f;
             if (m_transform.localEulerAngles.x > 180f)
             {
@@ -541,22 +541,22 @@ public class FPSCameraController : MonoBehaviour
             if (m_CurAngle.x - m_OrignAngle.x > erro)
             {
                 // Roll is written as 0 on every recovery step.
-                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x - _speed, m_transform.localEulerAngles.y, 0);
+                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x - Mathf.Min(_speed, m_CurAngle.x - m_OrignAngle.x), m_transform.localEulerAngles.y, 0);
 
             }
             if (m_CurAngle.x - m_OrignAngle.x < -erro)
             {
-                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x + _speed, m_transform.localEulerAngles.y, 0);
+                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x + Mathf.Min(_speed, m_OrignAngle.x - m_CurAngle.x), m_transform.localEulerAngles.y, 0);
 
             }
             if (m_CurAngle.y - m_OrignAngle.y > erro)
             {
-                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x, m_transform.localEulerAngles.y - _speed, 0);
+                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x, m_transform.localEulerAngles.y - Mathf.Min(_speed, m_CurAngle.y - m_OrignAngle.y), 0);
 
             }
             if (m_CurAngle.y - m_OrignAngle.y < -erro)
             {
-                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x, m_transform.localEulerAngles.y + _speed, 0);
+                m_transform.localEulerAngles = new Vector3(m_transform.localEulerAngles.x, m_transform.localEulerAngles.y + Mathf.Min(_speed, m_OrignAngle.y - m_CurAngle.y), 0);
 
             }
 

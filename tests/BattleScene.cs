@@ -119,7 +119,6 @@ public static class BattleScene
         shoot.MuzzleFlashPrefab = (GameObject)Resources.Load("effect/ef_gunfire");
         camera.AddComponent<CrossHairSight>();
         Inactive("MuzzleFlashOwer", camera.transform).AddComponent<MuzzleFlashOwer>();
-        Inactive("BulletCameraRoot", camera.transform);
 
         GameObject police = Inactive("Police", player.transform);
         police.layer = Layers.Police;

@@ -22,6 +22,7 @@ public class BattleTests : GameTest, IDisposable
         GameStatistics.ResetData();
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
         SetStatic(typeof(PopUiManager), "m_popUiManager", null);
+        SetStatic(typeof(CameraManager), "m_instance", null);
     }
 
     public void Dispose()
@@ -468,6 +469,94 @@ public class BattleTests : GameTest, IDisposable
         Assert.Equal(0, ItemManager.instance.getItemNumById(402));
         Engine.Run(1f);
         Assert.Equal(0, target.Enemy_CurrentHp);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AMedKitHealsAShareOfMaxHealthThenCoolsDown()
+    {
+        BattleScene.Boot();
+        Give(403, 2);
+        BattleScene.Load(2);
+        Engine.Run(3f);
+        PlayerData player = BattleScene.Role.GetPlayerData();
+        AddHpButton kit = Ui<AddHpButton>("itemManager/item_3");
+        Transform warning = kit.transform.Find("ef_yiliaobaotishi_item_3");
+        BlastPlayer(800);
+        Assert.Equal(200, (int)player.Hero_CurHP);
+        Assert.True(warning.gameObject.activeSelf);
+        kit.OnPointerClick(new PointerEventData(null));
+        int healed = player.Hero_CurHP;
+        Assert.InRange(healed, 200 + 300, 200 + 500);
+        Assert.False(warning.gameObject.activeSelf);
+        Assert.Equal("1", kit.transform.Find("Text").GetComponent<Text>().text);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(403));
+        kit.OnPointerClick(new PointerEventData(null));
+        Assert.Equal(healed, (int)player.Hero_CurHP);
+        Engine.Run(3.1f);
+        kit.OnPointerClick(new PointerEventData(null));
+        Assert.InRange((int)player.Hero_CurHP, Math.Min(1000, healed + 300), 1000);
+        Assert.Equal(0, ItemManager.instance.getItemNumById(403));
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void TheShotThatKillsTheLastEnemyFollowsItsBulletInSlowMotionBeforeTheWin()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        foreach (EnemyModel e in Enemies())
+        {
+            Blast(e, 5000);
+        }
+        Engine.Run(1f);
+        EnemyModel last = Enemies().Single();
+        BattleScene.AimAt(last.GetComponentInChildren<BodyPoint>().transform.position);
+        for (int i = 0; i < 8 && Time.timeScale == 1f; i++)
+        {
+            Tap<FireButtonPress>("fireButton");
+        }
+        Camera camera = Camera.main;
+        Assert.Equal(0.01f, Time.timeScale);
+        Assert.Equal(15f, camera.fieldOfView);
+        Assert.Equal("BulletCameraRoot", camera.transform.parent.name);
+        Assert.Equal(0, last.Enemy_CurrentHp);
+        Assert.True(last.Loaded);
+        Engine.Run(6f);
+        Assert.False(last.Loaded);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("CameraRoot", camera.transform.parent.name);
+        Assert.Equal(1000, RoleAnimator.GetInteger("State"));
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void CamerasKickOnAShotAndSettleBackAndAScriptedCameraFliesToItsMark()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        Transform camera = Camera.main.transform;
+        Quaternion aim = camera.localRotation;
+        Tap<FireButtonPress>("fireButton");
+        Tap<FireButtonPress>("fireButton");
+        Assert.NotEqual(aim, camera.localRotation);
+        Engine.Run(1f);
+        Assert.Equal(aim, camera.localRotation);
+
+        CameraManager.GetInstance().CreateCamera(1);
+        CameraManager.GetInstance().playCameraAction();
+        Camera scripted = CameraManager.GetInstance().m_curCamera;
+        Assert.True(scripted.enabled);
+        Engine.Run(1.5f);
+        Assert.InRange(Vector3.Distance(GameObject.Find("Cam_1").transform.position, scripted.transform.position), 0f, 0.1f);
+        Assert.Equal(30f, scripted.fieldOfView);
+        Assert.False(CameraManager.GetInstance().GetActionIsOver());
+        Engine.Run(0.6f);
+        Assert.False(scripted.enabled);
+        Assert.True(CameraManager.GetInstance().GetActionIsOver());
         Dump();
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
