@@ -17,6 +17,7 @@ using UnityEngine.UI;
 //       and body points, laser and muzzle-fire owners, LastBullet (BulletEffect)
 //   barrier / cover_1..3 (SceneCover, tags 1..3)          covers at x -6, 0, 6, z 5, facing the player
 //   bornPoint / spawnPoint_1..4                           at x -6, -2, 2, 6, z 25, facing the player
+//   crate_1 (SimpleDamage, oil barrel 301, Explosion; layer Crate)      at x 4, z 25, between spawns 3, 4
 //   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1, Cam_2
 //   ResoucesLoading (kept across scenes: its pools, the enemy trees, which get the shared variable
 //     m_aiState their assets hold)
@@ -25,6 +26,7 @@ public static class BattleScene
 {
     public static readonly Vector3[] Covers = { new Vector3(-6, 0, 5), new Vector3(0, 0, 5), new Vector3(6, 0, 5) };
     public static readonly Vector3[] Spawns = { new Vector3(-6, 0, 25), new Vector3(-2, 0, 25), new Vector3(2, 0, 25), new Vector3(6, 0, 25) };
+    public static readonly Vector3 Crate = new Vector3(4, 0.5f, 25);
 
     public static RoleController Role
     {
@@ -101,6 +103,14 @@ public static class BattleScene
             Place(blindage.transform, "blindage_" + (i + 1), Covers[i] + new Vector3(0, 0, 15), 180f);
         }
         Place(new GameObject("BattleGroundCenter").transform, "CenterPoint_1", new Vector3(0, 0, 15), 0f);
+        GameObject crate = Inactive("crate_1", null);
+        crate.transform.position = Crate;
+        crate.layer = Layers.Crate;
+        crate.AddComponent<MeshRenderer>();
+        crate.AddComponent<BoxCollider>();
+        crate.AddComponent<SimpleDamage>().m_itemId = "301";
+        crate.AddComponent<Explosion>();
+        crate.SetActive(true);
         Place(null, "Cam_1", new Vector3(0, 3, 10), 0f);
         Place(null, "Cam_2", new Vector3(0, 5, 20), 180f);
 
@@ -181,6 +191,7 @@ public static class BattleScene
         Transform drops = ui.Find("Canvas/joyStickControl/DropBg");
         drops.Find("diamond").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         drops.Find("equip").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
+        ui.Find("Canvas/pausePanel").gameObject.SetActive(false);
         Transform board = ui.Find("Canvas/resultSucess/resultSucessImage");
         board.gameObject.SetActive(false);
         board.Find("exitButtonFirst").GetComponent<Button>().interactable = false;

@@ -560,4 +560,110 @@ public class BattleTests : GameTest, IDisposable
         Dump();
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
+
+    [Fact]
+    public void KillsWithinFifteenSecondsChainIntoACombo()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        Text combo = Ui<Text>("commbo/comboText");
+        Image shown = Ui<Transform>("commbo").parent.GetComponentInChildren<HitHeadEffect>().transform.Find("hitHeadImg").GetComponent<Image>();
+        EnemyModel[] wave = Enemies();
+        Blast(wave[0], 5000);
+        Assert.Equal("1", combo.text);
+        Assert.Equal("hitHead_1", shown.sprite.name);
+        Engine.Run(10f);
+        Blast(wave[1], 5000);
+        Assert.Equal("2", combo.text);
+        Assert.Equal("2", PlayerPrefs.GetString("gameCommboNum"));
+        Assert.Equal(2, GameStatistics.GetHitHeadCount((int)MissionType.HeadShootEnemy));
+        Engine.Run(15.1f);
+        Assert.Equal(0f, combo.color.a);
+        Blast(Enemies()[0], 5000);
+        Assert.Equal("1", combo.text);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndShowsTheGoalsAndRetrySpendsEnergyToPlayTheLevelAgain()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        ActiveStateToggler pause = GameObject.Find("sceneUI").transform.Find("Canvas/pausePanel").GetComponent<ActiveStateToggler>();
+        pause.ToggleActive();
+        Assert.True(pause.gameObject.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("1-2", pause.transform.Find("title").GetComponent<Text>().text);
+        Assert.Equal(MissionInfo.GetMissionInfo(2, 1), pause.transform.Find("mission/award_1/awardText").GetComponent<Text>().text);
+        Assert.Equal("-6", pause.transform.Find("restart/Energy/Text").GetComponent<Text>().text);
+        pause.ToggleActive();
+        Assert.False(pause.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+
+        pause.ToggleActive();
+        int energy = EnergyMgr.Instance.getCurrentEnergy();
+        pause.transform.Find("restart").GetComponent<RsetScene>().ReSetScene();
+        Assert.Equal(energy - 6, EnergyMgr.Instance.getCurrentEnergy());
+        Assert.Equal(1f, Time.timeScale);
+        Engine.Step(1);
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal("PlayScene_1", GlobalData.m_nextScene);
+        Assert.Equal(2, (int)GlobalData.levelNum);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // An enemy's bullet reaching one of the player's colliders, as HitScanBullet sends it.
+    private static void Shot(EnemyModel enemy, Component part)
+    {
+        DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyBullet, enemy.transform, 0f);
+        d.Hit = new Hit { hit = part.GetComponent<Collider>() };
+        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
+    }
+
+    [Fact]
+    public void EnemyBulletsHurtByPowerLessArmourTwiceOnTheHeadAndBlastsIgnoreArmour()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        PlayerData player = BattleScene.Role.GetPlayerData();
+        EnemyModel enemy = Enemies()[0];
+        GameObject arrow = null;
+        vp_GlobalEvent<GameObject>.Register(EventName.ENEMYHITPLAYER, e => arrow = e);
+        Shot(enemy, player.BodyPoint);
+        int body = 1000 - player.Hero_CurHP;
+        Assert.InRange(body, (int)(10 - 0.05f), (int)((10 - 0.05f) * 1.5f + 2) + 1);
+        Assert.Same(enemy.gameObject, arrow);
+        int before = player.Hero_CurHP;
+        Shot(enemy, player.HitPoint);
+        Assert.InRange(before - player.Hero_CurHP, (int)((10 - 0.1f) * 2), (int)((10 - 0.1f) * 2 * 1.5f + 2) + 1);
+        before = player.Hero_CurHP;
+        BlastPlayer(100);
+        Assert.Equal(before - 100, (int)player.Hero_CurHP);
+        Assert.Equal(player.Hero_CurHP + "/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AShotOilBarrelBlowsUpTheEnemiesAroundItAndCountsForTheCrateGoal()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        Blast(Enemies()[0], 5000);
+        Engine.Run(2f);
+        EnemyModel[] near = Enemies().Where(e => Vector3.Distance(e.transform.position, BattleScene.Crate) < 3).ToArray();
+        Assert.Equal(2, near.Length);
+        BattleScene.AimAt(BattleScene.Crate);
+        for (int i = 0; i < 4; i++)
+        {
+            Tap<FireButtonPress>("fireButton");
+        }
+        Assert.Equal(1, GameStatistics.GetCrateCount());
+        Assert.False(GameObject.Find("crate_1").GetComponent<Collider>().enabled);
+        Assert.All(near, e => Assert.Equal(0, e.Enemy_CurrentHp));
+        Dump();
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
 }
