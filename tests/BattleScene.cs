@@ -17,8 +17,8 @@ using UnityEngine.UI;
 //       and body points, laser and muzzle-fire owners, LastBullet (BulletEffect)
 //   barrier / cover_1..3 (SceneCover, tags 1..3)          covers at x -6, 0, 6, z 5, facing the player
 //   bornPoint / spawnPoint_1..4                           at x -6, -2, 2, 6, z 25, facing the player
-//   crate_1 (SimpleDamage, oil barrel 301, Explosion; layer Crate)      at x 4, z 25, between spawns 3, 4
-//   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1, Cam_2
+//   crate_1 (SimpleDamage, oil barrel 301, Explosion)    at x 4, z 25, between spawns 3 and 4
+//   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1 (a scripted camera's mark)
 //   ResoucesLoading (kept across scenes: its pools, the enemy trees, which get the shared variable
 //     m_aiState their assets hold)
 //   EnemyBornManager                                      builds battleui/sceneUI in its Awake
@@ -79,7 +79,7 @@ public static class BattleScene
     {
         Prefabs();
         GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List { Value = new List<Vector3>() });
-        ResoucesLoading loading = ResoucesLoading.Instance;
+        _ = ResoucesLoading.Instance;
         foreach (int type in System.Enum.GetValues(typeof(EnemyModel.E_ENEMY_TYPE)))
         {
             AIBehaviorTreeCache.Instance.Get(type).SetVariable("m_aiState", new SharedInt());
@@ -112,7 +112,6 @@ public static class BattleScene
         crate.AddComponent<Explosion>();
         crate.SetActive(true);
         Place(null, "Cam_1", new Vector3(0, 3, 10), 0f);
-        Place(null, "Cam_2", new Vector3(0, 5, 20), 180f);
 
         GameObject player = Inactive("Player", null);
         player.AddComponent<NavMeshAgent>();
@@ -196,6 +195,7 @@ public static class BattleScene
         board.gameObject.SetActive(false);
         board.Find("exitButtonFirst").GetComponent<Button>().interactable = false;
         board.Find("nextLevel").GetComponent<Button>().interactable = false;
+        // Every battle image has its sprite (ChangeWeapon copies the weapon slots' ones).
         foreach (Image image in ui.GetComponentsInChildren<Image>(true))
         {
             image.sprite = Resources.Load<Sprite>("battleUI/" + image.name);

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 using Ev = GameDefine.ActionEvent;
 
 // The battle jobs, driven as the battle scene's buttons, animation events and engine drive them
@@ -12,12 +11,10 @@ using Ev = GameDefine.ActionEvent;
 // The tutorial (BUILD_CONFIG isGuide) is off: a player past it, with every battle control unlocked.
 public class BattleTests : GameTest, IDisposable
 {
-    private readonly ITestOutputHelper m_out;
     private readonly bool m_guide = FunctionSwitch.m_isGuide;
 
-    public BattleTests(ITestOutputHelper output)
+    public BattleTests()
     {
-        m_out = output;
         FunctionSwitch.m_isGuide = false;
         GameStatistics.ResetData();
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
@@ -30,10 +27,9 @@ public class BattleTests : GameTest, IDisposable
         FunctionSwitch.m_isGuide = m_guide;
     }
 
-    private void Dump()
+    private static void NoExceptions()
     {
-        foreach (string l in Engine.Log.Where(x => !x.StartsWith("Exception")).Distinct()) m_out.WriteLine(l);
-        foreach (string l in Engine.Log.Where(x => x.StartsWith("Exception")).Select(x => string.Join(" | ", x.Split('\n').Take(3))).Distinct()) m_out.WriteLine(l);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
     private static Animator RoleAnimator
@@ -65,6 +61,74 @@ public class BattleTests : GameTest, IDisposable
         vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, d);
     }
 
+    private static void UpAct(Ev e)
+    {
+        vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.UPACTIONEVENT, e, 11);
+        Engine.Step(1);
+    }
+
+    private static void Tap<T>(string path) where T : Component, IPointerDownHandler, IPointerUpHandler
+    {
+        T button = Ui<T>(path);
+        button.OnPointerDown(new PointerEventData(null));
+        Engine.Step(2);
+        button.OnPointerUp(new PointerEventData(null));
+        Engine.Step(2);
+    }
+
+    // Kills the level's enemies wave by wave as the player's explosions would.
+    private static void ClearLevel()
+    {
+        Engine.Run(3f);
+        for (EnemyModel[] live = Enemies(); live.Length > 0; live = Enemies())
+        {
+            foreach (EnemyModel e in live)
+            {
+                Blast(e, 5000);
+            }
+            Engine.Run(2f);
+        }
+    }
+
+    // An enemy grenade's blast on the player's body, as Explosion sends it.
+    private static void BlastPlayer(float damage)
+    {
+        EnemyModel enemy = Enemies()[0];
+        DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyExplosion, enemy.transform, damage);
+        d.Hit = new Hit { hit = BattleScene.Role.GetComponentInChildren<BodyPoint>().GetComponent<Collider>() };
+        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
+    }
+
+    private static ReBornManager Die()
+    {
+        BlastPlayer(5000);
+        Engine.Step(2);
+        Assert.Equal(10, RoleAnimator.GetInteger("State"));
+        Assert.Equal("0/0", Ui<Text>("hpProgress/hpProgressText").text);
+        BattleScene.Role.SendMessage("AniEventDieEnd");
+        Engine.Step(1);
+        Assert.Equal(0f, Time.timeScale);
+        return UnityEngine.Object.FindObjectOfType<ReBornManager>();
+    }
+
+    // Items as the pre-battle shop or a drop adds them.
+    private static void Give(int item, int count)
+    {
+        GameDefine.ObjectInfo info = default(GameDefine.ObjectInfo);
+        info.objectType = GameDefine.EN_ObjectType.ObjectItem;
+        info.objectId = item;
+        info.objectNum = count;
+        AddObjectManager.Instance.AddObjectByObjectInfo(info);
+    }
+
+    // An enemy's bullet reaching one of the player's colliders, as HitScanBullet sends it.
+    private static void Shot(EnemyModel enemy, Component part)
+    {
+        DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyBullet, enemy.transform, 0f);
+        d.Hit = new Hit { hit = part.GetComponent<Collider>() };
+        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
+    }
+
     [Fact]
     public void LevelStartSpendsEnergyAndLoadsTheBattleWhereThePlayerRunsToTheFirstCover()
     {
@@ -90,7 +154,7 @@ public class BattleTests : GameTest, IDisposable
             Engine.Run(3f);
             Assert.Equal(BattleScene.Covers[0].x, GameObject.Find("Player").transform.position.x, 1);
             Assert.Equal(2, Enemies().Length);
-            Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+            NoExceptions();
         }
         finally
         {
@@ -123,8 +187,7 @@ public class BattleTests : GameTest, IDisposable
         Blast(next, 500);
         Engine.Step(1);
         Assert.True(won);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
     }
 
     [Fact]
@@ -132,10 +195,10 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(10);
         Engine.Run(3f);
-        EnemyModel[] out_ = Enemies();
-        Assert.Equal(new[] { "enemy1", "enemy2", "people1" }, out_.Select(e => e.ID));
-        Assert.Equal(8, out_[2].enemy_type);
-        Assert.Equal(BattleScene.Spawns[3], out_[2].transform.position);
+        EnemyModel[] spawned = Enemies();
+        Assert.Equal(new[] { "enemy1", "enemy2", "people1" }, spawned.Select(e => e.ID));
+        Assert.Equal(8, spawned[2].enemy_type);
+        Assert.Equal(BattleScene.Spawns[3], spawned[2].transform.position);
     }
 
     [Fact]
@@ -158,14 +221,7 @@ public class BattleTests : GameTest, IDisposable
         right.OnPointerDown(new PointerEventData(null));
         Engine.Run(3f);
         Assert.Equal(BattleScene.Covers[2].x, player.position.x, 1);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    private static void UpAct(Ev e)
-    {
-        vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.UPACTIONEVENT, e, 11);
-        Engine.Step(1);
+        NoExceptions();
     }
 
     [Fact]
@@ -194,17 +250,7 @@ public class BattleTests : GameTest, IDisposable
         Act(Ev.Event_Fire);
         Assert.Equal(10, animator.GetInteger("State"));
         Assert.Equal(-11, animator.GetInteger("UpState"));
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    private static void Tap<T>(string path) where T : Component, IPointerDownHandler, IPointerUpHandler
-    {
-        T button = Ui<T>(path);
-        button.OnPointerDown(new PointerEventData(null));
-        Engine.Step(2);
-        button.OnPointerUp(new PointerEventData(null));
-        Engine.Step(2);
+        NoExceptions();
     }
 
     [Fact]
@@ -231,8 +277,7 @@ public class BattleTests : GameTest, IDisposable
         Engine.Run(0.6f);
         Assert.Equal(30, (int)clip.getCurrentBullet());
         Assert.Equal("30/30", shown.text);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
     }
 
     [Fact]
@@ -244,173 +289,39 @@ public class BattleTests : GameTest, IDisposable
         BattleScene.AimAt(target.GetComponentInChildren<BodyPoint>().transform.position);
         Tap<FireButtonPress>("fireButton");
         Tap<FireButtonPress>("fireButton");
+        // The gun's power 30 less the body armour 5, x1.5 on a critical hit, + 0..2.
         float damage = 100 - target.Enemy_CurrentHp;
-        Assert.InRange(damage, 30 - 5, (30 - 5) * 1.5f + 2);
+        Assert.InRange(damage, 25, 39.5f);
         Assert.Equal(((int)damage).ToString(), GameObject.Find("EnemyBlood001").transform.Find("Blood").GetComponent<Text>().text);
         Assert.Equal(100, Enemies()[0].Enemy_CurrentHp);
         Transform fire = BattleScene.Role.GetComponentInChildren<MuzzleFireOwer>().transform;
         Assert.Single(fire.GetComponentsInChildren<PlayerLaser>(true));
         Assert.NotEqual(0.002f, BattleScene.Role.GetComponentInChildren<LaserScope>().minWidth);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    // Kills the level's enemies wave by wave as the player's explosions would.
-    private static void ClearLevel()
-    {
-        Engine.Run(3f);
-        for (EnemyModel[] live = Enemies(); live.Length > 0; live = Enemies())
-        {
-            foreach (EnemyModel e in live)
-            {
-                Blast(e, 5000);
-            }
-            Engine.Run(2f);
-        }
+        NoExceptions();
     }
 
     [Fact]
-    public void VictoryShowsTheBoardWithItsStarsThenGrantsTheRewardsAndOpensTheNextLevel()
-    {
-        BattleScene.Start(1);
-        int gold = PlayerDataManager.GetInstance().GoldMoney;
-        ClearLevel();
-        Assert.Equal(1000, RoleAnimator.GetInteger("State"));
-        Assert.False(GameObject.Find("sceneUI").transform.Find("Canvas/joyStickControl").gameObject.activeSelf);
-        BattleScene.Role.SendMessage("AniEventSucessEnd");
-        Engine.Step(2);
-        Transform board = GameObject.Find("resultSucess").transform.Find("resultSucessImage");
-        Assert.True(board.gameObject.activeSelf);
-        Assert.Equal("120", board.Find("passImg/goldImg/coin_value").GetComponent<Text>().text);
-        Assert.Equal("3", board.Find("passImg/diamondImg/diamond_value").GetComponent<Text>().text);
-        Assert.Equal(3, SaveManager.Instance.loadLevelStarForLevel(1));
-        Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
-        Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
-        Assert.False(board.Find("nextLevel").GetComponent<Button>().interactable);
-        Engine.Run(5f);
-        Assert.True(board.Find("nextLevel").GetComponent<Button>().interactable);
-        Assert.Equal(gold + 120, (int)PlayerDataManager.GetInstance().GoldMoney);
-        Assert.Equal(50 + 3, (int)PlayerDataManager.GetInstance().Diamonds);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    [Fact]
-    public void AKilledEnemyFallsDropsItsLootIsCountedAndLeavesTheField()
-    {
-        BattleScene.Start(1);
-        Engine.Run(3f);
-        EnemyModel enemy = Enemies()[0];
-        Rigidbody body = enemy.GetComponentInChildren<BodyPoint>().GetComponent<Rigidbody>();
-        Assert.True(body.isKinematic);
-        Blast(enemy, 5000);
-        Assert.False(body.isKinematic);
-        Assert.NotEqual(Vector3.zero, body.velocity);
-        Assert.Equal("1", Ui<Text>("DropBg/diamond/dropDiamondNum").text);
-        Assert.Equal(1, PlayerPrefs.GetInt("GameData_m_KillNum"));
-        Engine.Run(4.1f);
-        Assert.Equal(Vector3.one * -255, enemy.transform.position);
-        Assert.False(enemy.Animator.gameObject.activeSelf);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    [Fact]
-    public void WhenTheTimeRunsOutTheFailBoardPausesTheGameAndLeadsBackToTheMenu()
-    {
-        BattleScene.Start(6);
-        Text clock = Ui<Text>("timeText");
-        Assert.Equal("3 : 00", clock.text);
-        Engine.Run(179.5f);
-        Assert.Equal("0 : 01", clock.text);
-        Engine.Run(1f);
-        Assert.Equal("0 : 00", clock.text);
-        Assert.Equal(0f, Time.timeScale);
-        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
-        FailBoardManager board = GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>();
-        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
-        Button weapons = board.transform.Find("gotoWeaponButton").GetComponent<Button>();
-        Assert.True(weapons.interactable);
-        weapons.onClick.Invoke();
-        Assert.True(GlobalData.m_exitToWeapon);
-        Assert.Equal(1f, Time.timeScale);
-        Engine.Step(1);
-        Assert.Equal("loading", Application.loadedLevelName);
-        Assert.Equal("MenuScene", GlobalData.m_nextScene);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    // An enemy grenade's blast on the player's body, as Explosion sends it.
-    private static void BlastPlayer(float damage)
-    {
-        EnemyModel enemy = Enemies()[0];
-        DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyExplosion, enemy.transform, damage);
-        d.Hit = new Hit { hit = BattleScene.Role.GetComponentInChildren<BodyPoint>().GetComponent<Collider>() };
-        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
-    }
-
-    private static ReBornManager Die()
-    {
-        BlastPlayer(5000);
-        Engine.Step(2);
-        Assert.Equal(10, RoleAnimator.GetInteger("State"));
-        Assert.Equal("0/0", Ui<Text>("hpProgress/hpProgressText").text);
-        BattleScene.Role.SendMessage("AniEventDieEnd");
-        Engine.Step(1);
-        Assert.Equal(0f, Time.timeScale);
-        return UnityEngine.Object.FindObjectOfType<ReBornManager>();
-    }
-
-    [Fact]
-    public void APaidRevivalBringsTheDeadPlayerBackAtFullHealthAndBrieflyUnhurt()
+    public void EnemyBulletsHurtByPowerLessArmourTwiceOnTheHeadAndBlastsIgnoreArmour()
     {
         BattleScene.Start(2);
         Engine.Run(3f);
-        ReBornManager reborn = Die();
-        reborn.ClickButton(33);
-        Engine.Step(2);
-        Assert.NotNull(reborn);
-        UIData._Instance.buysuccess("fhb");
-        Engine.Step(3);
-        Assert.True(reborn == null);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
-        Assert.Equal(32, RoleAnimator.GetInteger("State"));
+        PlayerData player = BattleScene.Role.GetPlayerData();
+        EnemyModel enemy = Enemies()[0];
+        GameObject arrow = null;
+        vp_GlobalEvent<GameObject>.Register(EventName.ENEMYHITPLAYER, e => arrow = e);
+        // The enemy rifle's power 10 less the armour, 1 x 0.05 on the body and 2 x 0.05 on the head,
+        // twice on the head, x1.5 on a critical hit, + 0..2.
+        Shot(enemy, player.BodyPoint);
+        Assert.InRange(1000 - player.Hero_CurHP, 9, 17);
+        Assert.Same(enemy.gameObject, arrow);
+        int before = player.Hero_CurHP;
+        Shot(enemy, player.HitPoint);
+        Assert.InRange(before - player.Hero_CurHP, 19, 32);
+        before = player.Hero_CurHP;
         BlastPlayer(100);
-        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
-        Engine.Run(3f);
-        BlastPlayer(100);
-        Assert.Equal("900/1000", Ui<Text>("hpProgress/hpProgressText").text);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    [Fact]
-    public void WithoutARevivalTheCountdownCountsAFailAndLeavesForTheMenu()
-    {
-        BattleScene.Start(2);
-        Engine.Run(3f);
-        ReBornManager reborn = Die();
-        Engine.Run(8.5f);
-        Assert.Equal("0 0 : 0 1 Auto Off", reborn.transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>().text);
-        Engine.Run(1f);
-        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
-        Assert.Equal("loading", Application.loadedLevelName);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Equal("MenuScene", GlobalData.m_nextScene);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    // Items as the pre-battle shop or a drop adds them.
-    private static void Give(int item, int count)
-    {
-        GameDefine.ObjectInfo info = default(GameDefine.ObjectInfo);
-        info.objectType = GameDefine.EN_ObjectType.ObjectItem;
-        info.objectId = item;
-        info.objectNum = count;
-        AddObjectManager.Instance.AddObjectByObjectInfo(info);
+        Assert.Equal(before - 100, (int)player.Hero_CurHP);
+        Assert.Equal(player.Hero_CurHP + "/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        NoExceptions();
     }
 
     [Fact]
@@ -444,8 +355,7 @@ public class BattleTests : GameTest, IDisposable
 
         UpAct(Ev.Event_Reload);
         Assert.Equal(41, RoleAnimator.GetInteger("UpState"));
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
     }
 
     [Fact]
@@ -469,8 +379,46 @@ public class BattleTests : GameTest, IDisposable
         Assert.Equal(0, ItemManager.instance.getItemNumById(402));
         Engine.Run(1f);
         Assert.Equal(0, target.Enemy_CurrentHp);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AShotOilBarrelBlowsUpTheEnemiesAroundItAndCountsForTheCrateGoal()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        Blast(Enemies()[0], 5000);
+        Engine.Run(2f);
+        EnemyModel[] near = Enemies().Where(e => Vector3.Distance(e.transform.position, BattleScene.Crate) < 3).ToArray();
+        Assert.Equal(2, near.Length);
+        BattleScene.AimAt(BattleScene.Crate);
+        for (int i = 0; i < 4; i++)
+        {
+            Tap<FireButtonPress>("fireButton");
+        }
+        Assert.Equal(1, GameStatistics.GetCrateCount());
+        Assert.False(GameObject.Find("crate_1").GetComponent<Collider>().enabled);
+        Assert.All(near, e => Assert.Equal(0, e.Enemy_CurrentHp));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AKilledEnemyFallsDropsItsLootIsCountedAndLeavesTheField()
+    {
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        EnemyModel enemy = Enemies()[0];
+        Rigidbody body = enemy.GetComponentInChildren<BodyPoint>().GetComponent<Rigidbody>();
+        Assert.True(body.isKinematic);
+        Blast(enemy, 5000);
+        Assert.False(body.isKinematic);
+        Assert.NotEqual(Vector3.zero, body.velocity);
+        Assert.Equal("1", Ui<Text>("DropBg/diamond/dropDiamondNum").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("GameData_m_KillNum"));
+        Engine.Run(4.1f);
+        Assert.Equal(Vector3.one * -255, enemy.transform.position);
+        Assert.False(enemy.Animator.gameObject.activeSelf);
+        NoExceptions();
     }
 
     [Fact]
@@ -498,8 +446,96 @@ public class BattleTests : GameTest, IDisposable
         kit.OnPointerClick(new PointerEventData(null));
         Assert.InRange((int)player.Hero_CurHP, Math.Min(1000, healed + 300), 1000);
         Assert.Equal(0, ItemManager.instance.getItemNumById(403));
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void APaidRevivalBringsTheDeadPlayerBackAtFullHealthAndBrieflyUnhurt()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        ReBornManager reborn = Die();
+        reborn.ClickButton(33);
+        Engine.Step(2);
+        Assert.NotNull(reborn);
+        UIData._Instance.buysuccess("fhb");
+        Engine.Step(3);
+        Assert.True(reborn == null);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Assert.Equal(32, RoleAnimator.GetInteger("State"));
+        BlastPlayer(100);
+        Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        Engine.Run(3f);
+        BlastPlayer(100);
+        Assert.Equal("900/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void WithoutARevivalTheCountdownCountsAFailAndLeavesForTheMenu()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        ReBornManager reborn = Die();
+        Engine.Run(8.5f);
+        Assert.Equal("0 0 : 0 1 Auto Off", reborn.transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>().text);
+        Engine.Run(1f);
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("MenuScene", GlobalData.m_nextScene);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void VictoryShowsTheBoardWithItsStarsThenGrantsTheRewardsAndOpensTheNextLevel()
+    {
+        BattleScene.Start(1);
+        int gold = PlayerDataManager.GetInstance().GoldMoney;
+        ClearLevel();
+        Assert.Equal(1000, RoleAnimator.GetInteger("State"));
+        Assert.False(GameObject.Find("sceneUI").transform.Find("Canvas/joyStickControl").gameObject.activeSelf);
+        BattleScene.Role.SendMessage("AniEventSucessEnd");
+        Engine.Step(2);
+        Transform board = GameObject.Find("resultSucess").transform.Find("resultSucessImage");
+        Assert.True(board.gameObject.activeSelf);
+        Assert.Equal("120", board.Find("passImg/goldImg/coin_value").GetComponent<Text>().text);
+        Assert.Equal("3", board.Find("passImg/diamondImg/diamond_value").GetComponent<Text>().text);
+        Assert.Equal(3, SaveManager.Instance.loadLevelStarForLevel(1));
+        Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
+        Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
+        Assert.False(board.Find("nextLevel").GetComponent<Button>().interactable);
+        Engine.Run(5f);
+        Assert.True(board.Find("nextLevel").GetComponent<Button>().interactable);
+        Assert.Equal(gold + 120, (int)PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(50 + 3, (int)PlayerDataManager.GetInstance().Diamonds);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void WhenTheTimeRunsOutTheFailBoardPausesTheGameAndLeadsBackToTheMenu()
+    {
+        BattleScene.Start(6);
+        Text clock = Ui<Text>("timeText");
+        Assert.Equal("3 : 00", clock.text);
+        Engine.Run(179.5f);
+        Assert.Equal("0 : 01", clock.text);
+        Engine.Run(1f);
+        Assert.Equal("0 : 00", clock.text);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
+        FailBoardManager board = GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>();
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Button weapons = board.transform.Find("gotoWeaponButton").GetComponent<Button>();
+        Assert.True(weapons.interactable);
+        weapons.onClick.Invoke();
+        Assert.True(GlobalData.m_exitToWeapon);
+        Assert.Equal(1f, Time.timeScale);
+        Engine.Step(1);
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal("MenuScene", GlobalData.m_nextScene);
+        NoExceptions();
     }
 
     [Fact]
@@ -529,8 +565,30 @@ public class BattleTests : GameTest, IDisposable
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("CameraRoot", camera.transform.parent.name);
         Assert.Equal(1000, RoleAnimator.GetInteger("State"));
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void KillsWithinFifteenSecondsChainIntoACombo()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        Text combo = Ui<Text>("commbo/comboText");
+        Image shown = Ui<Transform>("commbo").parent.GetComponentInChildren<HitHeadEffect>().transform.Find("hitHeadImg").GetComponent<Image>();
+        EnemyModel[] wave = Enemies();
+        Blast(wave[0], 5000);
+        Assert.Equal("1", combo.text);
+        Assert.Equal("hitHead_1", shown.sprite.name);
+        Engine.Run(10f);
+        Blast(wave[1], 5000);
+        Assert.Equal("2", combo.text);
+        Assert.Equal("2", PlayerPrefs.GetString("gameCommboNum"));
+        Assert.Equal(2, GameStatistics.GetHitHeadCount((int)MissionType.HeadShootEnemy));
+        Engine.Run(15.1f);
+        Assert.Equal(0f, combo.color.a);
+        Blast(Enemies()[0], 5000);
+        Assert.Equal("1", combo.text);
+        NoExceptions();
     }
 
     [Fact]
@@ -557,32 +615,7 @@ public class BattleTests : GameTest, IDisposable
         Engine.Run(0.6f);
         Assert.False(scripted.enabled);
         Assert.True(CameraManager.GetInstance().GetActionIsOver());
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    [Fact]
-    public void KillsWithinFifteenSecondsChainIntoACombo()
-    {
-        BattleScene.Start(2);
-        Engine.Run(3f);
-        Text combo = Ui<Text>("commbo/comboText");
-        Image shown = Ui<Transform>("commbo").parent.GetComponentInChildren<HitHeadEffect>().transform.Find("hitHeadImg").GetComponent<Image>();
-        EnemyModel[] wave = Enemies();
-        Blast(wave[0], 5000);
-        Assert.Equal("1", combo.text);
-        Assert.Equal("hitHead_1", shown.sprite.name);
-        Engine.Run(10f);
-        Blast(wave[1], 5000);
-        Assert.Equal("2", combo.text);
-        Assert.Equal("2", PlayerPrefs.GetString("gameCommboNum"));
-        Assert.Equal(2, GameStatistics.GetHitHeadCount((int)MissionType.HeadShootEnemy));
-        Engine.Run(15.1f);
-        Assert.Equal(0f, combo.color.a);
-        Blast(Enemies()[0], 5000);
-        Assert.Equal("1", combo.text);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
     }
 
     [Fact]
@@ -610,60 +643,6 @@ public class BattleTests : GameTest, IDisposable
         Assert.Equal("loading", Application.loadedLevelName);
         Assert.Equal("PlayScene_1", GlobalData.m_nextScene);
         Assert.Equal(2, (int)GlobalData.levelNum);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    // An enemy's bullet reaching one of the player's colliders, as HitScanBullet sends it.
-    private static void Shot(EnemyModel enemy, Component part)
-    {
-        DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyBullet, enemy.transform, 0f);
-        d.Hit = new Hit { hit = part.GetComponent<Collider>() };
-        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
-    }
-
-    [Fact]
-    public void EnemyBulletsHurtByPowerLessArmourTwiceOnTheHeadAndBlastsIgnoreArmour()
-    {
-        BattleScene.Start(2);
-        Engine.Run(3f);
-        PlayerData player = BattleScene.Role.GetPlayerData();
-        EnemyModel enemy = Enemies()[0];
-        GameObject arrow = null;
-        vp_GlobalEvent<GameObject>.Register(EventName.ENEMYHITPLAYER, e => arrow = e);
-        Shot(enemy, player.BodyPoint);
-        int body = 1000 - player.Hero_CurHP;
-        Assert.InRange(body, (int)(10 - 0.05f), (int)((10 - 0.05f) * 1.5f + 2) + 1);
-        Assert.Same(enemy.gameObject, arrow);
-        int before = player.Hero_CurHP;
-        Shot(enemy, player.HitPoint);
-        Assert.InRange(before - player.Hero_CurHP, (int)((10 - 0.1f) * 2), (int)((10 - 0.1f) * 2 * 1.5f + 2) + 1);
-        before = player.Hero_CurHP;
-        BlastPlayer(100);
-        Assert.Equal(before - 100, (int)player.Hero_CurHP);
-        Assert.Equal(player.Hero_CurHP + "/1000", Ui<Text>("hpProgress/hpProgressText").text);
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    [Fact]
-    public void AShotOilBarrelBlowsUpTheEnemiesAroundItAndCountsForTheCrateGoal()
-    {
-        BattleScene.Start(2);
-        Engine.Run(3f);
-        Blast(Enemies()[0], 5000);
-        Engine.Run(2f);
-        EnemyModel[] near = Enemies().Where(e => Vector3.Distance(e.transform.position, BattleScene.Crate) < 3).ToArray();
-        Assert.Equal(2, near.Length);
-        BattleScene.AimAt(BattleScene.Crate);
-        for (int i = 0; i < 4; i++)
-        {
-            Tap<FireButtonPress>("fireButton");
-        }
-        Assert.Equal(1, GameStatistics.GetCrateCount());
-        Assert.False(GameObject.Find("crate_1").GetComponent<Collider>().enabled);
-        Assert.All(near, e => Assert.Equal(0, e.Enemy_CurrentHp));
-        Dump();
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        NoExceptions();
     }
 }
