@@ -20,7 +20,7 @@ public class BuyCallBackManager : MonoBehaviour {
     {
         LogSystem.Logger.Log("result = " + result);
         string[] res = result.Split('|');
-        SdkManager.GetInstance().BuyCallBack(res[0], res[1],res[2],res[3], res[4]);
+        SdkManager.GetInstance().BuyCallBack(res[0], res[1], "0", "0", "0");
     }
 
     public void PayResultSucceed(string paycode)

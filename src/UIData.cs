@@ -268,6 +268,7 @@ public class UIData : MonoBehaviour
         }
         else if (pid == "quguanggao")
         {
+            PlayerPrefs.SetInt("showads", 1);
             GameObject adsPanel = GameObject.Find("MainCanvas/adsPanel");
             adsPanel.SetActive(false);
             GameObject removeads = GameObject.Find("MainCanvas/PanelPresent/removeads");

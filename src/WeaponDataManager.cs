@@ -566,9 +566,7 @@ public class WeaponDataManager
         temp.m_recoil = wpn_parts.Instance().getFloatById(truePartID.ToString(), "recoil_add");
         temp.m_needGold = (ObscuredInt)wpn_parts.Instance().getIntById(truePartID.ToString(), "wpn_up_gold");
         temp.m_needDiamond = (ObscuredInt)wpn_parts.Instance().getIntById(truePartID.ToString(), "wpn_up_diamond");
-        // The success chance is read as an integer and compared in CanSuccess against a roll
-        // between 0 and 1, so any value of 1 or more always succeeds.
-        temp.m_success = wpn_parts.Instance().getIntById(truePartID.ToString(), "wpn_success");
+        temp.m_success = wpn_parts.Instance().getFloatById(truePartID.ToString(), "wpn_success");
 
         temp.m_costID = wpn_parts.Instance().getById(truePartID.ToString(), "cost_ID");
         temp.m_reqestCount = (ObscuredInt)cost.Instance().getIntById(temp.m_costID, "cost_type");

@@ -28,7 +28,7 @@ public class removeads : MonoBehaviour
 
         print("购买去广告");
         // The product key passed here must match what the purchase handler expects.
-        UIData._Instance.buyshow("removeads");
+        UIData._Instance.buyshow("quguanggao");
 
 
     }
