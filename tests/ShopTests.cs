@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -141,6 +140,20 @@ public class ShopTests : EconomyTest
     }
 
     [Fact]
+    public void PurchaseThatWouldPassTheMoneyCapIsRefusedBeforePaying()
+    {
+        Boot();
+        PlayerDataManager.GetInstance().MoneyChange(9995000);
+        BuyManager.GetInstance().ShopBuy(BuyManager.EN_KindType.e_SmallGold);
+        Engine.Step(2);
+        Assert.DoesNotContain("java: startbuy(1)", Engine.Log);
+        Assert.Equal("Gold coins have reached the limit and cannot be purchased", Text(GameObject.Find("DialogBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/buySuccessText"));
+        BuyManager.GetInstance().ShopBuy(BuyManager.EN_KindType.e_SmallDiamond);
+        Engine.Step(2);
+        Assert.Contains("java: startbuy(4)", Engine.Log);
+    }
+
+    [Fact]
     public void ShopSellsAWeaponForDiamondsAndListsItLastAsOwned()
     {
         Boot();
@@ -269,6 +282,85 @@ public class ShopTests : EconomyTest
         PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ABigGold);
         Assert.Single(Engine.Log.FindAll(l => l == "java: showAdInGame(show)"));
         Assert.DoesNotContain("java: showAdiconInGame()", Engine.Log);
+        AssertRanClean();
+    }
+
+    [Fact]
+    public void BackpackShowsItemsWhereToGetThemAndSellsAStackForGold()
+    {
+        Boot();
+        ItemManager.instance.AddItem(401, 3);
+        ItemManager.instance.AddItem(701, 2);
+        GameObject bag = new GameObject("ItemPrefab");
+        bag.SetActive(false);
+        Transform panel = Ui(bag.transform, "Panel/Panel").transform;
+        foreach (string text in new[] { "PanelItemDes/TextItemName1", "PanelItemDes/TextItemDes1", "PanelItemDes/TextItemNum1", "PanelPrice/TextItemPrice1" })
+        {
+            Ui<Text>(panel, text);
+        }
+        foreach (string button in new[] { "ButtonItemBuy", "ButtonItemUse", "ButtonSellShow", "ButtonItemGet" })
+        {
+            Ui<Button>(panel, button);
+        }
+        Ui<Image>(panel, "PanelItemDes/ImageItemQuality1/ImageItem1");
+        Ui<Image>(panel, "PanelItemDes/ImageItemQuality1");
+        Ui<RectTransform>(panel, "ScrollItems/PanelEmpty");
+        Ui<Image>(bag.transform, "Panel/PanelItemBtm/itemTypeSelected");
+        for (int i = 1; i <= 5; i++)
+        {
+            Ui(bag.transform, "Panel/PanelItemBtm/itemBtn" + i);
+        }
+        Transform get = Ui(bag.transform, "ItemGetUi").transform;
+        foreach (string text in new[] { "Panel/TextItemNameGet", "Panel/TextItemNumGet", "Panel/Panel/TextItemGetDescribe" })
+        {
+            Ui<Text>(get, text);
+        }
+        Ui<Image>(get, "Panel/ImageItemColorGet/ImageItemGet");
+        Ui<Image>(get, "Panel/ImageItemColorGet");
+        Ui<Image>(get, "Panel/PanelItemGet");
+        GameObject source = new GameObject("itemGetPrefab");
+        Ui<Image>(source.transform, "ButtonGet").gameObject.AddComponent<Button>();
+        foreach (string text in new[] { "TextGetLevelType", "TextGetLevel", "TypeText" })
+        {
+            Ui<Text>(source.transform, text);
+        }
+        get.gameObject.AddComponent<ItemGet>().m_itemGetPrefab = source.AddComponent<ItemSingleGet>().gameObject;
+        Transform sell = Ui(bag.transform, "ItemSellUi").transform;
+        foreach (string text in new[] { "TextItemPrice", "TextItemNum", "TextSellName", "TextSellNum" })
+        {
+            Ui<Text>(sell, text);
+        }
+        Ui<Image>(sell, "ImageSellItem");
+        Ui<Image>(sell, "ImageSellQuality");
+        ItemSell seller = sell.gameObject.AddComponent<ItemSell>();
+        GameObject cell = new GameObject("itemCell", typeof(Image));
+        Ui<Image>(cell.transform, "ImageSelected");
+        Ui<Image>(cell.transform, "ImageItem");
+        Ui<Text>(cell.transform, "Image/Text");
+        bag.AddComponent<ItemUiControl>().m_itemPrefab = cell.AddComponent<ItemSingleControl>().gameObject;
+        bag.SetActive(true);
+        Assert.Equal("Grenade", Text(panel, "PanelItemDes/TextItemName1"));
+        Assert.Equal("3", Text(panel, "PanelItemDes/TextItemNum1"));
+        Assert.Equal("50", Text(panel, "PanelPrice/TextItemPrice1"));
+
+        ItemManager.instance.m_dicWeaponItems[701].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        Assert.Equal("Gun parts", Text(panel, "PanelItemDes/TextItemName1"));
+        Assert.False(panel.Find("ButtonItemBuy").GetComponent<Button>().interactable);
+        bag.GetComponent<ItemUiControl>().showGet();
+        Transform levels = get.Find("Panel/PanelItemGet");
+        Assert.Equal(3, levels.childCount);
+        Assert.Equal("1-2", Text(levels.GetChild(0), "TextGetLevel"));
+
+        ItemManager.instance.m_dicTacticItems[401].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        vp_GlobalEvent.Send(EventName.ITEMSHOWSELL);
+        Assert.Equal("50", Text(sell, "TextItemPrice"));
+        seller.changeSellNum(0);
+        Assert.Equal("150", Text(sell, "TextItemPrice"));
+        seller.sell();
+        Assert.Equal(2150, Gold);
+        Assert.Equal(0, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(0, PlayerPrefs.GetInt("tacticNum"));
+        Assert.Equal("Gun parts", Text(panel, "PanelItemDes/TextItemName1"));
         AssertRanClean();
     }
 
