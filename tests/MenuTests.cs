@@ -1,0 +1,289 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// The main menu's jobs, driven as the menu scene's buttons drive them.
+public class MenuTests : GameTest
+{
+    private static readonly PointerEventData Tap = new PointerEventData(null);
+
+    // The title scene boots the game's data; then the menu scene's objects.
+    private static MainUiControl Menu()
+    {
+        GlobalData.levelNum = 0;
+        GlobalData.m_isSimple = true;
+        SetStatic(typeof(GlobalData), "m_curModeType", EN_MODETYPE.E_Adventure);
+        BuildTitleScene();
+        Engine.Step(2);
+        MainUiControl menu = MenuScene.BuildMain();
+        Engine.Step(2);
+        return menu;
+    }
+
+    private static void Press(string button)
+    {
+        MainFunc f = GameObject.Find(button).GetComponent<MainFunc>();
+        f.OnPointerDown(Tap);
+        f.OnPointerUp(Tap);
+        Engine.Run(0.5f);
+    }
+
+    [Fact]
+    public void MenuButtonOpensItsCanvasAndBackReturnsToTheMain()
+    {
+        Menu();
+        Press("Imagefuc6");
+        Assert.NotNull(GameObject.Find("RoleCanvas(Clone)"));
+        Assert.Null(GameObject.Find("MainCanvas"));
+
+        GameObject.Find("BackBtn").GetComponent<MenuBack>().OnPointerDown(Tap);
+        Engine.Run(0.5f);
+        Assert.NotNull(GameObject.Find("MainCanvas"));
+        Assert.Null(GameObject.Find("RoleCanvas(Clone)"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void BackOnTheMainOpensSettingsWithHelpAndAbout()
+    {
+        MainUiControl menu = Menu();
+        GameObject.Find("BackBtn").GetComponent<MenuBack>().OnPointerDown(Tap);
+        Assert.NotNull(GameObject.Find("SettingPanel"));
+
+        menu.GoAbout();
+        Assert.Null(GameObject.Find("SettingPanel"));
+        Assert.Equal("Version 1.0.0", GameObject.Find("aboutInfo").GetComponent<Text>().text);
+        menu.BackSetting();
+        Assert.Null(GameObject.Find("AboutPanel"));
+        menu.GoHelp();
+        Assert.NotNull(GameObject.Find("HelpPanel"));
+        Assert.Equal(2000, PlayerPrefs.GetInt("PlayerInfo_m_GoldMoney"));
+        menu.BackSetting();
+        menu.BackTitle();
+        Assert.Null(GameObject.Find("SettingPanel"));
+        Assert.Null(GameObject.Find("HelpPanel"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void TopBarShowsThePlayersMoneyAndQuickBuyOpensThePack()
+    {
+        Menu();
+        Text diamonds = GameObject.Find("TextDiamond").GetComponent<Text>();
+        Assert.Equal("30 / 130", GameObject.Find("TextVit").GetComponent<Text>().text);
+        Assert.Equal("2000", GameObject.Find("TextGold").GetComponent<Text>().text);
+        Assert.Equal("50", diamonds.text);
+        Assert.Equal("1", GameObject.Find("TextLvl").GetComponent<Text>().text);
+        Assert.StartsWith("5:5", GameObject.Find("timeText").GetComponent<Text>().text);
+
+        AddObjectManager.Instance.AddObjectByObjectInfo(new GameDefine.ObjectInfo { objectType = GameDefine.EN_ObjectType.ObjectDiamond, objectNum = 25 });
+        Assert.Equal("75", diamonds.text);
+
+        GameObject.Find("TopCanvas").GetComponent<MainUiTop>().BuyBut(1);
+        Assert.NotNull(GameObject.Find("PresentModel(Clone)"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void SwitchesTurnMusicAndAimOffAndTheBattleRunsAtThirtyFrames()
+    {
+        MainUiControl menu = Menu();
+        Assert.Equal(60, Application.targetFrameRate);
+        menu.GoSetting();
+        Engine.Step(1);
+        Text music = GameObject.Find("musicVol/Text").GetComponent<Text>();
+        Text aim = GameObject.Find("aimSwitch/Text").GetComponent<Text>();
+        Assert.Equal("ON", music.text);
+        Assert.Equal("OFF", aim.text);
+
+        GameObject.Find("musicVol").GetComponent<SwitchManager>().OnPointerClick(Tap);
+        GameObject.Find("aimSwitch").GetComponent<SwitchManager>().OnPointerClick(Tap);
+        Assert.Equal("OFF", music.text);
+        Assert.True(GlobalData.isCloseMusic);
+        Assert.Equal("ON", aim.text);
+        Assert.True(SaveManager.Instance.GetAssistAim());
+
+        new GameObject("GameSetting").AddComponent<GameSetting>();
+        Engine.Step(1);
+        Assert.Equal(30, Application.targetFrameRate);
+    }
+
+    [Fact]
+    public void AdventureOpensTheLevelsAndEndlessUnlocksAtLevelTen()
+    {
+        Menu();
+        Assert.NotNull(GameObject.Find("InfiniteButton/mask"));
+        MenuScene.Get<Button>("SceneButton").onClick.Invoke();
+        Engine.Run(0.5f);
+        Assert.Equal(EN_MODETYPE.E_Adventure, GlobalData.CurModeType);
+        Assert.NotNull(GameObject.Find("LevelCanvas"));
+        Assert.Null(GameObject.Find("MainCanvas"));
+
+        for (int i = 1; i < 10; i++)
+        {
+            SaveManager.Instance.saveLevelStatus(i, 2);
+        }
+        SaveManager.Instance.saveLevelStatus(10, 1);
+        GameObject.Find("BackBtn").GetComponent<MenuBack>().OnPointerDown(Tap);
+        Engine.Run(0.5f);
+        Assert.Null(GameObject.Find("InfiniteButton/mask"));
+        MenuScene.Get<Button>("InfiniteButton").onClick.Invoke();
+        Engine.Run(0.5f);
+        Assert.NotNull(GameObject.Find("RankCanvas"));
+        Assert.Null(GameObject.Find("MainCanvas"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    private static string TextOf(string path)
+    {
+        return GameObject.Find(path).GetComponent<Text>().text;
+    }
+
+    private static LevelManager Levels()
+    {
+        MenuScene.Get<Button>("SceneButton").onClick.Invoke();
+        Engine.Run(0.5f);
+        return MenuScene.Get<LevelManager>("allMap/level");
+    }
+
+    [Fact]
+    public void LevelMapShowsReachedLevelsTheirInfoAndTheLockedHardChapter()
+    {
+        Menu();
+        SaveManager.Instance.saveLevelStatus(1, 2);
+        SaveManager.Instance.saveLevelStatus(2, 2);
+        SaveManager.Instance.saveLevelStatus(3, 1);
+        SaveManager.Instance.saveLevelStar(1, 3);
+        LevelManager levels = Levels();
+        Assert.True(MenuScene.Get<Button>("level_3").interactable);
+        Assert.False(MenuScene.Get<Button>("level_4").interactable);
+        Assert.NotNull(GameObject.Find("level_1/starUnderboard_3/star_3"));
+        Assert.Null(GameObject.Find("level_2/starUnderboard_1/star_1"));
+        Assert.Equal("1-3", TextOf("info_text"));
+        Assert.Equal("1.Role Level Reached 2 LV", TextOf("condition_1"));
+
+        levels.ChooseLevel(1);
+        Assert.Equal(1, (int)GlobalData.levelNum);
+        Assert.Equal("PlayScene_1", GlobalData.m_nextScene);
+        Assert.Null(GameObject.Find("levelLockPanel"));
+        Assert.Equal("1-1", TextOf("info_text"));
+        Assert.Equal("120", TextOf("coinNumber"));
+        Assert.Equal("60", TextOf("expNumber"));
+
+        levels.SetDifficulty(false);
+        Assert.False(MenuScene.Get<Button>("level_1").interactable);
+        Assert.NotNull(GameObject.Find("lock/lockImage1"));
+        Assert.Equal("Hard Chapter 1", TextOf("info_text"));
+        Assert.Equal("Clear the chapter before \nto unlock it", TextOf("lock_tips"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void FifteenStarsInAChapterGiveItsDiamondChest()
+    {
+        Menu();
+        for (int i = 1; i <= 5; i++)
+        {
+            SaveManager.Instance.saveLevelStatus(i, 2);
+            SaveManager.Instance.saveLevelStar(i, 3);
+        }
+        Levels();
+        Assert.Equal("15/15", TextOf("StarAward/StarCount"));
+        Assert.Equal(1, SaveManager.Instance.GetChapterDimandFlag(1));
+
+        MenuScene.Get<StarAwardManager>("StarAward").BoxBtnClick();
+        Assert.Equal("X50", TextOf("StarAwardPg/Diamond/count"));
+        Assert.NotNull(GameObject.Find("BtnStatus/BeReceive"));
+        MenuScene.Get<StarAwardPg>("StarAwardPg/StarAwardPg").GetDiamond();
+        Assert.Equal(100, (int)PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(2, SaveManager.Instance.GetChapterDimandFlag(1));
+        Assert.Null(GameObject.Find("BtnStatus/BeReceive"));
+        Assert.NotNull(GameObject.Find("BtnStatus/AlReadyReceive"));
+        Assert.Equal("sprite1", MenuScene.Get<Image>("StarAward/AwardImage").sprite.name);
+        Engine.Run(1.2f);
+        Assert.Null(GameObject.Find("eff"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The level's start button, as its onClick shows the item choice.
+    private static ItemChooseManager EnterItemChoice()
+    {
+        foreach (string board in new[] { "info", "unlockInfo" })
+        {
+            GameObject.Find("infoBoard/" + board).SetActive(false);
+        }
+        Transform info = GameObject.Find("infoBoard").transform;
+        info.Find("itemChoose").gameObject.SetActive(true);
+        info.Find("itemBattleButton").gameObject.SetActive(true);
+        MenuScene.Get<EnterChoose>("battleStart").EnterChooseItem();
+        Engine.Step(1);
+        return MenuScene.Get<ItemChooseManager>("allItem");
+    }
+
+    [Fact]
+    public void ItemsAndABuffAreBoughtWithDiamondsBeforeTheBattle()
+    {
+        SaveManager.Instance.saveGuide(1, 4);
+        Menu();
+        Levels().ChooseLevel(1);
+        ItemChooseManager shop = EnterItemChoice();
+        Assert.Null(GameObject.Find("allItem/itemChooseBoard_1/greyShader"));
+        Assert.Equal("RPG", TextOf("itemChooseBoard_1/name"));
+        Assert.Equal("30", TextOf("itemChooseBoard_1/buy/Text"));
+        int rockets = ItemManager.instance.getItemNumById(402);
+
+        shop.addItemNum(1);
+        Assert.Equal(20, (int)PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(402));
+        Assert.Equal((rockets + 3).ToString(), TextOf("battleItem_1/itemNumBoard/Text"));
+
+        shop.buyBuff();
+        Engine.Run(1f);
+        Assert.Equal(10, (int)PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(1, SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_useBuff));
+        Assert.NotNull(GameObject.Find("itemBattleButton/bufferBoard"));
+        shop.setPlayerBuffStatus();
+        Assert.InRange(PlayerDataManager.GetInstance().m_battlebuffID, 601, 608);
+
+        shop.addItemNum(1);
+        Assert.Equal(10, (int)PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(402));
+        Assert.NotNull(GameObject.Find("PresentModel(Clone)"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void StartSpendsTheLevelsEnergyAndLoadsItsSceneThroughLoading()
+    {
+        Engine.LevelLoaded += BuildLoading;
+        try
+        {
+            Menu();
+            SaveManager.Instance.saveLevelStatus(6, 1);
+            Levels().ChooseLevel(6);
+            EnterItemChoice();
+            Assert.Equal("-6", TextOf("itemBattleButton/Energy/Text"));
+            MenuScene.Get<StartBattle>("itemBattleButton").StartLoading();
+            Assert.Equal(24, PlayerPrefs.GetInt("EnergyData_m_curEnergy"));
+            Engine.Step(2);
+            Assert.Equal("loading", Application.loadedLevelName);
+            Engine.Step(20);
+            Assert.Equal("PlayScene_2", Application.loadedLevelName);
+            Assert.Equal(6, (int)GlobalData.levelNum);
+            Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        }
+        finally
+        {
+            Engine.LevelLoaded -= BuildLoading;
+        }
+    }
+
+    private static void BuildLoading(string level)
+    {
+        if (level == "loading")
+        {
+            BuildLoadingScene();
+        }
+    }
+}
