@@ -73,12 +73,11 @@ public class ModeData
     }
 
     /// <summary>
-    /// level is 1-based. level equal to LevelStates.Length is rejected as well, so the last level
-    /// always reads as locked here.
+    /// level is 1-based.
     /// </summary>
     public bool GetlevelIsUnlock(int level)
     {
-        if (level >= LevelStates.Length)
+        if (level > LevelStates.Length)
         {
             return false;
         }

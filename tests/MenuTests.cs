@@ -286,4 +286,54 @@ public class MenuTests : GameTest
             BuildLoadingScene();
         }
     }
+
+    [Fact]
+    public void BackClosesTheItemChoiceBeforeItLeavesTheLevels()
+    {
+        Menu();
+        Levels().ChooseLevel(1);
+        EnterItemChoice();
+        MenuBack back = MenuScene.Get<MenuBack>("BackBtn");
+        back.OnPointerDown(Tap);
+        Assert.Null(GameObject.Find("infoBoard/itemChoose"));
+        Assert.NotNull(GameObject.Find("infoBoard/info"));
+        Assert.NotNull(GameObject.Find("LevelCanvas"));
+        back.OnPointerDown(Tap);
+        Assert.Null(GameObject.Find("LevelCanvas"));
+        Assert.NotNull(GameObject.Find("MainCanvas"));
+    }
+
+    [Fact]
+    public void ReturningFromABattleOpensTheLevelMap()
+    {
+        GlobalData.m_isExitFormBattle = true;
+        Menu();
+        Assert.NotNull(GameObject.Find("LevelCanvas"));
+        Assert.Null(GameObject.Find("PlayerCamera"));
+        Assert.False(GlobalData.m_isExitFormBattle);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void ANewPlayersTutorialKeepsThePreBattleBoardsLocked()
+    {
+        Menu();
+        Levels().ChooseLevel(1);
+        EnterItemChoice();
+        for (int i = 1; i <= 4; i++)
+        {
+            Assert.NotNull(GameObject.Find("itemChooseBoard_" + i + "/greyShader"));
+        }
+    }
+
+    [Fact]
+    public void TheLastLevelCountsAsFinishedOnceItIs()
+    {
+        for (int i = 1; i <= 80; i++)
+        {
+            SaveManager.Instance.saveLevelStatus(i, 2);
+        }
+        Assert.True(SaveManager.Instance.ModeGroup[0].GetlevelIsUnlock(80));
+        Assert.False(SaveManager.Instance.ModeGroup[0].GetlevelIsUnlock(81));
+    }
 }
