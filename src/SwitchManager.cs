@@ -112,6 +112,7 @@ public class SwitchManager : MonoBehaviour, IPointerClickHandler
 
 
         PlayerDataManager.GetInstance().P_playerinfo.m_IsEffectclose = GlobalData.isCloseEffect;
+        SaveManager.Instance.SavePlayerInfo(PlayerDataManager.GetInstance().P_playerinfo);
         ChangeEffect(GlobalData.isCloseEffect);
     }
 
@@ -132,6 +133,7 @@ public class SwitchManager : MonoBehaviour, IPointerClickHandler
 
 
         PlayerDataManager.GetInstance().P_playerinfo.m_IsMusicClose = GlobalData.isCloseMusic;
+        SaveManager.Instance.SavePlayerInfo(PlayerDataManager.GetInstance().P_playerinfo);
         ChangeEffect(GlobalData.isCloseMusic);
     }
 

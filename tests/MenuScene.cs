@@ -39,12 +39,14 @@ public static class MenuScene
     {
         new GameObject("UIData").AddComponent<UIData>();
         Build("TopCanvas", "BackBtn Image Button MenuBack", "moreGame", "adsPanel", "missionNewMess",
-            "SettingPanel/musicVol/Button", "SettingPanel/musicVol/Text Text", "SettingPanel/musicVol/onImage Image", "SettingPanel/musicVol SwitchManager",
-            "SettingPanel/aimSwitch/Button", "SettingPanel/aimSwitch/Text Text", "SettingPanel/aimSwitch/onImage Image", "SettingPanel/aimSwitch SwitchManager",
-            "HelpPanel", "AboutPanel/aboutInfo Text", "PanelTop/Energy/TextVit Text", "PanelTop/Energy/timeText Text",
+            "SettingPanel", "HelpPanel", "AboutPanel/aboutInfo Text", "PanelTop/Energy/TextVit Text", "PanelTop/Energy/timeText Text",
             "PanelTop/Energy/timeSlider/Foreground Image", "PanelTop/TextGold Text", "PanelTop/TextDiamond Text", "PanelTop/TextLvl Text",
             "PanelTop/ImagePlayerExp Image", ". AudioSource MainUiTop");
         Get<Text>("aboutInfo").text = "Version gameversion";
+        foreach (string name in new[] { "musicVol", "musicEffect", "aimSwitch" })
+        {
+            Build(GameObject.Find("SettingPanel"), name + "/Button", name + "/Text Text", name + "/onImage Image", name + " SwitchManager");
+        }
         BuildLevel();
         foreach (string name in new[] { "btn_select", "GunCamera", "PlayerCamera", "EquipCanvas/Panel", "RankCanvas" })
         {

@@ -85,25 +85,31 @@ public class MenuTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
+    // The switches' knob texts, with the settings panel open.
+    private static string Switches(MainUiControl menu)
+    {
+        menu.GoSetting();
+        Engine.Step(1);
+        return TextOf("musicVol/Text") + TextOf("musicEffect/Text") + TextOf("aimSwitch/Text");
+    }
+
     [Fact]
-    public void SwitchesTurnMusicAndAimOffAndTheBattleRunsAtThirtyFrames()
+    public void SoundAndAimSwitchesAreKeptAndTheBattleRunsAtThirtyFrames()
     {
         MainUiControl menu = Menu();
         Assert.Equal(60, Application.targetFrameRate);
-        menu.GoSetting();
-        Engine.Step(1);
-        Text music = GameObject.Find("musicVol/Text").GetComponent<Text>();
-        Text aim = GameObject.Find("aimSwitch/Text").GetComponent<Text>();
-        Assert.Equal("ON", music.text);
-        Assert.Equal("OFF", aim.text);
+        Assert.Equal("ONONOFF", Switches(menu));
+        foreach (string name in new[] { "musicVol", "musicEffect", "aimSwitch" })
+        {
+            MenuScene.Get<SwitchManager>(name).OnPointerClick(Tap);
+        }
+        Assert.Equal("OFFOFFON", TextOf("musicVol/Text") + TextOf("musicEffect/Text") + TextOf("aimSwitch/Text"));
+        Assert.True(GlobalData.isCloseMusic && GlobalData.isCloseEffect);
 
-        GameObject.Find("musicVol").GetComponent<SwitchManager>().OnPointerClick(Tap);
-        GameObject.Find("aimSwitch").GetComponent<SwitchManager>().OnPointerClick(Tap);
-        Assert.Equal("OFF", music.text);
-        Assert.True(GlobalData.isCloseMusic);
-        Assert.Equal("ON", aim.text);
-        Assert.True(SaveManager.Instance.GetAssistAim());
-
+        Engine.Reset();
+        FreshSingletons();
+        Assert.Equal("OFFOFFON", Switches(Menu()));
+        Assert.True(AudioMusicManager.IsEffectClose);
         new GameObject("GameSetting").AddComponent<GameSetting>();
         Engine.Step(1);
         Assert.Equal(30, Application.targetFrameRate);
