@@ -33,8 +33,8 @@ public static class MenuScene
         return go;
     }
 
-    // The main menu: top bar with the back button, the other canvases, and the main canvas with its
-    // six menu buttons, mode select and settings; the prefab templates for MainSceneControl.
+    // The main menu: the top bar with the back button and settings, the other canvases, the main
+    // canvas with its six menu buttons and mode select, and MainSceneControl with the role prefab.
     public static MainUiControl BuildMain()
     {
         new GameObject("UIData").AddComponent<UIData>();
@@ -48,14 +48,15 @@ public static class MenuScene
             Build(GameObject.Find("SettingPanel"), name + "/Button", name + "/Text Text", name + "/onImage Image", name + " SwitchManager");
         }
         BuildLevel();
-        foreach (string name in new[] { "btn_select", "GunCamera", "PlayerCamera", "EquipCanvas/Panel", "RankCanvas" })
+        foreach (string name in new[] { "btn_select", "GunCamera", "PlayerCamera", "RankCanvas" })
         {
-            Build(name.Split('/')[0], name.Contains("/") ? name.Substring(name.IndexOf('/') + 1) : ".");
+            new GameObject(name);
         }
+        Build("EquipCanvas", "Panel");
         Build("uief_tubiaodianji", ". ParticleSystem");
         Build("ActivityCanvas", "Root/Group/GiftToggle Toggle", "Root/Group/ActToggle Toggle", "Root/Group/NoticeToggle Toggle",
             "Root/GiftCenter", "Root/ActCenter", "Root/NoticeCenter", "Root/CloseButton Button", ". UIActivity");
-        GameObject main = Build("MainCanvas", ". RectTransform", "PanelPresent RectTransform", "PanelBtm RectTransform",
+        GameObject main = Build("MainCanvas", "PanelPresent RectTransform", "PanelBtm RectTransform",
             "PanelPresent/PresentVip/uief_libaotubiao-liuguang",
             "PanelPresent/PresentVip Image", "PanelPresent/PresentVip/ef_vip_tex", "PanelPresent/CheapGift Button",
             "PanelPresent/PresentCenter/TipImg", "PanelPresent/OnlineTimeButton Button", "PanelPresent/OnlineTimeButton/TipImg",
@@ -64,13 +65,8 @@ public static class MenuScene
             "SelectMode/Mode/SceneButton Button", "SelectMode/Mode/InfiniteButton/mask", "SelectMode/Mode/InfiniteButton Button");
         main.SetActive(false);
         Build("MainSceneControl", ". MainSceneControl");
-        foreach (string field in new[] { "ShopPrefab", "MissionPrefab", "ItemPrefab", "WeaponPrefab", "RolePrefab" })
-        {
-            GameObject prefab = Build(field.Replace("Prefab", "Canvas"), ". Canvas");
-            prefab.SetActive(false);
-            Set(MainSceneControl.Instance, field, prefab);
-        }
-        MainSceneControl.Instance.RolePrefab.AddComponent<RoleUI>();
+        MainSceneControl.Instance.RolePrefab = Build("RoleCanvas", ". Canvas RoleUI");
+        MainSceneControl.Instance.RolePrefab.SetActive(false);
         for (int i = 1; i <= 6; i++)
         {
             Build(main, "PanelBtm/Imagefuc" + i + " AudioSource MainFunc");
@@ -84,7 +80,7 @@ public static class MenuScene
 
     // The level canvas: the chapter map with 40 level buttons, paging, the info board with the
     // pre-battle item choice and the start button. Built inactive, then woken as the scene loads.
-    public static GameObject BuildLevel()
+    private static void BuildLevel()
     {
         GameObject canvas = Build("LevelCanvas", "background/infoBoard/Image/info_text Text", "background/infoBoard/info/info_image Image",
             "background/infoBoard/lockInfo/lock_tips Text", "background/infoBoard/ImageLock",
@@ -129,11 +125,10 @@ public static class MenuScene
         canvas.transform.Find("background/infoBoard/itemBattleButton").gameObject.SetActive(false);
         item.gameObject.SetActive(false);
         canvas.SetActive(true);
-        return canvas;
     }
 
     // A serialized field set as the scene would set it.
-    public static void Set(object target, string field, object value)
+    private static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
@@ -156,7 +151,7 @@ public static class MenuScene
     }
 
     // Sprites as the inspector fills an array.
-    public static Sprite[] Sprites(int n)
+    private static Sprite[] Sprites(int n)
     {
         Sprite[] s = new Sprite[n];
         for (int i = 0; i < n; i++)

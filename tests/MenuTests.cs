@@ -21,24 +21,60 @@ public class MenuTests : GameTest
         return menu;
     }
 
-    private static void Press(string button)
+    // The top bar's back button.
+    private static void Back()
     {
-        MainFunc f = GameObject.Find(button).GetComponent<MainFunc>();
-        f.OnPointerDown(Tap);
-        f.OnPointerUp(Tap);
+        MenuScene.Get<MenuBack>("BackBtn").OnPointerDown(Tap);
         Engine.Run(0.5f);
+    }
+
+    private static string TextOf(string path)
+    {
+        return GameObject.Find(path).GetComponent<Text>().text;
+    }
+
+    private static LevelManager Levels()
+    {
+        MenuScene.Get<Button>("SceneButton").onClick.Invoke();
+        Engine.Run(0.5f);
+        return MenuScene.Get<LevelManager>("allMap/level");
+    }
+
+    // The level's start button, as its onClick shows the item choice.
+    private static ItemChooseManager EnterItemChoice()
+    {
+        foreach (string board in new[] { "info", "unlockInfo" })
+        {
+            GameObject.Find("infoBoard/" + board).SetActive(false);
+        }
+        Transform info = GameObject.Find("infoBoard").transform;
+        info.Find("itemChoose").gameObject.SetActive(true);
+        info.Find("itemBattleButton").gameObject.SetActive(true);
+        MenuScene.Get<EnterChoose>("battleStart").EnterChooseItem();
+        Engine.Step(1);
+        return MenuScene.Get<ItemChooseManager>("allItem");
+    }
+
+    private static void BuildLoading(string level)
+    {
+        if (level == "loading")
+        {
+            BuildLoadingScene();
+        }
     }
 
     [Fact]
     public void MenuButtonOpensItsCanvasAndBackReturnsToTheMain()
     {
         Menu();
-        Press("Imagefuc6");
+        MainFunc role = MenuScene.Get<MainFunc>("Imagefuc6");
+        role.OnPointerDown(Tap);
+        role.OnPointerUp(Tap);
+        Engine.Run(0.5f);
         Assert.NotNull(GameObject.Find("RoleCanvas(Clone)"));
         Assert.Null(GameObject.Find("MainCanvas"));
 
-        GameObject.Find("BackBtn").GetComponent<MenuBack>().OnPointerDown(Tap);
-        Engine.Run(0.5f);
+        Back();
         Assert.NotNull(GameObject.Find("MainCanvas"));
         Assert.Null(GameObject.Find("RoleCanvas(Clone)"));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
@@ -48,12 +84,12 @@ public class MenuTests : GameTest
     public void BackOnTheMainOpensSettingsWithHelpAndAbout()
     {
         MainUiControl menu = Menu();
-        GameObject.Find("BackBtn").GetComponent<MenuBack>().OnPointerDown(Tap);
+        Back();
         Assert.NotNull(GameObject.Find("SettingPanel"));
 
         menu.GoAbout();
         Assert.Null(GameObject.Find("SettingPanel"));
-        Assert.Equal("Version 1.0.0", GameObject.Find("aboutInfo").GetComponent<Text>().text);
+        Assert.Equal("Version 1.0.0", TextOf("aboutInfo"));
         menu.BackSetting();
         Assert.Null(GameObject.Find("AboutPanel"));
         menu.GoHelp();
@@ -70,18 +106,17 @@ public class MenuTests : GameTest
     public void TopBarShowsThePlayersMoneyAndQuickBuyOpensThePack()
     {
         Menu();
-        Text diamonds = GameObject.Find("TextDiamond").GetComponent<Text>();
-        Assert.Equal("30 / 130", GameObject.Find("TextVit").GetComponent<Text>().text);
-        Assert.Equal("2000", GameObject.Find("TextGold").GetComponent<Text>().text);
-        Assert.Equal("50", diamonds.text);
-        Assert.Equal("1", GameObject.Find("TextLvl").GetComponent<Text>().text);
-        Assert.StartsWith("5:5", GameObject.Find("timeText").GetComponent<Text>().text);
+        Assert.Equal("30 / 130", TextOf("TextVit"));
+        Assert.Equal("2000", TextOf("TextGold"));
+        Assert.Equal("50", TextOf("TextDiamond"));
+        Assert.Equal("1", TextOf("TextLvl"));
+        Assert.StartsWith("5:5", TextOf("timeText"));
 
         AddObjectManager.Instance.AddObjectByObjectInfo(new GameDefine.ObjectInfo { objectType = GameDefine.EN_ObjectType.ObjectDiamond, objectNum = 25 });
-        Assert.Equal("75", diamonds.text);
+        Assert.Equal("75", TextOf("TextDiamond"));
 
-        GameObject.Find("TopCanvas").GetComponent<MainUiTop>().BuyBut(1);
-        Assert.NotNull(GameObject.Find("PresentModel(Clone)"));
+        MenuScene.Get<MainUiTop>("TopCanvas").BuyBut(1);
+        Assert.Equal("pre_gold_2", MenuScene.Get<Image>("PresentModel(Clone)/CurUi/PreBoard").sprite.name);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -131,26 +166,13 @@ public class MenuTests : GameTest
             SaveManager.Instance.saveLevelStatus(i, 2);
         }
         SaveManager.Instance.saveLevelStatus(10, 1);
-        GameObject.Find("BackBtn").GetComponent<MenuBack>().OnPointerDown(Tap);
-        Engine.Run(0.5f);
+        Back();
         Assert.Null(GameObject.Find("InfiniteButton/mask"));
         MenuScene.Get<Button>("InfiniteButton").onClick.Invoke();
         Engine.Run(0.5f);
         Assert.NotNull(GameObject.Find("RankCanvas"));
         Assert.Null(GameObject.Find("MainCanvas"));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    private static string TextOf(string path)
-    {
-        return GameObject.Find(path).GetComponent<Text>().text;
-    }
-
-    private static LevelManager Levels()
-    {
-        MenuScene.Get<Button>("SceneButton").onClick.Invoke();
-        Engine.Run(0.5f);
-        return MenuScene.Get<LevelManager>("allMap/level");
     }
 
     [Fact]
@@ -212,21 +234,6 @@ public class MenuTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // The level's start button, as its onClick shows the item choice.
-    private static ItemChooseManager EnterItemChoice()
-    {
-        foreach (string board in new[] { "info", "unlockInfo" })
-        {
-            GameObject.Find("infoBoard/" + board).SetActive(false);
-        }
-        Transform info = GameObject.Find("infoBoard").transform;
-        info.Find("itemChoose").gameObject.SetActive(true);
-        info.Find("itemBattleButton").gameObject.SetActive(true);
-        MenuScene.Get<EnterChoose>("battleStart").EnterChooseItem();
-        Engine.Step(1);
-        return MenuScene.Get<ItemChooseManager>("allItem");
-    }
-
     [Fact]
     public void ItemsAndABuffAreBoughtWithDiamondsBeforeTheBattle()
     {
@@ -255,7 +262,7 @@ public class MenuTests : GameTest
         shop.addItemNum(1);
         Assert.Equal(10, (int)PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(402));
-        Assert.NotNull(GameObject.Find("PresentModel(Clone)"));
+        Assert.Equal("pre_diamond_2", MenuScene.Get<Image>("PresentModel(Clone)/CurUi/PreBoard").sprite.name);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -285,26 +292,17 @@ public class MenuTests : GameTest
         }
     }
 
-    private static void BuildLoading(string level)
-    {
-        if (level == "loading")
-        {
-            BuildLoadingScene();
-        }
-    }
-
     [Fact]
     public void BackClosesTheItemChoiceBeforeItLeavesTheLevels()
     {
         Menu();
         Levels().ChooseLevel(1);
         EnterItemChoice();
-        MenuBack back = MenuScene.Get<MenuBack>("BackBtn");
-        back.OnPointerDown(Tap);
+        Back();
         Assert.Null(GameObject.Find("infoBoard/itemChoose"));
         Assert.NotNull(GameObject.Find("infoBoard/info"));
         Assert.NotNull(GameObject.Find("LevelCanvas"));
-        back.OnPointerDown(Tap);
+        Back();
         Assert.Null(GameObject.Find("LevelCanvas"));
         Assert.NotNull(GameObject.Find("MainCanvas"));
     }
