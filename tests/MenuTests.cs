@@ -199,6 +199,11 @@ public class MenuTests : GameTest
         Assert.Equal("120", TextOf("coinNumber"));
         Assert.Equal("60", TextOf("expNumber"));
 
+        MenuScene.Get<DirectionButtonEvent>("directionButton").rightButtonClick();
+        Engine.Run(0.6f);
+        Assert.Equal("Chapter 2", TextOf("info_text"));
+        Assert.True(MenuScene.Get<Button>("leftButton").interactable);
+
         levels.SetDifficulty(false);
         Assert.False(MenuScene.Get<Button>("level_1").interactable);
         Assert.NotNull(GameObject.Find("lock/lockImage1"));
