@@ -37,7 +37,7 @@ public class AttendanceManager : MonoBehaviour
             try
             {
                 //json解析
-                _jsonData = JSONNode.Parse(response.DataAsText);
+                _jsonData = JSONNode.Parse(Ionic.Zlib.ZlibStream.UncompressString(response.Data));
                 UDActMgr.Instance.RequestAct(_jsonData);
                 UDActMgr.Instance.OpenAct();
                 UDActMgr.Instance.InitTaskState();
@@ -61,11 +61,9 @@ public class AttendanceManager : MonoBehaviour
         if (isFirstLoginToday() && Application.internetReachability != NetworkReachability.NotReachable)
         {
             RequestHttp();
-            // The request is sent before these early returns, so events refresh even when the
+            // The request is sent before the early return, so events refresh even when the
             // screen stays closed.
             if (LevelLockManager.Instance().GetInterfaceIsLock(11) == true)
-                return;
-            if (PopUiManager.GetInstance().IsShowVIP())
                 return;
             OpenAttendance();
             EnergyMgr.Instance.ResetBuyCount();

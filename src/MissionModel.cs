@@ -131,9 +131,9 @@ public class MissionModel : MonoBehaviour {
     public void clickgetsuccess() {
         MissionDataManager.STR_MissionContent curcontet;
         curcontet = new MissionDataManager.STR_MissionContent();
-        // This copies the struct but objList is the same list instance, so the doubling below also
-        // writes into m_content's list.
+        // The struct copy would share objList with m_content, so the doubling gets a list of its own.
         curcontet = m_content;
+        curcontet.objList = new List<GameDefine.ObjectInfo>(m_content.objList);
         for (int i = 0; i < curcontet.objList.Count; i++) {
             GameDefine.ObjectInfo cur;
             print(curcontet.objList[i].objectType.ToString());

@@ -218,14 +218,13 @@ public class MissionUIManager : MonoBehaviour {
     /// <param name="content"></param>
     public void AcceptReceiveAwardMsg(MissionDataManager.STR_MissionContent content) {
         m_currentContent = content;
-        // Both branches grant the reward at once; these VIP and energy ids are checked by net time
-        // only in AcceptNetTimeMsg.
+        // The VIP and energy ids ask for the net time first; AcceptNetTimeMsg checks it and grants.
         if (m_currentContent.condition.conditionId == MissionDataManager.EN_missionConditionId.e_buyVip 
             || m_currentContent.condition.conditionId == MissionDataManager.EN_missionConditionId.e_dailyAddEnergy1
             || m_currentContent.condition.conditionId == MissionDataManager.EN_missionConditionId.e_dailyAddEnergy2
             || m_currentContent.condition.conditionId == MissionDataManager.EN_missionConditionId.e_dailyAddEnergy3) {
             print("vip每日奖励");
-            ReceiveAward();
+            vp_GlobalEvent<bool>.Send(EventName.GETNETTIME, true);
         } else {
             ReceiveAward();
         }

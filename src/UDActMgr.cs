@@ -59,7 +59,7 @@ public class UDActMgr
             pData.m_tips = (string)Node[i]["Tips"];
             pData.m_dropRatio = Node[i]["DropRate"].AsFloat;
             pData.m_expRatio = Node[i]["ExpRate"].AsFloat;
-            pData.m_rewardNum = active.Instance().getInt(i, "reward_nub");
+            pData.m_rewardNum = active.Instance().getIntById(pData.m_id.ToString(), "reward_nub");
             // Reward slots are numbered from 1, so m_rewards keys run 1..m_rewardNum. Example: a
             // count of 3 reads Reward1, Reward2 and Reward3. A duplicate key would make
             // Dictionary.Add throw, but the loop never repeats a key.
