@@ -14,7 +14,6 @@ using Xunit;
 public class DailyTests : GameTest, IDisposable
 {
     private readonly GameServers m_servers;
-    private readonly bool m_guide = FunctionSwitch.m_isGuide;
 
     public DailyTests()
     {
@@ -32,7 +31,6 @@ public class DailyTests : GameTest, IDisposable
     {
         m_servers.Stop();
         Environment.SetEnvironmentVariable("GAME_HOSTS", null);
-        FunctionSwitch.m_isGuide = m_guide;
         FreshDailyStatics();
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
@@ -415,11 +413,11 @@ public static class Daily
         return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == "buySuccessText").Select(t => t.text).ToList();
     }
 
-    // The first login of the day opens the sign-in board (the tutorial is over: its table holds
-    // only the first steps) and the board fills its month from the server's time.
+    // The first login of the day opens the sign-in board (the tutorial is over: the player stands
+    // at its last step) and the board fills its month from the server's time.
     public static Transform OpenSignIn()
     {
-        FunctionSwitch.m_isGuide = false;
+        GuideManager.Instance().SetCurrentID(guide.Instance().num());
         Transform asset = ((GameObject)Resources.Load("items/attendace/attendanceSystem")).transform;
         asset.Find("board/leftBoard/month").GetComponent<AttendanceMonth>().m_itemPrefab = (GameObject)Resources.Load("items/attendace/attendanceItem");
         asset.Find("board/rightBoard/scollAdd/allAddAward").GetComponent<AttendanceAdd>().m_awardPrefab = (GameObject)Resources.Load("items/attendace/addAward");
