@@ -135,14 +135,11 @@ public class PlayerDetail : MonoBehaviour {
                 break;
             }
         }
-        // Only the text before the first space of the level name is shown; a name with no space
-        // is shown whole.
+        // Only the text before the first space of the level name is shown; when the name has no
+        // space IndexOf returns -1 and Remove throws.
         string temp = level.Instance().getById(level_level.ToString(), "name");
         int pointstr = temp.IndexOf(' ');
-        if (pointstr >= 0)
-        {
-            temp = temp.Remove(pointstr);
-        }
+        temp = temp.Remove(pointstr);
         m_maxLevelGreenInfo.text = temp;
         m_levelFailGreenInfo.text = SaveManager.loadFailNum().ToString();
         m_maxKillGreenInfo.text = SaveManager.loadCommboNum().ToString();

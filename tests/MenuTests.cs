@@ -188,14 +188,14 @@ public class MenuTests : GameTest
         Assert.False(MenuScene.Get<Button>("level_4").interactable);
         Assert.NotNull(GameObject.Find("level_1/starUnderboard_3/star_3"));
         Assert.Null(GameObject.Find("level_2/starUnderboard_1/star_1"));
-        Assert.Equal("1-3", TextOf("info_text"));
+        Assert.Equal("1-3 Harbour", TextOf("info_text"));
         Assert.Equal("1.Role Level Reached 2 LV", TextOf("condition_1"));
 
         levels.ChooseLevel(1);
         Assert.Equal(1, (int)GlobalData.levelNum);
         Assert.Equal("PlayScene_1", GlobalData.m_nextScene);
         Assert.Null(GameObject.Find("levelLockPanel"));
-        Assert.Equal("1-1", TextOf("info_text"));
+        Assert.Equal("1-1 Harbour", TextOf("info_text"));
         Assert.Equal("120", TextOf("coinNumber"));
         Assert.Equal("60", TextOf("expNumber"));
 

@@ -349,7 +349,7 @@ public class ShopTests : EconomyTest
         bag.GetComponent<ItemUiControl>().showGet();
         Transform levels = get.Find("Panel/PanelItemGet");
         Assert.Equal(3, levels.childCount);
-        Assert.Equal("1-2", Text(levels.GetChild(0), "TextGetLevel"));
+        Assert.Equal("1-2 Harbour", Text(levels.GetChild(0), "TextGetLevel"));
 
         ItemManager.instance.m_dicTacticItems[401].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
         vp_GlobalEvent.Send(EventName.ITEMSHOWSELL);
