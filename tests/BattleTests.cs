@@ -8,23 +8,16 @@ using Ev = GameDefine.ActionEvent;
 
 // The battle jobs, driven as the battle scene's buttons, animation events and engine drive them
 // (tests/BattleScene.cs builds the scene's objects).
-// The tutorial (BUILD_CONFIG isGuide) is off: a player past it, with every battle control unlocked.
-public class BattleTests : GameTest, IDisposable
+// The tutorial is over: the player stands at its last step, with every battle control open.
+public class BattleTests : GameTest
 {
-    private readonly bool m_guide = FunctionSwitch.m_isGuide;
-
     public BattleTests()
     {
-        FunctionSwitch.m_isGuide = false;
+        GuideManager.Instance().SetCurrentID(guide.Instance().num());
         GameStatistics.ResetData();
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
         SetStatic(typeof(PopUiManager), "m_popUiManager", null);
         SetStatic(typeof(CameraManager), "m_instance", null);
-    }
-
-    public void Dispose()
-    {
-        FunctionSwitch.m_isGuide = m_guide;
     }
 
     private static void NoExceptions()
@@ -627,7 +620,7 @@ public class BattleTests : GameTest, IDisposable
         pause.ToggleActive();
         Assert.True(pause.gameObject.activeSelf);
         Assert.Equal(0f, Time.timeScale);
-        Assert.Equal("1-2", pause.transform.Find("title").GetComponent<Text>().text);
+        Assert.Equal("1-2 Harbour", pause.transform.Find("title").GetComponent<Text>().text);
         Assert.Equal(MissionInfo.GetMissionInfo(2, 1), pause.transform.Find("mission/award_1/awardText").GetComponent<Text>().text);
         Assert.Equal("-6", pause.transform.Find("restart/Energy/Text").GetComponent<Text>().text);
         pause.ToggleActive();
