@@ -17,7 +17,8 @@ using UnityEngine.UI;
 //       and body points, laser and muzzle-fire owners, LastBullet (BulletEffect)
 //   barrier / cover_1..3 (SceneCover, tags 1..3)          covers at x -6, 0, 6, z 5, facing the player
 //   bornPoint / spawnPoint_1..4                           at x -6, -2, 2, 6, z 25, facing the player
-//   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1, Cam_2
+//   crate_1 (SimpleDamage, oil barrel 301, Explosion)    at x 4, z 25, between spawns 3 and 4
+//   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1 (a scripted camera's mark)
 //   ResoucesLoading (kept across scenes: its pools, the enemy trees, which get the shared variable
 //     m_aiState their assets hold)
 //   EnemyBornManager                                      builds battleui/sceneUI in its Awake
@@ -25,6 +26,7 @@ public static class BattleScene
 {
     public static readonly Vector3[] Covers = { new Vector3(-6, 0, 5), new Vector3(0, 0, 5), new Vector3(6, 0, 5) };
     public static readonly Vector3[] Spawns = { new Vector3(-6, 0, 25), new Vector3(-2, 0, 25), new Vector3(2, 0, 25), new Vector3(6, 0, 25) };
+    public static readonly Vector3 Crate = new Vector3(4, 0.5f, 25);
 
     public static RoleController Role
     {
@@ -77,7 +79,7 @@ public static class BattleScene
     {
         Prefabs();
         GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List { Value = new List<Vector3>() });
-        ResoucesLoading loading = ResoucesLoading.Instance;
+        _ = ResoucesLoading.Instance;
         foreach (int type in System.Enum.GetValues(typeof(EnemyModel.E_ENEMY_TYPE)))
         {
             AIBehaviorTreeCache.Instance.Get(type).SetVariable("m_aiState", new SharedInt());
@@ -101,8 +103,15 @@ public static class BattleScene
             Place(blindage.transform, "blindage_" + (i + 1), Covers[i] + new Vector3(0, 0, 15), 180f);
         }
         Place(new GameObject("BattleGroundCenter").transform, "CenterPoint_1", new Vector3(0, 0, 15), 0f);
+        GameObject crate = Inactive("crate_1", null);
+        crate.transform.position = Crate;
+        crate.layer = Layers.Crate;
+        crate.AddComponent<MeshRenderer>();
+        crate.AddComponent<BoxCollider>();
+        crate.AddComponent<SimpleDamage>().m_itemId = "301";
+        crate.AddComponent<Explosion>();
+        crate.SetActive(true);
         Place(null, "Cam_1", new Vector3(0, 3, 10), 0f);
-        Place(null, "Cam_2", new Vector3(0, 5, 20), 180f);
 
         GameObject player = Inactive("Player", null);
         player.AddComponent<NavMeshAgent>();
@@ -119,7 +128,6 @@ public static class BattleScene
         shoot.MuzzleFlashPrefab = (GameObject)Resources.Load("effect/ef_gunfire");
         camera.AddComponent<CrossHairSight>();
         Inactive("MuzzleFlashOwer", camera.transform).AddComponent<MuzzleFlashOwer>();
-        Inactive("BulletCameraRoot", camera.transform);
 
         GameObject police = Inactive("Police", player.transform);
         police.layer = Layers.Police;
@@ -182,10 +190,12 @@ public static class BattleScene
         Transform drops = ui.Find("Canvas/joyStickControl/DropBg");
         drops.Find("diamond").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         drops.Find("equip").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
+        ui.Find("Canvas/pausePanel").gameObject.SetActive(false);
         Transform board = ui.Find("Canvas/resultSucess/resultSucessImage");
         board.gameObject.SetActive(false);
         board.Find("exitButtonFirst").GetComponent<Button>().interactable = false;
         board.Find("nextLevel").GetComponent<Button>().interactable = false;
+        // Every battle image has its sprite (ChangeWeapon copies the weapon slots' ones).
         foreach (Image image in ui.GetComponentsInChildren<Image>(true))
         {
             image.sprite = Resources.Load<Sprite>("battleUI/" + image.name);
