@@ -174,10 +174,11 @@ public static class Ai
         return e.BehaviorTree.GetVariable(name).GetValue();
     }
 
-    // An endless run continued from the given round, as the rank screen starts it (after the title scene's start):
-    // the battle scene is built and its objects have woken; Start runs on the next frame.
+    // An endless run continued from the given round, as the rank screen starts it: the battle scene is built and
+    // its objects have woken; Start runs on the next frame.
     public static void Endless(int round)
     {
+        BattleScene.Boot();
         GlobalData.InfiniteLevelCount = round;
         GlobalData.SetModeType(EN_MODETYPE.E_Infinite);
         Application.LoadLevel(GlobalData.m_nextScene);
@@ -208,16 +209,15 @@ public static class Ai
 
 public class AiTests : GameTest, IDisposable
 {
-    private readonly bool m_guide = FunctionSwitch.m_isGuide;
-
     public AiTests()
     {
-        FunctionSwitch.m_isGuide = false;
+        GuideManager.Instance().SetCurrentID(guide.Instance().num());
+        GameStatistics.ResetData();
+        SetStatic(typeof(PauseGameManager), "m_Instance", null);
     }
 
     public void Dispose()
     {
-        FunctionSwitch.m_isGuide = m_guide;
         Ai.Restore();
     }
 
@@ -298,8 +298,6 @@ public class AiTests : GameTest, IDisposable
     [Fact]
     public void FriendlyCannonsWaitTheirAimTimeThenTurnToTheNearestEnemyAndFire()
     {
-        BuildTitleScene();
-        Engine.Step(2);
         ((ExternalBehaviorTree)Resources.Load("CannonAi")).RootTask = Ai.Seq(Ai.T("Enemy.Cannon.AICannonInit"),
             Ai.T("Enemy.Cannon.SetCannonAiTimeBegin", "m_lowtime", "aim_lowerlimit", "m_uppertime", "aim_upperlimit"),
             Ai.Until(Ai.T("Enemy.IsAiTimeOver")), Ai.T("Enemy.Cannon.AcScan"), Ai.T("Enemy.Cannon.AcCannonAim"),

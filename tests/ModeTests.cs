@@ -4,19 +4,18 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Game modes and endless mode, in the battle scene (tests/BattleScene.cs); the tutorial is off.
+// Game modes and endless mode, in the battle scene (tests/BattleScene.cs); the tutorial is over.
 public class ModeTests : GameTest, IDisposable
 {
-    private readonly bool m_guide = FunctionSwitch.m_isGuide;
-
     public ModeTests()
     {
-        FunctionSwitch.m_isGuide = false;
+        GuideManager.Instance().SetCurrentID(guide.Instance().num());
+        GameStatistics.ResetData();
+        SetStatic(typeof(PauseGameManager), "m_Instance", null);
     }
 
     public void Dispose()
     {
-        FunctionSwitch.m_isGuide = m_guide;
         Ai.Restore();
     }
 
@@ -43,8 +42,6 @@ public class ModeTests : GameTest, IDisposable
     [Fact]
     public void EndlessRunStartsWithItsScoreScoresKillsAndPaysItsRounds()
     {
-        BuildTitleScene();
-        Engine.Step(2);
         Ai.Endless(10);
         GameObject board = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("battleui/resultSucessImage2"));
         board.name = "resultSucessImage2";
