@@ -159,6 +159,7 @@ public static class Ai
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent, false);
         go.transform.localPosition = localPos;
+        go.layer = Layers.Enemy;
         go.AddComponent<BoxCollider>();
         return go.AddComponent<T>();
     }
@@ -338,6 +339,87 @@ public class AiTests : GameTest, IDisposable
         PathologicalGames.SpawnPool pool = PathologicalGames.PoolManager.Pools["MyGame"];
         Assert.Contains(pool.GetComponentsInChildren<HitScanBullet>(true), b => b.name.StartsWith("PlayerGunBullet") && pool.IsSpawned(b.transform));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The level-15 boss below half its health pauses the battle on an M4A1 tip; the tip's button resumes it and hands
+    // the player the gun.
+    [Fact]
+    public void BossBelowHalfHealthOffersTheM4A1ThatTheTipsButtonHandsOver()
+    {
+        Ai.Assets();
+        ((ExternalBehaviorTree)Resources.Load("KingShield")).RootTask = Ai.Seq(Ai.T("Enemy.SetFightUi", "m_bVisible", true),
+            Ai.T("Enemy.KingInit"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
+        BattleScene.Start(15);
+        Engine.Run(3f);
+        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
+        {
+            ModeTests.Blast(e, 500);
+        }
+        Engine.Run(2f);
+        EnemyModel king = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.Loaded);
+        king.gameObject.AddComponent<Level15BoosAk>();
+        ModeTests.Blast(king, 1600);
+        Engine.Step(1);
+        Assert.Equal(0f, Time.timeScale);
+        GameObject tip = GameObject.Find("TipButton");
+        Assert.Equal("BOSS is too strong, experience M4A1!", tip.transform.Find("systemBoard/boardText").GetComponent<Text>().text);
+
+        tip.GetComponent<Button>().onClick.Invoke();
+        Engine.Step(1);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(GameObject.Find("TipButton"));
+        Assert.Equal(1101040, (int)vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA).P_weapondata[0].m_weaponID);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The zombie boss's storm (skill 2201) shows its warning, as long as its range, after its delay, keeps it for its
+    // warning time, then rages for its duration and is put away.
+    [Fact]
+    public void ZombieBossStormWarnsAfterItsDelayThenRagesForItsDuration()
+    {
+        BattleScene.Start(1);
+        EnemyModel boss = Ai.Enemy("zombie boss", new Vector3(0f, 0f, 20f), 22);
+        boss.BehaviorTree.SetVariableValue("m_curSkillId", "2201");
+        Ai.Run(boss, Ai.Seq(Ai.T("Enemy.AcPlayStormSkill"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9))));
+        Engine.Step(1);
+        StormSkill storm = UnityEngine.Object.FindObjectOfType<StormSkill>();
+        Engine.Run(0.45f);
+        Assert.Null(GameObject.Find("ef_King_Axe_Warn(Clone)"));
+        Engine.Run(0.1f);
+        Assert.Equal(8f, GameObject.Find("ef_King_Axe_Warn(Clone)").transform.localScale.x);
+        Engine.Run(1f);
+        Assert.Null(GameObject.Find("ef_King_Axe_Warn(Clone)"));
+        Transform rage = boss.HitPoint.transform.GetChild(0);
+        Assert.True(rage.gameObject.activeSelf);
+        Engine.Run(1.9f);
+        Assert.True(storm.gameObject.activeSelf);
+        Engine.Run(0.2f);
+        Assert.False(storm.gameObject.activeSelf);
+        Assert.False(rage.gameObject.activeSelf);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The medic drone's kit heals the hurt enemies around it, and its task succeeds whatever enemy it looks at last.
+    [Fact]
+    public void MedicDroneHealsTheHurtAndSucceedsThoughTheLastEnemyItSeesIsUnhurt()
+    {
+        EnemyModel drone = Ai.Enemy("drone", new Vector3(0f, 3f, 20f), 16);
+        drone.enemy_ID = "1016";
+        drone.ItemData = new ItemUseData();
+        drone.ItemData.LoadDataById("403");
+        EnemyModel hurt = Ai.Enemy("hurt", new Vector3(-2f, 0f, 20f));
+        EnemyModel unhurt = Ai.Enemy("unhurt", new Vector3(2f, 0f, 20f));
+        foreach (EnemyModel e in new[] { hurt, unhurt })
+        {
+            e.gameObject.AddComponent<CureEnemy>().m_curePrefeb = new GameObject("cure");
+        }
+        hurt.Enemy_CurrentHp = 40f;
+        Engine.Step(1);
+        Ai.Run(drone, Ai.Seq(Ai.T("Enemy.AcUseItem"), Ai.T("Enemy.SetAiState", "m_status", 5)));
+        Engine.Step(1);
+        Assert.True(hurt.Enemy_CurrentHp > 40f);
+        Assert.Equal(100f, unhurt.Enemy_CurrentHp);
+        Assert.Equal(5, (int)Ai.Var(drone, "m_aiState"));
     }
 
     // Two enemies sent to one cover take different points behind it, then wait their gap there.

@@ -151,4 +151,34 @@ public class ModeTests : GameTest, IDisposable
         Assert.False(rifleman.Loaded);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
+
+    // J23: a battle feeds the activity the menu opened and saved: each kill, each head kill and the cleared level
+    // count towards its tasks, saved as they come.
+    [Fact]
+    public void ABattleFeedsTheOpenActivitysKillHeadshotAndClearedLevelTasks()
+    {
+        SetStatic(typeof(UDActMgr), "m_instance", null);
+        BattleScene.Boot();
+        PlayerPrefs.SetInt("ActivityCount", 1);
+        PlayerPrefs.SetInt("ActivityCount0", 1001);
+        PlayerPrefs.SetInt("ActivityCountMode0", 1);
+        PlayerPrefs.SetString("1001activityBeginTime", DateTime.Now.AddDays(-1).ToString());
+        PlayerPrefs.SetString("1001activityEndTime", DateTime.Now.AddDays(6).ToString());
+        for (int i = 0; i < 4; i++)
+        {
+            PlayerPrefs.SetInt("1001taskStates" + i, 1);
+        }
+        UDActMgr.Instance.ReadLocal();
+        BattleScene.Load(1);
+        Engine.Run(3f);
+        for (EnemyModel[] live = Enemies(); live.Length > 0; live = Enemies())
+        {
+            Array.ForEach(live, e => Blast(e, 5000));
+            Engine.Run(2f);
+        }
+        BattleScene.Role.SendMessage("AniEventSucessEnd");
+        Engine.Step(2);
+        Assert.Equal(new[] { 3, 1, 3, 0 }, Enumerable.Range(0, 4).Select(i => PlayerPrefs.GetInt("1001taskCount" + i)));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
 }
