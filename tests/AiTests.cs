@@ -54,7 +54,7 @@ public static class Ai
         return task;
     }
 
-    public static ParentTask Tree(ParentTask parent, params Task[] children)
+    private static ParentTask Tree(ParentTask parent, params Task[] children)
     {
         foreach (Task c in children)
         {
@@ -92,38 +92,30 @@ public static class Ai
         e.WeaponData = new WeaponData();
         e.WeaponData.LoadDataById("21001");
         Declare(e.BehaviorTree.SetVariable);
-        if (GlobalVariables.Instance.GetVariable("m_allNextTarget") == null)
-        {
-            GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List());
-        }
-        (GlobalVariables.Instance.GetVariable("m_allNextTarget") as SharedVec3List).Value.Clear();
         return e;
     }
 
     // The variables the enemy tree assets declare, with their types.
     public static void Declare(Action<string, SharedVariable> set)
     {
-        foreach (string n in new[] { "m_aiState", "m_lastAiState", "m_hit", "m_stand", "m_currentBulletCount", "NextPointDir", "m_guidspecial" })
+        foreach (string n in new[] { "m_aiState", "m_lastAiState", "m_hit", "m_currentBulletCount", "NextPointDir" })
         {
             set(n, new SharedInt());
         }
-        foreach (string n in new[] { "m_aiTime", "m_cdTime", "m_aniTime", "m_aiRandom", "m_axeTime", "m_flyTim", "m_sheetTime", "m_TimeCount", "m_r_aim" })
+        foreach (string n in new[] { "m_aiTime", "m_cdTime", "m_aniTime", "m_aiRandom", "m_axeTime", "m_TimeCount", "m_r_aim" })
         {
             set(n, new SharedFloat());
         }
-        foreach (string n in new[] { "m_nextTarget", "m_lastTarget", "m_target", "m_rpg_target" })
+        foreach (string n in new[] { "m_nextTarget", "m_lastTarget", "m_target" })
         {
             set(n, new SharedVector3());
         }
         set("m_allTarget", new SharedVec3List());
-        set("m_allBlindageTarget", new SharedVec3List());
         set("m_allTargetDic", new SharedDicVec3());
         set("m_skillCdTime", new SharedFloatDic());
         set("m_lskillIds", new SharedListStr());
         set("m_curSkillId", new SharedString());
         set("m_aimTarget", new SharedTransform());
-        set("SurrenderGo", new SharedGameObject());
-        set("KidnapGO", new SharedGameObject());
         set("m_sceneUI", new SharedGameObject());
     }
 
@@ -186,25 +178,6 @@ public static class Ai
         Engine.Step(1);
         Assets();
         BattleScene.Build();
-    }
-
-    // The battle's spawn manager as far as the tasks reach it (its cover and spawn roots), without a level.
-    public static EnemyBornManager Born()
-    {
-        GameObject go = new GameObject("EnemyBornManager");
-        go.SetActive(false);
-        EnemyBornManager m = go.AddComponent<EnemyBornManager>();
-        typeof(EnemyBornManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, m);
-        return m;
-    }
-
-    public static Transform Cover(string name, Vector3 pos)
-    {
-        GameObject root = GameObject.Find("blindage") ?? new GameObject("blindage");
-        GameObject c = new GameObject(name);
-        c.transform.SetParent(root.transform, false);
-        c.transform.position = pos;
-        return c.transform;
     }
 }
 
@@ -422,23 +395,24 @@ public class AiTests : GameTest, IDisposable
         Assert.Equal(5, (int)Ai.Var(drone, "m_aiState"));
     }
 
-    // Two enemies sent to one cover take different points behind it, then wait their gap there.
+    // Enemies sent to one cover take points behind it that no other enemy has taken.
     [Fact]
-    public void EnemiesAtOneCoverTakeDifferentPoints()
+    public void EnemiesSentToOneCoverTakeDifferentPointsBehindIt()
     {
-        Ai.Born();
-        Ai.Cover("blindage_1", new Vector3(0f, 0f, 10f));
-        EnemyModel a = Ai.Enemy("a", new Vector3(0f, 0f, 30f));
-        EnemyModel b = Ai.Enemy("b", new Vector3(5f, 0f, 30f));
-        foreach (EnemyModel e in new[] { a, b })
+        Ai.Assets();
+        ((ExternalBehaviorTree)Resources.Load("N_NormalAi")).RootTask = Ai.Seq(Ai.T("Enemy.SetAiAllTarget"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
+        BattleScene.Start(1);
+        Engine.Run(3f);
+        EnemyModel[] three = { UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.ID == "enemy1"), Ai.Enemy("b", BattleScene.Spawns[1]), Ai.Enemy("c", BattleScene.Spawns[2]) };
+        for (int i = 1; i < 3; i++)
         {
-            e.attack_pos = new[] { "1" };
-            e.Loaded = true;
-            Ai.Run(e, Ai.T("Enemy.SetAiAllTarget"));
+            three[i].attack_pos = new[] { "1" };
+            three[i].Loaded = true;
+            Ai.Run(three[i], Ai.T("Enemy.SetAiAllTarget"));
         }
         Engine.Step(1);
-        Assert.NotEqual(a.NextTarget, b.NextTarget);
-        Assert.Equal(8.5f, a.NextTarget.z, 3);
+        Assert.Equal(3, three.Select(e => e.NextTarget).Distinct().Count());
+        Assert.All(three, e => Assert.Equal(BattleScene.Covers[0].z + 16.5f, e.NextTarget.z, 3));
     }
 
     // An escaping enemy walking its points up and down turns at both ends, the first point included.

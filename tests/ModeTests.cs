@@ -43,6 +43,7 @@ public class ModeTests : GameTest, IDisposable
     public void EndlessRunStartsWithItsScoreScoresKillsAndPaysItsRounds()
     {
         Ai.Endless(10);
+        // The endless board, which the scene UI holds under resultSucess.
         GameObject board = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("battleui/resultSucessImage2"));
         board.name = "resultSucessImage2";
         board.transform.SetParent(GameObject.Find("resultSucess").transform, false);
