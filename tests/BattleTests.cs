@@ -9,7 +9,7 @@ using Ev = GameDefine.ActionEvent;
 // The battle jobs, driven as the battle scene's buttons, animation events and engine drive them
 // (tests/BattleScene.cs builds the scene's objects).
 // The tutorial is over: the player stands at its last step, with every battle control open.
-public class BattleTests : GameTest
+public class BattleTests : GameTest, IDisposable
 {
     public BattleTests()
     {
@@ -18,6 +18,13 @@ public class BattleTests : GameTest
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
         SetStatic(typeof(PopUiManager), "m_popUiManager", null);
         SetStatic(typeof(CameraManager), "m_instance", null);
+    }
+
+    // Leaving a battle sets the flags the menu reads on its start; they don't outlive the test.
+    public void Dispose()
+    {
+        GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = GlobalData.m_exitToEquip = false;
+        GlobalData.m_isExitFormBattle = false;
     }
 
     private static void NoExceptions()
