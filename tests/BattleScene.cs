@@ -18,7 +18,8 @@ using UnityEngine.UI;
 //   barrier / cover_1..3 (SceneCover, tags 1..3)          covers at x -6, 0, 6, z 5, facing the player
 //   bornPoint / spawnPoint_1..4                           at x -6, -2, 2, 6, z 25, facing the player
 //   crate_1 (SimpleDamage, oil barrel 301, Explosion)    at x 4, z 25, between spawns 3 and 4
-//   blindage / blindage_1..3, BattleGroundCenter / CenterPoint_1, Cam_1 (a scripted camera's mark)
+//   blindage / blindage_1..3 (z 20), blindage_1 an enemy cover (BlindageHP) of two pieces break_1, break_2
+//   BattleGroundCenter / CenterPoint_1, Cam_1 (a scripted camera's mark)
 //   ResoucesLoading (kept across scenes: its pools, the enemy trees, which get the shared variable
 //     m_aiState their assets hold)
 //   EnemyBornManager                                      builds battleui/sceneUI in its Awake
@@ -101,6 +102,16 @@ public static class BattleScene
         for (int i = 0; i < Covers.Length; i++)
         {
             Place(blindage.transform, "blindage_" + (i + 1), Covers[i] + new Vector3(0, 0, 15), 180f);
+        }
+        Transform wall = blindage.transform.Find("blindage_1");
+        wall.gameObject.AddComponent<AudioSource>();
+        wall.gameObject.AddComponent<BlindageHP>();
+        Place(wall, "ef_yanti_posui", wall.position, 0f).gameObject.AddComponent<ParticleSystem>();
+        for (int i = 1; i <= 2; i++)
+        {
+            Transform piece = Place(wall, "break_" + i, wall.position + new Vector3(i == 1 ? -0.5f : 0.5f, 0.5f, 0), 0f);
+            piece.gameObject.AddComponent<BoxCollider>();
+            piece.gameObject.AddComponent<BlindageDamage>();
         }
         Place(new GameObject("BattleGroundCenter").transform, "CenterPoint_1", new Vector3(0, 0, 15), 0f);
         GameObject crate = Inactive("crate_1", null);

@@ -121,12 +121,13 @@ public class BattleTests : GameTest, IDisposable
         AddObjectManager.Instance.AddObjectByObjectInfo(info);
     }
 
-    // An enemy's bullet reaching one of the player's colliders, as HitScanBullet sends it.
+    // An enemy's bullet reaching a collider, as BattleUtil.AttackOnePoint sends it to the collider's
+    // damage root.
     private static void Shot(EnemyModel enemy, Component part)
     {
         DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyBullet, enemy.transform, 0f);
         d.Hit = new Hit { hit = part.GetComponent<Collider>() };
-        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
+        vp_TargetEvent<DamageInfo>.Send(ColliderCache.Instance.GetRootDamages(part.gameObject), EventName.DAMAGE, d);
     }
 
     [Fact]
@@ -321,6 +322,26 @@ public class BattleTests : GameTest, IDisposable
         BlastPlayer(100);
         Assert.Equal(before - 100, (int)player.Hero_CurHP);
         Assert.Equal(player.Hero_CurHP + "/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void PlayerShotsBreakAnEnemyCoverAfterItsLevelHealthAndEnemyShotsDoNot()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        Transform piece = GameObject.Find("blindage_1").transform.Find("break_1");
+        BlindageDamage cover = piece.GetComponent<BlindageDamage>();
+        Assert.Equal(300, cover.CurrentHp);
+        Shot(Enemies()[0], cover);
+        Assert.Equal(300, cover.CurrentHp);
+        BattleScene.AimAt(piece.position);
+        for (int i = 0; i < 16 && piece.gameObject.activeSelf; i++)
+        {
+            Tap<FireButtonPress>("fireButton");
+        }
+        Assert.False(piece.gameObject.activeSelf);
+        Assert.False(piece.parent.Find("break_2").gameObject.activeSelf);
         NoExceptions();
     }
 
