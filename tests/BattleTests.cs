@@ -9,7 +9,7 @@ using Ev = GameDefine.ActionEvent;
 // The battle jobs, driven as the battle scene's buttons, animation events and engine drive them
 // (tests/BattleScene.cs builds the scene's objects).
 // The tutorial is over: the player stands at its last step, with every battle control open.
-public class BattleTests : GameTest
+public class BattleTests : GameTest, IDisposable
 {
     public BattleTests()
     {
@@ -18,6 +18,13 @@ public class BattleTests : GameTest
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
         SetStatic(typeof(PopUiManager), "m_popUiManager", null);
         SetStatic(typeof(CameraManager), "m_instance", null);
+    }
+
+    // Leaving a battle sets the flags the menu reads on its start; they don't outlive the test.
+    public void Dispose()
+    {
+        GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = GlobalData.m_exitToEquip = false;
+        GlobalData.m_isExitFormBattle = false;
     }
 
     private static void NoExceptions()
@@ -114,12 +121,13 @@ public class BattleTests : GameTest
         AddObjectManager.Instance.AddObjectByObjectInfo(info);
     }
 
-    // An enemy's bullet reaching one of the player's colliders, as HitScanBullet sends it.
+    // An enemy's bullet reaching a collider, as BattleUtil.AttackOnePoint sends it to the collider's
+    // damage root.
     private static void Shot(EnemyModel enemy, Component part)
     {
         DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyBullet, enemy.transform, 0f);
         d.Hit = new Hit { hit = part.GetComponent<Collider>() };
-        vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
+        vp_TargetEvent<DamageInfo>.Send(ColliderCache.Instance.GetRootDamages(part.gameObject), EventName.DAMAGE, d);
     }
 
     [Fact]
@@ -314,6 +322,26 @@ public class BattleTests : GameTest
         BlastPlayer(100);
         Assert.Equal(before - 100, (int)player.Hero_CurHP);
         Assert.Equal(player.Hero_CurHP + "/1000", Ui<Text>("hpProgress/hpProgressText").text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void PlayerShotsBreakAnEnemyCoverAfterItsLevelHealthAndEnemyShotsDoNot()
+    {
+        BattleScene.Start(2);
+        Engine.Run(3f);
+        Transform piece = GameObject.Find("blindage_1").transform.Find("break_1");
+        BlindageDamage cover = piece.GetComponent<BlindageDamage>();
+        Assert.Equal(300, cover.CurrentHp);
+        Shot(Enemies()[0], cover);
+        Assert.Equal(300, cover.CurrentHp);
+        BattleScene.AimAt(piece.position);
+        for (int i = 0; i < 16 && piece.gameObject.activeSelf; i++)
+        {
+            Tap<FireButtonPress>("fireButton");
+        }
+        Assert.False(piece.gameObject.activeSelf);
+        Assert.False(piece.parent.Find("break_2").gameObject.activeSelf);
         NoExceptions();
     }
 
