@@ -18,6 +18,7 @@ public abstract class GameTest
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Environment.SetEnvironmentVariable("GAME_DATA", s_dataDir);
         Engine.Reset();
+        UnityEngine.Random.InitState(0);
         PlayerPrefs.DeleteAll();
         TimerUtil.DestroyAll();
         vp_GlobalEventInternal.Callbacks.Clear();
