@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// diamonds (sure), the paid one-key max (BuyManager e_OnceMaxLevel) and a level for a watched
 /// video (UIData viewstate 1).
 /// </summary>
-public class EquipManager : MonoBehaviour
+public class EquipManager : UpgradePanel
 {
     /// <summary>
     /// Null until the equipment screen exists.
@@ -21,42 +21,13 @@ public class EquipManager : MonoBehaviour
 
     private Button[] m_equipButtons;
     private Text[] m_equipLevelTexts;
-    private Text m_nameText;
-    private Text m_levelText;
-    private Text m_curText;
-    private Text m_nextText;
-    private Text m_goldText;
-    private Text m_diamondText;
-    private Text m_successText;
-    private Text m_resultText;
-    private EquipMaterItem m_materItem;
-    private List<EquipMaterItem> m_materItems = new List<EquipMaterItem>();
-    private Button m_upgradeButton;
-    private Button m_quickButton;
-    private Button m_maxButton;
-    private Button m_videoButton;
-    private GameObject m_maxLevelGo;
     private GameObject m_itemGetGo;
 
     void Awake()
     {
         Instance = this;
         Transform trans = transform;
-        m_nameText = trans.Find("info/nameText").GetComponent<Text>();
-        m_levelText = trans.Find("info/levelText").GetComponent<Text>();
-        m_curText = trans.Find("info/curText").GetComponent<Text>();
-        m_nextText = trans.Find("info/nextText").GetComponent<Text>();
-        m_goldText = trans.Find("cost/goldText").GetComponent<Text>();
-        m_diamondText = trans.Find("cost/diamondText").GetComponent<Text>();
-        m_successText = trans.Find("cost/successText").GetComponent<Text>();
-        m_materItem = trans.Find("cost/materGrid/materItem").GetComponent<EquipMaterItem>();
-        m_materItem.gameObject.SetActive(false);
-        m_upgradeButton = trans.Find("upgradeButton").GetComponent<Button>();
-        m_quickButton = trans.Find("quickButton").GetComponent<Button>();
-        m_maxButton = trans.Find("maxButton").GetComponent<Button>();
-        m_videoButton = trans.Find("videoButton").GetComponent<Button>();
-        m_maxLevelGo = trans.Find("maxLevel").gameObject;
-        m_resultText = trans.Find("resultText").GetComponent<Text>();
+        FindPanel();
         m_resultText.text = "";
         m_itemGetGo = trans.Find("ItemGetUi").gameObject;
         m_itemGetGo.SetActive(false);
@@ -85,13 +56,8 @@ public class EquipManager : MonoBehaviour
             int index = i;
             m_equipButtons[i].onClick.AddListener(() => ChooseEquip(index));
         }
-        m_upgradeButton.onClick.AddListener(OnUpgrade);
-        m_quickButton.onClick.AddListener(OnQuickUpgrade);
-        m_maxButton.onClick.AddListener(OnBuyMaxLevel);
-        m_videoButton.onClick.AddListener(OnWatchVideo);
-        vp_GlobalEvent.Register(EventName.PLAYERDATACHANGE, RefreshUI);
+        AddButtonListeners();
         vp_GlobalEvent<int>.Register(EventName.ITEMSOURCEOFGETOPEN, ShowItemSourceOfGet);
-        m_resultText.text = "";
         RefreshUI();
     }
 
@@ -99,11 +65,7 @@ public class EquipManager : MonoBehaviour
     {
         for (int i = 0; i < m_equipButtons.Length; i++)
             m_equipButtons[i].onClick.RemoveAllListeners();
-        m_upgradeButton.onClick.RemoveAllListeners();
-        m_quickButton.onClick.RemoveAllListeners();
-        m_maxButton.onClick.RemoveAllListeners();
-        m_videoButton.onClick.RemoveAllListeners();
-        vp_GlobalEvent.Unregister(EventName.PLAYERDATACHANGE, RefreshUI);
+        RemoveButtonListeners();
         vp_GlobalEvent<int>.Unregister(EventName.ITEMSOURCEOFGETOPEN, ShowItemSourceOfGet);
     }
 
@@ -173,7 +135,7 @@ public class EquipManager : MonoBehaviour
     /// <summary>
     /// Gold and materials are spent whether or not the roll succeeds.
     /// </summary>
-    void OnUpgrade()
+    protected override void OnUpgrade()
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
@@ -200,12 +162,11 @@ public class EquipManager : MonoBehaviour
         else
         {
             CountUpgrade();
-            m_resultText.text = "强化失败";
-            RefreshUI();
+            ShowResult(false);
         }
     }
 
-    void OnQuickUpgrade()
+    protected override void OnQuickUpgrade()
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
@@ -220,7 +181,7 @@ public class EquipManager : MonoBehaviour
         OnLevelUp();
     }
 
-    void OnBuyMaxLevel()
+    protected override void OnBuyMaxLevel()
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
@@ -230,7 +191,7 @@ public class EquipManager : MonoBehaviour
         BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_OnceMaxLevel);
     }
 
-    void OnWatchVideo()
+    protected override void OnWatchVideo()
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
@@ -324,10 +285,7 @@ public class EquipManager : MonoBehaviour
     {
         CountUpgrade();
         SaveEquips();
-        AudioMusicManager.PlayEffectByID(GameDefine.MUSIC_EQUIPLEVELUP);
-        m_resultText.text = "强化成功";
-        RefreshUI();
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
+        ShowResult(true);
     }
 
     private void ShowMissingMater(EquipUIData data)
@@ -352,7 +310,7 @@ public class EquipManager : MonoBehaviour
         closeBtn.onClick.AddListener(() => m_itemGetGo.SetActive(false));
     }
 
-    private void RefreshUI()
+    protected override void RefreshUI()
     {
         for (int i = 0; i < m_equips.Length; i++)
         {
@@ -360,42 +318,20 @@ public class EquipManager : MonoBehaviour
             if (m_equips[i] != null)
                 m_equipLevelTexts[i].text = "Lv." + m_equips[i].m_mainData.m_level;
         }
-        for (int i = 0; i < m_materItems.Count; i++)
-            m_materItems[i].gameObject.SetActive(false);
-
         EquipUIData data = CurEquip();
         bool has = data != null;
         bool isMax = has && data.m_isMax;
-        m_upgradeButton.gameObject.SetActive(has && !isMax);
-        m_quickButton.gameObject.SetActive(has && !isMax && data.IsShowQuickUpgrade());
-        m_maxButton.gameObject.SetActive(has && !isMax);
-        m_videoButton.gameObject.SetActive(has && !isMax);
-        m_maxLevelGo.SetActive(isMax);
+        ShowButtons(has && !isMax, has && data.IsShowQuickUpgrade(), isMax);
         if (!has)
             return;
 
-        m_nameText.text = data.m_mainData.m_name;
-        m_levelText.text = isMax ? "Lv.Max" : "Lv." + data.m_mainData.m_level;
-        m_curText.text = AttrText(data.m_nowData);
-        m_nextText.text = isMax ? "" : AttrText(data.m_nextData);
-        m_goldText.text = isMax ? "" : data.m_nowData.m_need_gold.ToString();
-        m_diamondText.text = isMax ? "" : data.m_nowData.m_need_diamond.ToString();
-        m_successText.text = isMax ? "" : string.Format("{0}%", Mathf.RoundToInt(Mathf.Clamp01(data.m_nowData.m_success) * 100));
+        ShowInfo(data.m_mainData.m_name, data.m_mainData.m_level, isMax, AttrText(data.m_nowData), AttrText(data.m_nextData),
+            data.m_nowData.m_need_gold, data.m_nowData.m_need_diamond, data.m_nowData.m_success);
         if (isMax)
             return;
         for (int i = 0; i < data.m_nowData.m_request_maters.Length; i++)
         {
-            if (i >= m_materItems.Count)
-            {
-                GameObject go = Instantiate(m_materItem.gameObject);
-                go.transform.SetParent(m_materItem.transform.parent);
-                go.transform.localPosition = Vector3.zero;
-                go.transform.localEulerAngles = Vector3.zero;
-                go.transform.localScale = Vector3.one;
-                m_materItems.Add(go.GetComponent<EquipMaterItem>());
-            }
-            // Init switches the row on and binds its button once; it was switched off above.
-            m_materItems[i].InitUIByEquipData(data.m_nowData.m_request_maters[i]);
+            MaterRow(i).InitUIByEquipData(data.m_nowData.m_request_maters[i]);
         }
     }
 
