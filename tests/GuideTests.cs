@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The tutorial (J32), as a new player meets it in the menu.
+public class GuideTests : GameTest
+{
+    [Fact]
+    public void ANewPlayersLevelMapShowsTheFirstStepAndChoosingLevelOneSavesTheNext()
+    {
+        GuideManager.is_guideing = false;
+        GlobalData.levelNum = 0;
+        BuildTitleScene();
+        Engine.Step(2);
+        MenuScene.BuildMain();
+        Engine.Step(2);
+        MenuScene.Get<Button>("SceneButton").onClick.Invoke();
+        Engine.Run(0.5f);
+
+        Transform overlay = GameObject.Find("guideCanvas/guideSystem").transform;
+        Transform level1 = GameObject.Find("level_1").transform;
+        Assert.Equal("Here are the levels: tap the first one to see its mission", overlay.Find("guideTips/systemBoard/boardText").GetComponent<Text>().text);
+        Assert.Same(overlay, level1.parent);
+        Assert.Equal(level1.localPosition + new Vector3(40, -40, 0), overlay.Find("hand").localPosition);
+
+        Transform map = GameObject.Find("allMap").transform;
+        MenuScene.Get<LevelManager>("allMap/level").ChooseLevel(1);
+        Assert.Same(map.Find("level"), level1.parent);
+        Assert.Equal(new[] { 2, 1 }, SaveUtilty.GetIntArray("guideData"));
+        Assert.Equal(2, GuideManager.Instance().GetCurrentID());
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+}
