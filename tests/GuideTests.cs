@@ -8,7 +8,6 @@ public class GuideTests : GameTest
     [Fact]
     public void ANewPlayersLevelMapShowsTheFirstStepAndChoosingLevelOneSavesTheNext()
     {
-        GuideManager.is_guideing = false;
         GlobalData.levelNum = 0;
         BuildTitleScene();
         Engine.Step(2);
