@@ -254,13 +254,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { m_Bools[StringToHash(name)] = value; }
         public void SetBool(int id, bool value) { m_Bools[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
-
-        public void SetTrigger(string name) { SetBool(name, true); }
-        public void SetTrigger(int id) { SetBool(id, true); }
-        public void ResetTrigger(string name) { SetBool(name, false); }
-        public void ResetTrigger(int id) { SetBool(id, false); }
 
         // ---- Layers ----
 
@@ -270,16 +263,6 @@ namespace UnityEngine
             {
                 LayerAt(layerIndex).weight = weight;
             }
-        }
-
-        public float GetLayerWeight(int layerIndex)
-        {
-            return layerIndex >= 0 && layerIndex < m_Layers.Count ? m_Layers[layerIndex].weight : 0f;
-        }
-
-        public string GetLayerName(int layerIndex)
-        {
-            return layerIndex >= 0 && layerIndex < m_Layers.Count ? m_Layers[layerIndex].name : null;
         }
 
         public int GetLayerIndex(string layerName)
@@ -387,20 +370,6 @@ namespace UnityEngine
             return new AnimatorStateInfo(layerName + "." + l.state, l.state, l.time, LengthOf(l.state), m_Speed);
         }
 
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
-        }
-
-        public void Rebind()
-        {
-            foreach (Layer l in m_Layers)
-            {
-                l.state = "";
-                l.time = 0f;
-            }
-        }
-
         private float LengthOf(string state)
         {
             AnimationClip clip = m_Controller != null ? m_Controller.ClipFor(state) : null;
@@ -483,11 +452,6 @@ namespace UnityEngine
             get { return m_States.Find(s => s.name == name); }
         }
 
-        public int GetClipCount()
-        {
-            return m_States.Count;
-        }
-
         public void AddClip(AnimationClip clip, string newName)
         {
             RemoveClip(newName);
@@ -502,12 +466,6 @@ namespace UnityEngine
         public void RemoveClip(AnimationClip clip)
         {
             m_States.RemoveAll(s => s.clip == (object)clip);
-        }
-
-        public AnimationClip GetClip(string name)
-        {
-            AnimationState s = this[name];
-            return s != null ? s.clip : null;
         }
 
         public bool Play()

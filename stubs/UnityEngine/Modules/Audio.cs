@@ -121,19 +121,6 @@ namespace UnityEngine
             m_Time = 0f;
         }
 
-        public void Pause()
-        {
-            m_Playing = false;
-        }
-
-        public void UnPause()
-        {
-            if (clip != null)
-            {
-                m_Playing = true;
-            }
-        }
-
         private void OnEnable()
         {
             if (playOnAwake && clip != null)

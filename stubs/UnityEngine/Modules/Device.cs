@@ -25,7 +25,6 @@ namespace UnityEngine
         public static string deviceModel { get { return "Stand-in Phone"; } }
         public static string deviceName { get { return "stand-in"; } }
         public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-        public static string operatingSystem { get { return "Android OS 7.0 / API-24"; } }
         public static int graphicsDeviceID { get { return 0; } }
         public static string graphicsDeviceName { get { return "Stand-in GPU"; } }
         public static string graphicsDeviceVendor { get { return "Stand-in"; } }
@@ -33,7 +32,6 @@ namespace UnityEngine
         public static string graphicsDeviceVersion { get { return "OpenGL ES 3.0"; } }
         public static int graphicsMemorySize { get { return 1024; } }
         public static int systemMemorySize { get { return 4096; } }
-        public static int processorCount { get { return 4; } }
     }
 
     public enum FullScreenMovieControlMode
@@ -73,10 +71,6 @@ namespace UnityEngine
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
         {
             return true;
-        }
-
-        public static void Vibrate()
-        {
         }
     }
 

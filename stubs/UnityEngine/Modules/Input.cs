@@ -15,17 +15,10 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
 
         public Vector2 position { get; set; }
 
-        public Vector2 rawPosition { get; set; }
-
-        public Vector2 deltaPosition { get; set; }
-
         public float deltaTime { get; set; }
-
-        public int tapCount { get; set; }
 
         public TouchPhase phase { get; set; }
     }
@@ -69,8 +62,6 @@ namespace UnityEngine
 
         // ---- What the game reads ----
 
-        public static bool GetKey(string name) { return s_Held.Contains(Key(name)); }
-        public static bool GetKey(KeyCode key) { return GetKey(NameOf(key)); }
         public static bool GetKeyDown(string name) { return Edge(s_Down, Key(name)); }
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(NameOf(key)); }
         public static bool GetKeyUp(string name) { return Edge(s_Up, Key(name)); }
@@ -81,19 +72,11 @@ namespace UnityEngine
         public static bool GetButtonUp(string buttonName) { return Edge(s_Up, Button(buttonName)); }
 
         public static bool GetMouseButton(int button) { return s_Held.Contains(Mouse(button)); }
-        public static bool GetMouseButtonDown(int button) { return Edge(s_Down, Mouse(button)); }
-        public static bool GetMouseButtonUp(int button) { return Edge(s_Up, Mouse(button)); }
 
         public static float GetAxis(string axisName)
         {
             float v;
             return s_Axes.TryGetValue(axisName ?? "", out v) ? v : 0f;
-        }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            float v = GetAxis(axisName);
-            return v > 0f ? 1f : v < 0f ? -1f : 0f;
         }
 
         public static bool anyKey
@@ -120,31 +103,7 @@ namespace UnityEngine
             return s_Touches[index];
         }
 
-        public static void ResetInputAxes()
-        {
-            s_Held.Clear();
-            s_Down.Clear();
-            s_Up.Clear();
-            s_Axes.Clear();
-            s_Touches = new Touch[0];
-        }
-
         // ---- What a test sets ----
-
-        public static void SetKey(string name, bool held) { Set(Key(name), held); }
-        public static void SetKey(KeyCode key, bool held) { SetKey(NameOf(key), held); }
-        public static void SetButton(string buttonName, bool held) { Set(Button(buttonName), held); }
-        public static void SetMouseButton(int button, bool held) { Set(Mouse(button), held); }
-
-        public static void SetAxis(string axisName, float value)
-        {
-            s_Axes[axisName ?? ""] = value;
-        }
-
-        public static void SetTouches(params Touch[] touches)
-        {
-            s_Touches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
-        }
 
         private static void Set(string id, bool held)
         {

@@ -51,51 +51,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-
-        public float radius = 0.5f;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = AbsScale(transform);
-                float d = 2f * Math.Abs(radius) * Math.Max(s.x, Math.Max(s.y, s.z));
-                return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d));
-            }
-        }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-
-        public float radius = 0.5f;
-
-        public float height = 2f;
-
-        // The axis the capsule lies along: 0 = X, 1 = Y, 2 = Z.
-        public int direction = 1;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = AbsScale(transform);
-                int axis = direction < 0 || direction > 2 ? 1 : direction;
-                float along = s[axis];
-                float across = Math.Max(s[(axis + 1) % 3], s[(axis + 2) % 3]);
-                float r = Math.Abs(radius) * across;
-                float half = Math.Max(Math.Abs(height) * along * 0.5f, r);
-                Vector3 size = new Vector3(2f * r, 2f * r, 2f * r);
-                size[axis] = 2f * half;
-                return new Bounds(transform.TransformPoint(center), size);
-            }
-        }
-    }
-
     public struct RaycastHit
     {
         private Collider m_Collider;
@@ -358,25 +313,6 @@ namespace UnityEngine
                 return -1;
             }
             return Array.IndexOf(s_Names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < 32 ? s_Names[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames ?? new string[0])
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
     }
 

@@ -99,27 +99,6 @@ namespace UnityEngine
             float f = Focal / z;
             return new Vector3(Screen.width * 0.5f + x * f, Screen.height * 0.5f + y * f, z);
         }
-
-        // The inverse of WorldToScreenPoint: z is the depth along the view axis.
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Transform t = transform;
-            float unit = orthographic ? orthographicSize / (Screen.height * 0.5f) : position.z / Focal;
-            float x = (position.x - Screen.width * 0.5f) * unit, y = (position.y - Screen.height * 0.5f) * unit;
-            return t.position + t.forward * position.z + t.right * x + t.up * y;
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Transform t = transform;
-            if (orthographic)
-            {
-                return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), t.forward);
-            }
-            float f = Focal;
-            Vector3 dir = t.forward + t.right * ((position.x - Screen.width * 0.5f) / f) + t.up * ((position.y - Screen.height * 0.5f) / f);
-            return new Ray(t.position, dir);
-        }
     }
 
     public enum RenderMode
@@ -428,11 +407,6 @@ namespace UnityEngine
             }
             m_Positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return index >= 0 && index < m_Positions.Length ? m_Positions[index] : Vector3.zero;
-        }
     }
 
     public sealed class Mesh : Object
@@ -508,14 +482,6 @@ namespace UnityEngine
             if (withChildren)
             {
                 ForChildren(p => p.Stop(false));
-            }
-        }
-
-        public void Pause()
-        {
-            if (m_Playing)
-            {
-                m_Paused = true;
             }
         }
 
