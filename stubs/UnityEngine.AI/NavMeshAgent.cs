@@ -52,11 +52,6 @@ namespace UnityEngine.AI
             set { SetDestination(value); }
         }
 
-        public bool hasPath
-        {
-            get { return m_HasPath; }
-        }
-
         public bool pathPending
         {
             get { return false; }
@@ -67,26 +62,10 @@ namespace UnityEngine.AI
             get { return NavMeshPathStatus.PathComplete; }
         }
 
-        public bool isOnNavMesh
-        {
-            get { return isActiveAndEnabled; }
-        }
-
-        public bool isStopped
-        {
-            get { return m_Stopped; }
-            set { m_Stopped = value; }
-        }
-
         public Vector3 velocity
         {
             get { return m_Velocity; }
             set { m_Velocity = value; }
-        }
-
-        public Vector3 nextPosition
-        {
-            get { return transform.position; }
         }
 
         public float remainingDistance
@@ -113,21 +92,9 @@ namespace UnityEngine.AI
             m_Velocity = Vector3.zero;
         }
 
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
-        }
-
         public void Stop()
         {
             m_Stopped = true;
-        }
-
-        public void Resume()
-        {
-            m_Stopped = false;
         }
 
         private void OnDisable()

@@ -9,11 +9,6 @@ namespace UnityEngine.EventSystems
         {
             return isActiveAndEnabled;
         }
-
-        public bool IsDestroyed()
-        {
-            return this == null;
-        }
     }
 
     // current is the enabled EventSystem enabled last.
@@ -80,16 +75,6 @@ namespace UnityEngine.EventSystems
     {
         protected bool m_Used;
 
-        public virtual bool used
-        {
-            get { return m_Used; }
-        }
-
-        public virtual void Use()
-        {
-            m_Used = true;
-        }
-
         public virtual void Reset()
         {
             m_Used = false;
@@ -103,12 +88,6 @@ namespace UnityEngine.EventSystems
         public BaseEventData(EventSystem eventSystem)
         {
             m_EventSystem = eventSystem;
-        }
-
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
         }
     }
 
@@ -125,29 +104,9 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        public int pointerId { get; set; }
-
         public Vector2 position { get; set; }
 
-        public Vector2 delta { get; set; }
-
-        public Vector2 pressPosition { get; set; }
-
-        public float clickTime { get; set; }
-
-        public int clickCount { get; set; }
-
-        public bool dragging { get; set; }
-
-        public bool eligibleForClick { get; set; }
-
         public InputButton button { get; set; }
-
-        public GameObject pointerEnter { get; set; }
-
-        public GameObject pointerPress { get; set; }
-
-        public GameObject pointerDrag { get; set; }
     }
 
     public interface IEventSystemHandler

@@ -39,11 +39,6 @@ namespace UnityEngine.Events
         {
             m_Calls.Clear();
         }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
     }
 
     [Serializable]

@@ -135,16 +135,6 @@ namespace UnityEngine
             m_Speed = speed;
         }
 
-        public int fullPathHash
-        {
-            get { return m_FullPath; }
-        }
-
-        public int shortNameHash
-        {
-            get { return m_ShortName; }
-        }
-
         // As in Unity 5, the hash of "Layer.State".
         public int nameHash
         {
@@ -218,11 +208,6 @@ namespace UnityEngine
         {
             get { return m_Speed; }
             set { m_Speed = value; }
-        }
-
-        public int layerCount
-        {
-            get { return m_Layers.Count; }
         }
 
         // CRC-32 of the UTF-8 bytes: stable across runs.

@@ -19,11 +19,6 @@ namespace UnityEngine
             get { return m_Length; }
         }
 
-        public int samples
-        {
-            get { return m_Samples; }
-        }
-
         public int channels
         {
             get { return m_Channels; }

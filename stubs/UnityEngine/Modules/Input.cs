@@ -55,11 +55,6 @@ namespace UnityEngine
 
         public static bool multiTouchEnabled = true;
 
-        public static bool touchSupported
-        {
-            get { return true; }
-        }
-
         // ---- What the game reads ----
 
         public static bool GetKeyDown(string name) { return Edge(s_Down, Key(name)); }
@@ -79,19 +74,9 @@ namespace UnityEngine
             return s_Axes.TryGetValue(axisName ?? "", out v) ? v : 0f;
         }
 
-        public static bool anyKey
-        {
-            get { return s_Held.Count > 0; }
-        }
-
         public static int touchCount
         {
             get { return s_Touches.Length; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return (Touch[])s_Touches.Clone(); }
         }
 
         public static Touch GetTouch(int index)

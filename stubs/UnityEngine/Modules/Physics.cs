@@ -23,11 +23,6 @@ namespace UnityEngine
             get { return new Bounds(transform.position, Vector3.zero); }
         }
 
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
-
         internal static Vector3 AbsScale(Transform t)
         {
             Vector3 s = t.lossyScale;
@@ -69,11 +64,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_Collider != null ? m_Collider.transform : null; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return m_Collider != null ? m_Collider.attachedRigidbody : null; }
         }
 
         internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)

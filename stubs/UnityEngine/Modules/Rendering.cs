@@ -15,11 +15,6 @@ namespace UnityEngine
         {
             get { return 720; }
         }
-
-        public static float dpi
-        {
-            get { return 0f; }
-        }
     }
 
     // Camera.main is the first enabled camera on an active object tagged "MainCamera". Points
@@ -57,21 +52,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return Screen.height; }
-        }
-
-        public float aspect
-        {
-            get { return (float)Screen.width / Screen.height; }
         }
 
         // Pixels per unit of distance at depth 1.
@@ -239,12 +219,6 @@ namespace UnityEngine
             foreach (KeyValuePair<string, Vector2> p in source.m_Scales) m_Scales[p.Key] = p.Value;
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture(MainTex); }
-            set { SetTexture(MainTex, value); }
-        }
-
         public Vector2 mainTextureOffset
         {
             get { return GetTextureOffset(MainTex); }
@@ -255,17 +229,6 @@ namespace UnityEngine
         {
             get { return GetTextureScale(MainTex); }
             set { SetTextureScale(MainTex, value); }
-        }
-
-        public Texture GetTexture(string name)
-        {
-            Texture t;
-            return m_Textures.TryGetValue(name, out t) ? t : null;
-        }
-
-        public void SetTexture(string name, Texture value)
-        {
-            m_Textures[name] = value;
         }
 
         public Vector2 GetTextureOffset(string name)
@@ -308,11 +271,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public bool isVisible
-        {
-            get { return false; }
-        }
-
         public Material material
         {
             get
@@ -333,12 +291,6 @@ namespace UnityEngine
             }
         }
 
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
-        }
-
         public Material[] materials
         {
             get { return m_Materials != null && m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new[] { material }; }
@@ -347,12 +299,6 @@ namespace UnityEngine
                 m_Materials = value == null ? null : (Material[])value.Clone();
                 m_Material = m_Materials != null && m_Materials.Length > 0 ? m_Materials[0] : null;
             }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return materials; }
-            set { materials = value; }
         }
     }
 
@@ -379,12 +325,6 @@ namespace UnityEngine
         {
             get { return m_Positions.Length; }
             set { Array.Resize(ref m_Positions, Math.Max(0, value)); }
-        }
-
-        public int numPositions
-        {
-            get { return positionCount; }
-            set { positionCount = value; }
         }
 
         public void SetVertexCount(int count)
@@ -443,16 +383,6 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { return m_Playing && !m_Paused; }
-        }
-
-        public bool isPaused
-        {
-            get { return m_Paused; }
-        }
-
-        public bool isStopped
-        {
-            get { return !m_Playing; }
         }
 
         public void Play()
