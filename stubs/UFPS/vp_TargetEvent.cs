@@ -7,7 +7,6 @@ public enum vp_TargetEventOptions
 {
 	DontRequireReceiver = 1,
 	RequireReceiver = 2,
-	IncludeInactive = 4
 }
 
 /// <summary>

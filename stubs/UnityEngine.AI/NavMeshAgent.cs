@@ -4,8 +4,6 @@ namespace UnityEngine.AI
     public enum NavMeshPathStatus
     {
         PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2,
     }
 
     // Every path is found at once and complete (a straight line). In its Update the agent moves

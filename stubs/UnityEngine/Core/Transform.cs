@@ -474,7 +474,6 @@ namespace UnityEngine
         public enum Axis
         {
             Horizontal,
-            Vertical
         }
     }
 }

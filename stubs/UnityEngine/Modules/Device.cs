@@ -8,13 +8,11 @@ namespace UnityEngine
         Unknown = 0,
         Handheld = 1,
         Console = 2,
-        Desktop = 3,
     }
 
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2,
     }
 
@@ -37,7 +35,6 @@ namespace UnityEngine
     public enum FullScreenMovieControlMode
     {
         Full = 0,
-        Minimal = 1,
         CancelOnInput = 2,
         Hidden = 3,
     }
@@ -45,9 +42,6 @@ namespace UnityEngine
     public enum FullScreenMovieScalingMode
     {
         None = 0,
-        AspectFit = 1,
-        AspectFill = 2,
-        Fill = 3,
     }
 
     // A movie "plays" at once and is over when the call returns.

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode: nothing is pressed or touched unless a test says so through the Set* methods (not Unity API).
+// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode: nothing is pressed or touched.
 using System;
 using System.Collections.Generic;
 
@@ -8,14 +8,11 @@ namespace UnityEngine
     {
         Began = 0,
         Moved = 1,
-        Stationary = 2,
         Ended = 3,
-        Canceled = 4,
     }
 
     public struct Touch
     {
-
         public Vector2 position { get; set; }
 
         public float deltaTime { get; set; }
@@ -26,19 +23,14 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
         Space = 32,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
     }
 
-    // Keys (by Unity's names: "a", "space", "escape"), buttons ("Fire1") and mouse buttons are
-    // held from SetKey(name, true) until SetKey(name, false). Pressing makes Get*Down true and
-    // releasing makes Get*Up true, for the rest of the current frame and all of the next one.
-    // Axes hold the value set; touches are the ones given to SetTouches until it is called again.
-    // ResetInputAxes (Unity's own) releases everything.
+    // Keys (by Unity's names: "a", "space", "escape"), buttons ("Fire1") and mouse buttons; a press
+    // would make Get*Down true and a release Get*Up true, for the rest of that frame and all of the next one.
     public sealed class Input
     {
         private static readonly HashSet<string> s_Held = new HashSet<string>();
@@ -86,20 +78,6 @@ namespace UnityEngine
                 throw new ArgumentException("Index out of bounds.");
             }
             return s_Touches[index];
-        }
-
-        // ---- What a test sets ----
-
-        private static void Set(string id, bool held)
-        {
-            if (held && s_Held.Add(id))
-            {
-                s_Down[id] = Time.frameCount;
-            }
-            else if (!held && s_Held.Remove(id))
-            {
-                s_Up[id] = Time.frameCount;
-            }
         }
 
         private static bool Edge(Dictionary<string, int> edges, string id)
