@@ -61,13 +61,6 @@ namespace BehaviorDesigner.Runtime
             }
         }
 
-        // Whether the tree starts by itself when the component starts (else only on EnableBehavior).
-        public bool StartWhenEnabled
-        {
-            get { return startWhenEnabled; }
-            set { startWhenEnabled = value; }
-        }
-
         public SharedVariable GetVariable(string name)
         {
             BuildFromExternal();
@@ -94,13 +87,6 @@ namespace BehaviorDesigner.Runtime
             }
             started = true;
             Awaken();
-        }
-
-        // Stops the tree: the tasks that are running get OnEnd; EnableBehavior starts it again from the root.
-        public void DisableBehavior()
-        {
-            Stop();
-            started = false;
         }
 
         protected virtual void Start()

@@ -20,8 +20,6 @@ namespace DG.Tweening.Core
 namespace DG.Tweening.Plugins.Options
 {
     public struct VectorOptions { }
-    public struct QuaternionOptions { }
-    public struct PathOptions { }
 }
 
 namespace DG.Tweening.Plugins.Core.PathCore
