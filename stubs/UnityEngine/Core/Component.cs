@@ -225,10 +225,5 @@ namespace UnityEngine
         {
             Engine.StopCoroutines(this, c => c == routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, c => true);
-        }
     }
 }

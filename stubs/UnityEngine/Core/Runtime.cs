@@ -31,24 +31,9 @@ namespace UnityEngine
             get { return s_deltaTime; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Engine.FrameTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return s_realtime; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return s_realtime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return s_time - s_levelLoadTime; }
         }
 
         public static int frameCount
@@ -99,11 +84,6 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
         public static string unityVersion
         {
             get { return "2017.4.0f1"; }
@@ -129,16 +109,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory; }
-        }
-
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
-        }
-
         public static string loadedLevelName
         {
             get { return s_loadedLevelName; }
@@ -156,11 +126,6 @@ namespace UnityEngine
             AsyncOperation op = new AsyncOperation { m_level = name };
             Engine.s_pendingAsync = op;
             return op;
-        }
-
-        public static void Quit()
-        {
-            Engine.Broadcast("OnApplicationQuit");
         }
 
         public static void OpenURL(string url)
@@ -195,11 +160,6 @@ namespace UnityEngine
             Log(message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Engine.AddLog("Warning: " + message);
@@ -220,11 +180,6 @@ namespace UnityEngine
             LogError(message);
         }
 
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             Engine.AddLog("Exception: " + exception);
@@ -239,14 +194,6 @@ namespace UnityEngine
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
         {
         }
     }
@@ -383,11 +330,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Set(key, value ?? "");
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
@@ -619,10 +561,6 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets()
         {
             return AsyncOperation.Done();
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
     }
 
