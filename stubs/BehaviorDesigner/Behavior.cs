@@ -299,11 +299,6 @@ namespace BehaviorDesigner.Runtime
             set { rootTask = value; }
         }
 
-        public SharedVariable GetVariable(string name)
-        {
-            return Variables.Find(variables, name);
-        }
-
         public void SetVariable(string name, SharedVariable item)
         {
             Variables.Set(variables, name, item);

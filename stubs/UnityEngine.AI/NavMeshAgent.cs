@@ -44,12 +44,6 @@ namespace UnityEngine.AI
 
         private Vector3 m_Velocity;
 
-        public Vector3 destination
-        {
-            get { return m_Destination; }
-            set { SetDestination(value); }
-        }
-
         public bool pathPending
         {
             get { return false; }
@@ -58,12 +52,6 @@ namespace UnityEngine.AI
         public NavMeshPathStatus pathStatus
         {
             get { return NavMeshPathStatus.PathComplete; }
-        }
-
-        public Vector3 velocity
-        {
-            get { return m_Velocity; }
-            set { m_Velocity = value; }
         }
 
         public float remainingDistance
@@ -88,11 +76,6 @@ namespace UnityEngine.AI
         {
             m_HasPath = false;
             m_Velocity = Vector3.zero;
-        }
-
-        public void Stop()
-        {
-            m_Stopped = true;
         }
 
         private void OnDisable()

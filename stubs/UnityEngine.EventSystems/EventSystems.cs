@@ -54,11 +54,6 @@ namespace UnityEngine.EventSystems
             m_Selected = selected;
         }
 
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
-        {
-            m_Selected = selected;
-        }
-
         private void OnEnable()
         {
             s_Systems.RemoveAll(s => s == null || ReferenceEquals(s, this));

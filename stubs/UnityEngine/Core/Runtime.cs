@@ -127,11 +127,6 @@ namespace UnityEngine
             Engine.s_pendingAsync = op;
             return op;
         }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL " + url);
-        }
     }
 
     public enum LogType
@@ -155,19 +150,9 @@ namespace UnityEngine
             Engine.AddLog(Convert.ToString(message));
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogWarning(object message)
         {
             Engine.AddLog("Warning: " + message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
         }
 
         public static void LogError(object message)
@@ -175,25 +160,12 @@ namespace UnityEngine
             Engine.AddLog("Error: " + message);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
-        }
-
         public static void LogException(Exception exception)
         {
             Engine.AddLog("Exception: " + exception);
         }
 
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
         public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
         {
         }
     }
@@ -372,24 +344,10 @@ namespace UnityEngine
         {
             get { return m_text; }
         }
-
-        public byte[] bytes
-        {
-            get { return m_bytes; }
-        }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            return (ScriptableObject)Activator.CreateInstance(type, true);
-        }
     }
 
     // The game's Resources folder is `Resources/` beside the build output. A data file loads as a

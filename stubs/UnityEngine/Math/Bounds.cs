@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
         public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
         public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
 
@@ -23,7 +22,6 @@ namespace UnityEngine
         }
 
         public void Expand(float amount) { float h = amount * 0.5f; m_Extents += new Vector3(h, h, h); }
-        public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
 
         // Inclusive on all faces.
         public bool Contains(Vector3 point)
@@ -31,8 +29,6 @@ namespace UnityEngine
             Vector3 lo = min, hi = max;
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
         }
-
-        public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
 
         // Slab test. distance = along the ray to the entry point; negative when the origin is inside the box.
         public bool IntersectRay(Ray ray, out float distance)

@@ -37,18 +37,6 @@ namespace UnityEngine
             JavaSide.Called(methodName, args);
         }
 
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
-        {
-            JavaSide.Called(methodName, args);
-            return JavaSide.Nothing<ReturnType>();
-        }
-
-        public FieldType Get<FieldType>(string fieldName)
-        {
-            JavaSide.Called(fieldName, null);
-            return JavaSide.Nothing<FieldType>();
-        }
-
         // UnityPlayer.currentActivity is the game's activity; any other field is empty.
         public FieldType GetStatic<FieldType>(string fieldName)
         {
@@ -58,16 +46,6 @@ namespace UnityEngine
                 return (FieldType)(object)new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
             }
             return JavaSide.Nothing<FieldType>();
-        }
-
-        public void Set<FieldType>(string fieldName, FieldType val)
-        {
-            JavaSide.Called(fieldName, new object[] { val });
-        }
-
-        public void SetStatic<FieldType>(string fieldName, FieldType val)
-        {
-            JavaSide.Called(fieldName, new object[] { val });
         }
 
         public void Dispose()

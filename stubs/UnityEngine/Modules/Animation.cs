@@ -141,22 +141,6 @@ namespace UnityEngine
             get { return m_FullPath; }
         }
 
-        // Seconds played over the clip's length; it goes on past 1 (a looping state's count).
-        public float normalizedTime
-        {
-            get { return m_NormalizedTime; }
-        }
-
-        public float length
-        {
-            get { return m_Length; }
-        }
-
-        public float speed
-        {
-            get { return m_Speed; }
-        }
-
         public bool loop
         {
             get { return false; }
@@ -204,12 +188,6 @@ namespace UnityEngine
             set { m_Controller = value; }
         }
 
-        public float speed
-        {
-            get { return m_Speed; }
-            set { m_Speed = value; }
-        }
-
         // CRC-32 of the UTF-8 bytes: stable across runs.
         public static int StringToHash(string name)
         {
@@ -228,17 +206,14 @@ namespace UnityEngine
         // ---- Parameters ----
 
         public void SetInteger(string name, int value) { m_Ints[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { m_Ints[id] = value; }
         public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { int v; return m_Ints.TryGetValue(id, out v) ? v : 0; }
 
         public void SetFloat(string name, float value) { m_Floats[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { m_Floats[id] = value; }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
 
         public void SetBool(string name, bool value) { m_Bools[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { m_Bools[id] = value; }
 
         // ---- Layers ----
 
@@ -334,16 +309,6 @@ namespace UnityEngine
             Play(stateName, -1, float.NegativeInfinity);
         }
 
-        public void CrossFade(string stateName, float transitionDuration, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
-        }
-
-        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime)
-        {
-            Play(stateName, layer, normalizedTime);
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (layerIndex < 0 || layerIndex >= m_Layers.Count)
@@ -405,12 +370,6 @@ namespace UnityEngine
         {
             get { return clip != null && clip.length > 0f ? clip.length : 1f; }
         }
-
-        public float normalizedTime
-        {
-            get { return time / length; }
-            set { time = value * length; }
-        }
     }
 
     // The legacy Animation component: named states over clips. Playing a name plays it (a name
@@ -426,11 +385,6 @@ namespace UnityEngine
 
         public WrapMode wrapMode;
 
-        public bool isPlaying
-        {
-            get { return m_States.Exists(s => s.enabled); }
-        }
-
         public AnimationState this[string name]
         {
             get { return m_States.Find(s => s.name == name); }
@@ -445,11 +399,6 @@ namespace UnityEngine
         public void RemoveClip(string clipName)
         {
             m_States.RemoveAll(s => s.name == clipName);
-        }
-
-        public void RemoveClip(AnimationClip clip)
-        {
-            m_States.RemoveAll(s => s.clip == (object)clip);
         }
 
         public bool Play()
@@ -495,16 +444,6 @@ namespace UnityEngine
         public void Stop()
         {
             foreach (AnimationState s in m_States)
-            {
-                s.enabled = false;
-                s.time = 0f;
-            }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null)
             {
                 s.enabled = false;
                 s.time = 0f;

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    // A clip lasts `length` seconds: 1 s for a blank one, lengthSamples / frequency for Create.
+    // A clip lasts `length` seconds: 1 s for a blank one.
     public sealed class AudioClip : Object
     {
         private float m_Length = 1f;
@@ -18,32 +18,11 @@ namespace UnityEngine
         {
             get { return m_Length; }
         }
-
-        public int channels
-        {
-            get { return m_Channels; }
-        }
-
-        public int frequency
-        {
-            get { return m_Frequency; }
-        }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.m_Samples = lengthSamples;
-            clip.m_Channels = channels;
-            clip.m_Frequency = frequency;
-            clip.m_Length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
-            return clip;
-        }
     }
 
     // Play starts the clip (nothing without one); it plays for clip.length / |pitch| seconds of
     // game time unless it loops, after a PlayDelayed delay. Disabling the source stops it, and
-    // playOnAwake starts it when enabled. One-shots leave isPlaying alone.
+    // playOnAwake starts it when enabled.
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -74,11 +53,6 @@ namespace UnityEngine
 
         private float m_Time;
 
-        public bool isPlaying
-        {
-            get { return m_Playing && m_Delay <= 0f; }
-        }
-
         public float time
         {
             get { return m_Time; }
@@ -102,10 +76,6 @@ namespace UnityEngine
         }
 
         public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
         }
 

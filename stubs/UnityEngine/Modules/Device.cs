@@ -39,30 +39,10 @@ namespace UnityEngine
         Hidden = 3,
     }
 
-    public enum FullScreenMovieScalingMode
-    {
-        None = 0,
-    }
-
     // A movie "plays" at once and is over when the call returns.
     public sealed class Handheld
     {
-        public static bool PlayFullScreenMovie(string path)
-        {
-            return true;
-        }
-
-        public static bool PlayFullScreenMovie(string path, Color bgColor)
-        {
-            return true;
-        }
-
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
-        {
-            return true;
-        }
-
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
         {
             return true;
         }
@@ -129,16 +109,6 @@ namespace UnityEngine
             this.right = right;
             this.top = top;
             this.bottom = bottom;
-        }
-
-        public int horizontal
-        {
-            get { return left + right; }
-        }
-
-        public int vertical
-        {
-            get { return top + bottom; }
         }
     }
 }

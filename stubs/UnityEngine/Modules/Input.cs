@@ -15,8 +15,6 @@ namespace UnityEngine
     {
         public Vector2 position { get; set; }
 
-        public float deltaTime { get; set; }
-
         public TouchPhase phase { get; set; }
     }
 
@@ -52,7 +50,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return Edge(s_Down, Key(name)); }
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(NameOf(key)); }
         public static bool GetKeyUp(string name) { return Edge(s_Up, Key(name)); }
-        public static bool GetKeyUp(KeyCode key) { return GetKeyUp(NameOf(key)); }
 
         public static bool GetButton(string buttonName) { return s_Held.Contains(Button(buttonName)); }
         public static bool GetButtonDown(string buttonName) { return Edge(s_Down, Button(buttonName)); }

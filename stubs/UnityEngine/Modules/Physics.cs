@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's physics (Collider, Box/Sphere/CapsuleCollider, RaycastHit, Physics, LayerMask, Rigidbody): queries against colliders' world bounds, nothing simulated.
+// Stand-in for UnityEngine's physics (Collider, BoxCollider, RaycastHit, Physics, LayerMask, Rigidbody): queries against colliders' world bounds, nothing simulated.
 using System;
 using System.Collections.Generic;
 
@@ -90,95 +90,14 @@ namespace UnityEngine
 
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            RaycastHit hit;
-            return Cast(origin, direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            RaycastHit hit;
-            return Cast(origin, direction, 0f, maxDistance, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            RaycastHit hit;
-            return Cast(origin, direction, 0f, maxDistance, layerMask, out hit);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            return Cast(origin, direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(origin, direction, 0f, maxDistance, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Cast(origin, direction, 0f, maxDistance, layerMask, out hitInfo);
-        }
-
-        public static bool Raycast(Ray ray)
-        {
-            RaycastHit hit;
-            return Cast(ray.origin, ray.direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance)
-        {
-            RaycastHit hit;
-            return Cast(ray.origin, ray.direction, 0f, maxDistance, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask)
-        {
-            RaycastHit hit;
-            return Cast(ray.origin, ray.direction, 0f, maxDistance, layerMask, out hit);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Cast(ray.origin, ray.direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(ray.origin, ray.direction, 0f, maxDistance, DefaultRaycastLayers, out hitInfo);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             return Cast(ray.origin, ray.direction, 0f, maxDistance, layerMask, out hitInfo);
         }
 
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo)
-        {
-            return Cast(ray.origin, ray.direction, radius, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(ray.origin, ray.direction, radius, maxDistance, DefaultRaycastLayers, out hitInfo);
-        }
-
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             return Cast(ray.origin, ray.direction, radius, maxDistance, layerMask, out hitInfo);
-        }
-
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Cast(origin, direction, radius, maxDistance, layerMask, out hitInfo);
-        }
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            return OverlapSphere(position, radius, AllLayers);
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -331,11 +250,6 @@ namespace UnityEngine
         public Vector3 velocity;
 
         public Vector3 angularVelocity;
-
-        public void AddForce(Vector3 force)
-        {
-            AddForce(force, ForceMode.Force);
-        }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {

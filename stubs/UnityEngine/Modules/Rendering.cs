@@ -152,17 +152,6 @@ namespace UnityEngine
             get { return m_Rect; }
         }
 
-        // In pixels, as Unity gives it.
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-        }
-
-        public float pixelsPerUnit
-        {
-            get { return m_PixelsPerUnit; }
-        }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             return Create(texture, rect, pivot, 100f);
@@ -191,7 +180,7 @@ namespace UnityEngine
         }
     }
 
-    // Texture offsets and scales are kept by property name; "_MainTex" is mainTexture's.
+    // Texture offsets and scales are kept by property name; "_MainTex" is mainTextureOffset/Scale's.
     public class Material : Object
     {
         private const string MainTex = "_MainTex";
@@ -363,25 +352,14 @@ namespace UnityEngine
             get { return m_Mesh; }
             set { m_Mesh = value; }
         }
-
-        public Mesh sharedMesh
-        {
-            get { return m_Mesh; }
-            set { m_Mesh = value; }
-        }
     }
 
-    // Play/Stop/Pause only switch its state; no particle is made.
+    // Play only switches its state; no particle is made.
     public sealed class ParticleSystem : Component
     {
         private bool m_Playing;
 
         private bool m_Paused;
-
-        public bool isPlaying
-        {
-            get { return m_Playing && !m_Paused; }
-        }
 
         public void Play()
         {
@@ -395,21 +373,6 @@ namespace UnityEngine
             if (withChildren)
             {
                 ForChildren(p => p.Play(false));
-            }
-        }
-
-        public void Stop()
-        {
-            Stop(true);
-        }
-
-        public void Stop(bool withChildren)
-        {
-            m_Playing = false;
-            m_Paused = false;
-            if (withChildren)
-            {
-                ForChildren(p => p.Stop(false));
             }
         }
 

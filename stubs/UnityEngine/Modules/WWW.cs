@@ -71,16 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
-        public bool isDone
-        {
-            get { return m_Done; }
-        }
-
         public float progress
         {
             get { return m_Done ? 1f : 0f; }
@@ -89,11 +79,6 @@ namespace UnityEngine
         public string error
         {
             get { return m_Done ? m_Error : null; }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Done ? m_Bytes : new byte[0]; }
         }
 
         public string text
