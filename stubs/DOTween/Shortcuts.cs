@@ -1,6 +1,5 @@
 // Stand-in for DOTween's shortcut extensions (DG.Tweening.ShortcutExtensions / ShortcutExtensions46): the DO* calls on Transform, RectTransform, Graphic and Text.
 using System;
-using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -8,23 +8,11 @@ namespace DG.Tweening.Core
     public abstract class ABSSequentiable
     {
     }
-
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
-    {
-        internal TweenerCore(UnityEngine.Object target, float duration, Func<Action<float>> begin) : base(target, duration, begin)
-        {
-        }
-    }
 }
 
 namespace DG.Tweening.Plugins.Options
 {
     public struct VectorOptions { }
-}
-
-namespace DG.Tweening.Plugins.Core.PathCore
-{
-    public class Path { }
 }
 
 namespace DG.Tweening
