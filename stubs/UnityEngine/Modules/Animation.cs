@@ -348,7 +348,6 @@ namespace UnityEngine
     public enum PlayMode
     {
         StopSameLayer = 0,
-        StopAll = 4,
     }
 
     [Serializable]

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         Unknown = 0,
         Handheld = 1,
-        Console = 2,
     }
 
     public enum NetworkReachability

@@ -23,7 +23,6 @@ namespace UnityEngine
         None = 0,
         Return = 13,
         Escape = 27,
-        Space = 32,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
     }
 
