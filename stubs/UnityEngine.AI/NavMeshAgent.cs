@@ -4,8 +4,6 @@ namespace UnityEngine.AI
     public enum NavMeshPathStatus
     {
         PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2,
     }
 
     // Every path is found at once and complete (a straight line). In its Update the agent moves
@@ -46,17 +44,6 @@ namespace UnityEngine.AI
 
         private Vector3 m_Velocity;
 
-        public Vector3 destination
-        {
-            get { return m_Destination; }
-            set { SetDestination(value); }
-        }
-
-        public bool hasPath
-        {
-            get { return m_HasPath; }
-        }
-
         public bool pathPending
         {
             get { return false; }
@@ -65,28 +52,6 @@ namespace UnityEngine.AI
         public NavMeshPathStatus pathStatus
         {
             get { return NavMeshPathStatus.PathComplete; }
-        }
-
-        public bool isOnNavMesh
-        {
-            get { return isActiveAndEnabled; }
-        }
-
-        public bool isStopped
-        {
-            get { return m_Stopped; }
-            set { m_Stopped = value; }
-        }
-
-        public Vector3 velocity
-        {
-            get { return m_Velocity; }
-            set { m_Velocity = value; }
-        }
-
-        public Vector3 nextPosition
-        {
-            get { return transform.position; }
         }
 
         public float remainingDistance
@@ -111,23 +76,6 @@ namespace UnityEngine.AI
         {
             m_HasPath = false;
             m_Velocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
-        }
-
-        public void Stop()
-        {
-            m_Stopped = true;
-        }
-
-        public void Resume()
-        {
-            m_Stopped = false;
         }
 
         private void OnDisable()

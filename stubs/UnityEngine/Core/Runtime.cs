@@ -31,24 +31,9 @@ namespace UnityEngine
             get { return s_deltaTime; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Engine.FrameTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return s_realtime; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return s_realtime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return s_time - s_levelLoadTime; }
         }
 
         public static int frameCount
@@ -76,12 +61,8 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13
     }
 
     public sealed class Application
@@ -99,11 +80,6 @@ namespace UnityEngine
         }
 
         public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isMobilePlatform
         {
             get { return true; }
         }
@@ -133,16 +109,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory; }
-        }
-
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
-        }
-
         public static string loadedLevelName
         {
             get { return s_loadedLevelName; }
@@ -160,16 +126,6 @@ namespace UnityEngine
             AsyncOperation op = new AsyncOperation { m_level = name };
             Engine.s_pendingAsync = op;
             return op;
-        }
-
-        public static void Quit()
-        {
-            Engine.Broadcast("OnApplicationQuit");
-        }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL " + url);
         }
     }
 
@@ -194,24 +150,9 @@ namespace UnityEngine
             Engine.AddLog(Convert.ToString(message));
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Engine.AddLog("Warning: " + message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
         }
 
         public static void LogError(object message)
@@ -219,38 +160,12 @@ namespace UnityEngine
             Engine.AddLog("Error: " + message);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             Engine.AddLog("Exception: " + exception);
         }
 
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
         public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
         {
         }
     }
@@ -389,11 +304,6 @@ namespace UnityEngine
             Set(key, value ?? "");
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             if (Values.Remove(key))
@@ -434,24 +344,10 @@ namespace UnityEngine
         {
             get { return m_text; }
         }
-
-        public byte[] bytes
-        {
-            get { return m_bytes; }
-        }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            return (ScriptableObject)Activator.CreateInstance(type, true);
-        }
     }
 
     // The game's Resources folder is `Resources/` beside the build output. A data file loads as a
@@ -623,10 +519,6 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets()
         {
             return AsyncOperation.Done();
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
     }
 

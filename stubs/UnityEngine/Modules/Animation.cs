@@ -135,36 +135,10 @@ namespace UnityEngine
             m_Speed = speed;
         }
 
-        public int fullPathHash
-        {
-            get { return m_FullPath; }
-        }
-
-        public int shortNameHash
-        {
-            get { return m_ShortName; }
-        }
-
         // As in Unity 5, the hash of "Layer.State".
         public int nameHash
         {
             get { return m_FullPath; }
-        }
-
-        // Seconds played over the clip's length; it goes on past 1 (a looping state's count).
-        public float normalizedTime
-        {
-            get { return m_NormalizedTime; }
-        }
-
-        public float length
-        {
-            get { return m_Length; }
-        }
-
-        public float speed
-        {
-            get { return m_Speed; }
         }
 
         public bool loop
@@ -214,17 +188,6 @@ namespace UnityEngine
             set { m_Controller = value; }
         }
 
-        public float speed
-        {
-            get { return m_Speed; }
-            set { m_Speed = value; }
-        }
-
-        public int layerCount
-        {
-            get { return m_Layers.Count; }
-        }
-
         // CRC-32 of the UTF-8 bytes: stable across runs.
         public static int StringToHash(string name)
         {
@@ -243,24 +206,14 @@ namespace UnityEngine
         // ---- Parameters ----
 
         public void SetInteger(string name, int value) { m_Ints[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { m_Ints[id] = value; }
         public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { int v; return m_Ints.TryGetValue(id, out v) ? v : 0; }
 
         public void SetFloat(string name, float value) { m_Floats[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { m_Floats[id] = value; }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
 
         public void SetBool(string name, bool value) { m_Bools[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { m_Bools[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
-
-        public void SetTrigger(string name) { SetBool(name, true); }
-        public void SetTrigger(int id) { SetBool(id, true); }
-        public void ResetTrigger(string name) { SetBool(name, false); }
-        public void ResetTrigger(int id) { SetBool(id, false); }
 
         // ---- Layers ----
 
@@ -270,16 +223,6 @@ namespace UnityEngine
             {
                 LayerAt(layerIndex).weight = weight;
             }
-        }
-
-        public float GetLayerWeight(int layerIndex)
-        {
-            return layerIndex >= 0 && layerIndex < m_Layers.Count ? m_Layers[layerIndex].weight : 0f;
-        }
-
-        public string GetLayerName(int layerIndex)
-        {
-            return layerIndex >= 0 && layerIndex < m_Layers.Count ? m_Layers[layerIndex].name : null;
         }
 
         public int GetLayerIndex(string layerName)
@@ -366,16 +309,6 @@ namespace UnityEngine
             Play(stateName, -1, float.NegativeInfinity);
         }
 
-        public void CrossFade(string stateName, float transitionDuration, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
-        }
-
-        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime)
-        {
-            Play(stateName, layer, normalizedTime);
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (layerIndex < 0 || layerIndex >= m_Layers.Count)
@@ -385,20 +318,6 @@ namespace UnityEngine
             Layer l = m_Layers[layerIndex];
             string layerName = l.name ?? ("Layer" + layerIndex);
             return new AnimatorStateInfo(layerName + "." + l.state, l.state, l.time, LengthOf(l.state), m_Speed);
-        }
-
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
-        }
-
-        public void Rebind()
-        {
-            foreach (Layer l in m_Layers)
-            {
-                l.state = "";
-                l.time = 0f;
-            }
         }
 
         private float LengthOf(string state)
@@ -423,14 +342,12 @@ namespace UnityEngine
         Loop = 2,
         PingPong = 4,
         Default = 0,
-        ClampForever = 8,
         Clamp = 1,
     }
 
     public enum PlayMode
     {
         StopSameLayer = 0,
-        StopAll = 4,
     }
 
     [Serializable]
@@ -452,12 +369,6 @@ namespace UnityEngine
         {
             get { return clip != null && clip.length > 0f ? clip.length : 1f; }
         }
-
-        public float normalizedTime
-        {
-            get { return time / length; }
-            set { time = value * length; }
-        }
     }
 
     // The legacy Animation component: named states over clips. Playing a name plays it (a name
@@ -473,19 +384,9 @@ namespace UnityEngine
 
         public WrapMode wrapMode;
 
-        public bool isPlaying
-        {
-            get { return m_States.Exists(s => s.enabled); }
-        }
-
         public AnimationState this[string name]
         {
             get { return m_States.Find(s => s.name == name); }
-        }
-
-        public int GetClipCount()
-        {
-            return m_States.Count;
         }
 
         public void AddClip(AnimationClip clip, string newName)
@@ -497,17 +398,6 @@ namespace UnityEngine
         public void RemoveClip(string clipName)
         {
             m_States.RemoveAll(s => s.name == clipName);
-        }
-
-        public void RemoveClip(AnimationClip clip)
-        {
-            m_States.RemoveAll(s => s.clip == (object)clip);
-        }
-
-        public AnimationClip GetClip(string name)
-        {
-            AnimationState s = this[name];
-            return s != null ? s.clip : null;
         }
 
         public bool Play()
@@ -553,16 +443,6 @@ namespace UnityEngine
         public void Stop()
         {
             foreach (AnimationState s in m_States)
-            {
-                s.enabled = false;
-                s.time = 0f;
-            }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null)
             {
                 s.enabled = false;
                 s.time = 0f;

@@ -7,14 +7,11 @@ namespace UnityEngine
     {
         Unknown = 0,
         Handheld = 1,
-        Console = 2,
-        Desktop = 3,
     }
 
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2,
     }
 
@@ -25,7 +22,6 @@ namespace UnityEngine
         public static string deviceModel { get { return "Stand-in Phone"; } }
         public static string deviceName { get { return "stand-in"; } }
         public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-        public static string operatingSystem { get { return "Android OS 7.0 / API-24"; } }
         public static int graphicsDeviceID { get { return 0; } }
         public static string graphicsDeviceName { get { return "Stand-in GPU"; } }
         public static string graphicsDeviceVendor { get { return "Stand-in"; } }
@@ -33,50 +29,21 @@ namespace UnityEngine
         public static string graphicsDeviceVersion { get { return "OpenGL ES 3.0"; } }
         public static int graphicsMemorySize { get { return 1024; } }
         public static int systemMemorySize { get { return 4096; } }
-        public static int processorCount { get { return 4; } }
     }
 
     public enum FullScreenMovieControlMode
     {
         Full = 0,
-        Minimal = 1,
         CancelOnInput = 2,
         Hidden = 3,
-    }
-
-    public enum FullScreenMovieScalingMode
-    {
-        None = 0,
-        AspectFit = 1,
-        AspectFill = 2,
-        Fill = 3,
     }
 
     // A movie "plays" at once and is over when the call returns.
     public sealed class Handheld
     {
-        public static bool PlayFullScreenMovie(string path)
-        {
-            return true;
-        }
-
-        public static bool PlayFullScreenMovie(string path, Color bgColor)
-        {
-            return true;
-        }
-
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
         {
             return true;
-        }
-
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
-        {
-            return true;
-        }
-
-        public static void Vibrate()
-        {
         }
     }
 
@@ -141,16 +108,6 @@ namespace UnityEngine
             this.right = right;
             this.top = top;
             this.bottom = bottom;
-        }
-
-        public int horizontal
-        {
-            get { return left + right; }
-        }
-
-        public int vertical
-        {
-            get { return top + bottom; }
         }
     }
 }

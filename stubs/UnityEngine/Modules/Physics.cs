@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's physics (Collider, Box/Sphere/CapsuleCollider, RaycastHit, Physics, LayerMask, Rigidbody): queries against colliders' world bounds, nothing simulated.
+// Stand-in for UnityEngine's physics (Collider, BoxCollider, RaycastHit, Physics, LayerMask, Rigidbody): queries against colliders' world bounds, nothing simulated.
 using System;
 using System.Collections.Generic;
 
@@ -21,11 +21,6 @@ namespace UnityEngine
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }
-        }
-
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
         }
 
         internal static Vector3 AbsScale(Transform t)
@@ -51,51 +46,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-
-        public float radius = 0.5f;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = AbsScale(transform);
-                float d = 2f * Math.Abs(radius) * Math.Max(s.x, Math.Max(s.y, s.z));
-                return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d));
-            }
-        }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-
-        public float radius = 0.5f;
-
-        public float height = 2f;
-
-        // The axis the capsule lies along: 0 = X, 1 = Y, 2 = Z.
-        public int direction = 1;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = AbsScale(transform);
-                int axis = direction < 0 || direction > 2 ? 1 : direction;
-                float along = s[axis];
-                float across = Math.Max(s[(axis + 1) % 3], s[(axis + 2) % 3]);
-                float r = Math.Abs(radius) * across;
-                float half = Math.Max(Math.Abs(height) * along * 0.5f, r);
-                Vector3 size = new Vector3(2f * r, 2f * r, 2f * r);
-                size[axis] = 2f * half;
-                return new Bounds(transform.TransformPoint(center), size);
-            }
-        }
-    }
-
     public struct RaycastHit
     {
         private Collider m_Collider;
@@ -114,11 +64,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_Collider != null ? m_Collider.transform : null; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return m_Collider != null ? m_Collider.attachedRigidbody : null; }
         }
 
         internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
@@ -145,95 +90,14 @@ namespace UnityEngine
 
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            RaycastHit hit;
-            return Cast(origin, direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            RaycastHit hit;
-            return Cast(origin, direction, 0f, maxDistance, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            RaycastHit hit;
-            return Cast(origin, direction, 0f, maxDistance, layerMask, out hit);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            return Cast(origin, direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(origin, direction, 0f, maxDistance, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Cast(origin, direction, 0f, maxDistance, layerMask, out hitInfo);
-        }
-
-        public static bool Raycast(Ray ray)
-        {
-            RaycastHit hit;
-            return Cast(ray.origin, ray.direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance)
-        {
-            RaycastHit hit;
-            return Cast(ray.origin, ray.direction, 0f, maxDistance, DefaultRaycastLayers, out hit);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask)
-        {
-            RaycastHit hit;
-            return Cast(ray.origin, ray.direction, 0f, maxDistance, layerMask, out hit);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Cast(ray.origin, ray.direction, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(ray.origin, ray.direction, 0f, maxDistance, DefaultRaycastLayers, out hitInfo);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             return Cast(ray.origin, ray.direction, 0f, maxDistance, layerMask, out hitInfo);
         }
 
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo)
-        {
-            return Cast(ray.origin, ray.direction, radius, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(ray.origin, ray.direction, radius, maxDistance, DefaultRaycastLayers, out hitInfo);
-        }
-
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             return Cast(ray.origin, ray.direction, radius, maxDistance, layerMask, out hitInfo);
-        }
-
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Cast(origin, direction, radius, maxDistance, layerMask, out hitInfo);
-        }
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            return OverlapSphere(position, radius, AllLayers);
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -359,25 +223,6 @@ namespace UnityEngine
             }
             return Array.IndexOf(s_Names, layerName);
         }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < 32 ? s_Names[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames ?? new string[0])
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
-        }
     }
 
     public enum ForceMode
@@ -405,11 +250,6 @@ namespace UnityEngine
         public Vector3 velocity;
 
         public Vector3 angularVelocity;
-
-        public void AddForce(Vector3 force)
-        {
-            AddForce(force, ForceMode.Force);
-        }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {

@@ -15,11 +15,6 @@ namespace UnityEngine
         {
             get { return 720; }
         }
-
-        public static float dpi
-        {
-            get { return 0f; }
-        }
     }
 
     // Camera.main is the first enabled camera on an active object tagged "MainCamera". Points
@@ -59,21 +54,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return Screen.height; }
-        }
-
-        public float aspect
-        {
-            get { return (float)Screen.width / Screen.height; }
-        }
-
         // Pixels per unit of distance at depth 1.
         private float Focal
         {
@@ -99,34 +79,11 @@ namespace UnityEngine
             float f = Focal / z;
             return new Vector3(Screen.width * 0.5f + x * f, Screen.height * 0.5f + y * f, z);
         }
-
-        // The inverse of WorldToScreenPoint: z is the depth along the view axis.
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Transform t = transform;
-            float unit = orthographic ? orthographicSize / (Screen.height * 0.5f) : position.z / Focal;
-            float x = (position.x - Screen.width * 0.5f) * unit, y = (position.y - Screen.height * 0.5f) * unit;
-            return t.position + t.forward * position.z + t.right * x + t.up * y;
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Transform t = transform;
-            if (orthographic)
-            {
-                return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), t.forward);
-            }
-            float f = Focal;
-            Vector3 dir = t.forward + t.right * ((position.x - Screen.width * 0.5f) / f) + t.up * ((position.y - Screen.height * 0.5f) / f);
-            return new Ray(t.position, dir);
-        }
     }
 
     public enum RenderMode
     {
         ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2,
     }
 
     public sealed class Canvas : Behaviour
@@ -195,17 +152,6 @@ namespace UnityEngine
             get { return m_Rect; }
         }
 
-        // In pixels, as Unity gives it.
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-        }
-
-        public float pixelsPerUnit
-        {
-            get { return m_PixelsPerUnit; }
-        }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             return Create(texture, rect, pivot, 100f);
@@ -234,7 +180,7 @@ namespace UnityEngine
         }
     }
 
-    // Texture offsets and scales are kept by property name; "_MainTex" is mainTexture's.
+    // Texture offsets and scales are kept by property name; "_MainTex" is mainTextureOffset/Scale's.
     public class Material : Object
     {
         private const string MainTex = "_MainTex";
@@ -260,12 +206,6 @@ namespace UnityEngine
             foreach (KeyValuePair<string, Vector2> p in source.m_Scales) m_Scales[p.Key] = p.Value;
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture(MainTex); }
-            set { SetTexture(MainTex, value); }
-        }
-
         public Vector2 mainTextureOffset
         {
             get { return GetTextureOffset(MainTex); }
@@ -276,17 +216,6 @@ namespace UnityEngine
         {
             get { return GetTextureScale(MainTex); }
             set { SetTextureScale(MainTex, value); }
-        }
-
-        public Texture GetTexture(string name)
-        {
-            Texture t;
-            return m_Textures.TryGetValue(name, out t) ? t : null;
-        }
-
-        public void SetTexture(string name, Texture value)
-        {
-            m_Textures[name] = value;
         }
 
         public Vector2 GetTextureOffset(string name)
@@ -329,11 +258,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public bool isVisible
-        {
-            get { return false; }
-        }
-
         public Material material
         {
             get
@@ -354,12 +278,6 @@ namespace UnityEngine
             }
         }
 
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
-        }
-
         public Material[] materials
         {
             get { return m_Materials != null && m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new[] { material }; }
@@ -368,12 +286,6 @@ namespace UnityEngine
                 m_Materials = value == null ? null : (Material[])value.Clone();
                 m_Material = m_Materials != null && m_Materials.Length > 0 ? m_Materials[0] : null;
             }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return materials; }
-            set { materials = value; }
         }
     }
 
@@ -402,12 +314,6 @@ namespace UnityEngine
             set { Array.Resize(ref m_Positions, Math.Max(0, value)); }
         }
 
-        public int numPositions
-        {
-            get { return positionCount; }
-            set { positionCount = value; }
-        }
-
         public void SetVertexCount(int count)
         {
             positionCount = count;
@@ -428,11 +334,6 @@ namespace UnityEngine
             }
             m_Positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return index >= 0 && index < m_Positions.Length ? m_Positions[index] : Vector3.zero;
-        }
     }
 
     public sealed class Mesh : Object
@@ -451,35 +352,14 @@ namespace UnityEngine
             get { return m_Mesh; }
             set { m_Mesh = value; }
         }
-
-        public Mesh sharedMesh
-        {
-            get { return m_Mesh; }
-            set { m_Mesh = value; }
-        }
     }
 
-    // Play/Stop/Pause only switch its state; no particle is made.
+    // Play only switches its state; no particle is made.
     public sealed class ParticleSystem : Component
     {
         private bool m_Playing;
 
         private bool m_Paused;
-
-        public bool isPlaying
-        {
-            get { return m_Playing && !m_Paused; }
-        }
-
-        public bool isPaused
-        {
-            get { return m_Paused; }
-        }
-
-        public bool isStopped
-        {
-            get { return !m_Playing; }
-        }
 
         public void Play()
         {
@@ -493,29 +373,6 @@ namespace UnityEngine
             if (withChildren)
             {
                 ForChildren(p => p.Play(false));
-            }
-        }
-
-        public void Stop()
-        {
-            Stop(true);
-        }
-
-        public void Stop(bool withChildren)
-        {
-            m_Playing = false;
-            m_Paused = false;
-            if (withChildren)
-            {
-                ForChildren(p => p.Stop(false));
-            }
-        }
-
-        public void Pause()
-        {
-            if (m_Playing)
-            {
-                m_Paused = true;
             }
         }
 
