@@ -159,13 +159,7 @@ public class HeroData
             return 0f;
         }
 
-        float hp = Bonus(equipTable, key, "hero_HP_add");
-        hero_total_def += Bonus(equipTable, key, "hero_def_add");
-        hero_total_crit += Bonus(equipTable, key, "hero_crit_add");
-        hero_total_reload_speed += Bonus(equipTable, key, "hero_reload_speed_add");
-        hero_total_item_cool += Bonus(equipTable, key, "hero_item_cool_add");
-        hero_total_speed += Bonus(equipTable, key, "hero_speed_add");
-        hero_total_item_power += Bonus(equipTable, key, "hero_item_power_add");
+        float hp = AddStats(column => Bonus(equipTable, key, column));
         hero_total_wpn += Bonus(equipTable, key, "hero_wpn_add");
         hero_Equip_combat_add += Bonus(equipTable, key, "equip_combat");
 
@@ -175,18 +169,27 @@ public class HeroData
         {
             if (RowInt(upTable, i, "equip_ID") == equipId && RowInt(upTable, i, "equip_LV") == equipLevel)
             {
-                hp += RowFloat(upTable, i, "hero_HP_add");
-                hero_total_def += RowFloat(upTable, i, "hero_def_add");
-                hero_total_crit += RowFloat(upTable, i, "hero_crit_add");
-                hero_total_reload_speed += RowFloat(upTable, i, "hero_reload_speed_add");
-                hero_total_item_cool += RowFloat(upTable, i, "hero_item_cool_add");
-                hero_total_speed += RowFloat(upTable, i, "hero_speed_add");
-                hero_total_item_power += RowFloat(upTable, i, "hero_item_power_add");
+                int row = i;
+                hp += AddStats(column => RowFloat(upTable, row, column));
                 hero_Equip_combat_add += RowFloat(upTable, i, "equip_combat_add");
                 break;
             }
         }
         return hp;
+    }
+
+    /// <summary>
+    /// Adds the hero bonuses that equip and equip_up share, read by the given reader; returns the HP.
+    /// </summary>
+    private float AddStats(System.Func<string, float> read)
+    {
+        hero_total_def += read("hero_def_add");
+        hero_total_crit += read("hero_crit_add");
+        hero_total_reload_speed += read("hero_reload_speed_add");
+        hero_total_item_cool += read("hero_item_cool_add");
+        hero_total_speed += read("hero_speed_add");
+        hero_total_item_power += read("hero_item_power_add");
+        return read("hero_HP_add");
     }
 
     /// <summary>
