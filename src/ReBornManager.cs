@@ -110,6 +110,8 @@ public class ReBornManager : MonoBehaviour
 		if (GlobalData.CurModeType == EN_MODETYPE.E_Infinite)
 		{
 			vp_GlobalEvent.Send(EventName.ENDLESS_BOARD);
+			// The menu loads at once, before the board's own timer pays, so it pays here as the pause exit does.
+			SucessBoardManager2.LevelEnd();
 			return;
 		}
 		GlobalData.m_totalBattleFaile++;

@@ -133,6 +133,8 @@ public class ResoucesLoading : MonoBehaviour
         {
             pool.DespawnAll2();
         }
+        // The pool has its models back and hands them out again, so the cache must not as well.
+        m_modelCache.Clear();
     }
 
     private void InitDespawnedObject(Transform prefab)

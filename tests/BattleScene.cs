@@ -22,6 +22,7 @@ using UnityEngine.UI;
 //   BattleGroundCenter / CenterPoint_1, Cam_1 (a scripted camera's mark)
 //   ResoucesLoading (kept across scenes: its pools, the enemy trees, which get the shared variable
 //     m_aiState their assets hold)
+//   BuyCallBackManager (the Java pay side's message receiver)
 //   EnemyBornManager                                      builds battleui/sceneUI in its Awake
 public static class BattleScene
 {
@@ -129,7 +130,9 @@ public static class BattleScene
         player.AddComponent<PlayerRootController>();
         GameObject cameraRoot = Inactive("CameraRoot", player.transform);
         cameraRoot.transform.localPosition = new Vector3(0, 1.6f, 0);
-        cameraRoot.AddComponent<CameraRootController>();
+        // The turn limits (pitch, yaw) either side of the start: every spawn and cover in sight.
+        CameraRootController turn = cameraRoot.AddComponent<CameraRootController>();
+        turn.m_limitAnglesUp = turn.m_limitAnglesDown = new Vector3(30, 60, 0);
         GameObject camera = Inactive("Main Camera", cameraRoot.transform);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
@@ -173,6 +176,7 @@ public static class BattleScene
         player.SetActive(true);
         lastBullet.AddComponent<BulletEffect>();
 
+        new GameObject("BuyCallBackManager").AddComponent<BuyCallBackManager>();
         new GameObject("EnemyBornManager").AddComponent<EnemyBornManager>();
     }
 
@@ -206,6 +210,7 @@ public static class BattleScene
         board.gameObject.SetActive(false);
         board.Find("exitButtonFirst").GetComponent<Button>().interactable = false;
         board.Find("nextLevel").GetComponent<Button>().interactable = false;
+        ui.Find("Canvas/resultSucess/resultSucessImage2").gameObject.SetActive(false);
         // Every battle image has its sprite (ChangeWeapon copies the weapon slots' ones).
         foreach (Image image in ui.GetComponentsInChildren<Image>(true))
         {

@@ -257,7 +257,10 @@ public class BattleTests : GameTest, IDisposable
     [Fact]
     public void FireButtonSpendsTheMagazineThenReloadsItAfterTheReloadTime()
     {
-        BattleScene.Start(2);
+        BattleScene.Boot();
+        // The AK47, at level 1, in the rifle slot.
+        PlayerDataManager.GetInstance().ChangeWeaponInPackage(0, 1102001);
+        BattleScene.Load(2);
         Engine.Run(3f);
         AddBulletButtonPress clip = Ui<AddBulletButtonPress>("addBulletButton");
         Text shown = Ui<Text>("wp_change/reloadbulletNum");
@@ -265,7 +268,12 @@ public class BattleTests : GameTest, IDisposable
         Tap<FireButtonPress>("fireButton");
         Assert.Equal(30, (int)clip.getCurrentBullet());
         Assert.Equal(0, RoleAnimator.GetInteger("State"));
-        for (int i = 1; i <= 30; i++)
+        // Held, the AK47 fires a round at once, then at its table's rate, 10 rounds a second.
+        Ui<FireButtonPress>("fireButton").OnPointerDown(new PointerEventData(null));
+        Engine.Run(1f);
+        Ui<FireButtonPress>("fireButton").OnPointerUp(new PointerEventData(null));
+        Assert.Equal(19, (int)clip.getCurrentBullet());
+        for (int i = 1; i <= 19; i++)
         {
             Tap<FireButtonPress>("fireButton");
         }
@@ -404,6 +412,28 @@ public class BattleTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void TheBigSkillButtonDropsSixBombsAheadOfThePlayerAndSpendsOne()
+    {
+        BattleScene.Boot();
+        Give(901, 2);
+        BattleScene.Load(2);
+        Engine.Run(3f);
+        Transform skill = Ui<Transform>("BigSkill");
+        Assert.Equal("2", skill.Find("BombNumText").GetComponent<Text>().text);
+        skill.SendMessage("PlaySkillClick");
+        Engine.Step(2);
+        Assert.Equal(102, RoleAnimator.GetInteger("State"));
+        Assert.Equal("1", skill.Find("BombNumText").GetComponent<Text>().text);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(901));
+        Engine.Run(2f);
+        Vector3 player = BattleScene.Role.transform.position;
+        Transform[] blasts = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name.StartsWith("ef_quanpingbaozha") && t.position.y > -100).ToArray();
+        Assert.Equal(6, blasts.Length);
+        Assert.All(blasts, b => Assert.InRange(b.position.z - player.z, 2f, 6f));
+        NoExceptions();
+    }
+
+    [Fact]
     public void AShotOilBarrelBlowsUpTheEnemiesAroundItAndCountsForTheCrateGoal()
     {
         BattleScene.Start(2);
@@ -482,6 +512,8 @@ public class BattleTests : GameTest, IDisposable
         UIData._Instance.buysuccess("fhb");
         Engine.Step(3);
         Assert.True(reborn == null);
+        Assert.Equal("2", Ui<Text>("itemManager/item_3/Text").text);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(403));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
         Assert.Equal(32, RoleAnimator.GetInteger("State"));
@@ -499,6 +531,10 @@ public class BattleTests : GameTest, IDisposable
         BattleScene.Start(2);
         Engine.Run(3f);
         ReBornManager reborn = Die();
+        // A revival the phone answers unpaid: the button opens again and the countdown goes on.
+        reborn.ClickButton(33);
+        Engine.Step(2);
+        Assert.True(reborn.transform.Find("PanelBg/ImageBg/ButtonFirstReborn").GetComponent<Button>().enabled);
         Engine.Run(8.5f);
         Assert.Equal("0 0 : 0 1 Auto Off", reborn.transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>().text);
         Engine.Run(1f);
@@ -531,6 +567,11 @@ public class BattleTests : GameTest, IDisposable
         Assert.True(board.Find("nextLevel").GetComponent<Button>().interactable);
         Assert.Equal(gold + 120, (int)PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(50 + 3, (int)PlayerDataManager.GetInstance().Diamonds);
+
+        // The next level, played after this one, gets its own first wave.
+        BattleScene.Load(2);
+        Engine.Run(3f);
+        Assert.Equal(new[] { "enemy1", "enemy2" }, Enemies().Select(e => e.ID));
         NoExceptions();
     }
 
@@ -624,6 +665,13 @@ public class BattleTests : GameTest, IDisposable
         Assert.NotEqual(aim, camera.localRotation);
         Engine.Run(1f);
         Assert.Equal(aim, camera.localRotation);
+        // A drag turns the camera root (aiming, by the gun's aim angle 5 a screen width, x2 at the
+        // default sensitivity), up to the scene's turn limit.
+        CameraRootController root = BattleScene.CameraRoot.GetComponent<CameraRootController>();
+        root.UpDateCameraRoot(new Vector2(2f, 0));
+        Assert.Equal(20f, BattleScene.CameraRoot.localEulerAngles.y, 2);
+        root.UpDateCameraRoot(new Vector2(10f, 0));
+        Assert.Equal(60f, BattleScene.CameraRoot.localEulerAngles.y, 2);
 
         CameraManager.GetInstance().CreateCamera(1);
         CameraManager.GetInstance().playCameraAction();

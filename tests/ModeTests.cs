@@ -14,9 +14,11 @@ public class ModeTests : GameTest, IDisposable
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
     }
 
+    // The endless death leaves for the menu, which reads this flag on its start.
     public void Dispose()
     {
         Ai.Restore();
+        GlobalData.m_isExitFormBattle = false;
     }
 
     private static EnemyModel[] Enemies()
@@ -38,16 +40,11 @@ public class ModeTests : GameTest, IDisposable
     }
 
     // J3: an endless run continued from round 10 starts with its score, scores each kill, starts the next round
-    // when one is cleared, and on the board pays the coins of the rounds played.
+    // when one is cleared, and when it ends in death pays the coins of the rounds played.
     [Fact]
     public void EndlessRunStartsWithItsScoreScoresKillsAndPaysItsRounds()
     {
         Ai.Endless(10);
-        // The endless board, which the scene UI holds under resultSucess.
-        GameObject board = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("battleui/resultSucessImage2"));
-        board.name = "resultSucessImage2";
-        board.transform.SetParent(GameObject.Find("resultSucess").transform, false);
-        board.SetActive(false);
         Engine.Step(2);
         Assert.Equal("1000", Hud("ScoreDes/Score").text);
         Assert.Equal(1000f, (float)EndlessCalculation.Instance.TotalScore);
@@ -65,11 +62,16 @@ public class ModeTests : GameTest, IDisposable
         Assert.Equal("3", Hud("waveDes/waveT").text);
         Assert.Equal(11, SaveManager.Instance.GetMaxInfinite());
 
+        // A blast kills the player; with no revival bought, the countdown shows the endless board and leaves.
         int gold = PlayerDataManager.GetInstance().GoldMoney;
-        vp_GlobalEvent.Send(EventName.ENDLESS_BOARD);
-        Engine.Run(2f);
-        Assert.Equal(((int)EndlessCalculation.Instance.TotalScore).ToString(), board.transform.Find("endCounts/allCount").GetComponent<Text>().text);
-        Assert.Equal("1850", board.transform.Find("passImg/goldImg/coin_value").GetComponent<Text>().text);
+        GameObject police = GameObject.Find("Police");
+        DamageInfo d = new DamageInfo(round[0], DamageInfo.DamageType.EnemyExplosion, round[0].transform, 5000);
+        d.Hit = new Hit { hit = police.GetComponentInChildren<BodyPoint>().GetComponent<Collider>() };
+        vp_TargetEvent<DamageInfo>.Send(police, EventName.DAMAGE, d);
+        Engine.Step(2);
+        police.SendMessage("AniEventDieEnd");
+        Engine.Run(9.5f);
+        Assert.Equal("loading", Application.loadedLevelName);
         Assert.Equal(gold + 1850, (int)PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(3, (int)PlayerDataManager.GetInstance().P_gameData.m_KillNum);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
