@@ -478,7 +478,7 @@ public class BattleTests : GameTest, IDisposable
         ReBornManager reborn = Die();
         reborn.ClickButton(33);
         Engine.Step(2);
-        Assert.NotNull(reborn);
+        Assert.False(reborn == null);
         UIData._Instance.buysuccess("fhb");
         Engine.Step(3);
         Assert.True(reborn == null);
@@ -531,6 +531,7 @@ public class BattleTests : GameTest, IDisposable
         Assert.True(board.Find("nextLevel").GetComponent<Button>().interactable);
         Assert.Equal(gold + 120, (int)PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(50 + 3, (int)PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(60, (int)SaveManager.Instance.LoadPlayerData().m_curExp);
         NoExceptions();
     }
 
@@ -585,6 +586,7 @@ public class BattleTests : GameTest, IDisposable
         Assert.False(last.Loaded);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("CameraRoot", camera.transform.parent.name);
+        Assert.Equal(Vector3.zero, camera.transform.localPosition);
         Assert.Equal(1000, RoleAnimator.GetInteger("State"));
         NoExceptions();
     }

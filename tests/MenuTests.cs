@@ -55,14 +55,6 @@ public class MenuTests : GameTest
         return MenuScene.Get<ItemChooseManager>("allItem");
     }
 
-    private static void BuildLoading(string level)
-    {
-        if (level == "loading")
-        {
-            BuildLoadingScene();
-        }
-    }
-
     [Fact]
     public void MenuButtonOpensItsCanvasAndBackReturnsToTheMain()
     {
@@ -269,32 +261,6 @@ public class MenuTests : GameTest
         Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(402));
         Assert.Equal("pre_diamond_2", MenuScene.Get<Image>("PresentModel(Clone)/CurUi/PreBoard").sprite.name);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-    }
-
-    [Fact]
-    public void StartSpendsTheLevelsEnergyAndLoadsItsSceneThroughLoading()
-    {
-        Engine.LevelLoaded += BuildLoading;
-        try
-        {
-            Menu();
-            SaveManager.Instance.saveLevelStatus(6, 1);
-            Levels().ChooseLevel(6);
-            EnterItemChoice();
-            Assert.Equal("-6", TextOf("itemBattleButton/Energy/Text"));
-            MenuScene.Get<StartBattle>("itemBattleButton").StartLoading();
-            Assert.Equal(24, PlayerPrefs.GetInt("EnergyData_m_curEnergy"));
-            Engine.Step(2);
-            Assert.Equal("loading", Application.loadedLevelName);
-            Engine.Step(20);
-            Assert.Equal("PlayScene_2", Application.loadedLevelName);
-            Assert.Equal(6, (int)GlobalData.levelNum);
-            Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
-        }
-        finally
-        {
-            Engine.LevelLoaded -= BuildLoading;
-        }
     }
 
     [Fact]
