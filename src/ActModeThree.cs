@@ -116,7 +116,7 @@ public class ActModeThree : UIActMode
                 // State is set to HASGOT before Refresh so the redrawn panel shows the claimed
                 // button.
                 m_act.m_mission.m_tasksStates[0] = (int)GameDefine.EN_ROLEGIFTLINGQU.ROLEGIFTLINGQU_HASGOT;
-                if (m_awards != null) AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
+                AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "Successfully Received");
                 this.Refresh(m_act);
                 // Saved right after the change so the claim is kept between sessions.

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -77,7 +76,7 @@ public class EquipManager : UpgradePanel
     {
         for (int i = 0; i < m_equips.Length; i++)
         {
-            if (m_equips[i] != null && m_equips[i].CheckUpgradeCondition())
+            if (m_equips[i].CheckUpgradeCondition())
                 return true;
         }
         return false;
@@ -91,8 +90,7 @@ public class EquipManager : UpgradePanel
         int count = 0;
         for (int i = 0; i < m_equips.Length; i++)
         {
-            if (m_equips[i] != null)
-                count += m_equips[i].GetEquipCanUpCout();
+            count += m_equips[i].GetEquipCanUpCout();
         }
         return count;
     }
@@ -104,7 +102,7 @@ public class EquipManager : UpgradePanel
     public void OnceUpgradeMax()
     {
         EquipUIData data = CurEquip();
-        if (data == null || data.m_isMax)
+        if (data.m_isMax)
             return;
         data.OnceMaxLevel();
         OnLevelUp();
@@ -116,7 +114,7 @@ public class EquipManager : UpgradePanel
     public void viewLevelUpsuccess()
     {
         EquipUIData data = CurEquip();
-        if (data == null || data.m_isMax)
+        if (data.m_isMax)
             return;
         data.LevelUp();
         OnLevelUp();
@@ -139,7 +137,7 @@ public class EquipManager : UpgradePanel
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
-        if (data == null || data.m_isMax)
+        if (data.m_isMax)
             return;
         if (!data.IsMoneyEnough())
         {
@@ -170,7 +168,7 @@ public class EquipManager : UpgradePanel
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
-        if (data == null || data.m_isMax || !data.IsShowQuickUpgrade())
+        if (data.m_isMax || !data.IsShowQuickUpgrade())
             return;
         if (!PlayerDataManager.GetInstance().DiamondsChange(-data.m_nowData.m_need_diamond))
         {
@@ -185,7 +183,7 @@ public class EquipManager : UpgradePanel
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
-        if (data == null || data.m_isMax)
+        if (data.m_isMax)
             return;
         BuyManager.OnceUpgrade = 2;
         BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_OnceMaxLevel);
@@ -195,7 +193,7 @@ public class EquipManager : UpgradePanel
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         EquipUIData data = CurEquip();
-        if (data == null || data.m_isMax)
+        if (data.m_isMax)
             return;
         UIData._Instance.viewstate = 1;
         UIData._Instance.ShowAdXX();
@@ -205,58 +203,25 @@ public class EquipManager : UpgradePanel
     #region 内部
     private EquipUIData CurEquip()
     {
-        if (m_curIndex < 0 || m_curIndex >= m_equips.Length)
-            return null;
         return m_equips[m_curIndex];
     }
 
     /// <summary>
-    /// Each role slot keeps its saved equipment; an empty slot gets the next equip row nobody
-    /// wears, at level 1.
+    /// Slot i wears row i of the equip table, at the level the slot saved (1 before its first
+    /// upgrade).
     /// </summary>
     private void LoadEquips()
     {
         CodeStage.AntiCheat.ObscuredTypes.ObscuredInt[] slots = PlayerDataManager.GetInstance().P_playerData.m_equipID;
-        List<int> free = new List<int>();
-        foreach (string key in equip.Instance().Datadic.Keys)
-        {
-            int id;
-            if (int.TryParse(key, out id) && id > 0)
-                free.Add(id);
-        }
-        for (int i = 0; i < slots.Length; i++)
-            free.Remove(EquipIdOf(slots[i]));
         m_equips = new EquipUIData[slots.Length];
-        bool added = false;
         for (int i = 0; i < slots.Length; i++)
         {
-            int value = slots[i];
-            int id = EquipIdOf(value);
-            int level = value >= 1000 ? value % 1000 : 1;
-            if (value <= 0)
-            {
-                if (free.Count == 0)
-                    continue;
-                id = free[0];
-                free.RemoveAt(0);
-                added = true;
-            }
-            EquipUIData data = new EquipUIData(id);
-            data.m_mainData.m_level = Mathf.Max(1, level);
+            EquipUIData data = new EquipUIData(equip.Instance().getInt(i, "ID"));
+            data.m_mainData.m_level = Mathf.Max(1, slots[i] % 1000);
             data.SetEquipMaxState();
             data.SetUpData();
             m_equips[i] = data;
         }
-        if (added)
-            SaveEquips();
-    }
-
-    /// <summary>
-    /// equip id of a slot value (id * 1000 + level, or a bare id).
-    /// </summary>
-    private static int EquipIdOf(int value)
-    {
-        return value >= 1000 ? value / 1000 : value;
     }
 
     /// <summary>
@@ -267,8 +232,7 @@ public class EquipManager : UpgradePanel
         PlayerDataManager manager = PlayerDataManager.GetInstance();
         for (int i = 0; i < m_equips.Length; i++)
         {
-            if (m_equips[i] != null)
-                manager.P_playerData.m_equipID[i] = m_equips[i].m_mainData.m_id * 1000 + m_equips[i].m_mainData.m_level;
+            manager.P_playerData.m_equipID[i] = m_equips[i].m_mainData.m_id * 1000 + m_equips[i].m_mainData.m_level;
         }
         manager.SavePlayerData();
         manager.initPlayerData();
@@ -314,16 +278,11 @@ public class EquipManager : UpgradePanel
     {
         for (int i = 0; i < m_equips.Length; i++)
         {
-            m_equipButtons[i].gameObject.SetActive(m_equips[i] != null);
-            if (m_equips[i] != null)
-                m_equipLevelTexts[i].text = "Lv." + m_equips[i].m_mainData.m_level;
+            m_equipLevelTexts[i].text = "Lv." + m_equips[i].m_mainData.m_level;
         }
         EquipUIData data = CurEquip();
-        bool has = data != null;
-        bool isMax = has && data.m_isMax;
-        ShowButtons(has && !isMax, has && data.IsShowQuickUpgrade(), isMax);
-        if (!has)
-            return;
+        bool isMax = data.m_isMax;
+        ShowButtons(!isMax, data.IsShowQuickUpgrade(), isMax);
 
         ShowInfo(data.m_mainData.m_name, data.m_mainData.m_level, isMax, AttrText(data.m_nowData), AttrText(data.m_nextData),
             data.m_nowData.m_need_gold, data.m_nowData.m_need_diamond, data.m_nowData.m_success);

@@ -19,12 +19,6 @@ public class HttpUtility
         }
     }
 
-    private static readonly string[] s_timeFormats =
-    {
-        "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd H:mm:ss", "yyyy/MM/dd HH:mm:ss", "yyyy/M/d H:mm:ss",
-        "yyyy-MM-ddTHH:mm:ss", "yyyyMMddHHmmss", "yyyy-MM-dd", "yyyy/MM/dd",
-    };
-
     private HttpUtility()
     {
     }
@@ -38,26 +32,10 @@ public class HttpUtility
     }
 
     /// <summary>
-    /// Server time text as local time: Unix seconds (or milliseconds) or a date text such as
-    /// "2017-06-01 12:30:00". Anything else gives DateTime.MinValue, before every activity.
+    /// The server's time text, "yyyy-MM-dd HH:mm:ss".
     /// </summary>
     public static DateTime StrToDateTime(string text)
     {
-        if (string.IsNullOrEmpty(text))
-            return DateTime.MinValue;
-        text = text.Trim().Trim('"').Trim();
-        DateTime result;
-        if (DateTime.TryParseExact(text, s_timeFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
-            return result;
-        long stamp;
-        if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out stamp) && stamp >= 0 && stamp < 253402300799999L)
-        {
-            DateTimeOffset time = stamp > 99999999999L ? DateTimeOffset.FromUnixTimeMilliseconds(stamp) : DateTimeOffset.FromUnixTimeSeconds(stamp);
-            return time.LocalDateTime;
-        }
-        // The activity times themselves go through Convert.ToDateTime, i.e. the current culture.
-        if (DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out result))
-            return result;
-        return DateTime.MinValue;
+        return DateTime.ParseExact(text, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
     }
 }

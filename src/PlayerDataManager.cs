@@ -129,9 +129,9 @@ public class PlayerDataManager
     public void initDefaultData()
     {
         GameDefine.P_RoleData role = new GameDefine.P_RoleData();
-        role.m_UniqueID = NewUniqueID();
-        int roleId;
-        role.m_roleID = int.TryParse(hero.Instance().get(0, "hero_ID"), out roleId) ? roleId : 0;
+        // The save's one role; GameDataHandle takes a role only with a unique id.
+        role.m_UniqueID = 1;
+        role.m_roleID = hero.Instance().getInt(0, "hero_ID");
         role.m_level = 1;
         role.m_curExp = 0;
         role.m_equipID = new ObscuredInt[EQUIP_SLOT_NUM];
@@ -152,8 +152,8 @@ public class PlayerDataManager
         P_itemData[2].m_itemID = GameDefine.IntCURE_ID;
 
         P_playerinfo = new GameDefine.P_PlayerInfo();
-        P_playerinfo.m_GoldMoney = Math.Max(0, initial_info.Instance().getIntById("1", "GoldMoney"));
-        P_playerinfo.m_Diamonds = Math.Max(0, initial_info.Instance().getIntById("1", "Diamonds"));
+        P_playerinfo.m_GoldMoney = initial_info.Instance().getIntById("1", "GoldMoney");
+        P_playerinfo.m_Diamonds = initial_info.Instance().getIntById("1", "Diamonds");
         P_playerinfo.m_IsPopBuyUI = true;
 
         P_gameData = new GameDefine.P_GameData();
@@ -166,13 +166,7 @@ public class PlayerDataManager
     /// </summary>
     public void LoadPlayerData()
     {
-        GameDefine.P_RoleData role = SaveManager.Instance.LoadPlayerData();
-        // GameDataHandle drops a role with unique id 0, which a save written without one has.
-        if (role.m_UniqueID == 0)
-        {
-            role.m_UniqueID = NewUniqueID();
-        }
-        GameDataHandle.GetInstance().SetPlayerData(role);
+        GameDataHandle.GetInstance().SetPlayerData(SaveManager.Instance.LoadPlayerData());
         GameDataHandle.GetInstance().SetPlayerWeaponPackageData(SaveManager.Instance.LoadWeapondata());
         GameDataHandle.GetInstance().SetPlayerItemData(SaveManager.Instance.LoadItemData());
         P_playerinfo = SaveManager.Instance.LoadPlayerInfo();
@@ -194,19 +188,6 @@ public class PlayerDataManager
 
     public void SetPlayerData(GameDefine.P_RoleData data)
     {
-        if (data.m_equipID == null || data.m_equipID.Length < EQUIP_SLOT_NUM)
-        {
-            ObscuredInt[] equipIds = new ObscuredInt[EQUIP_SLOT_NUM];
-            if (data.m_equipID != null)
-            {
-                Array.Copy(data.m_equipID, equipIds, data.m_equipID.Length);
-            }
-            data.m_equipID = equipIds;
-        }
-        if (data.m_level <= 0)
-        {
-            data.m_level = 1;
-        }
         P_playerData = data;
         initPlayerData();
     }
@@ -229,7 +210,7 @@ public class PlayerDataManager
         for (int i = 0; i < WEAPON_SLOT_NUM; i++)
         {
             HeroWeaponData weapon = new HeroWeaponData();
-            if (P_weaponData != null && i < P_weaponData.Length && P_weaponData[i].m_weaponID > 0)
+            if (P_weaponData[i].m_weaponID > 0)
             {
                 weapon.LoadDataById(P_weaponData[i].m_weaponID.ToString());
                 weapon.PlayerAdd(m_playerData);
@@ -245,14 +226,8 @@ public class PlayerDataManager
     {
         SyncRoleFromHero();
         SaveManager.Instance.SavePlayerData(P_playerData);
-        if (P_weaponData != null && P_weaponData.Length >= WEAPON_SLOT_NUM)
-        {
-            SaveManager.Instance.SaveWeaponData(P_weaponData);
-        }
-        if (P_itemData != null && P_itemData.Length >= WEAPON_SLOT_NUM)
-        {
-            SaveManager.Instance.SaveItemData(P_itemData);
-        }
+        SaveManager.Instance.SaveWeaponData(P_weaponData);
+        SaveManager.Instance.SaveItemData(P_itemData);
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
         SaveManager.Instance.SaveGameData(P_gameData);
     }
@@ -386,25 +361,14 @@ public class PlayerDataManager
     /// </summary>
     public void ChangeWeaponInPackage(int slotType, int wpnLevelId)
     {
-        if (P_weaponData == null || slotType < 0 || slotType >= P_weaponData.Length)
-        {
-            return;
-        }
         P_weaponData[slotType].m_weaponID = wpnLevelId;
         P_weaponData[slotType].m_level = wpnLevelId > 0 ? wpnLevelId % 1000 : 0;
-        if (P_weaponData.Length >= WEAPON_SLOT_NUM)
-        {
-            SaveManager.Instance.SaveWeaponData(P_weaponData);
-        }
+        SaveManager.Instance.SaveWeaponData(P_weaponData);
         initWeapenData();
     }
 
     public bool IsEquipedWeapon(int wpnLevelId)
     {
-        if (P_weaponData == null)
-        {
-            return false;
-        }
         for (int i = 0; i < P_weaponData.Length; i++)
         {
             if (P_weaponData[i].m_weaponID == wpnLevelId)
@@ -417,10 +381,6 @@ public class PlayerDataManager
 
     private int SlotWeaponID(int slot)
     {
-        if (P_weaponData == null || slot >= P_weaponData.Length)
-        {
-            return -1;
-        }
         return P_weaponData[slot].m_weaponID;
     }
     #endregion
@@ -457,10 +417,6 @@ public class PlayerDataManager
     /// </summary>
     private static int FirstUnlockedRifle()
     {
-        if (WeaponDataManager.instance.m_dicWeaponTuji == null)
-        {
-            return 0;
-        }
         foreach (var pair in WeaponDataManager.instance.m_dicWeaponTuji)
         {
             if (!pair.Value.m_isLock)
@@ -469,12 +425,6 @@ public class PlayerDataManager
             }
         }
         return 0;
-    }
-
-    private static int NewUniqueID()
-    {
-        int id = BitConverter.ToInt32(Guid.NewGuid().ToByteArray(), 0) & int.MaxValue;
-        return id != 0 ? id : 1;
     }
     #endregion
 }

@@ -39,7 +39,7 @@ public static class SaveUtilty
         int[] values = new int[parts.Length];
         for (int i = 0; i < parts.Length; i++)
         {
-            int.TryParse(parts[i], NumberStyles.Integer, CultureInfo.InvariantCulture, out values[i]);
+            values[i] = int.Parse(parts[i], CultureInfo.InvariantCulture);
         }
         return values;
     }
@@ -100,14 +100,7 @@ public static class SaveUtilty
         while (pos < text.Length)
         {
             int colon = text.IndexOf(':', pos);
-            int length;
-            if (colon < 0
-                || !int.TryParse(text.Substring(pos, colon - pos), NumberStyles.None, CultureInfo.InvariantCulture, out length)
-                || colon + 1 + length > text.Length)
-            {
-                // Not text this class wrote: the entries read so far are kept.
-                break;
-            }
+            int length = int.Parse(text.Substring(pos, colon - pos), CultureInfo.InvariantCulture);
             values.Add(text.Substring(colon + 1, length));
             pos = colon + 1 + length;
         }

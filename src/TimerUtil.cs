@@ -92,10 +92,6 @@ public static class TimerUtil
 
     private static void Add(Delegate callback, object arg, float delay, bool repeat, float interval)
     {
-        if (callback == null)
-        {
-            return;
-        }
         if (m_runner == null)
         {
             GameObject go = new GameObject("TimerUtil");
@@ -141,20 +137,13 @@ public static class TimerUtil
                 m_timers.Remove(timer);
                 continue;
             }
-            try
+            if (timer.callback is ArgCallback)
             {
-                if (timer.callback is ArgCallback)
-                {
-                    ((ArgCallback)timer.callback)(timer.arg);
-                }
-                else
-                {
-                    ((Callback)timer.callback)();
-                }
+                ((ArgCallback)timer.callback)(timer.arg);
             }
-            catch (Exception e)
+            else
             {
-                Debug.LogError(e);
+                ((Callback)timer.callback)();
             }
         }
     }

@@ -169,7 +169,7 @@ public class UIChapterItem : MonoBehaviour
                 // read them.
                 m_act.m_mission.m_tasksStates[m_index * 2] = (int)TaskState.TaskState_Gain;
                 m_act.m_mission.m_tasksStates[m_index * 2 + 1] = (int)TaskState.TaskState_Gain;
-                if (m_awards != null) AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
+                AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
 
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "Successfully Received");
 

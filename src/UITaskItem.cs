@@ -123,7 +123,7 @@ public class UITaskItem : MonoBehaviour
                 // The state is set before Refresh so the row switches to the already-received
                 // button.
                 m_act.m_mission.m_tasksStates[m_index] = (int)EN_TaskState.TS_HaveGet;
-                if (m_awards != null) AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
+                AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "Successfully Received");
                 Refresh(m_act, m_index);
 

@@ -50,11 +50,11 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                 SharedString m_curSkillId = Owner.GetVariable("m_curSkillId") as SharedString;
                 string skillId = m_curSkillId.Value;
 
-                // Skill table columns: param_6 is speed, param_5 is the hit radius, param_4 is the
-                // damage; the flight time is the distance over the speed.
+                // Skill table columns: param_6 is speed; ThrowAxe takes param_5 as the hit radius,
+                // param_4 as the damage and the distance over the speed as the flight time.
                 float bullet_speed = m_enemyModel.GetSkillFloatValue(skillId, "param_6");
-                float radius = m_enemyModel.GetSkillFloatValue(skillId, "param_5");
-                float damage = m_enemyModel.GetSkillFloatValue(skillId, "param_4");
+                float bullet_height = m_enemyModel.GetSkillFloatValue(skillId, "param_5");
+                float rot_z = m_enemyModel.GetSkillFloatValue(skillId, "param_4");
                 GameObject axe = ResoucesLoading.Instance.Instantiate(ResoucesLoading.AXE_KINGSHIELD_BOSS, m_rhand.position, Quaternion.Euler(0, 0, 0));
                 axe.transform.forward = transform.forward;
                 AxeControl axeControl = axe.GetComponent<AxeControl>();
@@ -64,7 +64,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                 {
                     axeControl = axe.AddComponent<AxeControl>();
                 }
-                axeControl.ThrowAxe(m_target, radius, damage, Vector3.Distance(transform.position, m_target) / bullet_speed);
+                axeControl.ThrowAxe(m_target, bullet_height, rot_z, Vector3.Distance(transform.position, m_target) / bullet_speed);
             }
 
         }
