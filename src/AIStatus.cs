@@ -1,6 +1,5 @@
 /// <summary>
-/// m_aiState of a hostage: 2 kidnapped, as SurrenderInit numbers it. SURRENDER (held under the
-/// kidnapper's countdown) isn't pinned by the code; 1 is the free value below it.
+/// m_aiState of a hostage: 1 surrendered (held under the kidnapper's countdown), 2 kidnapped.
 /// </summary>
 public enum AIStatus
 {

@@ -1,6 +1,5 @@
 /// <summary>
-/// enemy_type values that AI tasks test. PEOPLE is EnemyModel.E_ENEMY_TYPE.PEOPLE; the other two
-/// have no E_ENEMY_TYPE counterpart, so they lie outside its range.
+/// enemy_type values that AI tasks test; PEOPLE is EnemyModel.E_ENEMY_TYPE.PEOPLE.
 /// </summary>
 public enum AIType
 {

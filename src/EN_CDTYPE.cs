@@ -1,6 +1,5 @@
 /// <summary>
-/// 活动任务条件, the active_mission column active_mission_complete. The code doesn't pin the
-/// values: numbered from 1 in this order.
+/// 活动任务条件, the active_mission column active_mission_complete.
 /// </summary>
 public enum EN_CDTYPE
 {

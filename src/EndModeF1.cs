@@ -21,7 +21,7 @@ public class EndModeF1 : MonoBehaviour
 
     public void SetModel(EnemyModel enemyModel, string s)
     {
-        // KillPeople's BasicDead reports the same hostage again while its close-up runs.
+        // The hostage already shown changes nothing.
         if (m_enemyModel == enemyModel)
         {
             return;

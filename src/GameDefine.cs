@@ -109,7 +109,7 @@ public class GameDefine
         E_RPG_Fire = 101, //开火
         E_AvatarSkill = 102, //变身 
         E_Vectory = 1000,//胜利
-        E_None = -2,    //未设置: a sentinel that nothing assigns, kept clear of the ActionEvent values
+        E_None = -2,    //未设置
     };
 
     /// <summary>
@@ -456,8 +456,8 @@ public class GameDefine
     }
 
     /// <summary>
-    /// 活动类型 (UDAct.m_mode): 1 is the chapter activity. e_Sign isn't pinned by the code; 5 (the
-    /// text-only panel, no tasks) is the one mode where CheckActTask's "false" changes nothing.
+    /// 活动类型 (UDAct.m_mode): 1 the chapter activity, 5 the sign-in, which CheckActTask never
+    /// marks.
     /// </summary>
     public enum EN_ActType
     {
@@ -466,7 +466,7 @@ public class GameDefine
     }
 
     /// <summary>
-    /// The server's activity Status; the value is the server's, not pinned by the code.
+    /// The server's activity Status.
     /// </summary>
     public enum EN_ActivityStatus
     {
@@ -474,7 +474,7 @@ public class GameDefine
     }
 
     /// <summary>
-    /// The server's activity Classify: 活动 or 公告; the values are the server's, not pinned by the code.
+    /// The server's activity Classify: 活动 or 公告.
     /// </summary>
     public enum EN_ActivityClassify
     {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Game modes as ints, compared with GameModeManager.GameMode without a cast.
+/// Game modes as ints, compared with GameModeManager.GameMode.
 /// </summary>
 public static class GameModeType
 {

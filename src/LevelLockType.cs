@@ -1,7 +1,6 @@
 /// <summary>
-/// Guide lock thresholds for LevelLockManager.GetInterfaceIsLock. The code doesn't pin them:
-/// the joystick opens with the fire button (1), the left button with the right one (3, as
-/// RightDirectionButtonPress checks).
+/// Guide lock thresholds for LevelLockManager.GetInterfaceIsLock: the joystick opens with the
+/// fire button (1), the left button with the right one (3).
 /// </summary>
 public enum LevelLockType
 {

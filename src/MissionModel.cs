@@ -131,7 +131,7 @@ public class MissionModel : MonoBehaviour {
     public void clickgetsuccess() {
         MissionDataManager.STR_MissionContent curcontet;
         curcontet = new MissionDataManager.STR_MissionContent();
-        // The struct copy would share objList with m_content, so the doubling gets a list of its own.
+        // The copy gets a list of its own, so the doubling leaves m_content's list as it is.
         curcontet = m_content;
         curcontet.objList = new List<GameDefine.ObjectInfo>(m_content.objList);
         for (int i = 0; i < curcontet.objList.Count; i++) {

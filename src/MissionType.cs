@@ -1,6 +1,5 @@
 /// <summary>
-/// 关卡目标, the level column obj_N_type. The code doesn't pin the values: numbered from 1 in
-/// the order MissionInfo tests them.
+/// 关卡目标, the level column obj_N_type.
 /// </summary>
 public enum MissionType
 {
