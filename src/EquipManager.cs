@@ -58,6 +58,7 @@ public class EquipManager : UpgradePanel
         }
         AddButtonListeners();
         vp_GlobalEvent<int>.Register(EventName.ITEMSOURCEOFGETOPEN, ShowItemSourceOfGet);
+        vp_TargetEvent.Register(transform, EventName.MAINMENUBACK, OnBackMain);
         RefreshUI();
     }
 
@@ -67,6 +68,13 @@ public class EquipManager : UpgradePanel
             m_equipButtons[i].onClick.RemoveAllListeners();
         RemoveButtonListeners();
         vp_GlobalEvent<int>.Unregister(EventName.ITEMSOURCEOFGETOPEN, ShowItemSourceOfGet);
+        vp_TargetEvent.Unregister(transform, EventName.MAINMENUBACK, OnBackMain);
+    }
+
+    void OnBackMain()
+    {
+        vp_GlobalEvent.Send(EventName.EXITEQUIPMODEL);
+        MainFunc.back();
     }
 
     #region 对外接口

@@ -52,7 +52,7 @@ public static class MenuScene
         {
             new GameObject(name);
         }
-        Build("EquipCanvas", "Panel");
+        UpgradePanel(new GameObject("EquipCanvas").transform, "Panel", "equipList/equip_", 5).gameObject.AddComponent<EquipManager>();
         Build("uief_tubiaodianji", ". ParticleSystem");
         Build("ActivityCanvas", "Root/Group/GiftToggle Toggle", "Root/Group/ActToggle Toggle", "Root/Group/NoticeToggle Toggle",
             "Root/GiftCenter", "Root/ActCenter", "Root/NoticeCenter", "Root/CloseButton Button", ". UIActivity");
@@ -125,6 +125,23 @@ public static class MenuScene
         canvas.transform.Find("background/infoBoard/itemBattleButton").gameObject.SetActive(false);
         item.gameObject.SetActive(false);
         canvas.SetActive(true);
+    }
+
+    // An upgrade panel as WeaponPartUI and EquipManager look it up: the list of parts or pieces,
+    // the chosen one's info and cost with a material row, and the upgrade buttons.
+    public static Transform UpgradePanel(Transform parent, string name, string list, int count)
+    {
+        GameObject panel = Build(parent.gameObject, name + "/maxLevel", name + "/ItemGetUi").transform.Find(name).gameObject;
+        for (int i = 1; i <= count; i++)
+        {
+            Build(panel, list + i + " Button", list + i + "/levelText Text", list + i + "/icon Image");
+        }
+        string mater = "cost/materGrid/materItem";
+        Build(panel, "info/nameText Text", "info/levelText Text", "info/curText Text", "info/nextText Text", "cost/goldText Text",
+            "cost/diamondText Text", "cost/successText Text", "resultText Text", mater + " Button", mater + "/count Text", mater + "/name Text",
+            mater + "/background Image", mater + "/foreground Image", mater + " EquipMaterItem", "upgradeButton Button", "quickButton Button",
+            "maxButton Button", "videoButton Button");
+        return panel.transform;
     }
 
     // A serialized field set as the scene would set it.

@@ -67,16 +67,19 @@ public class MenuTests : GameTest
     public void MenuButtonOpensItsCanvasAndBackReturnsToTheMain()
     {
         Menu();
-        MainFunc role = MenuScene.Get<MainFunc>("Imagefuc6");
-        role.OnPointerDown(Tap);
-        role.OnPointerUp(Tap);
-        Engine.Run(0.5f);
-        Assert.NotNull(GameObject.Find("RoleCanvas(Clone)"));
-        Assert.Null(GameObject.Find("MainCanvas"));
+        foreach (string[] screen in new[] { new[] { "Imagefuc6", "RoleCanvas(Clone)" }, new[] { "Imagefuc2", "EquipCanvas" } })
+        {
+            MainFunc button = MenuScene.Get<MainFunc>(screen[0]);
+            button.OnPointerDown(Tap);
+            button.OnPointerUp(Tap);
+            Engine.Run(0.5f);
+            Assert.NotNull(GameObject.Find(screen[1]));
+            Assert.Null(GameObject.Find("MainCanvas"));
 
-        Back();
-        Assert.NotNull(GameObject.Find("MainCanvas"));
-        Assert.Null(GameObject.Find("RoleCanvas(Clone)"));
+            Back();
+            Assert.NotNull(GameObject.Find("MainCanvas"));
+            Assert.Null(GameObject.Find(screen[1]));
+        }
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 

@@ -5,43 +5,16 @@ using Xunit;
 
 public class WeaponTests : EconomyTest
 {
-    // An upgrade panel as WeaponPartUI and EquipManager look it up: the list of parts or pieces,
-    // the chosen one's info and cost with a material row, and the upgrade buttons.
-    private static Transform BuildUpgradePanel(Transform parent, string name, string list, int count)
-    {
-        Transform panel = Ui(parent, name).transform;
-        for (int i = 1; i <= count; i++)
-        {
-            Ui<Button>(panel, list + i);
-            Ui<Text>(panel, list + i + "/levelText");
-            Ui<Image>(panel, list + i + "/icon");
-        }
-        foreach (string text in new[] { "info/nameText", "info/levelText", "info/curText", "info/nextText", "cost/goldText", "cost/diamondText", "cost/successText", "resultText", "cost/materGrid/materItem/count", "cost/materGrid/materItem/name" })
-        {
-            Ui<Text>(panel, text);
-        }
-        foreach (string button in new[] { "upgradeButton", "quickButton", "maxButton", "videoButton", "cost/materGrid/materItem" })
-        {
-            Ui<Button>(panel, button);
-        }
-        Ui<Image>(panel, "cost/materGrid/materItem/background");
-        Ui<Image>(panel, "cost/materGrid/materItem/foreground");
-        Ui<EquipMaterItem>(panel, "cost/materGrid/materItem");
-        Ui(panel, "maxLevel");
-        Ui(panel, "ItemGetUi");
-        return panel;
-    }
-
     private static Transform PartPanel()
     {
-        Transform panel = BuildUpgradePanel(new GameObject("weaponCanvas(Clone)").transform, "weaponUpgradePanel", "partList/part_", 7);
+        Transform panel = MenuScene.UpgradePanel(new GameObject("weaponCanvas(Clone)").transform, "weaponUpgradePanel", "partList/part_", 7);
         panel.gameObject.AddComponent<WeaponPartUI>();
         return panel;
     }
 
     private static Transform EquipPanel()
     {
-        Transform panel = BuildUpgradePanel(new GameObject("EquipCanvas").transform, "Panel", "equipList/equip_", 5);
+        Transform panel = MenuScene.UpgradePanel(new GameObject("EquipCanvas").transform, "Panel", "equipList/equip_", 5);
         panel.gameObject.AddComponent<EquipManager>();
         return panel;
     }
@@ -75,7 +48,7 @@ public class WeaponTests : EconomyTest
         {
             Ui(canvas, "weaponInfoPanel/" + path);
         }
-        BuildUpgradePanel(canvas, "weaponUpgradePanel", "partList/part_", 7).gameObject.AddComponent<WeaponPartUI>();
+        MenuScene.UpgradePanel(canvas, "weaponUpgradePanel", "partList/part_", 7).gameObject.AddComponent<WeaponPartUI>();
         Ui(canvas, "ItemGetUi");
         canvas.gameObject.AddComponent<WeaponCanvasUI>();
         GameObject right = new GameObject("ButtonWpRight", typeof(Image), typeof(Button), typeof(AudioSource));
