@@ -54,6 +54,18 @@ public class AudioMusicManager : MonoBehaviour
 		if (audioList.Count == 0) {
 			LoadAudio ();
 		}  
+		vp_GlobalEvent<bool>.Register(EventName.EFFECT, SwitchEffect);
+	}
+
+	void OnDestroy()
+	{
+		vp_GlobalEvent<bool>.Unregister(EventName.EFFECT, SwitchEffect);
+	}
+
+	// The effects switch (EventName.EFFECT): true closes them at once.
+	private static void SwitchEffect(bool _value)
+	{
+		IsEffectClose = _value;
 	}
 
 	/// <summary>

@@ -39,11 +39,13 @@ public class SingleAudioSource : MonoBehaviour
     private void RegisterAllEvent()
     {
         vp_GlobalEvent<bool>.Register(EventName.MUSICSTOP, StopMusic);
+        vp_GlobalEvent<bool>.Register(EventName.MUSIC, SwitchMusic);
     }
 
     private void UnRegisterAllEvent()
     {
         vp_GlobalEvent<bool>.Unregister(EventName.MUSICSTOP, StopMusic);
+        vp_GlobalEvent<bool>.Unregister(EventName.MUSIC, SwitchMusic);
     }
 
     private void SwitchMusic(bool _value)

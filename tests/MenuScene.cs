@@ -48,6 +48,12 @@ public static class MenuScene
             Build(GameObject.Find("SettingPanel"), name + "/Button", name + "/Text Text", name + "/onImage Image", name + " SwitchManager");
         }
         BuildLevel();
+        // The menu's music source, which SingleAudioSource plays as the scene opens.
+        GameObject music = new GameObject("Music");
+        music.SetActive(false);
+        music.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("audio/BG_out_music");
+        music.AddComponent<SingleAudioSource>().isPlayOnAwake = true;
+        music.SetActive(true);
         foreach (string name in new[] { "btn_select", "GunCamera", "PlayerCamera", "RankCanvas" })
         {
             new GameObject(name);

@@ -137,12 +137,17 @@ public class MenuTests : GameTest
         MainUiControl menu = Menu();
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal("ONONOFF", Switches(menu));
+        AudioSource music = MenuScene.Get<AudioSource>("Music");
+        Assert.NotEqual(0f, music.time);
         foreach (string name in new[] { "musicVol", "musicEffect", "aimSwitch" })
         {
             MenuScene.Get<SwitchManager>(name).OnPointerClick(Tap);
         }
+        Engine.Step(1);
         Assert.Equal("OFFOFFON", TextOf("musicVol/Text") + TextOf("musicEffect/Text") + TextOf("aimSwitch/Text"));
         Assert.True(GlobalData.isCloseMusic && GlobalData.isCloseEffect);
+        Assert.Equal(0f, music.time);
+        Assert.True(AudioMusicManager.IsEffectClose);
 
         Engine.Reset();
         FreshSingletons();
