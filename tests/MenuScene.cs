@@ -62,17 +62,24 @@ public static class MenuScene
         Build("uief_tubiaodianji", ". ParticleSystem");
         Build("ActivityCanvas", "Root/Group/GiftToggle Toggle", "Root/Group/ActToggle Toggle", "Root/Group/NoticeToggle Toggle",
             "Root/GiftCenter", "Root/ActCenter", "Root/NoticeCenter", "Root/CloseButton Button", ". UIActivity");
-        GameObject main = Build("MainCanvas", "PanelPresent RectTransform", "PanelBtm RectTransform",
-            "PanelPresent/PresentVip/uief_libaotubiao-liuguang",
+        // The bottom bar comes before MainCanvas in the scene, so a button's MainFunc.Start fills the menu
+        // references before MainUiControl.Start opens the screen chosen on leaving a battle.
+        GameObject bottom = Build("PanelBtm", ". RectTransform", "Imagefuc1/weaponRedState", "Imagefuc2/equipRedState");
+        GameObject main = Build("MainCanvas", "PanelPresent RectTransform", "PanelPresent/PresentVip/uief_libaotubiao-liuguang",
             "PanelPresent/PresentVip Image", "PanelPresent/PresentVip/ef_vip_tex", "PanelPresent/CheapGift Button",
             "PanelPresent/PresentCenter/TipImg", "PanelPresent/OnlineTimeButton Button", "PanelPresent/OnlineTimeButton/TipImg",
             "PanelPresent/OnlineTimeButton/Time/Text Text", "PanelPresent/removeads", "PanelInfo/UIPlayerController Button",
-            "PlayerDetailButton", "OnlineInfo", "PanelBtm/Imagefuc1/weaponRedState", "PanelBtm/Imagefuc2/equipRedState",
-            "SelectMode/Mode/SceneButton Button", "SelectMode/Mode/InfiniteButton/mask", "SelectMode/Mode/InfiniteButton Button");
+            "PlayerDetailButton", "OnlineInfo", "SelectMode/Mode/SceneButton Button", "SelectMode/Mode/InfiniteButton/mask", "SelectMode/Mode/InfiniteButton Button");
+        bottom.transform.SetParent(main.transform, false);
         main.SetActive(false);
-        Build("MainSceneControl", ". MainSceneControl");
-        MainSceneControl.Instance.RolePrefab = Build("RoleCanvas", ". Canvas RoleUI");
-        MainSceneControl.Instance.RolePrefab.SetActive(false);
+        MainSceneControl scene = Build("MainSceneControl", ". MainSceneControl").GetComponent<MainSceneControl>();
+        scene.RolePrefab = Build("RoleCanvas", ". Canvas RoleUI");
+        scene.ShopPrefab = Build("ShopCanvas", ". Canvas ShopManager");
+        scene.WeaponPrefab = Build("weaponCanvas", ". Canvas");
+        foreach (GameObject prefab in new[] { scene.RolePrefab, scene.ShopPrefab, scene.WeaponPrefab })
+        {
+            prefab.SetActive(false);
+        }
         for (int i = 1; i <= 6; i++)
         {
             Build(main, "PanelBtm/Imagefuc" + i + " AudioSource MainFunc");

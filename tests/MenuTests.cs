@@ -55,11 +55,15 @@ public class MenuTests : GameTest
         return MenuScene.Get<ItemChooseManager>("allItem");
     }
 
-    private static void BuildLoading(string level)
+    private static void BuildScene(string level)
     {
         if (level == "loading")
         {
             BuildLoadingScene();
+        }
+        else if (level == "MenuScene")
+        {
+            MenuScene.BuildMain();
         }
     }
 
@@ -282,7 +286,7 @@ public class MenuTests : GameTest
     [Fact]
     public void StartSpendsTheLevelsEnergyAndLoadsItsSceneThroughLoading()
     {
-        Engine.LevelLoaded += BuildLoading;
+        Engine.LevelLoaded += BuildScene;
         try
         {
             Menu();
@@ -301,7 +305,7 @@ public class MenuTests : GameTest
         }
         finally
         {
-            Engine.LevelLoaded -= BuildLoading;
+            Engine.LevelLoaded -= BuildScene;
         }
     }
 
@@ -321,13 +325,33 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ReturningFromABattleOpensTheLevelMap()
+    public void ReturningFromABattleOpensTheLevelMapOrTheFailBoardsChoiceAlone()
     {
         GlobalData.m_isExitFormBattle = true;
         Menu();
         Assert.NotNull(GameObject.Find("LevelCanvas"));
         Assert.Null(GameObject.Find("PlayerCamera"));
         Assert.False(GlobalData.m_isExitFormBattle);
+
+        string[] screens = { "MainCanvas", "LevelCanvas", "EquipCanvas", "RankCanvas", "ShopCanvas(Clone)", "weaponCanvas(Clone)" };
+        Engine.LevelLoaded += BuildScene;
+        try
+        {
+            foreach (string screen in new[] { "ShopCanvas(Clone)", "weaponCanvas(Clone)", "EquipCanvas" })
+            {
+                GlobalData.m_exitToShop = screen == "ShopCanvas(Clone)";
+                GlobalData.m_exitToWeapon = screen == "weaponCanvas(Clone)";
+                GlobalData.m_exitToEquip = screen == "EquipCanvas";
+                GlobalData.m_nextScene = "MenuScene";
+                Application.LoadLevel("loading");
+                Engine.Step(20);
+                Assert.Equal(new[] { screen }, System.Array.FindAll(screens, s => GameObject.Find(s) != null));
+            }
+        }
+        finally
+        {
+            Engine.LevelLoaded -= BuildScene;
+        }
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
