@@ -222,6 +222,14 @@ public class ShopTests : EconomyTest
         Engine.Step(3);
         Assert.Null(GameObject.Find("PresentModel(Clone)"));
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
+
+        // The sale offers the menu pushes as it opens, returns to the main menu, the shop and endless.
+        foreach (string point in new[] { "enterPush", "returnPush", "shopPush", "endnessPush" })
+        {
+            PushManager.Instance.PushPoint(point, "all");
+        }
+        Assert.Equal("pre_gold_1", GameObject.Find("PresentModel(Clone)/CurUi/PreBoard").GetComponent<Image>().sprite.name);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
         AssertRanClean();
     }
 
