@@ -297,8 +297,11 @@ public class ShopTests : EconomyTest
     public void BackpackShowsItemsWhereToGetThemAndSellsAStackForGold()
     {
         Boot();
+        MenuScene.BuildMain();
+        Engine.Step(2);
         ItemManager.instance.AddItem(401, 3);
         ItemManager.instance.AddItem(701, 2);
+        ItemManager.instance.AddItem(502, 1);
         GameObject bag = new GameObject("ItemPrefab");
         bag.SetActive(false);
         Transform panel = Ui(bag.transform, "Panel/Panel").transform;
@@ -360,6 +363,8 @@ public class ShopTests : EconomyTest
         Assert.Equal("1-2 Harbour", Text(levels.GetChild(0), "TextGetLevel"));
 
         ItemManager.instance.m_dicTacticItems[401].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        bag.GetComponent<ItemUiControl>().buyGoto();
+        Assert.NotNull(GameObject.Find("ShopCanvas(Clone)"));
         vp_GlobalEvent.Send(EventName.ITEMSHOWSELL);
         Assert.Equal("50", Text(sell, "TextItemPrice"));
         seller.changeSellNum(0);
@@ -369,6 +374,12 @@ public class ShopTests : EconomyTest
         Assert.Equal(0, ItemManager.instance.getItemNumById(401));
         Assert.Equal(0, PlayerPrefs.GetInt("tacticNum"));
         Assert.Equal("Gun parts", Text(panel, "PanelItemDes/TextItemName1"));
+
+        ItemManager.instance.m_dicSpecialClip[502].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        bag.GetComponent<ItemUiControl>().useGoto();
+        Assert.NotNull(GameObject.Find("weaponCanvas(Clone)"));
+        Assert.Null(GameObject.Find("ShopCanvas(Clone)"));
+        Assert.Equal(1, WeaponDataManager.instance.m_currentWeaponType);
         AssertRanClean();
     }
 

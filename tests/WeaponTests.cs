@@ -96,11 +96,15 @@ public class WeaponTests : EconomyTest
         Click(panel, "upgradeButton");
         Assert.Equal("Lv.3", Text(panel, "info/levelText"));
         Assert.Equal(0, ItemManager.instance.getItemNumById(701));
+        Assert.Equal("3", Text(panel, "cost/diamondText"));
+        Click(panel, "quickButton");
+        Assert.Equal("Lv.4", Text(panel, "info/levelText"));
+        Assert.Equal(47, Diamonds);
 
         Click(panel, "maxButton");
         Engine.Step(2);
         Assert.Contains("java: startbuy(30)", Engine.Log);
-        Assert.Equal("Lv.3", Text(panel, "info/levelText"));
+        Assert.Equal("Lv.4", Text(panel, "info/levelText"));
         UIData._Instance.buysuccess("qdj");
         Assert.Equal("Lv.Max", Text(panel, "info/levelText"));
         Assert.False(Shown(panel, "upgradeButton"));
@@ -143,6 +147,12 @@ public class WeaponTests : EconomyTest
         Assert.Equal(0, ItemManager.instance.getItemNumById(801));
         Assert.Equal(1002, (int)SaveManager.Instance.LoadPlayerData().m_equipID[0]);
         Assert.Equal(1, PlayerPrefs.GetInt("equipUpNum"));
+
+        Assert.Equal("4", Text(panel, "cost/diamondText"));
+        Click(panel, "quickButton");
+        Assert.Equal("Lv.3", Text(panel, "info/levelText"));
+        Assert.Equal(46, Diamonds);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
 
         Click(panel, "equipList/equip_2");
         Assert.Equal("Vest", Text(panel, "info/nameText"));
@@ -210,6 +220,9 @@ public class WeaponTests : EconomyTest
         Assert.Equal(60f, model.transform.localEulerAngles.y, 3);
         board.UpdateUI();
         Assert.Equal("280", Text(info, "fightInfoText"));
+        PlayerDataManager.GetInstance().AddExp(100);
+        board.UpdateUI();
+        Assert.Equal("2%", Text(info, "PanelPropertyInfo/TextWapenHurt/weapenhurtPanel/greenInfo"));
         AssertRanClean();
     }
 }
