@@ -33,6 +33,7 @@ public abstract class GameTest
         SetStatic(typeof(RankManager), "m_instance", null);
         SetStatic(typeof(EnergyMgr), "m_instance", null);
         SetStatic(typeof(GuideManager), "m_Instance", null);
+        SetStatic(typeof(PauseGameManager), "m_Instance", null);
         GuideManager.is_guideing = false;
         TitleMain.m_isInit = true;
     }

@@ -38,7 +38,9 @@ public static class MenuScene
     public static MainUiControl BuildMain()
     {
         new GameObject("UIData").AddComponent<UIData>();
-        Build("TopCanvas", "BackBtn Image Button MenuBack", "moreGame", "adsPanel", "missionNewMess",
+        Build("BuyCallBackManager", ". BuyCallBackManager");
+        new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+        Build("TopCanvas", "BackBtn Image Button MenuBack", "moreGame", "missionNewMess",
             "SettingPanel", "HelpPanel", "AboutPanel/aboutInfo Text", "PanelTop/Energy/TextVit Text", "PanelTop/Energy/timeText Text",
             "PanelTop/Energy/timeSlider/Foreground Image", "PanelTop/TextGold Text", "PanelTop/TextDiamond Text", "PanelTop/TextLvl Text",
             "PanelTop/ImagePlayerExp Image", ". AudioSource MainUiTop");
@@ -68,7 +70,7 @@ public static class MenuScene
         GameObject main = Build("MainCanvas", "PanelPresent RectTransform", "PanelPresent/PresentVip/uief_libaotubiao-liuguang",
             "PanelPresent/PresentVip Image", "PanelPresent/PresentVip/ef_vip_tex", "PanelPresent/CheapGift Button",
             "PanelPresent/PresentCenter/TipImg", "PanelPresent/OnlineTimeButton Button", "PanelPresent/OnlineTimeButton/TipImg",
-            "PanelPresent/OnlineTimeButton/Time/Text Text", "PanelPresent/removeads", "PanelInfo/UIPlayerController Button",
+            "PanelPresent/OnlineTimeButton/Time/Text Text", "PanelPresent/removeads", "adsPanel removeads", "PanelInfo RectTransform", "PanelInfo/UIPlayerController Button",
             "PlayerDetailButton", "OnlineInfo", "SelectMode/Mode/SceneButton Button", "SelectMode/Mode/InfiniteButton/mask", "SelectMode/Mode/InfiniteButton Button");
         bottom.transform.SetParent(main.transform, false);
         main.SetActive(false);

@@ -94,6 +94,17 @@ public class MenuTests : GameTest
         Back();
         Assert.NotNull(GameObject.Find("SettingPanel"));
 
+        menu.BackTitle();
+        menu.ShowPlayerDetail();
+        Engine.Run(1f);
+        Assert.NotNull(GameObject.Find("PanelInfo"));
+        Assert.Null(GameObject.Find("PanelBtm"));
+        Back();
+        Assert.Null(GameObject.Find("PanelInfo"));
+        Assert.NotNull(GameObject.Find("PanelBtm"));
+        Assert.Null(GameObject.Find("SettingPanel"));
+        menu.GoSetting();
+
         menu.GoAbout();
         Assert.Null(GameObject.Find("SettingPanel"));
         Assert.Equal("Version 1.0.0", TextOf("aboutInfo"));
@@ -124,6 +135,14 @@ public class MenuTests : GameTest
 
         MenuScene.Get<MainUiTop>("TopCanvas").BuyBut(1);
         Assert.Equal("pre_gold_2", MenuScene.Get<Image>("PresentModel(Clone)/CurUi/PreBoard").sprite.name);
+        Assert.Equal(0f, Time.timeScale);
+        MenuScene.Get<PresentModel>("PresentModel(Clone)").ShopBuy();
+        Engine.Step(3);
+        Assert.Contains("java: startbuy(2)", Engine.Log);
+        Assert.Null(GameObject.Find("PresentModel(Clone)"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("2000", TextOf("TextGold"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SGoodsCount2"));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 

@@ -187,6 +187,8 @@ public class ShopTests : EconomyTest
     public void GiftCentreSellsThePackOnlyWhenPaidAndOffersPopUpsOfPacksNotOwned()
     {
         Boot();
+        MenuScene.BuildMain();
+        Engine.Step(2);
         GameObject view = new GameObject("GiftView");
         GameObject item = Ui(view.transform, "ScrollRect/Grid/GiftItem");
         Ui<Text>(item.transform, "NameText");
@@ -230,6 +232,11 @@ public class ShopTests : EconomyTest
         }
         Assert.Equal("pre_gold_1", GameObject.Find("PresentModel(Clone)/CurUi/PreBoard").GetComponent<Image>().sprite.name);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
+
+        Button sniper = grid.GetChild(3).GetComponent<Button>();
+        sniper.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        sniper.onClick.Invoke();
+        Assert.Equal("Sniper pack", Text(view.transform, "DesNameText"));
         AssertRanClean();
     }
 
@@ -265,11 +272,11 @@ public class ShopTests : EconomyTest
     public void RemoveAdsOnlyWhenPaidThenPanelsAndAdsStayAway()
     {
         Boot();
-        GameObject canvas = new GameObject("MainCanvas");
-        GameObject panel = Ui(canvas.transform, "adsPanel");
-        panel.SetActive(false);
-        removeads ads = panel.AddComponent<removeads>();
-        GameObject button = Ui(canvas.transform, "PanelPresent/removeads");
+        Transform canvas = MenuScene.BuildMain().transform;
+        Engine.Step(2);
+        GameObject panel = canvas.Find("adsPanel").gameObject;
+        removeads ads = panel.GetComponent<removeads>();
+        GameObject button = canvas.Find("PanelPresent/removeads").gameObject;
         ads.showads();
         Assert.True(panel.activeSelf);
         Assert.Single(Engine.Log.FindAll(l => l == "java: showAdInGame(show)"));
