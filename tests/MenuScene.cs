@@ -38,7 +38,9 @@ public static class MenuScene
     public static MainUiControl BuildMain()
     {
         new GameObject("UIData").AddComponent<UIData>();
-        Build("TopCanvas", "BackBtn Image Button MenuBack", "moreGame", "adsPanel", "missionNewMess",
+        Build("BuyCallBackManager", ". BuyCallBackManager");
+        new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+        Build("TopCanvas", "BackBtn Image Button MenuBack", "moreGame", "missionNewMess",
             "SettingPanel", "HelpPanel", "AboutPanel/aboutInfo Text", "PanelTop/Energy/TextVit Text", "PanelTop/Energy/timeText Text",
             "PanelTop/Energy/timeSlider/Foreground Image", "PanelTop/TextGold Text", "PanelTop/TextDiamond Text", "PanelTop/TextLvl Text",
             "PanelTop/ImagePlayerExp Image", ". AudioSource MainUiTop");
@@ -48,25 +50,38 @@ public static class MenuScene
             Build(GameObject.Find("SettingPanel"), name + "/Button", name + "/Text Text", name + "/onImage Image", name + " SwitchManager");
         }
         BuildLevel();
+        // The menu's music source, which SingleAudioSource plays as the scene opens.
+        GameObject music = new GameObject("Music");
+        music.SetActive(false);
+        music.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("audio/BG_out_music");
+        music.AddComponent<SingleAudioSource>().isPlayOnAwake = true;
+        music.SetActive(true);
         foreach (string name in new[] { "btn_select", "GunCamera", "PlayerCamera", "RankCanvas" })
         {
             new GameObject(name);
         }
-        Build("EquipCanvas", "Panel");
+        UpgradePanel(new GameObject("EquipCanvas").transform, "Panel", "equipList/equip_", 5).gameObject.AddComponent<EquipManager>();
         Build("uief_tubiaodianji", ". ParticleSystem");
         Build("ActivityCanvas", "Root/Group/GiftToggle Toggle", "Root/Group/ActToggle Toggle", "Root/Group/NoticeToggle Toggle",
             "Root/GiftCenter", "Root/ActCenter", "Root/NoticeCenter", "Root/CloseButton Button", ". UIActivity");
-        GameObject main = Build("MainCanvas", "PanelPresent RectTransform", "PanelBtm RectTransform",
-            "PanelPresent/PresentVip/uief_libaotubiao-liuguang",
+        // The bottom bar comes before MainCanvas in the scene, so a button's MainFunc.Start fills the menu
+        // references before MainUiControl.Start opens the screen chosen on leaving a battle.
+        GameObject bottom = Build("PanelBtm", ". RectTransform", "Imagefuc1/weaponRedState", "Imagefuc2/equipRedState");
+        GameObject main = Build("MainCanvas", "PanelPresent RectTransform", "PanelPresent/PresentVip/uief_libaotubiao-liuguang",
             "PanelPresent/PresentVip Image", "PanelPresent/PresentVip/ef_vip_tex", "PanelPresent/CheapGift Button",
             "PanelPresent/PresentCenter/TipImg", "PanelPresent/OnlineTimeButton Button", "PanelPresent/OnlineTimeButton/TipImg",
-            "PanelPresent/OnlineTimeButton/Time/Text Text", "PanelPresent/removeads", "PanelInfo/UIPlayerController Button",
-            "PlayerDetailButton", "OnlineInfo", "PanelBtm/Imagefuc1/weaponRedState", "PanelBtm/Imagefuc2/equipRedState",
-            "SelectMode/Mode/SceneButton Button", "SelectMode/Mode/InfiniteButton/mask", "SelectMode/Mode/InfiniteButton Button");
+            "PanelPresent/OnlineTimeButton/Time/Text Text", "PanelPresent/removeads", "adsPanel removeads", "PanelInfo RectTransform", "PanelInfo/UIPlayerController Button",
+            "PlayerDetailButton", "OnlineInfo", "SelectMode/Mode/SceneButton Button", "SelectMode/Mode/InfiniteButton/mask", "SelectMode/Mode/InfiniteButton Button");
+        bottom.transform.SetParent(main.transform, false);
         main.SetActive(false);
-        Build("MainSceneControl", ". MainSceneControl");
-        MainSceneControl.Instance.RolePrefab = Build("RoleCanvas", ". Canvas RoleUI");
-        MainSceneControl.Instance.RolePrefab.SetActive(false);
+        MainSceneControl scene = Build("MainSceneControl", ". MainSceneControl").GetComponent<MainSceneControl>();
+        scene.RolePrefab = Build("RoleCanvas", ". Canvas RoleUI");
+        scene.ShopPrefab = Build("ShopCanvas", ". Canvas ShopManager");
+        scene.WeaponPrefab = Build("weaponCanvas", ". Canvas");
+        foreach (GameObject prefab in new[] { scene.RolePrefab, scene.ShopPrefab, scene.WeaponPrefab })
+        {
+            prefab.SetActive(false);
+        }
         for (int i = 1; i <= 6; i++)
         {
             Build(main, "PanelBtm/Imagefuc" + i + " AudioSource MainFunc");
@@ -125,6 +140,23 @@ public static class MenuScene
         canvas.transform.Find("background/infoBoard/itemBattleButton").gameObject.SetActive(false);
         item.gameObject.SetActive(false);
         canvas.SetActive(true);
+    }
+
+    // An upgrade panel as WeaponPartUI and EquipManager look it up: the list of parts or pieces,
+    // the chosen one's info and cost with a material row, and the upgrade buttons.
+    public static Transform UpgradePanel(Transform parent, string name, string list, int count)
+    {
+        GameObject panel = Build(parent.gameObject, name + "/maxLevel", name + "/ItemGetUi").transform.Find(name).gameObject;
+        for (int i = 1; i <= count; i++)
+        {
+            Build(panel, list + i + " Button", list + i + "/levelText Text", list + i + "/icon Image");
+        }
+        string mater = "cost/materGrid/materItem";
+        Build(panel, "info/nameText Text", "info/levelText Text", "info/curText Text", "info/nextText Text", "cost/goldText Text",
+            "cost/diamondText Text", "cost/successText Text", "resultText Text", mater + " Button", mater + "/count Text", mater + "/name Text",
+            mater + "/background Image", mater + "/foreground Image", mater + " EquipMaterItem", "upgradeButton Button", "quickButton Button",
+            "maxButton Button", "videoButton Button");
+        return panel.transform;
     }
 
     // A serialized field set as the scene would set it.

@@ -55,20 +55,35 @@ public class MenuTests : GameTest
         return MenuScene.Get<ItemChooseManager>("allItem");
     }
 
+    private static void BuildScene(string level)
+    {
+        if (level == "loading")
+        {
+            BuildLoadingScene();
+        }
+        else if (level == "MenuScene")
+        {
+            MenuScene.BuildMain();
+        }
+    }
+
     [Fact]
     public void MenuButtonOpensItsCanvasAndBackReturnsToTheMain()
     {
         Menu();
-        MainFunc role = MenuScene.Get<MainFunc>("Imagefuc6");
-        role.OnPointerDown(Tap);
-        role.OnPointerUp(Tap);
-        Engine.Run(0.5f);
-        Assert.NotNull(GameObject.Find("RoleCanvas(Clone)"));
-        Assert.Null(GameObject.Find("MainCanvas"));
+        foreach (string[] screen in new[] { new[] { "Imagefuc6", "RoleCanvas(Clone)" }, new[] { "Imagefuc2", "EquipCanvas" } })
+        {
+            MainFunc button = MenuScene.Get<MainFunc>(screen[0]);
+            button.OnPointerDown(Tap);
+            button.OnPointerUp(Tap);
+            Engine.Run(0.5f);
+            Assert.NotNull(GameObject.Find(screen[1]));
+            Assert.Null(GameObject.Find("MainCanvas"));
 
-        Back();
-        Assert.NotNull(GameObject.Find("MainCanvas"));
-        Assert.Null(GameObject.Find("RoleCanvas(Clone)"));
+            Back();
+            Assert.NotNull(GameObject.Find("MainCanvas"));
+            Assert.Null(GameObject.Find(screen[1]));
+        }
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -78,6 +93,17 @@ public class MenuTests : GameTest
         MainUiControl menu = Menu();
         Back();
         Assert.NotNull(GameObject.Find("SettingPanel"));
+
+        menu.BackTitle();
+        menu.ShowPlayerDetail();
+        Engine.Run(1f);
+        Assert.NotNull(GameObject.Find("PanelInfo"));
+        Assert.Null(GameObject.Find("PanelBtm"));
+        Back();
+        Assert.Null(GameObject.Find("PanelInfo"));
+        Assert.NotNull(GameObject.Find("PanelBtm"));
+        Assert.Null(GameObject.Find("SettingPanel"));
+        menu.GoSetting();
 
         menu.GoAbout();
         Assert.Null(GameObject.Find("SettingPanel"));
@@ -109,6 +135,14 @@ public class MenuTests : GameTest
 
         MenuScene.Get<MainUiTop>("TopCanvas").BuyBut(1);
         Assert.Equal("pre_gold_2", MenuScene.Get<Image>("PresentModel(Clone)/CurUi/PreBoard").sprite.name);
+        Assert.Equal(0f, Time.timeScale);
+        MenuScene.Get<PresentModel>("PresentModel(Clone)").ShopBuy();
+        Engine.Step(3);
+        Assert.Contains("java: startbuy(2)", Engine.Log);
+        Assert.Null(GameObject.Find("PresentModel(Clone)"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("2000", TextOf("TextGold"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SGoodsCount2"));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -126,12 +160,17 @@ public class MenuTests : GameTest
         MainUiControl menu = Menu();
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal("ONONOFF", Switches(menu));
+        AudioSource music = MenuScene.Get<AudioSource>("Music");
+        Assert.NotEqual(0f, music.time);
         foreach (string name in new[] { "musicVol", "musicEffect", "aimSwitch" })
         {
             MenuScene.Get<SwitchManager>(name).OnPointerClick(Tap);
         }
+        Engine.Step(1);
         Assert.Equal("OFFOFFON", TextOf("musicVol/Text") + TextOf("musicEffect/Text") + TextOf("aimSwitch/Text"));
         Assert.True(GlobalData.isCloseMusic && GlobalData.isCloseEffect);
+        Assert.Equal(0f, music.time);
+        Assert.True(AudioMusicManager.IsEffectClose);
 
         Engine.Reset();
         FreshSingletons();
@@ -279,13 +318,33 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ReturningFromABattleOpensTheLevelMap()
+    public void ReturningFromABattleOpensTheLevelMapOrTheFailBoardsChoiceAlone()
     {
         GlobalData.m_isExitFormBattle = true;
         Menu();
         Assert.NotNull(GameObject.Find("LevelCanvas"));
         Assert.Null(GameObject.Find("PlayerCamera"));
         Assert.False(GlobalData.m_isExitFormBattle);
+
+        string[] screens = { "MainCanvas", "LevelCanvas", "EquipCanvas", "RankCanvas", "ShopCanvas(Clone)", "weaponCanvas(Clone)" };
+        Engine.LevelLoaded += BuildScene;
+        try
+        {
+            foreach (string screen in new[] { "ShopCanvas(Clone)", "weaponCanvas(Clone)", "EquipCanvas" })
+            {
+                GlobalData.m_exitToShop = screen == "ShopCanvas(Clone)";
+                GlobalData.m_exitToWeapon = screen == "weaponCanvas(Clone)";
+                GlobalData.m_exitToEquip = screen == "EquipCanvas";
+                GlobalData.m_nextScene = "MenuScene";
+                Application.LoadLevel("loading");
+                Engine.Step(20);
+                Assert.Equal(new[] { screen }, System.Array.FindAll(screens, s => GameObject.Find(s) != null));
+            }
+        }
+        finally
+        {
+            Engine.LevelLoaded -= BuildScene;
+        }
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 

@@ -187,6 +187,8 @@ public class ShopTests : EconomyTest
     public void GiftCentreSellsThePackWhenPaidAndOffersPopUpsOfPacksNotOwned()
     {
         Boot();
+        MenuScene.BuildMain();
+        Engine.Step(2);
         GameObject view = new GameObject("GiftView");
         GameObject item = Ui(view.transform, "ScrollRect/Grid/GiftItem");
         Ui<Text>(item.transform, "NameText");
@@ -221,6 +223,19 @@ public class ShopTests : EconomyTest
         Engine.Step(3);
         Assert.Null(GameObject.Find("PresentModel(Clone)"));
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
+
+        // The sale offers the menu pushes as it opens, returns to the main menu, the shop and endless.
+        foreach (string point in new[] { "enterPush", "returnPush", "shopPush", "endnessPush" })
+        {
+            PushManager.Instance.PushPoint(point, "all");
+        }
+        Assert.Equal("pre_gold_1", GameObject.Find("PresentModel(Clone)/CurUi/PreBoard").GetComponent<Image>().sprite.name);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
+
+        Button sniper = grid.GetChild(3).GetComponent<Button>();
+        sniper.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        sniper.onClick.Invoke();
+        Assert.Equal("Sniper pack", Text(view.transform, "DesNameText"));
         AssertRanClean();
     }
 
@@ -253,11 +268,11 @@ public class ShopTests : EconomyTest
     public void RemoveAdsWhenPaidKeepsPanelsAndAdsAway()
     {
         Boot();
-        GameObject canvas = new GameObject("MainCanvas");
-        GameObject panel = Ui(canvas.transform, "adsPanel");
-        panel.SetActive(false);
-        removeads ads = panel.AddComponent<removeads>();
-        GameObject button = Ui(canvas.transform, "PanelPresent/removeads");
+        Transform canvas = MenuScene.BuildMain().transform;
+        Engine.Step(2);
+        GameObject panel = canvas.Find("adsPanel").gameObject;
+        removeads ads = panel.GetComponent<removeads>();
+        GameObject button = canvas.Find("PanelPresent/removeads").gameObject;
         ads.showads();
         Assert.True(panel.activeSelf);
         Assert.Single(Engine.Log.FindAll(l => l == "java: showAdInGame(show)"));
@@ -283,8 +298,11 @@ public class ShopTests : EconomyTest
     public void BackpackShowsItemsWhereToGetThemAndSellsAStackForGold()
     {
         Boot();
+        MenuScene.BuildMain();
+        Engine.Step(2);
         ItemManager.instance.AddItem(401, 3);
         ItemManager.instance.AddItem(701, 2);
+        ItemManager.instance.AddItem(502, 1);
         GameObject bag = new GameObject("ItemPrefab");
         bag.SetActive(false);
         Transform panel = Ui(bag.transform, "Panel/Panel").transform;
@@ -346,6 +364,8 @@ public class ShopTests : EconomyTest
         Assert.Equal("1-2 Harbour", Text(levels.GetChild(0), "TextGetLevel"));
 
         ItemManager.instance.m_dicTacticItems[401].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        bag.GetComponent<ItemUiControl>().buyGoto();
+        Assert.NotNull(GameObject.Find("ShopCanvas(Clone)"));
         vp_GlobalEvent.Send(EventName.ITEMSHOWSELL);
         Assert.Equal("50", Text(sell, "TextItemPrice"));
         seller.changeSellNum(0);
@@ -355,6 +375,12 @@ public class ShopTests : EconomyTest
         Assert.Equal(0, ItemManager.instance.getItemNumById(401));
         Assert.Equal(0, PlayerPrefs.GetInt("tacticNum"));
         Assert.Equal("Gun parts", Text(panel, "PanelItemDes/TextItemName1"));
+
+        ItemManager.instance.m_dicSpecialClip[502].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        bag.GetComponent<ItemUiControl>().useGoto();
+        Assert.NotNull(GameObject.Find("weaponCanvas(Clone)"));
+        Assert.Null(GameObject.Find("ShopCanvas(Clone)"));
+        Assert.Equal(1, WeaponDataManager.instance.m_currentWeaponType);
         AssertRanClean();
     }
 

@@ -5,43 +5,16 @@ using Xunit;
 
 public class WeaponTests : EconomyTest
 {
-    // An upgrade panel as WeaponPartUI and EquipManager look it up: the list of parts or pieces,
-    // the chosen one's info and cost with a material row, and the upgrade buttons.
-    private static Transform BuildUpgradePanel(Transform parent, string name, string list, int count)
-    {
-        Transform panel = Ui(parent, name).transform;
-        for (int i = 1; i <= count; i++)
-        {
-            Ui<Button>(panel, list + i);
-            Ui<Text>(panel, list + i + "/levelText");
-            Ui<Image>(panel, list + i + "/icon");
-        }
-        foreach (string text in new[] { "info/nameText", "info/levelText", "info/curText", "info/nextText", "cost/goldText", "cost/diamondText", "cost/successText", "resultText", "cost/materGrid/materItem/count", "cost/materGrid/materItem/name" })
-        {
-            Ui<Text>(panel, text);
-        }
-        foreach (string button in new[] { "upgradeButton", "quickButton", "maxButton", "videoButton", "cost/materGrid/materItem" })
-        {
-            Ui<Button>(panel, button);
-        }
-        Ui<Image>(panel, "cost/materGrid/materItem/background");
-        Ui<Image>(panel, "cost/materGrid/materItem/foreground");
-        Ui<EquipMaterItem>(panel, "cost/materGrid/materItem");
-        Ui(panel, "maxLevel");
-        Ui(panel, "ItemGetUi");
-        return panel;
-    }
-
     private static Transform PartPanel()
     {
-        Transform panel = BuildUpgradePanel(new GameObject("weaponCanvas(Clone)").transform, "weaponUpgradePanel", "partList/part_", 7);
+        Transform panel = MenuScene.UpgradePanel(new GameObject("weaponCanvas(Clone)").transform, "weaponUpgradePanel", "partList/part_", 7);
         panel.gameObject.AddComponent<WeaponPartUI>();
         return panel;
     }
 
     private static Transform EquipPanel()
     {
-        Transform panel = BuildUpgradePanel(new GameObject("EquipCanvas").transform, "Panel", "equipList/equip_", 5);
+        Transform panel = MenuScene.UpgradePanel(new GameObject("EquipCanvas").transform, "Panel", "equipList/equip_", 5);
         panel.gameObject.AddComponent<EquipManager>();
         return panel;
     }
@@ -75,7 +48,7 @@ public class WeaponTests : EconomyTest
         {
             Ui(canvas, "weaponInfoPanel/" + path);
         }
-        BuildUpgradePanel(canvas, "weaponUpgradePanel", "partList/part_", 7).gameObject.AddComponent<WeaponPartUI>();
+        MenuScene.UpgradePanel(canvas, "weaponUpgradePanel", "partList/part_", 7).gameObject.AddComponent<WeaponPartUI>();
         Ui(canvas, "ItemGetUi");
         canvas.gameObject.AddComponent<WeaponCanvasUI>();
         GameObject right = new GameObject("ButtonWpRight", typeof(Image), typeof(Button), typeof(AudioSource));
@@ -123,11 +96,15 @@ public class WeaponTests : EconomyTest
         Click(panel, "upgradeButton");
         Assert.Equal("Lv.3", Text(panel, "info/levelText"));
         Assert.Equal(0, ItemManager.instance.getItemNumById(701));
+        Assert.Equal("3", Text(panel, "cost/diamondText"));
+        Click(panel, "quickButton");
+        Assert.Equal("Lv.4", Text(panel, "info/levelText"));
+        Assert.Equal(47, Diamonds);
 
         Click(panel, "maxButton");
         Engine.Step(2);
         Assert.Contains("java: startbuy(30)", Engine.Log);
-        Assert.Equal("Lv.3", Text(panel, "info/levelText"));
+        Assert.Equal("Lv.4", Text(panel, "info/levelText"));
         UIData._Instance.buysuccess("qdj");
         Assert.Equal("Lv.Max", Text(panel, "info/levelText"));
         Assert.False(Shown(panel, "upgradeButton"));
@@ -170,6 +147,12 @@ public class WeaponTests : EconomyTest
         Assert.Equal(0, ItemManager.instance.getItemNumById(801));
         Assert.Equal(1002, (int)SaveManager.Instance.LoadPlayerData().m_equipID[0]);
         Assert.Equal(1, PlayerPrefs.GetInt("equipUpNum"));
+
+        Assert.Equal("4", Text(panel, "cost/diamondText"));
+        Click(panel, "quickButton");
+        Assert.Equal("Lv.3", Text(panel, "info/levelText"));
+        Assert.Equal(46, Diamonds);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Error"));
 
         Click(panel, "equipList/equip_2");
         Assert.Equal("Vest", Text(panel, "info/nameText"));
@@ -237,6 +220,9 @@ public class WeaponTests : EconomyTest
         Assert.Equal(60f, model.transform.localEulerAngles.y, 3);
         board.UpdateUI();
         Assert.Equal("280", Text(info, "fightInfoText"));
+        PlayerDataManager.GetInstance().AddExp(100);
+        board.UpdateUI();
+        Assert.Equal("2%", Text(info, "PanelPropertyInfo/TextWapenHurt/weapenhurtPanel/greenInfo"));
         AssertRanClean();
     }
 }
