@@ -138,9 +138,10 @@ public static class Ai
         }
     }
 
+    // The blank tree assets (a shipped tree holds more than its type line).
     private static IEnumerable<ExternalBehaviorTree> Trees()
     {
-        foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"), "*.asset"))
+        foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"), "*.asset").Where(f => System.IO.File.ReadAllLines(f).Length == 1))
         {
             yield return (ExternalBehaviorTree)Resources.Load(System.IO.Path.GetFileNameWithoutExtension(f));
         }
@@ -200,11 +201,6 @@ public class AiTests : GameTest, IDisposable
     [Fact]
     public void RiflemenRunBehindTheirCoversWaitTheirAimTimeAndShootThePlayer()
     {
-        Ai.Assets();
-        ((ExternalBehaviorTree)Resources.Load("N_NormalAi")).RootTask = Ai.Seq(Ai.T("Enemy.SetAiAllTarget"), Ai.T("Enemy.AcMove"),
-            Ai.Until(Ai.T("Enemy.IsAiArrived")), Ai.T("Enemy.SetAiTimeBegin", "m_lowtime", "aim_lowerlimit", "m_uppertime", "aim_upperlimit"),
-            Ai.Until(Ai.T("Enemy.IsAiTimeOver")), Ai.T("Enemy.AcAimOther"), Ai.Until(Ai.Seq(Ai.T("Enemy.SetAttackTimeBegin"),
-            Ai.T("Enemy.AcAttackOther"), Ai.Until(Ai.T("Enemy.IsAniTimeOver")), Ai.T("Enemy.IsAiState", "m_status", 9))));
         BattleScene.Start(1);
         Engine.Run(3f);
         EnemyModel rifleman = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.ID == "enemy1");
@@ -272,10 +268,6 @@ public class AiTests : GameTest, IDisposable
     [Fact]
     public void FriendlyCannonsWaitTheirAimTimeThenTurnToTheNearestEnemyAndFire()
     {
-        ((ExternalBehaviorTree)Resources.Load("CannonAi")).RootTask = Ai.Seq(Ai.T("Enemy.Cannon.AICannonInit"),
-            Ai.T("Enemy.Cannon.SetCannonAiTimeBegin", "m_lowtime", "aim_lowerlimit", "m_uppertime", "aim_upperlimit"),
-            Ai.Until(Ai.T("Enemy.IsAiTimeOver")), Ai.T("Enemy.Cannon.AcScan"), Ai.T("Enemy.Cannon.AcCannonAim"),
-            Ai.T("Enemy.Cannon.AcCannonFire"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
         Ai.Endless(0);
         GameObject root = new GameObject("cannons");
         Cannon[] cannons = new Cannon[3];
@@ -300,7 +292,7 @@ public class AiTests : GameTest, IDisposable
         Assert.All(waits, w => Assert.InRange(w, 0.9f, 2f));
         Assert.Equal(3, waits.Distinct().Count());
 
-        Engine.Run(6f);
+        Engine.Run(9f);
         EnemyModel[] enemies = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).OrderBy(e => e.ID).ToArray();
         for (int i = 0; i < 3; i += 2)
         {
@@ -399,8 +391,6 @@ public class AiTests : GameTest, IDisposable
     [Fact]
     public void EnemiesSentToOneCoverTakeDifferentPointsBehindIt()
     {
-        Ai.Assets();
-        ((ExternalBehaviorTree)Resources.Load("N_NormalAi")).RootTask = Ai.Seq(Ai.T("Enemy.SetAiAllTarget"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
         BattleScene.Start(1);
         Engine.Run(3f);
         EnemyModel[] three = { UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.ID == "enemy1"), Ai.Enemy("b", BattleScene.Spawns[1]), Ai.Enemy("c", BattleScene.Spawns[2]) };

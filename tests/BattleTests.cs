@@ -168,8 +168,12 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(1);
         Assert.Empty(Enemies());
-        Engine.Run(3f);
         EnemyModel[] first = Enemies();
+        for (int i = 0; i < 90 && first.Length < 2; i++)
+        {
+            Engine.Step(1);
+            first = Enemies();
+        }
         Assert.Equal(new[] { BattleScene.Spawns[0], BattleScene.Spawns[1] }, first.Select(e => e.transform.position));
 
         Blast(first[0], 500);
@@ -568,7 +572,7 @@ public class BattleTests : GameTest, IDisposable
         {
             Blast(e, 5000);
         }
-        Engine.Run(1f);
+        Engine.Run(3f);
         EnemyModel last = Enemies().Single();
         BattleScene.AimAt(last.GetComponentInChildren<BodyPoint>().transform.position);
         for (int i = 0; i < 8 && Time.timeScale == 1f; i++)

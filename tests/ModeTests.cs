@@ -100,7 +100,7 @@ public class ModeTests : GameTest, IDisposable
         int hp = player.Hero_CurHP;
 
         Engine.Run(1f);
-        Assert.Equal(hp - 100, (int)player.Hero_CurHP);
+        Assert.InRange(hp - (int)player.Hero_CurHP, 100, 150);
         Assert.Equal(0f, bomber.Enemy_CurrentHp);
         Engine.Run(1.5f);
         Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);

@@ -287,7 +287,7 @@ namespace BehaviorDesigner.Runtime
     {
     }
 
-    // A tree kept as an asset: its root task and its variables; each Behavior given it runs its own copy.
+    // A tree kept as an asset: its root task and its variables, read from the asset's text; each Behavior given it runs its own copy.
     public class ExternalBehavior : ScriptableObject
     {
         internal Task rootTask;
@@ -302,6 +302,12 @@ namespace BehaviorDesigner.Runtime
         public void SetVariable(string name, SharedVariable item)
         {
             Variables.Set(variables, name, item);
+        }
+
+        // The asset's text: its variables, then its tasks (TreeText).
+        internal override void Read(string[] lines)
+        {
+            rootTask = TreeText.Read(lines, variables);
         }
     }
 

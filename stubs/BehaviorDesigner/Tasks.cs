@@ -1,4 +1,5 @@
-// Stand-in for Behavior Designer's task classes (BehaviorDesigner.Runtime.Tasks): Task, Action, Conditional, ParentTask, Decorator, TaskStatus and the task attributes.
+// Stand-in for Behavior Designer's task classes (BehaviorDesigner.Runtime.Tasks): Task, Action, Conditional, ParentTask, Decorator,
+// the stock Sequence and Selector, TaskStatus and the task attributes.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -151,6 +152,24 @@ namespace BehaviorDesigner.Runtime.Tasks
         public override int MaxChildren()
         {
             return 1;
+        }
+    }
+
+    // Runs its children in order while they succeed: fails with the first that fails, else succeeds.
+    public class Sequence : ParentTask
+    {
+        public override bool CanExecute()
+        {
+            return childIndex < Children.Count && lastChildStatus != TaskStatus.Failure;
+        }
+    }
+
+    // Runs its children in order while they fail: succeeds with the first that succeeds, else fails.
+    public class Selector : ParentTask
+    {
+        public override bool CanExecute()
+        {
+            return childIndex < Children.Count && lastChildStatus != TaskStatus.Success;
         }
     }
 

@@ -348,11 +348,16 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
+        // An `.asset` placeholder's lines after its type line: what the asset holds, in a form its stand-in reads.
+        internal virtual void Read(string[] lines)
+        {
+        }
     }
 
     // The game's Resources folder is `Resources/` beside the build output. A data file loads as a
     // TextAsset; a blank placeholder file names an asset's kind by its extension (`.controller`: an
-    // animator controller; `.asset`: the ScriptableObject type written on its first line; `.prefab`:
+    // animator controller; `.asset`: the ScriptableObject type written on its first line, which reads
+    // the lines after it (a behaviour tree's tasks); `.prefab`:
     // a prefab whose lines give a child path, `.` for the root, and the scripts it carries); art that
     // isn't there loads as a blank placeholder of the requested type (an empty GameObject by default).
     public sealed class Resources
@@ -426,8 +431,10 @@ namespace UnityEngine
                 }
                 else if (ext == ".asset")
                 {
-                    Type t = FindType(File.ReadAllText(candidate).Trim());
+                    string[] lines = File.ReadAllLines(candidate);
+                    Type t = lines.Length == 0 ? null : FindType(lines[0].Trim());
                     asset = t == null ? null : (Object)Activator.CreateInstance(t, true);
+                    (asset as ScriptableObject)?.Read(lines[1..]);
                 }
                 if (asset != null && type.IsInstanceOfType(asset))
                 {
