@@ -195,6 +195,7 @@ public static class BattleScene
             body.transform.localPosition = new Vector3(0, 1.1f, 0);
             ((BoxCollider)body).size = new Vector3(0.6f, 0.9f, 0.4f);
             enemy.Find("model/RightHand").localPosition = new Vector3(0.3f, 1.3f, 0.3f);
+            enemy.GetComponent<CureEnemy>().m_curePrefeb = (GameObject)Resources.Load("effect/ef_cure");
             head.gameObject.layer = body.gameObject.layer = Layers.Enemy;
         }
         Transform ui = ((GameObject)Resources.Load("battleui/sceneUI")).transform;

@@ -413,8 +413,12 @@ public class BattleTests : GameTest, IDisposable
         BattleScene.Start(2);
         Engine.Run(3f);
         Blast(Enemies()[0], 5000);
-        Engine.Run(2f);
-        EnemyModel[] near = Enemies().Where(e => Vector3.Distance(e.transform.position, BattleScene.Crate) < 3).ToArray();
+        EnemyModel[] near = { };
+        for (int i = 0; i < 90 && near.Length < 2; i++)
+        {
+            Engine.Step(1);
+            near = Enemies().Where(e => Vector3.Distance(e.transform.position, BattleScene.Crate) < 3).ToArray();
+        }
         Assert.Equal(2, near.Length);
         BattleScene.AimAt(BattleScene.Crate);
         for (int i = 0; i < 4; i++)

@@ -13,9 +13,16 @@ namespace BehaviorDesigner.Runtime
 
         public abstract void SetValue(object value);
 
+        // Each behaviour gets its own value, a collection too (a list of points, a dictionary of cooldowns).
         internal SharedVariable Copy()
         {
-            return (SharedVariable)MemberwiseClone();
+            SharedVariable copy = (SharedVariable)MemberwiseClone();
+            object value = GetValue();
+            if (value is System.Collections.ICollection && !(value is Array))
+            {
+                copy.SetValue(Activator.CreateInstance(value.GetType(), value));
+            }
+            return copy;
         }
 
         internal abstract Type ValueType { get; }
