@@ -4,13 +4,14 @@ using System.Linq;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
+using NS_AI;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-// Enemies and their trees as the enemy prefabs and the tree assets would hold them: the tree graphs are editor
-// assets, so a test builds the tree from the game's own tasks.
+// Enemies as the enemy prefabs hold them. The trees ship as Resources/<name>.asset; a tree still blank there is built
+// by its test from the game's own tasks (Seq, T, Until) on the loaded asset.
 public static class Ai
 {
     // Behavior Designer's Sequence (a stock task src doesn't hold): children in order while they succeed.
@@ -196,8 +197,17 @@ public class AiTests : GameTest, IDisposable
         Ai.Restore();
     }
 
+    // An enemy built by the test, loaded with its AI row and given its type's tree as EnemyModel.SetEnemyBehavior gives it.
+    private static EnemyModel Tree(EnemyModel e, string aiRow)
+    {
+        e.enemyAI_ID = aiRow;
+        e.BehaviorTree.ExternalBehavior = AIBehaviorTreeCache.Instance.Get(e.enemy_type);
+        e.Loaded = true;
+        return e;
+    }
+
     // J11: level 1's riflemen, on the normal enemy tree, take a point behind their covers, run there, wait their aim
-    // time from the enemyAI table, aim at the player's head and fire.
+    // time from the enemyAI table, aim at the player's head and fire, and their shots hurt the player.
     [Fact]
     public void RiflemenRunBehindTheirCoversWaitTheirAimTimeAndShootThePlayer()
     {
@@ -222,6 +232,8 @@ public class AiTests : GameTest, IDisposable
         Vector3 head = GameObject.Find("Police").GetComponentInChildren<HitPoint>().transform.position;
         Transform muzzle = rifleman.MuzzleFlashOwer.transform;
         Assert.InRange(Vector3.Angle(muzzle.forward, head - muzzle.position), 0f, 0.1f);
+        Engine.Run(10f);
+        Assert.True(vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA).Hero_CurHP < 1000);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -260,6 +272,101 @@ public class AiTests : GameTest, IDisposable
         Assert.True(Vector3.Distance(warned, axe.position) < 1.5f);
         Engine.Run(0.2f);
         Assert.False(axe.gameObject.activeSelf);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The level played until its enemy of the type has reached its cover and aims, the riflemen before it blown up as
+    // they come.
+    private static EnemyModel AtCover(int level, int type)
+    {
+        BattleScene.Start(level);
+        for (int i = 0; i < 900; i++)
+        {
+            Engine.Step(1);
+            EnemyModel[] loaded = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray();
+            foreach (EnemyModel rifleman in loaded.Where(e => e.enemy_type == 1))
+            {
+                ModeTests.Blast(rifleman, 5000);
+            }
+            EnemyModel found = loaded.FirstOrDefault(e => e.enemy_type == type && (int)Ai.Var(e, "m_aiState") == 1);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        throw new Xunit.Sdk.XunitException("no enemy of type " + type + " reached its cover");
+    }
+
+    // The sniper aims at the player with its red warning showing, then fires its sniper rifle at the player's head.
+    [Fact]
+    public void TheSniperAimsWithItsRedWarningThenFires()
+    {
+        EnemyModel sniper = AtCover(6, 3);
+        Assert.True(sniper.GetComponentInChildren<BodyPoint>().transform.Find("ef_direnyujing_hong(Clone)").gameObject.activeSelf);
+        Engine.Step(1);
+        Engine.Run((float)Ai.Var(sniper, "m_aiTime") - Time.time - 0.05f);
+        Assert.Equal(5, (int)Ai.Var(sniper, "m_currentBulletCount"));
+        Engine.Run(0.15f);
+        Assert.Equal(4, (int)Ai.Var(sniper, "m_currentBulletCount"));
+        Vector3 head = GameObject.Find("Police").GetComponentInChildren<HitPoint>().transform.position;
+        Transform muzzle = sniper.MuzzleFlashOwer.transform;
+        Assert.InRange(Vector3.Angle(muzzle.forward, head - muzzle.position), 0f, 0.1f);
+    }
+
+    // The machine gunner walks to its cover at a quarter of its speed, takes its stance and fires from there.
+    [Fact]
+    public void TheMachineGunnerWalksToItsCoverAndFiresFromItsStance()
+    {
+        EnemyModel gunner = AtCover(16, 5);
+        Assert.Equal(gunner.Enemy_speed / 4f, gunner.NavMeshAgent.speed);
+        Assert.True(gunner.Animator.GetCurrentAnimatorStateInfo(0).IsName("stand_jiqiang"));
+        Engine.Run(3.1f);
+        Assert.True((int)Ai.Var(gunner, "m_currentBulletCount") < 100);
+    }
+
+    // J11: the grenadier, at its cover, throws a grenade at the player after its aim time; it lands at the player and
+    // its blast takes the enemy grenade's damage off the player's health.
+    [Fact]
+    public void TheGrenadierThrowsAGrenadeThatHurtsThePlayer()
+    {
+        int throws = 0;
+        vp_GlobalEvent.Register(EventName.GRENDALERT, () => throws++);
+        EnemyModel grenadier = AtCover(11, 4);
+        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        int hp = player.Hero_CurHP;
+        Engine.Run(3.1f);
+        Assert.Equal(1, throws);
+        Engine.Run(3.5f);
+        Assert.InRange(hp - (int)player.Hero_CurHP, 40, 60);
+        Assert.Equal(30, (int)Ai.Var(grenadier, "m_currentBulletCount"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The rocketeer, at its cover with a rocket loaded, warns of its rocket, fires it at the player after its aim time
+    // and loads the next one after its gap.
+    [Fact]
+    public void TheRocketeerWarnsThenFiresARocketThatHurtsThePlayer()
+    {
+        int warnings = 0;
+        vp_GlobalEvent.Register(EventName.RPGALERT, () => warnings++);
+        EnemyModel rocketeer = AtCover(21, 6);
+        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        int hp = player.Hero_CurHP;
+        Assert.Equal(1, warnings);
+        Engine.Run(4f);
+        Assert.InRange(hp - (int)player.Hero_CurHP, 60, 80);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The medic, between its bursts, heals the hurt enemies around it (itself too) with its kit.
+    [Fact]
+    public void TheMedicHealsTheHurtBetweenItsBursts()
+    {
+        EnemyModel medic = AtCover(2, 2);
+        ModeTests.Blast(medic, 60);
+        float hurt = medic.Enemy_CurrentHp;
+        Engine.Run(15f);
+        Assert.True(medic.Enemy_CurrentHp > hurt);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -337,17 +444,21 @@ public class AiTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // The zombie boss's storm (skill 2201) shows its warning, as long as its range, after its delay, keeps it for its
-    // warning time, then rages for its duration and is put away.
+    // The zombie boss walks up to the player's cover, and when its storm (skill 2201) is ready it shows its warning, as
+    // long as its range, after its delay, keeps it for its warning time, then rages for its duration and is put away.
     [Fact]
     public void ZombieBossStormWarnsAfterItsDelayThenRagesForItsDuration()
     {
         BattleScene.Start(1);
-        EnemyModel boss = Ai.Enemy("zombie boss", new Vector3(0f, 0f, 20f), 22);
-        boss.BehaviorTree.SetVariableValue("m_curSkillId", "2201");
-        Ai.Run(boss, Ai.Seq(Ai.T("Enemy.AcPlayStormSkill"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9))));
-        Engine.Step(1);
-        StormSkill storm = UnityEngine.Object.FindObjectOfType<StormSkill>();
+        EnemyModel boss = Tree(Ai.Enemy("zombie boss", new Vector3(0f, 0f, 20f), 22), "22");
+        StormSkill storm = null;
+        for (int i = 0; i < 400 && storm == null; i++)
+        {
+            Engine.Step(1);
+            storm = UnityEngine.Object.FindObjectOfType<StormSkill>();
+        }
+        Assert.InRange(Time.time, 10f, 15f);
+        Assert.True(Vector3.Distance(boss.transform.position, GameObject.Find("Player").transform.position) < 4f);
         Engine.Run(0.45f);
         Assert.Null(GameObject.Find("ef_King_Axe_Warn(Clone)"));
         Engine.Run(0.1f);
@@ -364,14 +475,16 @@ public class AiTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // The medic drone's kit heals the hurt enemies around it, and its task succeeds whatever enemy it looks at last.
+    // The medic drone flies to the point before its cover and there its kit heals the hurt enemies around it.
     [Fact]
-    public void MedicDroneHealsTheHurtAndSucceedsThoughTheLastEnemyItSeesIsUnhurt()
+    public void MedicDroneFliesToItsCoverAndHealsTheHurt()
     {
-        EnemyModel drone = Ai.Enemy("drone", new Vector3(0f, 3f, 20f), 16);
+        BattleScene.Start(1);
+        EnemyModel drone = Ai.Enemy("drone", new Vector3(0f, 3f, 25f), 16);
         drone.enemy_ID = "1016";
         drone.ItemData = new ItemUseData();
         drone.ItemData.LoadDataById("403");
+        drone.attack_pos = new[] { "2" };
         EnemyModel hurt = Ai.Enemy("hurt", new Vector3(-2f, 0f, 20f));
         EnemyModel unhurt = Ai.Enemy("unhurt", new Vector3(2f, 0f, 20f));
         foreach (EnemyModel e in new[] { hurt, unhurt })
@@ -379,12 +492,16 @@ public class AiTests : GameTest, IDisposable
             e.gameObject.AddComponent<CureEnemy>().m_curePrefeb = new GameObject("cure");
         }
         hurt.Enemy_CurrentHp = 40f;
-        Engine.Step(1);
-        Ai.Run(drone, Ai.Seq(Ai.T("Enemy.AcUseItem"), Ai.T("Enemy.SetAiState", "m_status", 5)));
-        Engine.Step(1);
+        Tree(drone, "2");
+        Vector3 point = new Vector3(0f, 0f, 21.5f);
+        for (int i = 0; i < 300 && Vector3.Distance(point, drone.transform.position) > 0.5f; i++)
+        {
+            Engine.Step(1);
+        }
+        Assert.Equal(40f, hurt.Enemy_CurrentHp);
+        Engine.Run(1.5f);
         Assert.True(hurt.Enemy_CurrentHp > 40f);
         Assert.Equal(100f, unhurt.Enemy_CurrentHp);
-        Assert.Equal(5, (int)Ai.Var(drone, "m_aiState"));
     }
 
     // Enemies sent to one cover take points behind it that no other enemy has taken.
@@ -397,10 +514,9 @@ public class AiTests : GameTest, IDisposable
         for (int i = 1; i < 3; i++)
         {
             three[i].attack_pos = new[] { "1" };
-            three[i].Loaded = true;
-            Ai.Run(three[i], Ai.T("Enemy.SetAiAllTarget"));
+            Tree(three[i], "1");
         }
-        Engine.Step(1);
+        Engine.Step(2);
         Assert.Equal(3, three.Select(e => e.NextTarget).Distinct().Count());
         Assert.All(three, e => Assert.Equal(BattleScene.Covers[0].z + 16.5f, e.NextTarget.z, 3));
     }
