@@ -1,10 +1,11 @@
 /// <summary>
-/// enemy_type values that AI tasks test. PEOPLE is EnemyModel.E_ENEMY_TYPE.PEOPLE; the other two
-/// have no E_ENEMY_TYPE counterpart, so they lie outside its range.
+/// enemy_type values that AI tasks test, as the enemy table's types mean them: PEOPLE the civilian,
+/// BOSSPEOPLE the fleeing civilian, whose death fails the level as the civilian's does
+/// (BehaviorUtil.DeadHand), AIALWAYSAIM the sniper, which keeps its sight on the player.
 /// </summary>
 public enum AIType
 {
-    PEOPLE = 8,
-    BOSSPEOPLE = 100,
-    AIALWAYSAIM = 101,
+    PEOPLE = (int)EnemyModel.E_ENEMY_TYPE.PEOPLE,
+    BOSSPEOPLE = (int)EnemyModel.E_ENEMY_TYPE.FLEEPEOPLE,
+    AIALWAYSAIM = (int)EnemyModel.E_ENEMY_TYPE.SNIPE,
 }
