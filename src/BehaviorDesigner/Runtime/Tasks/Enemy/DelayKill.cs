@@ -5,8 +5,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {
     /// <summary>
     /// Makes the linked hostage surrender and starts a countdown above its hit point. When the
-    /// countdown ends, the hostage gets an ENEMYDEAD event. Fails when there is no kidnap id or no
-    /// hostage.
+    /// countdown ends, the hostage dies. Fails when there is no kidnap id or no hostage.
     /// </summary>
     [TaskCategory("Kidnap")]
     public class DelayKill : Action
@@ -59,7 +58,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
         /// </summary>
         private void SendPeopleDead()
         {
-            vp_TargetEvent<EnemyModel>.Send(m_peopleTrans, EventName.ENEMYDEAD, m_peopleTrans);
+            m_peopleTrans.SelfDead();
             m_view.m_onTimeover -= SendPeopleDead;
         }
     }

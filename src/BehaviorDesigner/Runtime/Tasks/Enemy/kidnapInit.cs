@@ -5,8 +5,9 @@ using BehaviorDesigner.Runtime.Tasks;
 namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {
     /// <summary>
-    /// Runs only after the model has loaded. It puts the linked hostage into the KIDNAP state and
-    /// stores its object in SurrenderGo for other tasks.
+    /// Runs only after the model has loaded. It tells the linked hostage who kidnapped it (KidnapGO,
+    /// WHOKIDNAP, which puts it into the KIDNAP state) and stores its object in SurrenderGo for other
+    /// tasks.
     /// </summary>
     [TaskCategory("Kidnap")]
     public class kidnapInit : Action
@@ -30,7 +31,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                     if (peopleModel != null)
                     {
 
-                        peopleModel.BehaviorTree.SetVariableValue("m_aiState", (int)AIStatus.KIDNAP);
+                        peopleModel.BehaviorTree.SetVariableValue("KidnapGO", gameObject);
+                        vp_TargetEvent<EnemyModel, int>.Send(peopleModel, EventName.WHOKIDNAP, m_enemyModel, (int)AIStatus.KIDNAP);
                         Owner.SetVariableValue("SurrenderGo",peopleModel.gameObject);
                         ret = TaskStatus.Success;
                     }

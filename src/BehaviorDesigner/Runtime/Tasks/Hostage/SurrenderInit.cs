@@ -33,20 +33,20 @@ namespace BehaviorDesigner.Runtime.Tasks.Hostage
 			if (state == 2)
 			{
 				this.m_kidnapModel = model;
-				vp_TargetEvent.Register(this.m_kidnapModel, EventName.ENEMYDEAD, new System.Action(this.OnEnemyDead));
+				vp_TargetEvent<EnemyModel>.Register(this.m_kidnapModel, EventName.ENEMYDEAD, new Action<EnemyModel>(this.OnEnemyDead));
 				base.Owner.SetVariableValue("m_aiState", state);
 				// Unregisters once a kidnapper is bound, so later kidnap events are ignored.
 				vp_TargetEvent<EnemyModel, int>.Unregister(this.m_enemyModel, EventName.WHOKIDNAP, new Action<EnemyModel, int>(this.OnKidNap));
 			}
 		}
 
-		private void OnEnemyDead()
+		private void OnEnemyDead(EnemyModel model)
 		{
 			base.Owner.SetVariableValue("m_aiState", 3);
 			// Closes the countdown keyed by the kidnapper's name, which matches the key PlantBomb
 			// uses.
 			CountDownCtrl.Instance.Close(this.m_kidnapModel.name);
-			vp_TargetEvent.Unregister(this.m_kidnapModel, EventName.ENEMYDEAD, new System.Action(this.OnEnemyDead));
+			vp_TargetEvent<EnemyModel>.Unregister(this.m_kidnapModel, EventName.ENEMYDEAD, new Action<EnemyModel>(this.OnEnemyDead));
 			vp_TargetEvent<EnemyModel, int>.Unregister(this.m_enemyModel, EventName.WHOKIDNAP, new Action<EnemyModel, int>(this.OnKidNap));
 		}
 	}
