@@ -157,10 +157,16 @@ public static class BattleScene
         gun.AddComponent<MeshRenderer>();
         gun.AddComponent<PlayerGun>();
         Inactive("ZJ001", police.transform).AddComponent<SkinnedMeshRenderer>();
-        Collider head = Inactive("head", police.transform).AddComponent<HitPoint>().gameObject.AddComponent<BoxCollider>();
+        // The head point is the face, where enemies aim, with the head's box behind it; the body's box
+        // stands from the feet to the shoulders.
+        BoxCollider head = Inactive("head", police.transform).AddComponent<HitPoint>().gameObject.AddComponent<BoxCollider>();
         head.transform.localPosition = new Vector3(0, 1.7f, 0);
-        Collider body = Inactive("body", police.transform).AddComponent<BodyPoint>().gameObject.AddComponent<BoxCollider>();
+        head.center = new Vector3(0, 0, -0.2f);
+        head.size = new Vector3(0.3f, 0.3f, 0.3f);
+        BoxCollider body = Inactive("body", police.transform).AddComponent<BodyPoint>().gameObject.AddComponent<BoxCollider>();
         body.transform.localPosition = new Vector3(0, 1.1f, 0);
+        body.center = new Vector3(0, -0.3f, 0);
+        body.size = new Vector3(0.6f, 1.6f, 0.4f);
         head.gameObject.layer = body.gameObject.layer = Layers.Police;
         Inactive("LaserOwer", police.transform).AddComponent<LaserOwer>();
         GameObject fire = Inactive("MuzzleFireOwer", police.transform);
