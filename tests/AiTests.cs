@@ -330,7 +330,6 @@ public class AiTests : GameTest, IDisposable
         }
         Engine.Run(2f);
         EnemyModel king = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.Loaded);
-        king.gameObject.AddComponent<Level15BoosAk>();
         ModeTests.Blast(king, 1600);
         Engine.Step(1);
         Assert.Equal(0f, Time.timeScale);
