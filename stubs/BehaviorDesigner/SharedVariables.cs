@@ -13,9 +13,15 @@ namespace BehaviorDesigner.Runtime
 
         public abstract void SetValue(object value);
 
+        // A copy for one tree to run on; a list or dictionary it holds is copied too, as each tree deserializes its own.
         internal SharedVariable Copy()
         {
-            return (SharedVariable)MemberwiseClone();
+            SharedVariable c = (SharedVariable)MemberwiseClone();
+            if (GetValue() is System.Collections.ICollection held && !(held is Array))
+            {
+                c.SetValue(Activator.CreateInstance(held.GetType(), held));
+            }
+            return c;
         }
 
         internal abstract Type ValueType { get; }
