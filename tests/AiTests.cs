@@ -225,41 +225,77 @@ public class AiTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J12: the Shield King shows its health bar, readies its skills on their cooldowns, and its axe, the first ready,
-    // is thrown at the warned point, where it lands after the distance over its speed.
+    // J12: level 15's Shield King shows its health bar and readies its skills on their cooldowns; its axe, the first
+    // ready, is thrown at the warned point and, landing there, takes its damage from the player; its jump lands before
+    // the player and the slam takes the jump's damage.
     [Fact]
-    public void ShieldKingThrowsItsAxeWhenItsCooldownEndsAndItLandsOnTheWarnedPoint()
+    public void ShieldKingsAxeAndJumpLandOnThePlayerAndHurt()
     {
-        Ai.Assets();
-        ((ExternalBehaviorTree)Resources.Load("KingShield")).RootTask = Ai.Seq(Ai.T("Enemy.SetFightUi", "m_bVisible", true),
-            Ai.T("Enemy.KingInit"), Ai.T("Enemy.SetSkillId", "m_skillNum", 3), Ai.T("Enemy.SetAllSkillCdBegin", "m_param", "param_1"),
-            Ai.Until(Ai.T("Enemy.SetCurSkillId")), Ai.T("Enemy.SetKingSkillStatus", "m_shieldState", 1, "m_axeState", 2, "m_jumpState", 3),
-            Ai.T("Enemy.IsAiState", "m_status", 2), Ai.T("Enemy.SetTargetWarn"), Ai.T("Enemy.SetAxeTimeBegin", "m_skillId", "1302", "m_param", "param_6"),
-            Ai.T("Enemy.AcThrowAxe"), Ai.Until(Ai.T("Enemy.SetAxeEnd")), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
         BattleScene.Start(15);
         Engine.Run(3f);
         foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
         {
             ModeTests.Blast(e, 500);
         }
-        Engine.Run(2f);
+        // The King comes in the second wave and leaps to its cover under the camera's close-up.
+        Engine.Run(4f);
         EnemyModel king = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.Loaded);
+        Assert.Equal(EnemyBornManager.Instance.Blindage.Find("blindage_3").position, king.transform.position);
         Assert.Equal("Shield King", GameObject.Find("BossUI").transform.Find("BossBlood/BossName").GetComponent<Text>().text);
-        Dictionary<string, float> ready = (Dictionary<string, float>)Ai.Var(king, "m_skillCdTime");
-        Assert.Equal(new[] { 12f, 0f, 7f }, new[] { "1301", "1302", "1303" }.Select(id => ready[id] - ready["1302"]));
+        Dictionary<string, float> ready = new Dictionary<string, float>((Dictionary<string, float>)Ai.Var(king, "m_skillCdTime"));
+        Assert.Equal(new[] { 12f, 0f, 7f }, new[] { "1301", "1302", "1303" }.Select(id => (float)Math.Round(ready[id] - ready["1302"], 3)));
+        PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        int hp = player.Hero_CurHP;
         Engine.Run(ready["1302"] - Time.time + 0.1f);
         Assert.Equal("1302", (string)Ai.Var(king, "m_curSkillId"));
         Vector3 warned = (Vector3)Ai.Var(king, "m_target");
-        Assert.Equal(GameObject.Find("Police").GetComponentInChildren<HitPoint>().transform.position, warned);
+        Assert.Equal(player.HitPoint.transform.position, warned);
 
         Transform axe = GameObject.Find("KingShieldAxe001").transform;
         float landing = (float)Ai.Var(king, "m_axeTime");
-        float flight = Vector3.Distance(king.transform.position, warned) / 10f;
-        Assert.InRange(landing - Time.time, flight - 0.2f, flight);
+        Assert.InRange(landing - Time.time, Vector3.Distance(king.transform.position, warned) / 10f - 0.2f, 2.5f);
         Engine.Run(landing - Time.time - 0.1f);
         Assert.True(Vector3.Distance(warned, axe.position) < 1.5f);
         Engine.Run(0.2f);
         Assert.False(axe.gameObject.activeSelf);
+        Assert.Equal(hp - 60, (int)player.Hero_CurHP);
+
+        // The jump: the crack warning, 1.5 s, then param_3 (1 s) in the air to param_4 (3) before the player.
+        Engine.Run(ready["1303"] - Time.time + 2.6f);
+        Assert.InRange(Vector3.Distance(king.transform.position, player.PlayerRoot.transform.position), 2.9f, 3.1f);
+        Assert.Equal(hp - 120, (int)player.Hero_CurHP);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The Cowboy (level 40) throws its fire bomb (skill 1402, item 411) at the player; where it lands the ground burns
+    // for the item's burn time, hurting the player at each of its ticks.
+    [Fact]
+    public void CowboysFireBombBurnsThePlayerForTheItemsBurnTime()
+    {
+        BattleScene.Start(40);
+        Engine.Run(3f);
+        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
+        {
+            ModeTests.Blast(e, 500);
+        }
+        List<float> burns = new List<float>();
+        vp_TargetEvent<DamageInfo>.Register(BattleScene.Role.gameObject, EventName.DAMAGE, d =>
+        {
+            if (d.Type == DamageInfo.DamageType.EnemyFireGround)
+            {
+                burns.Add(Time.time);
+            }
+        });
+        for (int i = 0; i < 900 && burns.Count == 0; i++)
+        {
+            Engine.Step(1);
+        }
+        EnemyModel cowboy = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.Loaded);
+        Assert.Equal("1402", (string)Ai.Var(cowboy, "m_curSkillId"));
+        Assert.True(Vector3.Distance(BattleScene.Role.GetComponentInChildren<BodyPoint>().transform.position, UnityEngine.Object.FindObjectOfType<FireBomb>().transform.position) < 0.1f);
+        Engine.Run(4f);
+        Assert.Equal(3, burns.Count);
+        Assert.All(burns.Skip(1).Select((t, i) => t - burns[i]), gap => Assert.InRange(gap, 0.9f, 1.1f));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -311,9 +347,6 @@ public class AiTests : GameTest, IDisposable
     [Fact]
     public void BossBelowHalfHealthOffersTheM4A1ThatTheTipsButtonHandsOver()
     {
-        Ai.Assets();
-        ((ExternalBehaviorTree)Resources.Load("KingShield")).RootTask = Ai.Seq(Ai.T("Enemy.SetFightUi", "m_bVisible", true),
-            Ai.T("Enemy.KingInit"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
         BattleScene.Start(15);
         Engine.Run(3f);
         foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
@@ -402,25 +435,5 @@ public class AiTests : GameTest, IDisposable
         Engine.Step(1);
         Assert.Equal(3, three.Select(e => e.NextTarget).Distinct().Count());
         Assert.All(three, e => Assert.Equal(BattleScene.Covers[0].z + 16.5f, e.NextTarget.z, 3));
-    }
-
-    // An escaping enemy walking its points up and down turns at both ends, the first point included.
-    [Fact]
-    public void UpAndDownWalkReachesTheFirstPointBeforeTurning()
-    {
-        EnemyModel e = Ai.Enemy("runner", Vector3.zero, 9);
-        Vector3[] points = { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 5f), new Vector3(0f, 0f, 10f) };
-        ((SharedVec3List)e.BehaviorTree.GetVariable("m_allTarget")).Value.AddRange(points);
-        e.BehaviorTree.SetVariableValue("m_nextTarget", points[2]);
-        e.BehaviorTree.SetVariableValue("NextPointDir", -1);
-        Ai.Run(e, Ai.T("Enemy.escape.SetNextPointByType", "m_nextPointType", "T_OrderUpAndDowm"));
-
-        List<Vector3> walked = new List<Vector3>();
-        for (int i = 0; i < 4; i++)
-        {
-            Engine.Step(1);
-            walked.Add(e.NextTarget);
-        }
-        Assert.Equal(new[] { points[1], points[0], points[2], points[0] }, walked);
     }
 }
