@@ -199,8 +199,12 @@ public class BattleTests : GameTest, IDisposable
     public void ACivilianRowSpawnsItsCivilianBesideTheEnemy()
     {
         BattleScene.Start(10);
-        Engine.Run(3f);
         EnemyModel[] spawned = Enemies();
+        for (int i = 0; i < 90 && spawned.Length < 3; i++)
+        {
+            Engine.Step(1);
+            spawned = Enemies();
+        }
         Assert.Equal(new[] { "enemy1", "enemy2", "people1" }, spawned.Select(e => e.ID));
         Assert.Equal(8, spawned[2].enemy_type);
         Assert.Equal(BattleScene.Spawns[3], spawned[2].transform.position);

@@ -75,15 +75,12 @@ public class ModeTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J14, bust: the bomber runs to its cover and plants its bomb; when the countdown ends the blast hurts everyone
-    // and the level fails with no revival.
+    // J14, bust: the bomber runs through its covers to the last and plants its bomb; when the countdown ends the blast
+    // hurts everyone and the level fails with no revival.
     [Fact]
     public void ABombersCountdownEndsInABlastThatFailsTheLevel()
     {
         SetStatic(typeof(CountDownCtrl), "m_instance", null);
-        Ai.Assets();
-        ((BehaviorDesigner.Runtime.ExternalBehaviorTree)Resources.Load("BustAi")).RootTask = Ai.Seq(Ai.T("Enemy.SetAiAllTarget"),
-            Ai.T("Enemy.AcMove"), Ai.Until(Ai.T("Enemy.IsAiArrived")), Ai.T("Enemy.PlantBomb"), Ai.Until(Ai.T("Enemy.IsAiState", "m_status", 9)));
         BattleScene.Start(5);
         CountDownView view = null;
         for (int i = 0; i < 150 && view == null; i++)
@@ -92,7 +89,7 @@ public class ModeTests : GameTest, IDisposable
             view = UnityEngine.Object.FindObjectOfType<CountDownView>();
         }
         EnemyModel bomber = Enemies().Single(e => e.ID == "enemy2");
-        Assert.True(Vector3.Distance((Vector3)Ai.Var(bomber, "m_nextTarget"), bomber.transform.position) < 0.5f);
+        Assert.True(Vector3.Distance(EnemyBornManager.Instance.Blindage.Find("blindage_2").position, bomber.transform.position) < 0.5f);
         Engine.Step(1);
         Assert.Equal("1", view.transform.Find("Time/NumText").GetComponent<Text>().text);
         Assert.True(UnityEngine.Object.FindObjectOfType<BombModel>().transform.Find("Flash").gameObject.activeSelf);
@@ -112,7 +109,6 @@ public class ModeTests : GameTest, IDisposable
     [Fact]
     public void InGuardModeEnemiesAimAtTheHostageWhoseDeathFailsTheLevel()
     {
-        Ai.Assets();
         BattleScene.Start(25);
         Engine.Run(3f);
         EnemyModel hostage = Enemies().Single(e => e.ID == "people1");
@@ -135,7 +131,6 @@ public class ModeTests : GameTest, IDisposable
     [Fact]
     public void InDarkKillModeOnlyTheLastTargetsDeathEndsTheBattle()
     {
-        Ai.Assets();
         BattleScene.Start(20);
         Engine.Run(3f);
         bool won = false;
@@ -150,6 +145,89 @@ public class ModeTests : GameTest, IDisposable
         Engine.Step(1);
         Assert.True(won);
         Assert.False(rifleman.Loaded);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // A runner of the dark-kill level that reaches its last cover has escaped: the level fails.
+    [Fact]
+    public void InDarkKillModeARunnerReachingItsLastCoverFailsTheLevel()
+    {
+        BattleScene.Start(20);
+        Engine.Run(3f);
+        EnemyModel runner = Enemies().Single(e => e.ID == "enemy1");
+        Transform last = EnemyBornManager.Instance.Blindage.Find("blindage_3");
+        FeatureUI feature = null;
+        for (int i = 0; i < 900 && feature == null; i++)
+        {
+            Engine.Step(1);
+            feature = UnityEngine.Object.FindObjectOfType<FeatureUI>();
+        }
+        Assert.True(Vector3.Distance(last.position, runner.transform.position) < 0.5f);
+        Engine.Step(1);
+        Assert.Equal("Assassination target reaches the end, the game fails", feature.transform.Find("featureCanvas/featureText").GetComponent<Text>().text);
+        Engine.Run(4f);
+        Assert.NotNull(GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>());
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Kidnap (level 30): the kidnapper takes the hostage of its row's kidnap_ID, stands behind it and holds it under a
+    // countdown of its item_power seconds; when the countdown ends the hostage dies and the level fails.
+    [Fact]
+    public void AKidnappersCountdownEndKillsTheHostageAndFailsTheLevel()
+    {
+        SetStatic(typeof(CountDownCtrl), "m_instance", null);
+        BattleScene.Start(30);
+        CountDownView view = null;
+        for (int i = 0; i < 300 && view == null; i++)
+        {
+            Engine.Step(1);
+            view = UnityEngine.Object.FindObjectOfType<CountDownView>();
+        }
+        EnemyModel kidnapper = Enemies().Single(e => e.ID == "enemy1");
+        EnemyModel hostage = Enemies().Single(e => e.ID == "people1");
+        Assert.True(Vector3.Distance(hostage.transform.position + hostage.transform.rotation * Vector3.back, kidnapper.transform.position) < 0.5f);
+        Assert.Equal(1, (int)Ai.Var(hostage, "m_aiState"));
+        Engine.Step(1);
+        Assert.Equal("15", view.transform.Find("Time/NumText").GetComponent<Text>().text);
+
+        Engine.Run(15f);
+        Assert.False(hostage.Loaded);
+        Assert.Equal("Hostages die, game fails", UnityEngine.Object.FindObjectOfType<FeatureUI>().transform.Find("featureCanvas/featureText").GetComponent<Text>().text);
+        Engine.Run(4f);
+        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
+        Assert.NotNull(GameObject.Find("sceneUI").GetComponentInChildren<FailBoardManager>());
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Kidnap: the kidnapper's death closes its countdown and frees the hostage, which runs off to its covers; the level
+    // goes on and is won when its enemies are dead.
+    [Fact]
+    public void AKidnappersDeathFreesTheHostage()
+    {
+        SetStatic(typeof(CountDownCtrl), "m_instance", null);
+        BattleScene.Start(30);
+        for (int i = 0; i < 300 && UnityEngine.Object.FindObjectOfType<CountDownView>() == null; i++)
+        {
+            Engine.Step(1);
+        }
+        EnemyModel hostage = Enemies().Single(e => e.ID == "people1");
+        Blast(Enemies().Single(e => e.ID == "enemy1"), 500);
+        Engine.Step(2);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<CountDownView>());
+        Assert.Equal(3, (int)Ai.Var(hostage, "m_aiState"));
+        Engine.Run(16f);
+        Assert.True(hostage.Loaded);
+        Assert.True(Vector3.Distance(EnemyBornManager.Instance.Blindage.Find("blindage_3").position, hostage.transform.position) < 0.5f);
+        Assert.False(PlayerDataManager.GetInstance().m_IsGameOver);
+
+        bool won = false;
+        vp_GlobalEvent.Register(EventName.GAMESUCESS, () => won = true);
+        for (EnemyModel[] live = Enemies().Where(e => e.ID.StartsWith("enemy")).ToArray(); live.Length > 0; live = Enemies().Where(e => e.ID.StartsWith("enemy")).ToArray())
+        {
+            Array.ForEach(live, e => Blast(e, 5000));
+            Engine.Run(2f);
+        }
+        Assert.True(won);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
