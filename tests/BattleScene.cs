@@ -201,7 +201,8 @@ public static class BattleScene
             body.transform.localPosition = new Vector3(0, 1.1f, 0);
             ((BoxCollider)body).size = new Vector3(0.6f, 0.9f, 0.4f);
             enemy.Find("model/RightHand").localPosition = new Vector3(0.3f, 1.3f, 0.3f);
-            head.gameObject.layer = body.gameObject.layer = Layers.Enemy;
+            // The civilian's model (2) is hit on the People layer, which enemy shots reach.
+            head.gameObject.layer = body.gameObject.layer = i == 2 ? Layers.People : Layers.Enemy;
         }
         Transform ui = ((GameObject)Resources.Load("battleui/sceneUI")).transform;
         Transform drops = ui.Find("Canvas/joyStickControl/DropBg");
