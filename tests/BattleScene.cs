@@ -161,12 +161,11 @@ public static class BattleScene
         // stands from the feet to the shoulders.
         BoxCollider head = Inactive("head", police.transform).AddComponent<HitPoint>().gameObject.AddComponent<BoxCollider>();
         head.transform.localPosition = new Vector3(0, 1.7f, 0);
-        head.center = new Vector3(0, 0, -0.2f);
-        head.size = new Vector3(0.3f, 0.3f, 0.3f);
+        head.center = new Vector3(0, 0, -0.6f);
         BoxCollider body = Inactive("body", police.transform).AddComponent<BodyPoint>().gameObject.AddComponent<BoxCollider>();
         body.transform.localPosition = new Vector3(0, 1.1f, 0);
         body.center = new Vector3(0, -0.3f, 0);
-        body.size = new Vector3(0.6f, 1.6f, 0.4f);
+        body.size = new Vector3(1, 1.6f, 1);
         head.gameObject.layer = body.gameObject.layer = Layers.Police;
         Inactive("LaserOwer", police.transform).AddComponent<LaserOwer>();
         GameObject fire = Inactive("MuzzleFireOwer", police.transform);
@@ -201,6 +200,7 @@ public static class BattleScene
             body.transform.localPosition = new Vector3(0, 1.1f, 0);
             ((BoxCollider)body).size = new Vector3(0.6f, 0.9f, 0.4f);
             enemy.Find("model/RightHand").localPosition = new Vector3(0.3f, 1.3f, 0.3f);
+            enemy.GetComponent<CureEnemy>().m_curePrefeb = (GameObject)Resources.Load("effect/ef_cure");
             // The civilian's model (2) is hit on the People layer, which enemy shots reach.
             head.gameObject.layer = body.gameObject.layer = i == 2 ? Layers.People : Layers.Enemy;
         }

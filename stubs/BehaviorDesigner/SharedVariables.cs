@@ -13,15 +13,16 @@ namespace BehaviorDesigner.Runtime
 
         public abstract void SetValue(object value);
 
-        // A copy for one tree to run on; a list or dictionary it holds is copied too, as each tree deserializes its own.
+        // Each behaviour gets its own value, a collection too (a list of points, a dictionary of cooldowns).
         internal SharedVariable Copy()
         {
-            SharedVariable c = (SharedVariable)MemberwiseClone();
-            if (GetValue() is System.Collections.ICollection held && !(held is Array))
+            SharedVariable copy = (SharedVariable)MemberwiseClone();
+            object value = GetValue();
+            if (value is System.Collections.ICollection && !(value is Array))
             {
-                c.SetValue(Activator.CreateInstance(held.GetType(), held));
+                copy.SetValue(Activator.CreateInstance(value.GetType(), value));
             }
-            return c;
+            return copy;
         }
 
         internal abstract Type ValueType { get; }
