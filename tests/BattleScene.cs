@@ -160,10 +160,15 @@ public static class BattleScene
         gun.AddComponent<MeshRenderer>();
         gun.AddComponent<PlayerGun>();
         Inactive("ZJ001", police.transform).AddComponent<SkinnedMeshRenderer>();
-        Collider head = Inactive("head", police.transform).AddComponent<HitPoint>().gameObject.AddComponent<BoxCollider>();
+        // The head point is the face, where enemies aim, with the head's box behind it; the body's box
+        // stands from the feet to the shoulders.
+        BoxCollider head = Inactive("head", police.transform).AddComponent<HitPoint>().gameObject.AddComponent<BoxCollider>();
         head.transform.localPosition = new Vector3(0, 1.7f, 0);
-        Collider body = Inactive("body", police.transform).AddComponent<BodyPoint>().gameObject.AddComponent<BoxCollider>();
+        head.center = new Vector3(0, 0, -0.6f);
+        BoxCollider body = Inactive("body", police.transform).AddComponent<BodyPoint>().gameObject.AddComponent<BoxCollider>();
         body.transform.localPosition = new Vector3(0, 1.1f, 0);
+        body.center = new Vector3(0, -0.3f, 0);
+        body.size = new Vector3(1, 1.6f, 1);
         head.gameObject.layer = body.gameObject.layer = Layers.Police;
         Inactive("LaserOwer", police.transform).AddComponent<LaserOwer>();
         GameObject fire = Inactive("MuzzleFireOwer", police.transform);
@@ -200,7 +205,8 @@ public static class BattleScene
             ((BoxCollider)body).size = new Vector3(0.6f, 0.9f, 0.4f);
             enemy.Find("model/RightHand").localPosition = new Vector3(0.3f, 1.3f, 0.3f);
             enemy.GetComponent<CureEnemy>().m_curePrefeb = (GameObject)Resources.Load("effect/ef_cure");
-            head.gameObject.layer = body.gameObject.layer = Layers.Enemy;
+            // The civilian's model (2) is hit on the People layer, which enemy shots reach.
+            head.gameObject.layer = body.gameObject.layer = i == 2 ? Layers.People : Layers.Enemy;
         }
         Transform ui = ((GameObject)Resources.Load("battleui/sceneUI")).transform;
         Transform drops = ui.Find("Canvas/joyStickControl/DropBg");
