@@ -10,70 +10,9 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-// Enemies as the enemy prefabs hold them. The trees ship as Resources/<name>.asset; a tree still blank there is built
-// by its test from the game's own tasks (Seq, T, Until) on the loaded asset.
+// Enemies as the enemy prefabs hold them, on the trees that ship as Resources/<name>.asset.
 public static class Ai
 {
-    // Behavior Designer's Sequence (a stock task src doesn't hold): children in order while they succeed.
-    public class Sequence : ParentTask
-    {
-        private int m_index;
-        private TaskStatus m_status;
-
-        public override void OnStart()
-        {
-            m_index = 0;
-            m_status = TaskStatus.Inactive;
-        }
-
-        public override bool CanExecute()
-        {
-            return m_index < Children.Count && m_status != TaskStatus.Failure;
-        }
-
-        public override void OnChildExecuted(TaskStatus childStatus)
-        {
-            m_index++;
-            m_status = childStatus;
-        }
-    }
-
-    // A game task by its class name (several are internal), with its inspector fields set: name, value, ...
-    public static Task T(string name, params object[] fields)
-    {
-        Type type = typeof(EnemyModel).Assembly.GetType("BehaviorDesigner.Runtime.Tasks." + name, true);
-        Task task = (Task)Activator.CreateInstance(type, true);
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            FieldInfo f = null;
-            for (Type t = type; f == null; t = t.BaseType)
-            {
-                f = t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            }
-            f.SetValue(task, fields[i + 1] is string s && f.FieldType.IsEnum ? Enum.Parse(f.FieldType, s) : fields[i + 1]);
-        }
-        return task;
-    }
-
-    private static ParentTask Tree(ParentTask parent, params Task[] children)
-    {
-        foreach (Task c in children)
-        {
-            parent.AddChild(c);
-        }
-        return parent;
-    }
-
-    public static Task Seq(params Task[] children)
-    {
-        return Tree(new Sequence(), children);
-    }
-
-    public static Task Until(Task child)
-    {
-        return Tree(new UntilSuccess(), child);
-    }
-
     // An enemy prefab: the model with its animator, head and body points, a right hand, an agent and a tree.
     public static EnemyModel Enemy(string name, Vector3 pos, int type = 1)
     {
@@ -92,60 +31,7 @@ public static class Ai
         e.Enemy_speed = 4f;
         e.WeaponData = new WeaponData();
         e.WeaponData.LoadDataById("21001");
-        Declare(e.BehaviorTree.SetVariable);
         return e;
-    }
-
-    // The variables the enemy tree assets declare, with their types.
-    public static void Declare(Action<string, SharedVariable> set)
-    {
-        foreach (string n in new[] { "m_aiState", "m_lastAiState", "m_hit", "m_currentBulletCount", "NextPointDir" })
-        {
-            set(n, new SharedInt());
-        }
-        foreach (string n in new[] { "m_aiTime", "m_cdTime", "m_aniTime", "m_aiRandom", "m_axeTime", "m_TimeCount", "m_r_aim" })
-        {
-            set(n, new SharedFloat());
-        }
-        foreach (string n in new[] { "m_nextTarget", "m_lastTarget", "m_target" })
-        {
-            set(n, new SharedVector3());
-        }
-        set("m_allTarget", new SharedVec3List());
-        set("m_allTargetDic", new SharedDicVec3());
-        set("m_skillCdTime", new SharedFloatDic());
-        set("m_lskillIds", new SharedListStr());
-        set("m_curSkillId", new SharedString());
-        set("m_aimTarget", new SharedTransform());
-        set("m_sceneUI", new SharedGameObject());
-    }
-
-    // The tree assets (Resources/<name>.asset) with the variables they declare; the tree cache clones them.
-    public static void Assets()
-    {
-        foreach (ExternalBehaviorTree tree in Trees())
-        {
-            Declare(tree.SetVariable);
-        }
-    }
-
-    // The loaded assets outlive a test: they go back to blank ones.
-    public static void Restore()
-    {
-        foreach (ExternalBehaviorTree tree in Trees())
-        {
-            tree.RootTask = null;
-            typeof(ExternalBehavior).GetField("variables", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tree, new List<SharedVariable>());
-        }
-    }
-
-    // The blank tree assets (a shipped tree holds more than its type line).
-    private static IEnumerable<ExternalBehaviorTree> Trees()
-    {
-        foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"), "*.asset").Where(f => System.IO.File.ReadAllLines(f).Length == 1))
-        {
-            yield return (ExternalBehaviorTree)Resources.Load(System.IO.Path.GetFileNameWithoutExtension(f));
-        }
     }
 
     public static T Part<T>(Transform parent, string name, Vector3 localPos) where T : Component
@@ -156,12 +42,6 @@ public static class Ai
         go.layer = Layers.Enemy;
         go.AddComponent<BoxCollider>();
         return go.AddComponent<T>();
-    }
-
-    public static void Run(EnemyModel e, Task root)
-    {
-        e.BehaviorTree.RootTask = root;
-        e.BehaviorTree.EnableBehavior();
     }
 
     public static object Var(EnemyModel e, string name)
@@ -178,23 +58,17 @@ public static class Ai
         GlobalData.SetModeType(EN_MODETYPE.E_Infinite);
         Application.LoadLevel(GlobalData.m_nextScene);
         Engine.Step(1);
-        Assets();
         BattleScene.Build();
     }
 }
 
-public class AiTests : GameTest, IDisposable
+public class AiTests : GameTest
 {
     public AiTests()
     {
         GuideManager.Instance().SetCurrentID(guide.Instance().num());
         GameStatistics.ResetData();
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
-    }
-
-    public void Dispose()
-    {
-        Ai.Restore();
     }
 
     // An enemy built by the test, loaded with its AI row and given its type's tree as EnemyModel.SetEnemyBehavior gives it.

@@ -20,8 +20,7 @@ using UnityEngine.UI;
 //   crate_1 (SimpleDamage, oil barrel 301, Explosion)    at x 4, z 25, between spawns 3 and 4
 //   blindage / blindage_1..3 (z 20), blindage_1 an enemy cover (BlindageHP) of two pieces break_1, break_2
 //   BattleGroundCenter / CenterPoint_1, Cam_1 (a scripted camera's mark)
-//   ResoucesLoading (kept across scenes: its pools, the enemy trees, which get the shared variable
-//     m_aiState their assets hold)
+//   ResoucesLoading (kept across scenes: its pools, the enemy trees)
 //   BuyCallBackManager (the Java pay side's message receiver)
 //   EnemyBornManager                                      builds battleui/sceneUI in its Awake
 public static class BattleScene
@@ -82,10 +81,6 @@ public static class BattleScene
         Prefabs();
         GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List { Value = new List<Vector3>() });
         _ = ResoucesLoading.Instance;
-        foreach (int type in System.Enum.GetValues(typeof(EnemyModel.E_ENEMY_TYPE)))
-        {
-            AIBehaviorTreeCache.Instance.Get(type).SetVariable("m_aiState", new SharedInt());
-        }
 
         GameObject barrier = new GameObject("barrier");
         for (int i = 0; i < Covers.Length; i++)

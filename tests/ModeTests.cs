@@ -17,7 +17,6 @@ public class ModeTests : GameTest, IDisposable
     // The endless death leaves for the menu, which reads this flag on its start.
     public void Dispose()
     {
-        Ai.Restore();
         GlobalData.m_isExitFormBattle = false;
     }
 
