@@ -61,9 +61,11 @@ public class AttendanceManager : MonoBehaviour
         if (isFirstLoginToday() && Application.internetReachability != NetworkReachability.NotReachable)
         {
             RequestHttp();
-            // The request is sent before the early return, so events refresh even when the
+            // The request is sent before these early returns, so events refresh even when the
             // screen stays closed.
             if (LevelLockManager.Instance().GetInterfaceIsLock(11) == true)
+                return;
+            if (PopUiManager.GetInstance().IsShowVIP())
                 return;
             OpenAttendance();
             EnergyMgr.Instance.ResetBuyCount();

@@ -413,10 +413,12 @@ public static class Daily
         return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == "buySuccessText").Select(t => t.text).ToList();
     }
 
-    // The first login of the day opens the sign-in board (the tutorial is over: the player stands
-    // at its last step) and the board fills its month from the server's time.
+    // The first login of the day opens the sign-in board for a VIP player (the VIP pack paid, the
+    // tutorial over: the player stands at its last step) and the board fills its month from the
+    // server's time.
     public static Transform OpenSignIn()
     {
+        UIData._Instance.buysuccess("viptc");
         GuideManager.Instance().SetCurrentID(guide.Instance().num());
         Transform asset = ((GameObject)Resources.Load("items/attendace/attendanceSystem")).transform;
         asset.Find("board/leftBoard/month").GetComponent<AttendanceMonth>().m_itemPrefab = (GameObject)Resources.Load("items/attendace/attendanceItem");
