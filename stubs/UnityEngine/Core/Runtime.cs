@@ -361,15 +361,6 @@ namespace UnityEngine
 
         private static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 
-        public static string Folder
-        {
-            get
-            {
-                string dir = Environment.GetEnvironmentVariable("GAME_RESOURCES");
-                return string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "Resources") : dir;
-            }
-        }
-
         public static Object Load(string path)
         {
             return Load(path, typeof(Object));
@@ -394,7 +385,7 @@ namespace UnityEngine
 
         private static Object LoadFile(string path, Type type)
         {
-            string dir = Path.GetDirectoryName(Path.Combine(Folder, path));
+            string dir = Path.GetDirectoryName(Path.Combine(AppContext.BaseDirectory, "Resources", path));
             string file = Path.GetFileName(path);
             if (!Directory.Exists(dir))
             {
