@@ -155,6 +155,7 @@ namespace BestHTTP
 		internal static readonly HttpClient Client = new HttpClient(new SocketsHttpHandler
 		{
 			UseProxy = false,
+			AllowAutoRedirect = false,
 			ConnectTimeout = TimeSpan.FromSeconds(20)
 		}) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 

@@ -14,7 +14,7 @@ namespace UnityEngine
     // when nothing came back.
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        private static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false })
+        private static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false, AllowAutoRedirect = false })
         {
             Timeout = TimeSpan.FromSeconds(15),
         };
