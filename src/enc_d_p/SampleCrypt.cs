@@ -1,20 +1,14 @@
 namespace enc_d_p
 {
     /// <summary>
-    /// A stand-in for the game's own cipher, which is not in the repository: a plain XOR of each
-    /// char with a fixed value, in place, which the same call undoes. It only serves
-    /// HttpCrypt.Encrypt; nothing decodes the game's data with it.
+    /// The game's own cipher, which is not in the repository: Encode fails rather than stand in for
+    /// it. Its only caller is HttpCrypt.Encrypt, which nothing calls.
     /// </summary>
     public static class SampleCrypt
     {
-        private const char KEY = (char)0x5A;
-
         public static void Encode(char[] buf, int len)
         {
-            for (int i = 0; i < len; i++)
-            {
-                buf[i] = (char)(buf[i] ^ KEY);
-            }
+            throw new System.NotSupportedException("The game's cipher is not in the repository.");
         }
     }
 }
