@@ -191,6 +191,17 @@ public class BattleTests : GameTest, IDisposable
         NoExceptions();
     }
 
+    // M34: the title scene enabled Bugly's exception handler; a wave that can't spawn (the scene
+    // lacks its spawn points) is reported.
+    [Fact]
+    public void AScriptErrorInTheBattleIsReportedToBugly()
+    {
+        BattleScene.Start(1);
+        UnityEngine.Object.Destroy(GameObject.Find("bornPoint"));
+        Engine.Run(3f);
+        Assert.Contains("[Bugly] report: System.NullReferenceException: Object reference not set to an instance of an object.", Engine.Log);
+    }
+
     [Fact]
     public void ACivilianRowSpawnsItsCivilianBesideTheEnemy()
     {

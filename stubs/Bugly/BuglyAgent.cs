@@ -1,4 +1,4 @@
-// Stands in for Tencent Bugly's Unity agent (BuglyAgent, LogSeverity): every call writes to the log instead of a crash-report service.
+// Stands in for Tencent Bugly's Unity agent (BuglyAgent, LogSeverity): every call, and each report once the exception handler is enabled, writes to the log instead of a crash-report service.
 using UnityEngine;
 
 public enum LogSeverity
@@ -23,9 +23,12 @@ public sealed class BuglyAgent
 		Debug.Log(string.Format("[Bugly] init app id {0}", appId));
 	}
 
+	// From here on each error and exception the game logs, and each the engine catches from a
+	// script, is reported as one line.
 	public static void EnableExceptionHandler()
 	{
 		Debug.Log("[Bugly] exception handler enabled");
+		Debug.s_errorLogged = message => Debug.Log("[Bugly] report: " + message.Split('\n')[0]);
 	}
 
 	public static void PrintLog(LogSeverity level, string format, params object[] args)

@@ -580,6 +580,7 @@ namespace UnityEngine
             s_pendingLevel = null;
             s_pendingAsync = null;
             s_log.Clear();
+            Debug.s_errorLogged = null;
             FrameCount = 0;
             Time.ResetClock();
             Application.s_loadedLevelName = "";

@@ -140,6 +140,10 @@ namespace UnityEngine
 
     public sealed class Debug
     {
+        // The crash reporter's hook (stubs/Bugly): each error and exception logged, those the engine
+        // catches from a script too. A fresh start (Engine.Reset) clears it.
+        internal static Action<string> s_errorLogged;
+
         public static bool isDebugBuild
         {
             get { return false; }
@@ -158,11 +162,13 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Engine.AddLog("Error: " + message);
+            s_errorLogged?.Invoke(Convert.ToString(message));
         }
 
         public static void LogException(Exception exception)
         {
             Engine.AddLog("Exception: " + exception);
+            s_errorLogged?.Invoke(exception.ToString());
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color)
