@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Random (the engine can't be installed here): seedable xorshift128 generator,
-// deterministic by default (seeded with 0 at start). Not thread-safe beyond a simple lock.
+// seeded anew from the clock each run, as the engine is. Not thread-safe beyond a simple lock.
 using System;
 
 namespace UnityEngine
@@ -9,7 +9,7 @@ namespace UnityEngine
         static readonly object s_Lock = new object();
         static uint s0, s1, s2, s3;
 
-        static Random() { InitState(0); }
+        static Random() { InitState(Environment.TickCount); }
 
         public static void InitState(int seed)
         {
