@@ -21,8 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override int GetHashCode() { return value.GetHashCode(); }
 
 		public override string ToString() { return value.ToString(); }
-		public string ToString(string format) { return value.ToString(format); }
-		public string ToString(IFormatProvider provider) { return value.ToString(provider); }
 		public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
 	}
 
@@ -41,8 +39,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override int GetHashCode() { return value.GetHashCode(); }
 
 		public override string ToString() { return value.ToString(); }
-		public string ToString(string format) { return value.ToString(format); }
-		public string ToString(IFormatProvider provider) { return value.ToString(provider); }
 		public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
 	}
 

@@ -80,12 +80,10 @@ namespace BehaviorDesigner.Runtime
 
     public class SharedBool : SharedVariable<bool>
     {
-        public static implicit operator SharedBool(bool value) { return new SharedBool { mValue = value }; }
     }
 
     public class SharedString : SharedVariable<string>
     {
-        public static implicit operator SharedString(string value) { return new SharedString { mValue = value }; }
     }
 
     public class SharedVector3 : SharedVariable<Vector3>
@@ -95,12 +93,10 @@ namespace BehaviorDesigner.Runtime
 
     public class SharedTransform : SharedVariable<Transform>
     {
-        public static implicit operator SharedTransform(Transform value) { return new SharedTransform { mValue = value }; }
     }
 
     public class SharedGameObject : SharedVariable<GameObject>
     {
-        public static implicit operator SharedGameObject(GameObject value) { return new SharedGameObject { mValue = value }; }
     }
 
     // Holds a value of a type that no Shared class is written for.

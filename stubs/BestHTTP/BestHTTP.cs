@@ -74,7 +74,7 @@ namespace BestHTTP
 				using (HttpResponseMessage reply = await HTTPUpdateRunner.Client.SendAsync(message, cts.Token))
 				{
 					byte[] data = await reply.Content.ReadAsByteArrayAsync(cts.Token);
-					response = new HTTPResponse((int)reply.StatusCode, reply.ReasonPhrase ?? "", data);
+					response = new HTTPResponse((int)reply.StatusCode, data);
 				}
 			}
 			catch (Exception e)
@@ -133,15 +133,13 @@ namespace BestHTTP
 	{
 		private string m_Text;
 
-		internal HTTPResponse(int statusCode, string message, byte[] data)
+		internal HTTPResponse(int statusCode, byte[] data)
 		{
 			StatusCode = statusCode;
-			Message = message;
 			Data = data ?? new byte[0];
 		}
 
 		public int StatusCode { get; private set; }
-		public string Message { get; private set; }
 		public bool IsSuccess { get { return StatusCode >= 200 && StatusCode < 300; } }
 		public byte[] Data { get; private set; }
 		public string DataAsText { get { return m_Text ?? (m_Text = Encoding.UTF8.GetString(Data)); } }

@@ -14,33 +14,17 @@ namespace UnityEngine.AI
     {
         public float speed = 3.5f;
 
-        public float angularSpeed = 120f;
-
-        public float acceleration = 8f;
-
         public float radius = 0.5f;
 
-        public float height = 2f;
-
-        public float baseOffset;
-
         public float stoppingDistance;
-
-        public bool autoBraking = true;
 
         public bool updatePosition = true;
 
         public bool updateRotation = true;
 
-        public int avoidancePriority = 50;
-
-        public int areaMask = -1;
-
         private Vector3 m_Destination;
 
         private bool m_HasPath;
-
-        private bool m_Stopped;
 
         private Vector3 m_Velocity;
 
@@ -85,7 +69,7 @@ namespace UnityEngine.AI
 
         private void Update()
         {
-            if (!m_HasPath || m_Stopped || !updatePosition)
+            if (!m_HasPath || !updatePosition)
             {
                 m_Velocity = Vector3.zero;
                 return;

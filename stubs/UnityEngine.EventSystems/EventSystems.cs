@@ -18,10 +18,6 @@ namespace UnityEngine.EventSystems
 
         private GameObject m_Selected;
 
-        public GameObject firstSelectedGameObject;
-
-        public int pixelDragThreshold = 5;
-
         public static EventSystem current
         {
             get

@@ -8,8 +8,6 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
     // Listeners are runtime state: an Instantiate'd copy starts with none, as in Unity.
     // Invoke calls the listeners present when it starts; an exception in one goes up to the caller.
     [Serializable]

@@ -14,8 +14,6 @@ namespace UnityEngine.UI
         [SerializeField]
         protected Material m_Material;
 
-        public bool raycastTarget = true;
-
         public virtual Color color
         {
             get { return m_Color; }
@@ -40,15 +38,12 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Text : MaskableGraphic
     {
         [SerializeField]
         protected string m_Text = "";
-
-        public int fontSize = 14;
 
         public virtual string text
         {
@@ -60,11 +55,6 @@ namespace UnityEngine.UI
     // overrideSprite shows instead of sprite while set; SetNativeSize sizes the rect to it.
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple = 0,
-        }
-
         [SerializeField]
         private Sprite m_Sprite;
 
@@ -73,10 +63,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         private float m_FillAmount = 1f;
-
-        public Type type;
-
-        public bool preserveAspect;
 
         public Sprite sprite
         {
@@ -232,8 +218,8 @@ namespace UnityEngine.UI
         }
     }
 
-    // value stays within minValue..maxValue (whole numbers when wholeNumbers); a change invokes
-    // onValueChanged, also when moving a limit moves the value.
+    // value stays within 0..maxValue; a change invokes onValueChanged, also when moving maxValue
+    // moves the value.
     public class Slider : Selectable
     {
         [Serializable]
@@ -242,13 +228,7 @@ namespace UnityEngine.UI
         }
 
         [SerializeField]
-        private float m_MinValue;
-
-        [SerializeField]
         private float m_MaxValue = 1f;
-
-        [SerializeField]
-        private bool m_WholeNumbers;
 
         [SerializeField]
         private float m_Value;
@@ -264,17 +244,13 @@ namespace UnityEngine.UI
 
         public float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value); }
         }
 
         private void Set(float input)
         {
-            float v = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers)
-            {
-                v = Mathf.Round(v);
-            }
+            float v = Mathf.Clamp(input, Math.Min(0f, m_MaxValue), Math.Max(0f, m_MaxValue));
             if (m_Value == v)
             {
                 return;
@@ -286,21 +262,7 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
-
-        public RectTransform viewport;
-
-        public bool horizontal = true;
-
-        public bool vertical = true;
-
-        public bool inertia = true;
-
         public Vector2 velocity;
-
-        public float horizontalNormalizedPosition;
-
-        public float verticalNormalizedPosition;
 
         public void StopMovement()
         {
@@ -322,11 +284,6 @@ namespace UnityEngine.UI
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
-        public float spacing;
-
-        public bool childForceExpandWidth = true;
-
-        public bool childForceExpandHeight = true;
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
@@ -340,9 +297,5 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 cellSize = new Vector2(100f, 100f);
-
-        public Vector2 spacing = Vector2.zero;
-
-        public int constraintCount = 2;
     }
 }

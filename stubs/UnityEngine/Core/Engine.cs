@@ -40,9 +40,6 @@ namespace UnityEngine
             get { return s_log; }
         }
 
-        // When true each log line is also written to the console as it comes.
-        public static bool EchoLog;
-
         public static int FrameCount { get; private set; }
 
         private sealed class InvokeEntry
@@ -593,10 +590,6 @@ namespace UnityEngine
                 s_log.RemoveRange(0, 10000);
             }
             s_log.Add(line);
-            if (EchoLog)
-            {
-                Console.WriteLine(line);
-            }
         }
     }
 
@@ -685,8 +678,6 @@ namespace UnityEngine
         private bool m_isDone;
 
         public bool allowSceneActivation = true;
-
-        public int priority;
 
         public float progress
         {

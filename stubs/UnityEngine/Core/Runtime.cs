@@ -36,11 +36,6 @@ namespace UnityEngine
             get { return s_realtime; }
         }
 
-        public static int frameCount
-        {
-            get { return Engine.FrameCount; }
-        }
-
         internal static void Advance(float frame)
         {
             s_deltaTime = frame * timeScale;
@@ -70,8 +65,6 @@ namespace UnityEngine
         internal static string s_loadedLevelName = "";
 
         public static int targetFrameRate = -1;
-
-        public static bool runInBackground;
 
         // The game's target: purchases and ads go through the phone's Java side.
         public static RuntimePlatform platform
@@ -548,26 +541,9 @@ namespace UnityEngine
     {
         public Type m_Type0;
 
-        public Type m_Type1;
-
-        public Type m_Type2;
-
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
         }
     }
 

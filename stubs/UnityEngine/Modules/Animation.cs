@@ -14,8 +14,6 @@ namespace UnityEngine
     public sealed class AnimationClip : Motion
     {
         public float length = 1f;
-
-        public float frameRate = 30f;
     }
 
     // The clips the controller plays, found by state name: a state plays the clip of its name.
@@ -53,11 +51,6 @@ namespace UnityEngine
         {
         }
 
-        public AnimatorOverrideController(RuntimeAnimatorController controller)
-        {
-            m_Controller = controller;
-        }
-
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get { return m_Controller; }
@@ -80,12 +73,6 @@ namespace UnityEngine
                 }
                 m_Overrides.Add(new KeyValuePair<string, AnimationClip>(name, value));
             }
-        }
-
-        public AnimationClip this[AnimationClip clip]
-        {
-            get { return clip == null ? null : this[clip.name]; }
-            set { if (clip != null) this[clip.name] = value; }
         }
 
         public override AnimationClip[] animationClips
@@ -141,11 +128,6 @@ namespace UnityEngine
             get { return m_FullPath; }
         }
 
-        public bool loop
-        {
-            get { return false; }
-        }
-
         // Matches the state's short name or its "Layer.State" path.
         public bool IsName(string name)
         {
@@ -179,8 +161,6 @@ namespace UnityEngine
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 
         private readonly List<Layer> m_Layers = new List<Layer> { new Layer { name = "Base Layer", weight = 1f } };
-
-        public bool applyRootMotion;
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -261,11 +241,6 @@ namespace UnityEngine
         public void Play(string stateName)
         {
             Play(stateName, -1, float.NegativeInfinity);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
         }
 
         // Without a normalizedTime, playing the state already playing leaves it running.
@@ -379,8 +354,6 @@ namespace UnityEngine
         private List<AnimationState> m_States = new List<AnimationState>();
 
         public AnimationClip clip;
-
-        public bool playAutomatically = true;
 
         public WrapMode wrapMode;
 

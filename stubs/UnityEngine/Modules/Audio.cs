@@ -8,12 +8,6 @@ namespace UnityEngine
     {
         private float m_Length = 1f;
 
-        private int m_Samples;
-
-        private int m_Channels = 1;
-
-        private int m_Frequency;
-
         public float length
         {
             get { return m_Length; }
@@ -29,8 +23,6 @@ namespace UnityEngine
 
         public bool loop;
 
-        public bool mute;
-
         public bool playOnAwake = true;
 
         public float volume = 1f;
@@ -39,25 +31,11 @@ namespace UnityEngine
 
         public float dopplerLevel = 1f;
 
-        public float spatialBlend;
-
-        public float minDistance = 1f;
-
-        public float maxDistance = 500f;
-
-        public int priority = 128;
-
         private bool m_Playing;
 
         private float m_Delay;
 
         private float m_Time;
-
-        public float time
-        {
-            get { return m_Time; }
-            set { m_Time = value; }
-        }
 
         public void Play()
         {

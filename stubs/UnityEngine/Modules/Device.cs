@@ -50,17 +50,10 @@ namespace UnityEngine
     public class GUI
     {
         public static Color color = Color.white;
-
-        public static Color backgroundColor = Color.white;
-
-        public static bool enabled = true;
     }
 
     public sealed class GUILayoutOption
     {
-        internal GUILayoutOption()
-        {
-        }
     }
 
     public class GUILayout
@@ -92,22 +85,8 @@ namespace UnityEngine
     {
         public int left;
 
-        public int right;
-
-        public int top;
-
-        public int bottom;
-
         public RectOffset()
         {
-        }
-
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
         }
     }
 }

@@ -80,15 +80,7 @@ namespace UnityEngine
     // and the nearest hit wins (the first in scene order on a tie).
     public class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
-        public const int AllLayers = ~0;
-
         public static bool queriesHitTriggers = true;
-
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -195,26 +187,6 @@ namespace UnityEngine
             "", "", "", "", "", "", "", "",
         };
 
-        private int m_Mask;
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask;
-            mask.m_Mask = intVal;
-            return mask;
-        }
-
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName))
@@ -239,17 +211,9 @@ namespace UnityEngine
     {
         public bool isKinematic;
 
-        public bool useGravity = true;
-
         public float mass = 1f;
 
-        public float drag;
-
-        public float angularDrag = 0.05f;
-
         public Vector3 velocity;
-
-        public Vector3 angularVelocity;
 
         public void AddForce(Vector3 force, ForceMode mode)
         {

@@ -24,19 +24,9 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
 
-        public float nearClipPlane = 0.3f;
-
-        public float farClipPlane = 1000f;
-
-        public float depth;
-
-        public int cullingMask = -1;
-
         public bool orthographic;
 
         public float orthographicSize = 5f;
-
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         public static Camera main
         {
@@ -81,50 +71,27 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay = 0,
-    }
-
     public sealed class Canvas : Behaviour
     {
         public Camera worldCamera;
-
-        public RenderMode renderMode;
-
-        public int sortingOrder;
-
-        public float planeDistance = 100f;
     }
 
+    // A blank placeholder: no pixels.
     public class Texture : Object
     {
-        internal int m_Width;
-
-        internal int m_Height;
-
         public int width
         {
-            get { return m_Width; }
+            get { return 0; }
         }
 
         public int height
         {
-            get { return m_Height; }
+            get { return 0; }
         }
     }
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            m_Width = width;
-            m_Height = height;
-        }
     }
 
     public sealed class Sprite : Object
@@ -185,25 +152,12 @@ namespace UnityEngine
     {
         private const string MainTex = "_MainTex";
 
-        private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-
         private readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 
         private readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
-        public Color color = Color.white;
-
         public Material()
         {
-        }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            color = source.color;
-            foreach (KeyValuePair<string, Texture> p in source.m_Textures) m_Textures[p.Key] = p.Value;
-            foreach (KeyValuePair<string, Vector2> p in source.m_Offsets) m_Offsets[p.Key] = p.Value;
-            foreach (KeyValuePair<string, Vector2> p in source.m_Scales) m_Scales[p.Key] = p.Value;
         }
 
         public Vector2 mainTextureOffset
@@ -241,16 +195,12 @@ namespace UnityEngine
         }
     }
 
-    // One material (made blank on first use when none was given); `materials` holds more.
+    // One material, made blank on first use when none was given.
     public class Renderer : Component
     {
         private bool m_Enabled = true;
 
         private Material m_Material;
-
-        private Material[] m_Materials;
-
-        public int sortingOrder;
 
         public bool enabled
         {
@@ -268,24 +218,7 @@ namespace UnityEngine
                 }
                 return m_Material;
             }
-            set
-            {
-                m_Material = value;
-                if (m_Materials != null && m_Materials.Length > 0)
-                {
-                    m_Materials[0] = value;
-                }
-            }
-        }
-
-        public Material[] materials
-        {
-            get { return m_Materials != null && m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new[] { material }; }
-            set
-            {
-                m_Materials = value == null ? null : (Material[])value.Clone();
-                m_Material = m_Materials != null && m_Materials.Length > 0 ? m_Materials[0] : null;
-            }
+            set { m_Material = value; }
         }
     }
 
@@ -295,7 +228,6 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
     }
 
     public sealed class LineRenderer : Renderer
@@ -338,9 +270,6 @@ namespace UnityEngine
 
     public sealed class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
-
-        public int[] triangles = new int[0];
     }
 
     public sealed class MeshFilter : Component
@@ -354,41 +283,11 @@ namespace UnityEngine
         }
     }
 
-    // Play only switches its state; no particle is made.
+    // Play makes no particle.
     public sealed class ParticleSystem : Component
     {
-        private bool m_Playing;
-
-        private bool m_Paused;
-
         public void Play()
         {
-            Play(true);
-        }
-
-        public void Play(bool withChildren)
-        {
-            m_Playing = true;
-            m_Paused = false;
-            if (withChildren)
-            {
-                ForChildren(p => p.Play(false));
-            }
-        }
-
-        public void Clear()
-        {
-        }
-
-        private void ForChildren(Action<ParticleSystem> act)
-        {
-            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
-            {
-                if (p != this)
-                {
-                    act(p);
-                }
-            }
         }
     }
 }

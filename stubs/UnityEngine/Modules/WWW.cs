@@ -71,11 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public float progress
-        {
-            get { return m_Done ? 1f : 0f; }
-        }
-
         public string error
         {
             get { return m_Done ? m_Error : null; }
