@@ -36,11 +36,6 @@ namespace UnityEngine
             get { return s_realtime; }
         }
 
-        public static int frameCount
-        {
-            get { return Engine.FrameCount; }
-        }
-
         internal static void Advance(float frame)
         {
             s_deltaTime = frame * timeScale;
@@ -70,8 +65,6 @@ namespace UnityEngine
         internal static string s_loadedLevelName = "";
 
         public static int targetFrameRate = -1;
-
-        public static bool runInBackground;
 
         // The game's target: purchases and ads go through the phone's Java side.
         public static RuntimePlatform platform
@@ -140,6 +133,10 @@ namespace UnityEngine
 
     public sealed class Debug
     {
+        // The crash reporter's hook (stubs/Bugly): each error and exception logged, those the engine
+        // catches from a script too. A fresh start (Engine.Reset) clears it.
+        internal static Action<string> s_errorLogged;
+
         public static bool isDebugBuild
         {
             get { return false; }
@@ -158,11 +155,13 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Engine.AddLog("Error: " + message);
+            s_errorLogged?.Invoke(Convert.ToString(message));
         }
 
         public static void LogException(Exception exception)
         {
             Engine.AddLog("Exception: " + exception);
+            s_errorLogged?.Invoke(exception.ToString());
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color)
@@ -366,15 +365,6 @@ namespace UnityEngine
 
         private static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 
-        public static string Folder
-        {
-            get
-            {
-                string dir = Environment.GetEnvironmentVariable("GAME_RESOURCES");
-                return string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "Resources") : dir;
-            }
-        }
-
         public static Object Load(string path)
         {
             return Load(path, typeof(Object));
@@ -399,7 +389,7 @@ namespace UnityEngine
 
         private static Object LoadFile(string path, Type type)
         {
-            string dir = Path.GetDirectoryName(Path.Combine(Folder, path));
+            string dir = Path.GetDirectoryName(Path.Combine(AppContext.BaseDirectory, "Resources", path));
             string file = Path.GetFileName(path);
             if (!Directory.Exists(dir))
             {
@@ -558,26 +548,9 @@ namespace UnityEngine
     {
         public Type m_Type0;
 
-        public Type m_Type1;
-
-        public Type m_Type2;
-
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
         }
     }
 

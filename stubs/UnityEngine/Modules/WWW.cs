@@ -14,7 +14,7 @@ namespace UnityEngine
     // when nothing came back.
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        private static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false })
+        private static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false, AllowAutoRedirect = false })
         {
             Timeout = TimeSpan.FromSeconds(15),
         };
@@ -69,11 +69,6 @@ namespace UnityEngine
             {
                 m_Done = true;
             }
-        }
-
-        public float progress
-        {
-            get { return m_Done ? 1f : 0f; }
         }
 
         public string error
