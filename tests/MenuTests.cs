@@ -161,7 +161,7 @@ public class MenuTests : GameTest
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal("ONONOFF", Switches(menu));
         AudioSource music = MenuScene.Get<AudioSource>("Music");
-        Assert.NotEqual(0f, music.time);
+        Assert.True(music.isPlaying);
         foreach (string name in new[] { "musicVol", "musicEffect", "aimSwitch" })
         {
             MenuScene.Get<SwitchManager>(name).OnPointerClick(Tap);
@@ -169,7 +169,7 @@ public class MenuTests : GameTest
         Engine.Step(1);
         Assert.Equal("OFFOFFON", TextOf("musicVol/Text") + TextOf("musicEffect/Text") + TextOf("aimSwitch/Text"));
         Assert.True(GlobalData.isCloseMusic && GlobalData.isCloseEffect);
-        Assert.Equal(0f, music.time);
+        Assert.False(music.isPlaying);
         Assert.True(AudioMusicManager.IsEffectClose);
 
         Engine.Reset();

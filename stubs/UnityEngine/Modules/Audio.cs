@@ -37,6 +37,11 @@ namespace UnityEngine
 
         private float m_Time;
 
+        public bool isPlaying
+        {
+            get { return m_Playing; }
+        }
+
         public void Play()
         {
             PlayDelayed(0f);
