@@ -21,7 +21,7 @@ namespace BehaviorDesigner.Runtime
         [NonSerialized]
         private Task root;
 
-        // The external tree that root was copied from (null when root was given directly).
+        // The external tree that root was copied from.
         [NonSerialized]
         private ExternalBehavior builtFrom;
 
@@ -42,22 +42,6 @@ namespace BehaviorDesigner.Runtime
                 builtFrom = null;
                 root = null;
                 BuildFromExternal();
-            }
-        }
-
-        // The root of the tree this behaviour runs; a test may give it a tree directly.
-        public Task RootTask
-        {
-            get
-            {
-                BuildFromExternal();
-                return root;
-            }
-            set
-            {
-                Stop();
-                root = value;
-                awoken = false;
             }
         }
 
@@ -292,17 +276,6 @@ namespace BehaviorDesigner.Runtime
     {
         internal Task rootTask;
         internal List<SharedVariable> variables = new List<SharedVariable>();
-
-        public Task RootTask
-        {
-            get { return rootTask; }
-            set { rootTask = value; }
-        }
-
-        public void SetVariable(string name, SharedVariable item)
-        {
-            Variables.Set(variables, name, item);
-        }
 
         // The asset's text: its variables, then its tasks (TreeText).
         internal override void Read(string[] lines)
