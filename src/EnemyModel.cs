@@ -624,12 +624,13 @@ public class EnemyModel : MonoBehaviour
 	private void Awake()
 	{
 
-        // Every child collider on the Enemy layer is mapped to this root. This includes inactive
-        // ones, because of the true argument, so a hit on any body part resolves to this enemy.
+        // Every child collider on the Enemy layer, or the People layer of a civilian's model, is
+        // mapped to this root. This includes inactive ones, because of the true argument, so a hit
+        // on any body part resolves to this enemy.
         Collider[] colliders = GetComponentsInChildren<Collider>(true);
         for (int i = 0; i < colliders.Length; i++)
         {
-            if (colliders[i].gameObject.layer == Layers.Enemy)
+            if (colliders[i].gameObject.layer == Layers.Enemy || colliders[i].gameObject.layer == Layers.People)
             {
                 ColliderCache.Instance.Add(colliders[i].gameObject, this.gameObject);
             }

@@ -106,7 +106,8 @@ public class ModeTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // Guard mode: enemies aim at the hostage (root, head or body); its death shows the close-up and fails the level.
+    // Guard mode: enemies aim at the hostage (root, head or body) and their shots kill it; its death shows the close-up
+    // and fails the level.
     [Fact]
     public void InGuardModeEnemiesAimAtTheHostageWhoseDeathFailsTheLevel()
     {
@@ -116,7 +117,11 @@ public class ModeTests : GameTest, IDisposable
         Assert.Same(hostage.HitPoint.transform, GameModeManager.Instance.GetEnemyTarget(1));
         Assert.Same(hostage.transform, GameModeManager.Instance.GetEnemyTarget(3));
 
-        Blast(hostage, 500);
+        for (int i = 0; i < 900 && hostage.Loaded; i++)
+        {
+            Engine.Step(1);
+        }
+        Assert.Equal(0f, hostage.Enemy_CurrentHp);
         Engine.Run(1f);
         Text feature = UnityEngine.Object.FindObjectOfType<FeatureUI>().transform.Find("featureCanvas/featureText").GetComponent<Text>();
         Assert.Equal("Hostages die, game fails", feature.text);
