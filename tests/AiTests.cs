@@ -119,7 +119,7 @@ public class AiTests : GameTest
     {
         BattleScene.Start(15);
         Engine.Run(3f);
-        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
+        foreach (EnemyModel e in BattleScene.Enemies())
         {
             ModeTests.Blast(e, 500);
         }
@@ -160,7 +160,7 @@ public class AiTests : GameTest
     {
         BattleScene.Start(40);
         Engine.Run(3f);
-        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
+        foreach (EnemyModel e in BattleScene.Enemies())
         {
             ModeTests.Blast(e, 500);
         }
@@ -193,7 +193,7 @@ public class AiTests : GameTest
         for (int i = 0; i < 900; i++)
         {
             Engine.Step(1);
-            EnemyModel[] loaded = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray();
+            EnemyModel[] loaded = BattleScene.Enemies();
             foreach (EnemyModel rifleman in loaded.Where(e => e.enemy_type == 1))
             {
                 ModeTests.Blast(rifleman, 5000);
@@ -317,7 +317,7 @@ public class AiTests : GameTest
             fired |= pool.GetComponentsInChildren<HitScanBullet>(true).Any(b => b.name.StartsWith("PlayerGunBullet") && pool.IsSpawned(b.transform));
         }
         Assert.True(fired);
-        EnemyModel[] enemies = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).OrderBy(e => e.ID).ToArray();
+        EnemyModel[] enemies = BattleScene.Enemies();
         for (int i = 0; i < 3; i += 2)
         {
             Transform turret = cannons[i].transform.Find("m010_cannon/up");
@@ -335,7 +335,7 @@ public class AiTests : GameTest
     {
         BattleScene.Start(15);
         Engine.Run(3f);
-        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).ToArray())
+        foreach (EnemyModel e in BattleScene.Enemies())
         {
             ModeTests.Blast(e, 500);
         }

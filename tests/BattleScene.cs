@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BehaviorDesigner.Runtime;
 using NS_AI;
 using UnityEngine;
@@ -32,6 +33,12 @@ public static class BattleScene
     public static RoleController Role
     {
         get { return GameObject.Find("Police").GetComponent<RoleController>(); }
+    }
+
+    // The loaded enemies, in spawn order.
+    public static EnemyModel[] Enemies()
+    {
+        return UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).OrderBy(e => e.ID).ToArray();
     }
 
     public static Transform CameraRoot

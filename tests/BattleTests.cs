@@ -37,11 +37,6 @@ public class BattleTests : GameTest, IDisposable
         get { return BattleScene.Role.GetComponent<Animator>(); }
     }
 
-    private static EnemyModel[] Enemies()
-    {
-        return UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).OrderBy(e => e.ID).ToArray();
-    }
-
     private static T Ui<T>(string path) where T : Component
     {
         return GameObject.Find("sceneUI").transform.Find("Canvas/joyStickControl/" + path).GetComponent<T>();
@@ -80,7 +75,7 @@ public class BattleTests : GameTest, IDisposable
     private static void ClearLevel()
     {
         Engine.Run(3f);
-        for (EnemyModel[] live = Enemies(); live.Length > 0; live = Enemies())
+        for (EnemyModel[] live = BattleScene.Enemies(); live.Length > 0; live = BattleScene.Enemies())
         {
             foreach (EnemyModel e in live)
             {
@@ -93,7 +88,7 @@ public class BattleTests : GameTest, IDisposable
     // An enemy grenade's blast on the player's body, as Explosion sends it.
     private static void BlastPlayer(float damage)
     {
-        EnemyModel enemy = Enemies()[0];
+        EnemyModel enemy = BattleScene.Enemies()[0];
         DamageInfo d = new DamageInfo(enemy, DamageInfo.DamageType.EnemyExplosion, enemy.transform, damage);
         d.Hit = new Hit { hit = BattleScene.Role.GetComponentInChildren<BodyPoint>().GetComponent<Collider>() };
         vp_TargetEvent<DamageInfo>.Send(BattleScene.Role.gameObject, EventName.DAMAGE, d);
@@ -154,7 +149,7 @@ public class BattleTests : GameTest, IDisposable
             Assert.Equal("PlayScene_1", Application.loadedLevelName);
             Engine.Run(3f);
             Assert.Equal(BattleScene.Covers[0].x, GameObject.Find("Player").transform.position.x, 1);
-            Assert.Equal(2, Enemies().Length);
+            Assert.Equal(2, BattleScene.Enemies().Length);
             NoExceptions();
         }
         finally
@@ -167,18 +162,18 @@ public class BattleTests : GameTest, IDisposable
     public void WavesSpawnAtTheirPointsAfterTheirDelayAndTheLastKillWins()
     {
         BattleScene.Start(1);
-        Assert.Empty(Enemies());
-        EnemyModel[] first = Enemies();
+        Assert.Empty(BattleScene.Enemies());
+        EnemyModel[] first = BattleScene.Enemies();
         for (int i = 0; i < 90 && first.Length < 2; i++)
         {
             Engine.Step(1);
-            first = Enemies();
+            first = BattleScene.Enemies();
         }
         Assert.Equal(new[] { BattleScene.Spawns[0], BattleScene.Spawns[1] }, first.Select(e => e.transform.position));
 
         Blast(first[0], 500);
         Engine.Step(1);
-        Assert.Single(Enemies());
+        Assert.Single(BattleScene.Enemies());
         Blast(first[1], 500);
         Engine.Run(0.3f);
         EnemyModel next = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.ID == "enemy3");
@@ -210,11 +205,11 @@ public class BattleTests : GameTest, IDisposable
     public void ACivilianRowSpawnsItsCivilianBesideTheEnemy()
     {
         BattleScene.Start(10);
-        EnemyModel[] spawned = Enemies();
+        EnemyModel[] spawned = BattleScene.Enemies();
         for (int i = 0; i < 90 && spawned.Length < 3; i++)
         {
             Engine.Step(1);
-            spawned = Enemies();
+            spawned = BattleScene.Enemies();
         }
         Assert.Equal(new[] { "enemy1", "enemy2", "people1" }, spawned.Select(e => e.ID));
         Assert.Equal(8, spawned[2].enemy_type);
@@ -313,7 +308,7 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(2);
         Engine.Run(3f);
-        EnemyModel target = Enemies()[1];
+        EnemyModel target = BattleScene.Enemies()[1];
         BattleScene.AimAt(target.GetComponentInChildren<BodyPoint>().transform.position);
         Tap<FireButtonPress>("fireButton");
         Tap<FireButtonPress>("fireButton");
@@ -321,7 +316,7 @@ public class BattleTests : GameTest, IDisposable
         float damage = 100 - target.Enemy_CurrentHp;
         Assert.InRange(damage, 25, 39.5f);
         Assert.Equal(((int)damage).ToString(), GameObject.Find("EnemyBlood001").transform.Find("Blood").GetComponent<Text>().text);
-        Assert.Equal(100, Enemies()[0].Enemy_CurrentHp);
+        Assert.Equal(100, BattleScene.Enemies()[0].Enemy_CurrentHp);
         Transform fire = BattleScene.Role.GetComponentInChildren<MuzzleFireOwer>().transform;
         Assert.Single(fire.GetComponentsInChildren<PlayerLaser>(true));
         Assert.NotEqual(0.002f, BattleScene.Role.GetComponentInChildren<LaserScope>().minWidth);
@@ -334,7 +329,7 @@ public class BattleTests : GameTest, IDisposable
         BattleScene.Start(2);
         Engine.Run(3f);
         PlayerData player = BattleScene.Role.GetPlayerData();
-        EnemyModel enemy = Enemies()[0];
+        EnemyModel enemy = BattleScene.Enemies()[0];
         GameObject arrow = null;
         vp_GlobalEvent<GameObject>.Register(EventName.ENEMYHITPLAYER, e => arrow = e);
         // The enemy rifle's power 10 less the armour, 1 x 0.05 on the body and 2 x 0.05 on the head,
@@ -360,7 +355,7 @@ public class BattleTests : GameTest, IDisposable
         Transform piece = GameObject.Find("blindage_1").transform.Find("break_1");
         BlindageDamage cover = piece.GetComponent<BlindageDamage>();
         Assert.Equal(300, cover.CurrentHp);
-        Shot(Enemies()[0], cover);
+        Shot(BattleScene.Enemies()[0], cover);
         Assert.Equal(300, cover.CurrentHp);
         BattleScene.AimAt(piece.position);
         for (int i = 0; i < 16 && piece.gameObject.activeSelf; i++)
@@ -379,7 +374,7 @@ public class BattleTests : GameTest, IDisposable
         Give(401, 2);
         BattleScene.Load(2);
         Engine.Run(3f);
-        EnemyModel[] wave = Enemies();
+        EnemyModel[] wave = BattleScene.Enemies();
         BattleScene.AimAt(wave[1].GetComponentInChildren<BodyPoint>().transform.position);
         Engine.Run(0.2f);
         Ui<ThrowGrenades>("itemManager/item_2").OnPointerClick(new PointerEventData(null));
@@ -413,7 +408,7 @@ public class BattleTests : GameTest, IDisposable
         Give(402, 1);
         BattleScene.Load(2);
         Engine.Run(3f);
-        EnemyModel target = Enemies()[1];
+        EnemyModel target = BattleScene.Enemies()[1];
         BattleScene.AimAt(target.GetComponentInChildren<BodyPoint>().transform.position);
         Engine.Run(0.2f);
         Ui<ThrowGrenades>("itemManager/item_1").OnPointerClick(new PointerEventData(null));
@@ -457,12 +452,12 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(2);
         Engine.Run(3f);
-        Blast(Enemies()[0], 5000);
+        Blast(BattleScene.Enemies()[0], 5000);
         EnemyModel[] near = { };
         for (int i = 0; i < 90 && near.Length < 2; i++)
         {
             Engine.Step(1);
-            near = Enemies().Where(e => Vector3.Distance(e.transform.position, BattleScene.Crate) < 3).ToArray();
+            near = BattleScene.Enemies().Where(e => Vector3.Distance(e.transform.position, BattleScene.Crate) < 3).ToArray();
         }
         Assert.Equal(2, near.Length);
         BattleScene.AimAt(BattleScene.Crate);
@@ -481,7 +476,7 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(1);
         Engine.Run(3f);
-        EnemyModel enemy = Enemies()[0];
+        EnemyModel enemy = BattleScene.Enemies()[0];
         Rigidbody body = enemy.GetComponentInChildren<BodyPoint>().GetComponent<Rigidbody>();
         Assert.True(body.isKinematic);
         Blast(enemy, 5000);
@@ -595,7 +590,7 @@ public class BattleTests : GameTest, IDisposable
         // The next level, played after this one, gets its own first wave.
         BattleScene.Load(2);
         Engine.Run(3f);
-        Assert.Equal(new[] { "enemy1", "enemy2" }, Enemies().Select(e => e.ID));
+        Assert.Equal(new[] { "enemy1", "enemy2" }, BattleScene.Enemies().Select(e => e.ID));
         NoExceptions();
     }
 
@@ -629,12 +624,12 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(1);
         Engine.Run(3f);
-        foreach (EnemyModel e in Enemies())
+        foreach (EnemyModel e in BattleScene.Enemies())
         {
             Blast(e, 5000);
         }
         Engine.Run(3f);
-        EnemyModel last = Enemies().Single();
+        EnemyModel last = BattleScene.Enemies().Single();
         BattleScene.AimAt(last.GetComponentInChildren<BodyPoint>().transform.position);
         for (int i = 0; i < 8 && Time.timeScale == 1f; i++)
         {
@@ -662,7 +657,7 @@ public class BattleTests : GameTest, IDisposable
         Engine.Run(3f);
         Text combo = Ui<Text>("commbo/comboText");
         Image shown = Ui<Transform>("commbo").parent.GetComponentInChildren<HitHeadEffect>().transform.Find("hitHeadImg").GetComponent<Image>();
-        EnemyModel[] wave = Enemies();
+        EnemyModel[] wave = BattleScene.Enemies();
         Blast(wave[0], 5000);
         Assert.Equal("1", combo.text);
         Assert.Equal("hitHead_1", shown.sprite.name);
@@ -673,7 +668,7 @@ public class BattleTests : GameTest, IDisposable
         Assert.Equal(2, GameStatistics.GetHitHeadCount((int)MissionType.HeadShootEnemy));
         Engine.Run(15.1f);
         Assert.Equal(0f, combo.color.a);
-        Blast(Enemies()[0], 5000);
+        Blast(BattleScene.Enemies()[0], 5000);
         Assert.Equal("1", combo.text);
         NoExceptions();
     }

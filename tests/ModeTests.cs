@@ -20,11 +20,6 @@ public class ModeTests : GameTest, IDisposable
         GlobalData.m_isExitFormBattle = false;
     }
 
-    private static EnemyModel[] Enemies()
-    {
-        return UnityEngine.Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded).OrderBy(e => e.ID).ToArray();
-    }
-
     // A grenade's blast on the enemy's body, as BattleUtil.AttackMulti sends it.
     internal static void Blast(EnemyModel e, float damage)
     {
@@ -49,14 +44,14 @@ public class ModeTests : GameTest, IDisposable
         Assert.Equal(1000f, (float)EndlessCalculation.Instance.TotalScore);
 
         Engine.Run(4f);
-        EnemyModel[] round = Enemies();
+        EnemyModel[] round = BattleScene.Enemies();
         Assert.Equal(2, round.Length);
         Blast(round[0], 500);
         Engine.Step(1);
         Assert.Equal(1035f, (float)EndlessCalculation.Instance.TotalScore);
         Blast(round[1], 500);
         Engine.Run(1f);
-        Blast(Enemies().Single(), 500);
+        Blast(BattleScene.Enemies().Single(), 500);
         Engine.Run(2.5f);
         Assert.Equal("3", Hud("waveDes/waveT").text);
         Assert.Equal(11, SaveManager.Instance.GetMaxInfinite());
@@ -89,7 +84,7 @@ public class ModeTests : GameTest, IDisposable
             Engine.Step(1);
             view = UnityEngine.Object.FindObjectOfType<CountDownView>();
         }
-        EnemyModel bomber = Enemies().Single(e => e.ID == "enemy2");
+        EnemyModel bomber = BattleScene.Enemies().Single(e => e.ID == "enemy2");
         Assert.True(Vector3.Distance(EnemyBornManager.Instance.Blindage.Find("blindage_2").position, bomber.transform.position) < 0.5f);
         Engine.Step(1);
         Assert.Equal("1", view.transform.Find("Time/NumText").GetComponent<Text>().text);
@@ -113,7 +108,7 @@ public class ModeTests : GameTest, IDisposable
     {
         BattleScene.Start(25);
         Engine.Run(3f);
-        EnemyModel hostage = Enemies().Single(e => e.ID == "people1");
+        EnemyModel hostage = BattleScene.Enemies().Single(e => e.ID == "people1");
         Assert.Same(hostage.HitPoint.transform, GameModeManager.Instance.GetEnemyTarget(1));
         Assert.Same(hostage.transform, GameModeManager.Instance.GetEnemyTarget(3));
 
@@ -141,13 +136,13 @@ public class ModeTests : GameTest, IDisposable
         Engine.Run(3f);
         bool won = false;
         vp_GlobalEvent.Register(EventName.GAMESUCESS, () => won = true);
-        Blast(Enemies().Single(e => e.ID == "enemy1"), 500);
+        Blast(BattleScene.Enemies().Single(e => e.ID == "enemy1"), 500);
         Engine.Run(1f);
-        EnemyModel rifleman = Enemies().Single(e => e.ID == "enemy2");
+        EnemyModel rifleman = BattleScene.Enemies().Single(e => e.ID == "enemy2");
         Assert.False(won);
         Assert.True(GameObject.Find("joyStickControl").activeSelf);
 
-        Blast(Enemies().Single(e => e.ID == "enemy3"), 500);
+        Blast(BattleScene.Enemies().Single(e => e.ID == "enemy3"), 500);
         Engine.Step(1);
         Assert.True(won);
         Assert.False(rifleman.Loaded);
@@ -160,7 +155,7 @@ public class ModeTests : GameTest, IDisposable
     {
         BattleScene.Start(20);
         Engine.Run(3f);
-        EnemyModel runner = Enemies().Single(e => e.ID == "enemy1");
+        EnemyModel runner = BattleScene.Enemies().Single(e => e.ID == "enemy1");
         Transform last = EnemyBornManager.Instance.Blindage.Find("blindage_3");
         FeatureUI feature = null;
         for (int i = 0; i < 900 && feature == null; i++)
@@ -189,8 +184,8 @@ public class ModeTests : GameTest, IDisposable
             Engine.Step(1);
             view = UnityEngine.Object.FindObjectOfType<CountDownView>();
         }
-        EnemyModel kidnapper = Enemies().Single(e => e.ID == "enemy1");
-        EnemyModel hostage = Enemies().Single(e => e.ID == "people1");
+        EnemyModel kidnapper = BattleScene.Enemies().Single(e => e.ID == "enemy1");
+        EnemyModel hostage = BattleScene.Enemies().Single(e => e.ID == "people1");
         Assert.True(Vector3.Distance(hostage.transform.position + hostage.transform.rotation * Vector3.back, kidnapper.transform.position) < 0.5f);
         Assert.Equal(1, (int)Ai.Var(hostage, "m_aiState"));
         Engine.Step(1);
@@ -216,8 +211,8 @@ public class ModeTests : GameTest, IDisposable
         {
             Engine.Step(1);
         }
-        EnemyModel hostage = Enemies().Single(e => e.ID == "people1");
-        Blast(Enemies().Single(e => e.ID == "enemy1"), 500);
+        EnemyModel hostage = BattleScene.Enemies().Single(e => e.ID == "people1");
+        Blast(BattleScene.Enemies().Single(e => e.ID == "enemy1"), 500);
         Engine.Step(2);
         Assert.Null(UnityEngine.Object.FindObjectOfType<CountDownView>());
         Assert.Equal(3, (int)Ai.Var(hostage, "m_aiState"));
@@ -228,7 +223,7 @@ public class ModeTests : GameTest, IDisposable
 
         bool won = false;
         vp_GlobalEvent.Register(EventName.GAMESUCESS, () => won = true);
-        for (EnemyModel[] live = Enemies().Where(e => e.ID.StartsWith("enemy")).ToArray(); live.Length > 0; live = Enemies().Where(e => e.ID.StartsWith("enemy")).ToArray())
+        for (EnemyModel[] live = BattleScene.Enemies().Where(e => e.ID.StartsWith("enemy")).ToArray(); live.Length > 0; live = BattleScene.Enemies().Where(e => e.ID.StartsWith("enemy")).ToArray())
         {
             Array.ForEach(live, e => Blast(e, 5000));
             Engine.Run(2f);
@@ -256,7 +251,7 @@ public class ModeTests : GameTest, IDisposable
         UDActMgr.Instance.ReadLocal();
         BattleScene.Load(1);
         Engine.Run(3f);
-        for (EnemyModel[] live = Enemies(); live.Length > 0; live = Enemies())
+        for (EnemyModel[] live = BattleScene.Enemies(); live.Length > 0; live = BattleScene.Enemies())
         {
             Array.ForEach(live, e => Blast(e, 5000));
             Engine.Run(2f);
