@@ -41,8 +41,8 @@ public class Shooter : MonoBehaviour
         // it stays 0.
         ProjectileSpawnDelay = Mathf.Min(ProjectileSpawnDelay, ProjectileFiringRate - 0.1f);
 
-        m_laser = GetComponentInChildren<LaserOwer>();
-        m_flash = GetComponentInChildren<MuzzleFlashOwer>();
+        m_laser = GetComponentInChildren<LaserOwer>(true);
+        m_flash = GetComponentInChildren<MuzzleFlashOwer>(true);
 
         // if have no muzzle ,create it
         if (m_MuzzleFlash == null)

@@ -587,10 +587,17 @@ public class BattleTests : GameTest, IDisposable
         Assert.Equal(50 + 3, (int)PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(60, (int)SaveManager.Instance.LoadPlayerData().m_curExp);
 
-        // The next level, played after this one, gets its own first wave.
+        // The next level, played after this one, gets its own first wave, on models the pool hands
+        // out again, whose riflemen's rounds hurt the player.
         BattleScene.Load(2);
         Engine.Run(3f);
         Assert.Equal(new[] { "enemy1", "enemy2" }, BattleScene.Enemies().Select(e => e.ID));
+        PlayerData player = BattleScene.Role.GetPlayerData();
+        for (int i = 0; i < 300 && player.Hero_CurHP == 1000; i++)
+        {
+            Engine.Step(1);
+        }
+        Assert.InRange((int)player.Hero_CurHP, 1, 999);
         NoExceptions();
     }
 
