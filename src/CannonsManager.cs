@@ -82,8 +82,8 @@ public class CannonsManager : MonoBehaviour
 		CSVReader level = EnemyBornManager.Instance.GetLevelData();
 		string levelID = EnemyBornManager.Instance.GetLevelId();
 		string[] covs = level.getArrayById(levelID,"cannon_points");
-		// A first entry of "-1" marks a level with no cannons.
-		if(covs[0]!="-1"){
+		// No entries (the table's "-1") or a first entry of "-1" mark a level with no cannons.
+		if(covs.Length>0 && covs[0]!="-1"){
 			for(int i =0;i< covs.Length;i++)
 			{
 				string tag = covs[i];

@@ -51,6 +51,7 @@ public static class Ai
 
     // An endless run continued from the given round, as the rank screen starts it: the battle scene is built and
     // its objects have woken; Start runs on the next frame.
+    // The endless scene also holds three friendly cannons, hidden until a round's cannon_points lists them.
     public static void Endless(int round)
     {
         BattleScene.Boot();
@@ -59,6 +60,22 @@ public static class Ai
         Application.LoadLevel(GlobalData.m_nextScene);
         Engine.Step(1);
         BattleScene.Build();
+        GameObject root = new GameObject("cannons");
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject go = new GameObject("cannon_" + (i + 1));
+            go.SetActive(false);
+            go.transform.SetParent(root.transform, false);
+            go.transform.position = new Vector3(5f * i - 5f, 0f, 3f);
+            GameObject up = new GameObject("up");
+            up.transform.SetParent(new GameObject("m010_cannon").transform, false);
+            up.transform.parent.SetParent(go.transform, false);
+            up.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
+            new GameObject("RightHand").AddComponent<RightHand>().transform.SetParent(up.transform, false);
+            go.AddComponent<SceneCannon>().m_tag = i + 1;
+            go.AddComponent<BehaviorTree>().ExternalBehavior = (ExternalBehaviorTree)Resources.Load("CannonAi");
+            go.AddComponent<Cannon>();
+        }
     }
 }
 
@@ -286,23 +303,7 @@ public class AiTests : GameTest
     public void FriendlyCannonsWaitTheirAimTimeThenTurnToTheNearestEnemyAndFire()
     {
         Ai.Endless(0);
-        GameObject root = new GameObject("cannons");
-        Cannon[] cannons = new Cannon[3];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject go = new GameObject("cannon_" + (i + 1));
-            go.SetActive(false);
-            go.transform.SetParent(root.transform, false);
-            go.transform.position = new Vector3(5f * i - 5f, 0f, 3f);
-            GameObject up = new GameObject("up");
-            up.transform.SetParent(new GameObject("m010_cannon").transform, false);
-            up.transform.parent.SetParent(go.transform, false);
-            up.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
-            new GameObject("RightHand").AddComponent<RightHand>().transform.SetParent(up.transform, false);
-            go.AddComponent<SceneCannon>().m_tag = i + 1;
-            go.AddComponent<BehaviorTree>().ExternalBehavior = (ExternalBehaviorTree)Resources.Load("CannonAi");
-            cannons[i] = go.AddComponent<Cannon>();
-        }
+        Cannon[] cannons = GameObject.Find("cannons").GetComponentsInChildren<Cannon>(true);
         Engine.Step(2);
         Assert.All(cannons, c => Assert.True(c.gameObject.activeSelf));
         float[] waits = cannons.Select(c => (float)c.GetComponent<BehaviorTree>().GetVariable("m_aiTime").GetValue() - Time.time).ToArray();

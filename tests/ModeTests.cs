@@ -34,7 +34,8 @@ public class ModeTests : GameTest, IDisposable
     }
 
     // J3: an endless run continued from round 10 starts with its score, scores each kill, starts the next round
-    // when one is cleared, and when it ends in death pays the coins of the rounds played.
+    // when one is cleared, and when it ends in death pays the coins of the rounds played. Its rounds use none of
+    // the scene's cannons; the player runs to his first cover.
     [Fact]
     public void EndlessRunStartsWithItsScoreScoresKillsAndPaysItsRounds()
     {
@@ -44,6 +45,7 @@ public class ModeTests : GameTest, IDisposable
         Assert.Equal(1000f, (float)EndlessCalculation.Instance.TotalScore);
 
         Engine.Run(4f);
+        Assert.Equal(BattleScene.Covers[0].x, GameObject.Find("Player").transform.position.x, 1);
         EnemyModel[] round = BattleScene.Enemies();
         Assert.Equal(2, round.Length);
         Blast(round[0], 500);
