@@ -426,7 +426,7 @@ public class BattleTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void TheBigSkillButtonDropsSixBombsAheadOfThePlayerAndSpendsOne()
+    public void TheBigSkillButtonDropsSixBombsAheadOfThePlayerAndSpendsOneAndAtNoneOpensTheBuyBoard()
     {
         BattleScene.Boot();
         Give(901, 2);
@@ -444,6 +444,30 @@ public class BattleTests : GameTest, IDisposable
         Transform[] blasts = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name.StartsWith("ef_quanpingbaozha") && t.position.y > -100).ToArray();
         Assert.Equal(6, blasts.Length);
         Assert.All(blasts, b => Assert.InRange(b.position.z - player.z, 2f, 6f));
+
+        // The call's animation ends; an enemy standing where a bomb falls is hurt by its blast.
+        BattleScene.Role.SendMessage("AniAvatarCallEnd");
+        EnemyModel enemy = BattleScene.Enemies()[0];
+        enemy.transform.position = blasts[0].position;
+        skill.SendMessage("PlaySkillClick");
+        Engine.Run(2f);
+        Assert.Equal(0, enemy.Enemy_CurrentHp);
+        Assert.Equal("0", skill.Find("BombNumText").GetComponent<Text>().text);
+
+        // At 0 the button pauses on the buy board: 1 bomb for 500 diamonds, which a new player's 50 can't pay,
+        // so the buy is refused with the diamond pack.
+        skill.SendMessage("PlaySkillClick");
+        Engine.Step(2);
+        Assert.Equal(0f, Time.timeScale);
+        BuyItemTips board = UnityEngine.Object.FindObjectOfType<BuyItemTips>();
+        Assert.Equal("Six bombs fall on the battlefield", GameObject.Find("buyDescribeText").GetComponent<Text>().text);
+        Assert.Equal("1 500", GameObject.Find("NumText").GetComponent<Text>().text + " " + GameObject.Find("priceText").GetComponent<Text>().text);
+        board.OnClick();
+        Engine.Step(1);
+        Assert.True(board == null);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<PresentModel>());
+        Assert.Equal(0, ItemManager.instance.getItemNumById(901));
+        Assert.Equal(50, (int)PlayerDataManager.GetInstance().Diamonds);
         NoExceptions();
     }
 
