@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using BehaviorDesigner.Runtime;
 using NS_AI;
 using UnityEngine;
@@ -215,6 +216,12 @@ public static class BattleScene
         drops.Find("diamond").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         drops.Find("equip").GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
         ui.Find("Canvas/pausePanel").gameObject.SetActive(false);
+        // The pause panel's marks of a met goal and of an open one.
+        foreach (string mark in new[] { "m_sucessImage", "m_failImage" })
+        {
+            typeof(PauseMissionManager).GetField(mark, BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(ui.Find("Canvas/pausePanel/mission").GetComponent<PauseMissionManager>(), Resources.Load<Sprite>("battleUI/" + mark));
+        }
         Transform board = ui.Find("Canvas/resultSucess/resultSucessImage");
         board.gameObject.SetActive(false);
         board.Find("exitButtonFirst").GetComponent<Button>().interactable = false;

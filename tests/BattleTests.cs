@@ -743,12 +743,20 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(2);
         Engine.Run(3f);
+        // Three kills, head shots as a blast counts them, meet the level's second goal.
+        foreach (EnemyModel e in BattleScene.Enemies())
+        {
+            Blast(e, 5000);
+        }
+        Engine.Run(3f);
+        Blast(BattleScene.Enemies()[0], 5000);
         ActiveStateToggler pause = GameObject.Find("sceneUI").transform.Find("Canvas/pausePanel").GetComponent<ActiveStateToggler>();
         pause.ToggleActive();
         Assert.True(pause.gameObject.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("1-2 Harbour", pause.transform.Find("title").GetComponent<Text>().text);
         Assert.Equal(MissionInfo.GetMissionInfo(2, 1), pause.transform.Find("mission/award_1/awardText").GetComponent<Text>().text);
+        Assert.Equal(new[] { "m_failImage", "m_sucessImage", "m_failImage" }, pause.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("award_")).Select(i => i.sprite.name));
         Assert.Equal("-6", pause.transform.Find("restart/Energy/Text").GetComponent<Text>().text);
         pause.ToggleActive();
         Assert.False(pause.gameObject.activeSelf);
