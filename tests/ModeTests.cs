@@ -200,8 +200,8 @@ public class ModeTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // Kidnap: the kidnapper's death closes its countdown and frees the hostage, which runs off to its covers; the level
-    // goes on and is won when its enemies are dead.
+    // Kidnap: the kidnapper's death closes its countdown and frees the hostage, which runs off to its covers and lives
+    // out of the enemies' fire while the player is slow; the level goes on and is won when its enemies are dead.
     [Fact]
     public void AKidnappersDeathFreesTheHostage()
     {
@@ -216,9 +216,9 @@ public class ModeTests : GameTest, IDisposable
         Engine.Step(2);
         Assert.Null(UnityEngine.Object.FindObjectOfType<CountDownView>());
         Assert.Equal(3, (int)Ai.Var(hostage, "m_aiState"));
-        Engine.Run(16f);
+        Engine.Run(30f);
         Assert.True(hostage.Loaded);
-        Assert.True(Vector3.Distance(EnemyBornManager.Instance.Blindage.Find("blindage_3").position, hostage.transform.position) < 0.5f);
+        Assert.True(Vector3.Distance(EnemyBornManager.Instance.Blindage.Find("blindage_2").position, hostage.transform.position) < 0.5f);
         Assert.False(PlayerDataManager.GetInstance().m_IsGameOver);
 
         bool won = false;
