@@ -113,9 +113,10 @@ public class AiTests : GameTest
 
     // J12: level 15's Shield King shows its health bar and readies its skills on their cooldowns; its axe, the first
     // ready, is thrown at the warned point and, landing there, takes its damage from the player; its jump lands before
-    // the player and the slam takes the jump's damage.
+    // the player and the slam takes the jump's damage; its shield, while his escort lives, makes the escort invincible
+    // for the skill's time.
     [Fact]
-    public void ShieldKingsAxeAndJumpLandOnThePlayerAndHurt()
+    public void ShieldKingsAxeAndJumpHurtThePlayerAndHisShieldGuardsHisEscort()
     {
         BattleScene.Start(15);
         Engine.Run(3f);
@@ -123,15 +124,19 @@ public class AiTests : GameTest
         {
             ModeTests.Blast(e, 500);
         }
-        // The King comes in the second wave and leaps to its cover under the camera's close-up.
+        // The King comes in the second wave, with an escort, and leaps to its cover under the camera's close-up.
         Engine.Run(4f);
-        EnemyModel king = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.Loaded);
+        EnemyModel king = BattleScene.Enemies().Single(e => e.enemy_type == 13);
+        EnemyModel escort = BattleScene.Enemies().Single(e => e != king);
         Assert.Equal(EnemyBornManager.Instance.Blindage.Find("blindage_3").position, king.transform.position);
         Assert.Equal("Shield King", GameObject.Find("BossUI").transform.Find("BossBlood/BossName").GetComponent<Text>().text);
         Dictionary<string, float> ready = new Dictionary<string, float>((Dictionary<string, float>)Ai.Var(king, "m_skillCdTime"));
         Assert.Equal(new[] { 12f, 0f, 7f }, new[] { "1301", "1302", "1303" }.Select(id => (float)Math.Round(ready[id] - ready["1302"], 3)));
         PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
         int hp = player.Hero_CurHP;
+        // The escort's rounds, apart from the King's blows.
+        int shot = 0;
+        vp_TargetEvent<DamageInfo>.Register(BattleScene.Role.gameObject, EventName.DAMAGE, d => shot += d.Type == DamageInfo.DamageType.EnemyBullet ? Mathf.CeilToInt(d.DamageF) : 0);
         Engine.Run(ready["1302"] - Time.time + 0.1f);
         Assert.Equal("1302", (string)Ai.Var(king, "m_curSkillId"));
         Vector3 warned = (Vector3)Ai.Var(king, "m_target");
@@ -144,12 +149,27 @@ public class AiTests : GameTest
         Assert.True(Vector3.Distance(warned, axe.position) < 1.5f);
         Engine.Run(0.2f);
         Assert.False(axe.gameObject.activeSelf);
-        Assert.Equal(hp - 60, (int)player.Hero_CurHP);
+        Assert.Equal(hp - 60 - shot, (int)player.Hero_CurHP);
 
         // The jump: the crack warning, 1.5 s, then param_3 (1 s) in the air to param_4 (3) before the player.
         Engine.Run(ready["1303"] - Time.time + 2.6f);
         Assert.InRange(Vector3.Distance(king.transform.position, player.PlayerRoot.transform.position), 2.9f, 3.1f);
-        Assert.Equal(hp - 120, (int)player.Hero_CurHP);
+        Assert.Equal(hp - 120 - shot, (int)player.Hero_CurHP);
+
+        // The shield rises a second after the skill starts and holds for param_3 (8 s): the escort shows it and takes no
+        // harm; then a blast kills it.
+        for (int i = 0; i < 300 && (string)Ai.Var(king, "m_curSkillId") != "1301"; i++)
+        {
+            Engine.Step(1);
+        }
+        Engine.Run(1.1f);
+        ModeTests.Blast(escort, 500);
+        Assert.True(escort.transform.Find("wudi").gameObject.activeSelf);
+        Assert.Equal(100f, escort.Enemy_CurrentHp);
+        Engine.Run(7f);
+        Assert.False(escort.transform.Find("wudi").gameObject.activeSelf);
+        ModeTests.Blast(escort, 500);
+        Assert.Equal(0f, escort.Enemy_CurrentHp);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
@@ -340,7 +360,7 @@ public class AiTests : GameTest
             ModeTests.Blast(e, 500);
         }
         Engine.Run(2f);
-        EnemyModel king = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.Loaded);
+        EnemyModel king = BattleScene.Enemies().Single(e => e.enemy_type == 13);
         ModeTests.Blast(king, 1600);
         Engine.Step(1);
         Assert.Equal(0f, Time.timeScale);
