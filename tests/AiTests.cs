@@ -111,14 +111,14 @@ public class AiTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J12: level 15's Shield King shows its health bar and readies its skills on their cooldowns; its axe, the first
+    // J12: level 80's Shield King shows its health bar and readies its skills on their cooldowns; its axe, the first
     // ready, is thrown at the warned point and, landing there, takes its damage from the player; its jump lands before
     // the player and the slam takes the jump's damage; its shield, while his escort lives, makes the escort invincible
-    // for the skill's time.
+    // for the skill's time. Below half health it offers no tip: that is level 15's boss alone.
     [Fact]
     public void ShieldKingsAxeAndJumpHurtThePlayerAndHisShieldGuardsHisEscort()
     {
-        BattleScene.Start(15);
+        BattleScene.Start(80);
         Engine.Run(3f);
         foreach (EnemyModel e in BattleScene.Enemies())
         {
@@ -170,6 +170,10 @@ public class AiTests : GameTest
         Assert.False(escort.transform.Find("wudi").gameObject.activeSelf);
         ModeTests.Blast(escort, 500);
         Assert.Equal(0f, escort.Enemy_CurrentHp);
+        ModeTests.Blast(king, 1600);
+        Engine.Step(1);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(GameObject.Find("TipButton"));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 

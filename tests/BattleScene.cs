@@ -196,7 +196,7 @@ public static class BattleScene
     // What the prefab files hold beyond their scripts.
     private static void Prefabs()
     {
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= 6; i++)
         {
             Transform enemy = Resources.Load<Transform>("actor/enemy/enemy" + i);
             Collider head = enemy.Find("model/head").GetComponent<Collider>();
