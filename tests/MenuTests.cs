@@ -121,6 +121,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void ThePhonesBackKeyAsksTheJavaSideToExitOncePerPress()
+    {
+        Menu();
+        for (int press = 1; press <= 2; press++)
+        {
+            Input.PressKey("escape");
+            Engine.Step(3);
+            Assert.Equal(press, Engine.Log.FindAll(l => l == "java: dialog_Exit()").Count);
+        }
+    }
+
+    [Fact]
     public void TopBarShowsThePlayersMoneyAndQuickBuyOpensThePack()
     {
         Menu();

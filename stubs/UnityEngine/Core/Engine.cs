@@ -577,6 +577,7 @@ namespace UnityEngine
             s_pendingLevel = null;
             s_pendingAsync = null;
             s_log.Clear();
+            Input.s_pressed.Clear();
             Debug.s_errorLogged = null;
             FrameCount = 0;
             Time.ResetClock();

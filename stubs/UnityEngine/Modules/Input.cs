@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode: nothing is pressed or touched.
+// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode: only the keys that its caller presses
+// (Input.PressKey) are pressed; no button, mouse button or touch.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -23,15 +25,23 @@ namespace UnityEngine
         Escape = 27,
     }
 
-    // Nothing is pressed or touched: no key, button or mouse button is down or up, every axis rests
-    // at 0 and there is no touch.
+    // A key that the caller presses (by its name: "escape", "space", "g") is down on the next frame and
+    // up on the frame after, asked by name or by KeyCode. No button or mouse button is down or up, every
+    // axis rests at 0 and there is no touch.
     public sealed class Input
     {
+        internal static readonly Dictionary<string, int> s_pressed = new Dictionary<string, int>();
+
         public static Vector3 mousePosition { get; set; }
 
-        public static bool GetKeyDown(string name) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(string name) { return false; }
+        public static void PressKey(string name)
+        {
+            s_pressed[name] = Engine.FrameCount + 1;
+        }
+
+        public static bool GetKeyDown(string name) { return s_pressed.TryGetValue(name, out int frame) && frame == Engine.FrameCount; }
+        public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString().ToLowerInvariant()); }
+        public static bool GetKeyUp(string name) { return s_pressed.TryGetValue(name, out int frame) && frame + 1 == Engine.FrameCount; }
 
         public static bool GetButtonDown(string buttonName) { return false; }
         public static bool GetButtonUp(string buttonName) { return false; }
