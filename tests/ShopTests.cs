@@ -49,8 +49,8 @@ public abstract class EconomyTest : GameTest
     }
 
     // The shop prefab: BottomBoard's tabs over GoodScollManager's four pages, filled with clones
-    // of a GoodModel tile.
-    protected static GameObject BuildShop()
+    // of a GoodModel tile; awake, or left asleep as a prefab for the menu to instantiate.
+    protected static GameObject BuildShop(bool awake = true)
     {
         GameObject tile = new GameObject("goodModel");
         foreach (string text in new[] { "goodName", "typeName", "moneyNum", "vipmoneyNum", "haveImg/haveText", "lvImg/lvText", "discount/discountText", "songboard/songnum", "nosellText" })
@@ -73,7 +73,8 @@ public abstract class EconomyTest : GameTest
         typeof(GoodModel).GetField("m_spriteUnit", Flags).SetValue(model, new Sprite[4]);
         typeof(GoodModel).GetField("m_spriteBuyNum", Flags).SetValue(model, new Sprite[8]);
 
-        GameObject shop = new GameObject("ShopPrefab");
+        GameObject shop = new GameObject("ShopPrefab", typeof(Canvas));
+        shop.SetActive(false);
         GameObject pages = Ui(shop.transform, "allScoll");
         pages.SetActive(false);
         for (int i = 1; i <= 4; i++)
@@ -87,6 +88,7 @@ public abstract class EconomyTest : GameTest
         pages.SetActive(true);
         shop.AddComponent<BottomBoard>();
         shop.AddComponent<ShopManager>();
+        shop.SetActive(awake);
         return shop;
     }
 
@@ -299,6 +301,7 @@ public class ShopTests : EconomyTest
     {
         Boot();
         MenuScene.BuildMain();
+        MainSceneControl.Instance.ShopPrefab = BuildShop(false);
         Engine.Step(2);
         ItemManager.instance.AddItem(401, 3);
         ItemManager.instance.AddItem(701, 2);
@@ -363,9 +366,11 @@ public class ShopTests : EconomyTest
         Assert.Equal(3, levels.childCount);
         Assert.Equal("1-2 Harbour", Text(levels.GetChild(0), "TextGetLevel"));
 
-        ItemManager.instance.m_dicTacticItems[401].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        ItemManager.instance.m_dicSpecialClip[502].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
         bag.GetComponent<ItemUiControl>().buyGoto();
-        Assert.NotNull(GameObject.Find("ShopCanvas(Clone)"));
+        Assert.Contains("Sniper pack", Tiles(GameObject.Find("ShopPrefab(Clone)/allScoll/scoll4/content").transform, "goodName"));
+
+        ItemManager.instance.m_dicTacticItems[401].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
         vp_GlobalEvent.Send(EventName.ITEMSHOWSELL);
         Assert.Equal("50", Text(sell, "TextItemPrice"));
         seller.changeSellNum(0);
@@ -379,7 +384,7 @@ public class ShopTests : EconomyTest
         ItemManager.instance.m_dicSpecialClip[502].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
         bag.GetComponent<ItemUiControl>().useGoto();
         Assert.NotNull(GameObject.Find("weaponCanvas(Clone)"));
-        Assert.Null(GameObject.Find("ShopCanvas(Clone)"));
+        Assert.Null(GameObject.Find("ShopPrefab(Clone)"));
         Assert.Equal(1, WeaponDataManager.instance.m_currentWeaponType);
         AssertRanClean();
     }
