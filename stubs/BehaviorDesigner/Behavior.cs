@@ -51,12 +51,6 @@ namespace BehaviorDesigner.Runtime
             return Variables.Find(variables, name);
         }
 
-        public void SetVariable(string name, SharedVariable item)
-        {
-            BuildFromExternal();
-            Variables.Set(variables, name, item);
-        }
-
         public void SetVariableValue(string name, object value)
         {
             BuildFromExternal();

@@ -26,8 +26,6 @@ namespace UnityEngine.AI
 
         private bool m_HasPath;
 
-        private Vector3 m_Velocity;
-
         public bool pathPending
         {
             get { return false; }
@@ -59,7 +57,6 @@ namespace UnityEngine.AI
         public void ResetPath()
         {
             m_HasPath = false;
-            m_Velocity = Vector3.zero;
         }
 
         private void OnDisable()
@@ -71,7 +68,6 @@ namespace UnityEngine.AI
         {
             if (!m_HasPath || !updatePosition)
             {
-                m_Velocity = Vector3.zero;
                 return;
             }
             Transform t = transform;
@@ -80,12 +76,10 @@ namespace UnityEngine.AI
             float step = Mathf.Min(speed * Time.deltaTime, distance - stoppingDistance);
             if (step <= 0f || distance < 1e-6f)
             {
-                m_Velocity = Vector3.zero;
                 return;
             }
             Vector3 dir = to / distance;
             t.position = t.position + dir * step;
-            m_Velocity = Time.deltaTime > 0f ? dir * (step / Time.deltaTime) : Vector3.zero;
             Vector3 flat = new Vector3(dir.x, 0f, dir.z);
             if (updateRotation && flat.sqrMagnitude > 1e-8f)
             {

@@ -307,7 +307,6 @@ namespace UnityEngine
             }
             s_coroutines.RemoveAll(c => c.m_owner.m_destroyed);
             Application.s_loadedLevelName = level;
-            Time.s_levelLoadTime = Time.time;
             if (LevelLoaded != null)
             {
                 LevelLoaded(level);
@@ -465,7 +464,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            Coroutine co = new Coroutine { m_owner = owner, m_root = routine, m_methodName = methodName };
+            Coroutine co = new Coroutine { m_owner = owner, m_methodName = methodName };
             if (!owner.m_gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -601,8 +600,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-
-        internal IEnumerator m_root;
 
         internal string m_methodName;
 

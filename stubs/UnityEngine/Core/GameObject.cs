@@ -311,15 +311,10 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+            SendMessage(methodName, null);
         }
 
         public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
             foreach (Component c in m_components.ToArray())
@@ -329,7 +324,7 @@ namespace UnityEngine
                     received |= Engine.CallMessage(c, methodName, value, true);
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
@@ -396,10 +391,5 @@ namespace UnityEngine
             }
             return null;
         }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver
     }
 }

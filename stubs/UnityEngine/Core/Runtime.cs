@@ -15,8 +15,6 @@ namespace UnityEngine
 
         private static float s_deltaTime;
 
-        internal static float s_levelLoadTime;
-
         public static float timeScale = 1f;
 
         public static float fixedDeltaTime = Engine.FrameTime;
@@ -48,7 +46,6 @@ namespace UnityEngine
             s_time = 0f;
             s_realtime = 0f;
             s_deltaTime = 0f;
-            s_levelLoadTime = 0f;
             timeScale = 1f;
         }
     }
@@ -327,15 +324,12 @@ namespace UnityEngine
     {
         private string m_text = "";
 
-        private byte[] m_bytes = new byte[0];
-
         public TextAsset()
         {
         }
 
         internal TextAsset(byte[] bytes)
         {
-            m_bytes = bytes;
             m_text = Encoding.UTF8.GetString(bytes);
         }
 

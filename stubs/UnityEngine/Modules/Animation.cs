@@ -109,17 +109,11 @@ namespace UnityEngine
     {
         private int m_FullPath;
         private int m_ShortName;
-        private float m_NormalizedTime;
-        private float m_Length;
-        private float m_Speed;
 
-        internal AnimatorStateInfo(string fullPath, string shortName, float elapsed, float length, float speed)
+        internal AnimatorStateInfo(string fullPath, string shortName)
         {
             m_FullPath = Animator.StringToHash(fullPath);
             m_ShortName = Animator.StringToHash(shortName);
-            m_Length = length;
-            m_NormalizedTime = length > 0f ? elapsed / length : 0f;
-            m_Speed = speed;
         }
 
         // As in Unity 5, the hash of "Layer.State".
@@ -292,7 +286,7 @@ namespace UnityEngine
             }
             Layer l = m_Layers[layerIndex];
             string layerName = l.name ?? ("Layer" + layerIndex);
-            return new AnimatorStateInfo(layerName + "." + l.state, l.state, l.time, LengthOf(l.state), m_Speed);
+            return new AnimatorStateInfo(layerName + "." + l.state, l.state);
         }
 
         private float LengthOf(string state)

@@ -100,10 +100,6 @@ namespace UnityEngine
 
         private Rect m_Rect;
 
-        private Vector2 m_Pivot;
-
-        private float m_PixelsPerUnit = 100f;
-
         public Texture2D texture
         {
             get { return m_Texture; }
@@ -141,8 +137,6 @@ namespace UnityEngine
             s.name = texture.name;
             s.m_Texture = texture;
             s.m_Rect = rect;
-            s.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            s.m_PixelsPerUnit = pixelsPerUnit;
             return s;
         }
     }

@@ -19,8 +19,6 @@ namespace UnityEngine
             Timeout = TimeSpan.FromSeconds(15),
         };
 
-        private readonly string m_Url;
-
         private readonly Task m_Task;
 
         private readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
@@ -33,7 +31,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            m_Url = url;
             string mapped = GameHosts.Map(url);
             if (mapped == null)
             {
