@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using BehaviorDesigner.Runtime;
 using NS_AI;
 using UnityEngine;
 using UnityEngine.AI;
@@ -86,7 +84,6 @@ public static class BattleScene
     public static void Build()
     {
         Prefabs();
-        GlobalVariables.Instance.SetVariable("m_allNextTarget", new SharedVec3List { Value = new List<Vector3>() });
         _ = ResoucesLoading.Instance;
 
         GameObject barrier = new GameObject("barrier");

@@ -288,6 +288,8 @@ namespace BehaviorDesigner.Runtime
     {
     }
 
+    // The project's global variables: the asset Resources/BehaviorDesignerGlobalVariables, its variables written as a tree's
+    // (`var` lines), loaded on first use.
     public class GlobalVariables : ScriptableObject
     {
         private static GlobalVariables instance;
@@ -300,21 +302,20 @@ namespace BehaviorDesigner.Runtime
             {
                 if (instance == null)
                 {
-                    instance = new GlobalVariables();
-                    instance.name = "GlobalVariables";
+                    instance = Resources.Load("BehaviorDesignerGlobalVariables", typeof(GlobalVariables)) as GlobalVariables;
                 }
                 return instance;
             }
         }
 
+        internal override void Read(string[] lines)
+        {
+            TreeText.Read(lines, variables);
+        }
+
         public SharedVariable GetVariable(string name)
         {
             return Variables.Find(variables, name);
-        }
-
-        public void SetVariable(string name, SharedVariable item)
-        {
-            Variables.Set(variables, name, item);
         }
     }
 }
