@@ -4,49 +4,30 @@ using System.Linq;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using NS_AI;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-// Enemies as the enemy prefabs hold them, on the trees that ship as Resources/<name>.asset.
+// The enemies' tree variables, the hits that reach the player and an endless run, for the battle's tests.
 public static class Ai
 {
-    // An enemy prefab: the model with its animator, head and body points, a right hand, an agent and a tree.
-    public static EnemyModel Enemy(string name, Vector3 pos, int type = 1)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = pos;
-        GameObject model = new GameObject("model");
-        model.transform.SetParent(go.transform, false);
-        model.AddComponent<Animator>();
-        Part<HitPoint>(model.transform, "head", new Vector3(0f, 1.7f, 0f));
-        Part<BodyPoint>(model.transform, "body", new Vector3(0f, 1.1f, 0f));
-        go.AddComponent<NavMeshAgent>();
-        go.AddComponent<BehaviorTree>();
-        EnemyModel e = go.AddComponent<EnemyModel>();
-        e.enemy_type = type;
-        e.enemy_model = "1";
-        e.Enemy_speed = 4f;
-        e.WeaponData = new WeaponData();
-        e.WeaponData.LoadDataById("21001");
-        return e;
-    }
-
-    public static T Part<T>(Transform parent, string name, Vector3 localPos) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = localPos;
-        go.layer = Layers.Enemy;
-        go.AddComponent<BoxCollider>();
-        return go.AddComponent<T>();
-    }
-
     public static object Var(EnemyModel e, string name)
     {
         return e.BehaviorTree.GetVariable(name).GetValue();
+    }
+
+    // From now on, each hit of the type that reaches the player: when, how much, from whom.
+    public static List<(float Time, float Damage, EnemyModel From)> Hits(DamageInfo.DamageType type)
+    {
+        List<(float, float, EnemyModel)> hits = new List<(float, float, EnemyModel)>();
+        vp_TargetEvent<DamageInfo>.Register(BattleScene.Role.gameObject, EventName.DAMAGE, d =>
+        {
+            if (d.Type == type)
+            {
+                hits.Add((Time.time, d.DamageF, d.AttackSource as EnemyModel));
+            }
+        });
+        return hits;
     }
 
     // An endless run continued from the given round, as the rank screen starts it: the battle scene is built and
@@ -69,15 +50,6 @@ public class AiTests : GameTest
         GuideManager.Instance().SetCurrentID(guide.Instance().num());
         GameStatistics.ResetData();
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
-    }
-
-    // An enemy built by the test, loaded with its AI row and given its type's tree as EnemyModel.SetEnemyBehavior gives it.
-    private static EnemyModel Tree(EnemyModel e, string aiRow)
-    {
-        e.enemyAI_ID = aiRow;
-        e.BehaviorTree.ExternalBehavior = AIBehaviorTreeCache.Instance.Get(e.enemy_type);
-        e.Loaded = true;
-        return e;
     }
 
     // J11: level 1's riflemen, on the normal enemy tree, take a point behind their covers, run there, wait their aim
@@ -355,20 +327,108 @@ public class AiTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // The zombie boss walks up to the player's cover, and when its storm (skill 2201) is ready it shows its warning, as
-    // long as its range, after its delay, keeps it for its warning time, then rages for its duration and is put away.
+    // J11: level 36's zombies walk up to the cover the player is at and stop their attack distance (3) before it; there
+    // each strikes him with a hand, a blow each 1.5 s that takes its attack off his health and flashes on his screen.
+    // When he runs on to the next cover, they follow and strike him there.
+    [Fact]
+    public void ZombiesWalkUpToThePlayersCoverAndStrikeHimThereAndFollowHim()
+    {
+        BattleScene.Start(36);
+        var blows = Ai.Hits(DamageInfo.DamageType.EnemyHand);
+        for (int i = 0; i < 600 && blows.Count == 0; i++)
+        {
+            Engine.Step(1);
+        }
+        EnemyModel zombie = blows[0].From;
+        Transform player = GameObject.Find("Player").transform;
+        Assert.Equal(18, zombie.enemy_type);
+        Assert.Equal(3f, zombie.transform.position.z - player.position.z, 1);
+        Assert.Equal(zombie.enemy_atk, blows[0].Damage, 0);
+        Assert.Equal(1000 - blows.Sum(b => (int)Math.Ceiling(b.Damage)), (int)vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA).Hero_CurHP);
+        Assert.True(GameObject.Find("ZombieAttack").GetComponent<Image>().enabled);
+        Engine.Run(1.6f);
+        Assert.Equal(1.5f, blows.Where(b => b.From == zombie).Skip(1).First().Time - blows[0].Time, 1);
+
+        GameObject.Find("rightDirection").GetComponent<RightDirectionButtonPress>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        Engine.Run(3.5f);
+        Assert.Equal(BattleScene.Covers[1].x, player.position.x, 1);
+        int before = blows.Count;
+        for (int i = 0; i < 600 && blows.Count == before; i++)
+        {
+            Engine.Step(1);
+        }
+        Assert.InRange(blows.Last().From.transform.position.x - player.position.x, -1.5f, 1.5f);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Level 38's throwing zombie stops its attack distance (8) before the player's cover and spits its venom at him;
+    // it lands on him and burns him for its skill's burn (3) each half second.
+    [Fact]
+    public void AThrowingZombiesVenomLandsOnThePlayerAndBurnsHim()
+    {
+        BattleScene.Start(38);
+        var burns = Ai.Hits(DamageInfo.DamageType.ZombieExplosion);
+        for (int i = 0; i < 600 && burns.Count == 0; i++)
+        {
+            Engine.Step(1);
+        }
+        EnemyModel thrower = BattleScene.Enemies().Single(e => e.enemy_type == 23);
+        Assert.Equal(8f, thrower.transform.position.z - GameObject.Find("Player").transform.position.z, 1);
+        Engine.Run(1.2f);
+        Assert.Equal(new[] { 3f, 3f, 3f }, burns.Skip(1).Select(b => b.Damage));
+        Assert.All(burns.Skip(2).Select((b, i) => b.Time - burns[i + 1].Time), gap => Assert.InRange(gap, 0.5f, 0.6f));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Level 37's bomb zombie walks up to the player's cover and blows itself up there: the blast (skill 2001) takes 100
+    // off the player and burns him 10 each second for 3 s, and the zombie counts as dead. One shot down on its way
+    // blows up where it stands, too far to hurt him.
+    [Fact]
+    public void ABombZombieBlowsUpAtThePlayersCoverOrWhereItIsShotDown()
+    {
+        BattleScene.Start(37);
+        var blasts = Ai.Hits(DamageInfo.DamageType.ZombieExplosion);
+        List<EnemyModel> dead = new List<EnemyModel>();
+        vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, dead.Add);
+        for (int i = 0; i < 600 && blasts.Count == 0; i++)
+        {
+            Engine.Step(1);
+        }
+        Assert.Equal(20, dead.Single().enemy_type);
+        Assert.Equal(100f, blasts[0].Damage);
+        Assert.DoesNotContain(dead[0], BattleScene.Enemies());
+        Engine.Run(3f);
+        Assert.Equal(new[] { 10f, 10f, 10f }, blasts.Skip(1).Select(b => b.Damage));
+
+        EnemyModel second = BattleScene.Enemies().Single(e => e.enemy_type == 20);
+        Assert.True(second.transform.position.z > 15f);
+        ModeTests.Blast(second, 500);
+        Engine.Step(2);
+        Assert.Same(second, dead.Last());
+        Engine.Run(1f);
+        Assert.Equal(4, blasts.Count);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // Level 39's zombie boss, once its zombies are dead, shows its health bar, walks up to the player's cover, and when
+    // its storm (skill 2201) is ready shows its warning, as long as its range, after its delay, keeps it for its warning
+    // time, then rages for its duration and is put away.
     [Fact]
     public void ZombieBossStormWarnsAfterItsDelayThenRagesForItsDuration()
     {
-        BattleScene.Start(1);
-        EnemyModel boss = Tree(Ai.Enemy("zombie boss", new Vector3(0f, 0f, 20f), 22), "22");
+        BattleScene.Start(39);
         StormSkill storm = null;
-        for (int i = 0; i < 400 && storm == null; i++)
+        for (int i = 0; i < 1200 && storm == null; i++)
         {
             Engine.Step(1);
+            foreach (EnemyModel zombie in BattleScene.Enemies().Where(e => e.enemy_type != 22))
+            {
+                ModeTests.Blast(zombie, 5000);
+            }
             storm = UnityEngine.Object.FindObjectOfType<StormSkill>();
         }
-        Assert.InRange(Time.time, 10f, 15f);
+        EnemyModel boss = BattleScene.Enemies().Single();
+        Assert.Equal("Zombie boss", GameObject.Find("BossUI").transform.Find("BossBlood/BossName").GetComponent<Text>().text);
         Assert.True(Vector3.Distance(boss.transform.position, GameObject.Find("Player").transform.position) < 4f);
         Engine.Run(0.45f);
         Assert.Null(GameObject.Find("ef_King_Axe_Warn(Clone)"));
@@ -386,49 +446,49 @@ public class AiTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // The medic drone flies to the point before its cover and there its kit heals the hurt enemies around it.
+    // The medic drone of level 28's second wave flies to the point before its cover and there its kit heals the hurt
+    // enemies around it, and leaves the unhurt as they are.
     [Fact]
     public void MedicDroneFliesToItsCoverAndHealsTheHurt()
     {
-        BattleScene.Start(1);
-        EnemyModel drone = Ai.Enemy("drone", new Vector3(0f, 3f, 25f), 16);
-        drone.enemy_ID = "1016";
-        drone.ItemData = new ItemUseData();
-        drone.ItemData.LoadDataById("403");
-        drone.attack_pos = new[] { "2" };
-        EnemyModel hurt = Ai.Enemy("hurt", new Vector3(-2f, 0f, 20f));
-        EnemyModel unhurt = Ai.Enemy("unhurt", new Vector3(2f, 0f, 20f));
-        foreach (EnemyModel e in new[] { hurt, unhurt })
-        {
-            e.gameObject.AddComponent<CureEnemy>().m_curePrefeb = new GameObject("cure");
-        }
-        hurt.Enemy_CurrentHp = 40f;
-        Tree(drone, "2");
-        Vector3 point = new Vector3(0f, 0f, 21.5f);
+        BattleScene.Start(28);
+        Engine.Run(3f);
+        ModeTests.Blast(BattleScene.Enemies().Single(e => e.ID == "enemy2"), 5000);
+        EnemyModel hurt = BattleScene.Enemies().Single(e => e.ID == "enemy1");
+        ModeTests.Blast(hurt, 60);
+        Engine.Run(2f);
+        EnemyModel drone = BattleScene.Enemies().Single(e => e.enemy_type == 16);
+        Vector3 point = EnemyBornManager.Instance.Blindage.Find("blindage_3").position + new Vector3(0f, 0f, 1.5f);
         for (int i = 0; i < 300 && Vector3.Distance(point, drone.transform.position) > 0.5f; i++)
         {
             Engine.Step(1);
         }
         Assert.Equal(40f, hurt.Enemy_CurrentHp);
-        Engine.Run(1.5f);
+        for (int i = 0; i < 180 && hurt.Enemy_CurrentHp == 40f; i++)
+        {
+            Engine.Step(1);
+        }
         Assert.True(hurt.Enemy_CurrentHp > 40f);
-        Assert.Equal(100f, unhurt.Enemy_CurrentHp);
+        Assert.Equal(100f, BattleScene.Enemies().Single(e => e.ID == "enemy4").Enemy_CurrentHp);
     }
 
-    // Enemies sent to one cover take points behind it that no other enemy has taken.
+    // Enemies sent to one cover (level 2's first rifleman and the second wave's) take points behind it that no other
+    // enemy has taken: a taken point stands in the trees' global m_allNextTarget until its enemy dies.
     [Fact]
     public void EnemiesSentToOneCoverTakeDifferentPointsBehindIt()
     {
-        BattleScene.Start(1);
+        BattleScene.Start(2);
         Engine.Run(3f);
-        EnemyModel[] three = { UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.ID == "enemy1"), Ai.Enemy("b", BattleScene.Spawns[1]), Ai.Enemy("c", BattleScene.Spawns[2]) };
-        for (int i = 1; i < 3; i++)
-        {
-            three[i].attack_pos = new[] { "1" };
-            Tree(three[i], "1");
-        }
-        Engine.Step(2);
-        Assert.Equal(3, three.Select(e => e.NextTarget).Distinct().Count());
-        Assert.All(three, e => Assert.Equal(BattleScene.Covers[0].z + 16.5f, e.NextTarget.z, 3));
+        ModeTests.Blast(BattleScene.Enemies().Single(e => e.ID == "enemy2"), 5000);
+        Engine.Run(2f);
+        EnemyModel[] two = BattleScene.Enemies().Where(e => e.attack_pos[0] == "1").ToArray();
+        Assert.Equal(new[] { "enemy1", "enemy4" }, two.Select(e => e.ID));
+        Assert.NotEqual(two[0].NextTarget, two[1].NextTarget);
+        Assert.All(two, e => Assert.Equal(BattleScene.Covers[0].z + 16.5f, e.NextTarget.z, 3));
+        List<Vector3> taken = ((SharedVec3List)GlobalVariables.Instance.GetVariable("m_allNextTarget")).Value;
+        Assert.All(two, e => Assert.Contains(e.NextTarget, taken));
+        ModeTests.Blast(two[0], 5000);
+        Assert.DoesNotContain(two[0].NextTarget, taken);
+        Assert.Contains(two[1].NextTarget, taken);
     }
 }

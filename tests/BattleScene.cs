@@ -152,6 +152,7 @@ public static class BattleScene
         police.AddComponent<RoleController>().m_RoleID = 11;
         police.AddComponent<ActionManager>().m_RoleID = 11;
         police.AddComponent<DamageHandler>();
+        police.AddComponent<DebufDamage>();
         Inactive("RightHand", police.transform).AddComponent<RightHand>();
         Inactive("LeftHand", police.transform).AddComponent<LeftHand>();
         GameObject gun = Inactive("PlayerGun", police.transform);
@@ -193,7 +194,7 @@ public static class BattleScene
     // What the prefab files hold beyond their scripts.
     private static void Prefabs()
     {
-        for (int i = 1; i <= 5; i++)
+        foreach (int i in new[] { 1, 2, 3, 4, 5, 7 })
         {
             Transform enemy = Resources.Load<Transform>("actor/enemy/enemy" + i);
             Collider head = enemy.Find("model/head").GetComponent<Collider>();
@@ -202,8 +203,12 @@ public static class BattleScene
             Collider body = enemy.Find("model/body").GetComponent<Collider>();
             body.transform.localPosition = new Vector3(0, 1.1f, 0);
             ((BoxCollider)body).size = new Vector3(0.6f, 0.9f, 0.4f);
-            enemy.Find("model/RightHand").localPosition = new Vector3(0.3f, 1.3f, 0.3f);
-            enemy.GetComponent<CureEnemy>().m_curePrefeb = (GameObject)Resources.Load("effect/ef_cure");
+            // The zombies' model (7) holds no gun and takes no kit.
+            if (i != 7)
+            {
+                enemy.Find("model/RightHand").localPosition = new Vector3(0.3f, 1.3f, 0.3f);
+                enemy.GetComponent<CureEnemy>().m_curePrefeb = (GameObject)Resources.Load("effect/ef_cure");
+            }
             // The civilian's model (2) is hit on the People layer, which enemy shots reach.
             head.gameObject.layer = body.gameObject.layer = i == 2 ? Layers.People : Layers.Enemy;
         }

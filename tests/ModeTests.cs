@@ -171,6 +171,30 @@ public class ModeTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
+    // Dark-kill level 60: the runners' gunman (the escape-mode enemy) patrols its covers, 1 and 2: at the first it aims
+    // at the player for its aim time, then fires for its shot time and its rounds hurt him; then it walks on to the next.
+    [Fact]
+    public void InDarkKillModeTheGunmanPatrolsItsCoversAndShootsThePlayer()
+    {
+        BattleScene.Start(60);
+        var rounds = Ai.Hits(DamageInfo.DamageType.EnemyBullet);
+        for (int i = 0; i < 300 && rounds.Count == 0; i++)
+        {
+            Engine.Step(1);
+        }
+        EnemyModel gunman = rounds[0].From;
+        Assert.Equal(91, gunman.enemy_type);
+        Transform covers = EnemyBornManager.Instance.Blindage;
+        Assert.Equal(covers.Find("blindage_1").position, gunman.transform.position);
+        Assert.True((int)vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA).Hero_CurHP < 1000);
+        for (int i = 0; i < 240 && Vector3.Distance(covers.Find("blindage_2").position, gunman.transform.position) > 0.5f; i++)
+        {
+            Engine.Step(1);
+        }
+        Assert.True(Vector3.Distance(covers.Find("blindage_2").position, gunman.transform.position) < 0.5f);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
     // Kidnap (level 30): the kidnapper takes the hostage of its row's kidnap_ID, stands behind it and holds it under a
     // countdown of its item_power seconds; when the countdown ends the hostage dies and the level fails.
     [Fact]
