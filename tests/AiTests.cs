@@ -122,8 +122,7 @@ public class AiTests : GameTest
         PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
         int hp = player.Hero_CurHP;
         // The escort's rounds, apart from the King's blows.
-        int shot = 0;
-        vp_TargetEvent<DamageInfo>.Register(BattleScene.Role.gameObject, EventName.DAMAGE, d => shot += d.Type == DamageInfo.DamageType.EnemyBullet ? Mathf.CeilToInt(d.DamageF) : 0);
+        var rounds = Ai.Hits(DamageInfo.DamageType.EnemyBullet);
         Engine.Run(ready["1302"] - Time.time + 0.1f);
         Assert.Equal("1302", (string)Ai.Var(king, "m_curSkillId"));
         Vector3 warned = (Vector3)Ai.Var(king, "m_target");
@@ -136,12 +135,12 @@ public class AiTests : GameTest
         Assert.True(Vector3.Distance(warned, axe.position) < 1.5f);
         Engine.Run(0.2f);
         Assert.False(axe.gameObject.activeSelf);
-        Assert.Equal(hp - 60 - shot, (int)player.Hero_CurHP);
+        Assert.Equal(hp - 60 - rounds.Sum(r => Mathf.CeilToInt(r.Damage)), (int)player.Hero_CurHP);
 
         // The jump: the crack warning, 1.5 s, then param_3 (1 s) in the air to param_4 (3) before the player.
         Engine.Run(ready["1303"] - Time.time + 2.6f);
         Assert.InRange(Vector3.Distance(king.transform.position, player.PlayerRoot.transform.position), 2.9f, 3.1f);
-        Assert.Equal(hp - 120 - shot, (int)player.Hero_CurHP);
+        Assert.Equal(hp - 120 - rounds.Sum(r => Mathf.CeilToInt(r.Damage)), (int)player.Hero_CurHP);
 
         // The shield rises a second after the skill starts and holds for param_3 (8 s): the escort shows it and takes no
         // harm; then a blast kills it.
@@ -175,14 +174,7 @@ public class AiTests : GameTest
         {
             ModeTests.Blast(e, 500);
         }
-        List<float> burns = new List<float>();
-        vp_TargetEvent<DamageInfo>.Register(BattleScene.Role.gameObject, EventName.DAMAGE, d =>
-        {
-            if (d.Type == DamageInfo.DamageType.EnemyFireGround)
-            {
-                burns.Add(Time.time);
-            }
-        });
+        var burns = Ai.Hits(DamageInfo.DamageType.EnemyFireGround);
         for (int i = 0; i < 900 && burns.Count == 0; i++)
         {
             Engine.Step(1);
@@ -192,7 +184,7 @@ public class AiTests : GameTest
         Assert.True(Vector3.Distance(BattleScene.Role.GetComponentInChildren<BodyPoint>().transform.position, UnityEngine.Object.FindObjectOfType<FireBomb>().transform.position) < 0.1f);
         Engine.Run(4f);
         Assert.Equal(3, burns.Count);
-        Assert.All(burns.Skip(1).Select((t, i) => t - burns[i]), gap => Assert.InRange(gap, 0.9f, 1.1f));
+        Assert.All(burns.Skip(1).Select((b, i) => b.Time - burns[i].Time), gap => Assert.InRange(gap, 0.9f, 1.1f));
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
