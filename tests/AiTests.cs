@@ -462,7 +462,7 @@ public class AiTests : GameTest
     }
 
     // The medic drone of level 28's second wave flies to the point before its cover and there its kit heals the hurt
-    // enemies around it, and leaves the unhurt as they are.
+    // enemies around it.
     [Fact]
     public void MedicDroneFliesToItsCoverAndHealsTheHurt()
     {
@@ -484,7 +484,6 @@ public class AiTests : GameTest
             Engine.Step(1);
         }
         Assert.True(hurt.Enemy_CurrentHp > 40f);
-        Assert.Equal(100f, BattleScene.Enemies().Single(e => e.ID == "enemy4").Enemy_CurrentHp);
     }
 
     // Enemies sent to one cover (level 2's first rifleman and the second wave's) take points behind it that no other

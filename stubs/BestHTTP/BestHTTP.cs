@@ -14,11 +14,7 @@ namespace BestHTTP
 	public enum HTTPMethods
 	{
 		Get,
-		Head,
-		Post,
-		Put,
-		Delete,
-		Patch
+		Post
 	}
 
 	/// <summary>Called on the main thread when a request ends; response is null when it could not be made (no network, timeout).</summary>
@@ -57,7 +53,7 @@ namespace BestHTTP
 				return this;
 			}
 			var message = new HttpRequestMessage(ToHttpMethod(MethodType), new Uri(url));
-			if (m_Fields.Count > 0 && MethodType != HTTPMethods.Get && MethodType != HTTPMethods.Head)
+			if (m_Fields.Count > 0 && MethodType != HTTPMethods.Get)
 				message.Content = new FormUrlEncodedContent(m_Fields);
 			TimeSpan timeout = Timeout > TimeSpan.Zero ? Timeout : TimeSpan.FromSeconds(60);
 			Task.Run(() => Run(message, timeout));
@@ -90,15 +86,7 @@ namespace BestHTTP
 
 		private static HttpMethod ToHttpMethod(HTTPMethods m)
 		{
-			switch (m)
-			{
-				case HTTPMethods.Head: return HttpMethod.Head;
-				case HTTPMethods.Post: return HttpMethod.Post;
-				case HTTPMethods.Put: return HttpMethod.Put;
-				case HTTPMethods.Delete: return HttpMethod.Delete;
-				case HTTPMethods.Patch: return HttpMethod.Patch;
-				default: return HttpMethod.Get;
-			}
+			return m == HTTPMethods.Post ? HttpMethod.Post : HttpMethod.Get;
 		}
 
 		/// <summary>Runs on the main thread, from the runner's Update.</summary>

@@ -10,6 +10,8 @@ namespace DG.Tweening.Core
     }
 }
 
+// HitHand's using names this namespace, which holds no type that src/ uses; another assembly sees a namespace
+// only through a type in it.
 namespace DG.Tweening.Plugins.Options
 {
     public struct VectorOptions { }

@@ -262,11 +262,8 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public Vector2 velocity;
-
         public void StopMovement()
         {
-            velocity = Vector2.zero;
         }
     }
 

@@ -141,7 +141,6 @@ namespace UnityEngine
             public string name;
             public string state = "";
             public float time;
-            public float weight;
         }
 
         private RuntimeAnimatorController m_Controller;
@@ -154,7 +153,7 @@ namespace UnityEngine
 
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 
-        private readonly List<Layer> m_Layers = new List<Layer> { new Layer { name = "Base Layer", weight = 1f } };
+        private readonly List<Layer> m_Layers = new List<Layer> { new Layer { name = "Base Layer" } };
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -195,7 +194,7 @@ namespace UnityEngine
         {
             if (layerIndex >= 0)
             {
-                LayerAt(layerIndex).weight = weight;
+                LayerAt(layerIndex);
             }
         }
 
@@ -307,11 +306,8 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Once = 1,
         Loop = 2,
         PingPong = 4,
-        Default = 0,
-        Clamp = 1,
     }
 
     public enum PlayMode

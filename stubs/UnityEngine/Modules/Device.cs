@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public enum DeviceType
     {
-        Unknown = 0,
         Handheld = 1,
     }
 
@@ -33,7 +32,6 @@ namespace UnityEngine
 
     public enum FullScreenMovieControlMode
     {
-        Full = 0,
         CancelOnInput = 2,
         Hidden = 3,
     }

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum TouchPhase
     {
-        Began = 0,
         Moved = 1,
         Ended = 3,
     }
@@ -21,7 +20,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
     }
 

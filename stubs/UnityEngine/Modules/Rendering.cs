@@ -115,14 +115,9 @@ namespace UnityEngine
             get { return m_Rect; }
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return Create(texture, rect, pivot, 100f);
-        }
-
         // No texture gives no sprite. A rect outside a texture of known size is refused; a blank
         // placeholder texture has no size and takes any rect.
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             if (texture == null)
             {
@@ -228,10 +223,6 @@ namespace UnityEngine
     {
         private Vector3[] m_Positions = new Vector3[2];
 
-        public float startWidth = 1f;
-
-        public float endWidth = 1f;
-
         public bool useWorldSpace = true;
 
         public int positionCount
@@ -247,8 +238,6 @@ namespace UnityEngine
 
         public void SetWidth(float start, float end)
         {
-            startWidth = start;
-            endWidth = end;
         }
 
         public void SetPosition(int index, Vector3 position)
