@@ -48,14 +48,6 @@ public class BattleTests : GameTest, IDisposable
         Engine.Step(1);
     }
 
-    // An explosion's hit on the enemy's body, as BattleUtil.AttackMulti sends it.
-    private static void Blast(EnemyModel e, float damage)
-    {
-        DamageInfo d = new DamageInfo(e, DamageInfo.DamageType.PlayerExplosion, e.transform, damage);
-        d.Hit = new Hit { hit = e.GetComponentInChildren<BodyPoint>().GetComponent<Collider>() };
-        vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, d);
-    }
-
     private static void UpAct(Ev e)
     {
         vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.UPACTIONEVENT, e, 11);
@@ -79,7 +71,7 @@ public class BattleTests : GameTest, IDisposable
         {
             foreach (EnemyModel e in live)
             {
-                Blast(e, 5000);
+                ModeTests.Blast(e, 5000);
             }
             Engine.Run(2f);
         }
@@ -171,10 +163,10 @@ public class BattleTests : GameTest, IDisposable
         }
         Assert.Equal(new[] { BattleScene.Spawns[0], BattleScene.Spawns[1] }, first.Select(e => e.transform.position));
 
-        Blast(first[0], 500);
+        ModeTests.Blast(first[0], 500);
         Engine.Step(1);
         Assert.Single(BattleScene.Enemies());
-        Blast(first[1], 500);
+        ModeTests.Blast(first[1], 500);
         Engine.Run(0.3f);
         EnemyModel next = UnityEngine.Object.FindObjectsOfType<EnemyModel>().Single(e => e.ID == "enemy3");
         Assert.Equal(BattleScene.Spawns[2], next.transform.position);
@@ -184,7 +176,7 @@ public class BattleTests : GameTest, IDisposable
 
         bool won = false;
         vp_GlobalEvent.Register(EventName.GAMESUCESS, () => won = true);
-        Blast(next, 500);
+        ModeTests.Blast(next, 500);
         Engine.Step(1);
         Assert.True(won);
         NoExceptions();
@@ -476,7 +468,7 @@ public class BattleTests : GameTest, IDisposable
     {
         BattleScene.Start(2);
         Engine.Run(3f);
-        Blast(BattleScene.Enemies()[0], 5000);
+        ModeTests.Blast(BattleScene.Enemies()[0], 5000);
         EnemyModel[] near = { };
         for (int i = 0; i < 90 && near.Length < 2; i++)
         {
@@ -503,7 +495,7 @@ public class BattleTests : GameTest, IDisposable
         EnemyModel enemy = BattleScene.Enemies()[0];
         Rigidbody body = enemy.GetComponentInChildren<BodyPoint>().GetComponent<Rigidbody>();
         Assert.True(body.isKinematic);
-        Blast(enemy, 5000);
+        ModeTests.Blast(enemy, 5000);
         Assert.False(body.isKinematic);
         Assert.NotEqual(Vector3.zero, body.velocity);
         Assert.Equal("1", Ui<Text>("DropBg/diamond/dropDiamondNum").text);
@@ -657,7 +649,7 @@ public class BattleTests : GameTest, IDisposable
         Engine.Run(3f);
         foreach (EnemyModel e in BattleScene.Enemies())
         {
-            Blast(e, 5000);
+            ModeTests.Blast(e, 5000);
         }
         Engine.Run(3f);
         EnemyModel last = BattleScene.Enemies().Single();
@@ -689,17 +681,17 @@ public class BattleTests : GameTest, IDisposable
         Text combo = Ui<Text>("commbo/comboText");
         Image shown = Ui<Transform>("commbo").parent.GetComponentInChildren<HitHeadEffect>().transform.Find("hitHeadImg").GetComponent<Image>();
         EnemyModel[] wave = BattleScene.Enemies();
-        Blast(wave[0], 5000);
+        ModeTests.Blast(wave[0], 5000);
         Assert.Equal("1", combo.text);
         Assert.Equal("hitHead_1", shown.sprite.name);
         Engine.Run(10f);
-        Blast(wave[1], 5000);
+        ModeTests.Blast(wave[1], 5000);
         Assert.Equal("2", combo.text);
         Assert.Equal("2", PlayerPrefs.GetString("gameCommboNum"));
         Assert.Equal(2, GameStatistics.GetHitHeadCount((int)MissionType.HeadShootEnemy));
         Engine.Run(15.1f);
         Assert.Equal(0f, combo.color.a);
-        Blast(BattleScene.Enemies()[0], 5000);
+        ModeTests.Blast(BattleScene.Enemies()[0], 5000);
         Assert.Equal("1", combo.text);
         NoExceptions();
     }
@@ -746,10 +738,10 @@ public class BattleTests : GameTest, IDisposable
         // Three kills, head shots as a blast counts them, meet the level's second goal.
         foreach (EnemyModel e in BattleScene.Enemies())
         {
-            Blast(e, 5000);
+            ModeTests.Blast(e, 5000);
         }
         Engine.Run(3f);
-        Blast(BattleScene.Enemies()[0], 5000);
+        ModeTests.Blast(BattleScene.Enemies()[0], 5000);
         ActiveStateToggler pause = GameObject.Find("sceneUI").transform.Find("Canvas/pausePanel").GetComponent<ActiveStateToggler>();
         pause.ToggleActive();
         Assert.True(pause.gameObject.activeSelf);
