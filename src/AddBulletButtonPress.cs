@@ -300,9 +300,9 @@ public class AddBulletButtonPress : MonoBehaviour, IPointerClickHandler
 
     void refreshBulletNum()
     {
-        // Sets only the active slot's limit; m_maxBulletArr is not changed, so the next weapon
-        // switch restores the old value.
+        // Sets only the active slot's limit, stored in m_maxBulletArr so a weapon switch keeps it.
         m_maxBullet = (int)m_playerData.WeaponData.Weapon_magazine_size;
+        m_maxBulletArr[(int)m_curBulletType] = m_maxBullet;
         m_currentBullet = m_maxBullet;
         updateBulletNum();
     }
