@@ -61,6 +61,14 @@ public class AttendanceManager : MonoBehaviour
         if (isFirstLoginToday() && Application.internetReachability != NetworkReachability.NotReachable)
         {
             RequestHttp();
+            if (LocalCheckNewDay())
+            {
+                EnergyMgr.Instance.ResetBuyCount();
+                EnergyMgr.Instance.ResetEnergyTask();
+                // Rank resets on a Monday first login, using device local time.
+                if (TodayIsMonday() == true)
+                    RankManager.Instance.Reset();
+            }
             // The request is sent before these early returns, so events refresh even when the
             // screen stays closed.
             if (LevelLockManager.Instance().GetInterfaceIsLock(11) == true)
@@ -68,11 +76,6 @@ public class AttendanceManager : MonoBehaviour
             if (PopUiManager.GetInstance().IsShowVIP())
                 return;
             OpenAttendance();
-            EnergyMgr.Instance.ResetBuyCount();
-            EnergyMgr.Instance.ResetEnergyTask();
-            // Rank resets on a Monday first login, using device local time.
-            if (TodayIsMonday() == true)
-                RankManager.Instance.Reset();
         }
         else
         {
@@ -110,10 +113,10 @@ public class AttendanceManager : MonoBehaviour
     bool LocalCheckNewDay()
     {
         DateTime _tmpTime = new DateTime();
-        string _saveTime = PlayerPrefs.GetString("OnlineDay");
+        string _saveTime = PlayerPrefs.GetString("AttendanceDay");
         if (string.IsNullOrEmpty(_saveTime))
         {
-            PlayerPrefs.SetString("OnlineDay", System.DateTime.Now.ToString("yyyy-MM-dd"));
+            PlayerPrefs.SetString("AttendanceDay", System.DateTime.Now.ToString("yyyy-MM-dd"));
             return true;
         }
         else
@@ -121,7 +124,7 @@ public class AttendanceManager : MonoBehaviour
             _tmpTime = Convert.ToDateTime(_saveTime);
             if (DateTime.Now.Date != _tmpTime.Date)
             {
-                PlayerPrefs.SetString("OnlineDay", System.DateTime.Now.ToString("yyyy-MM-dd"));
+                PlayerPrefs.SetString("AttendanceDay", System.DateTime.Now.ToString("yyyy-MM-dd"));
                 return true;
             }
         }

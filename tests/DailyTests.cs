@@ -90,12 +90,13 @@ public class DailyTests : GameTest, IDisposable
         BuildTitleScene();
         Engine.Step(2);
         EnergyMgr.Instance.BuyEnergy();
-        // Past the tutorial, the day's first login opens no board for a player without VIP.
+        // Past the tutorial, the day's first login opens no board for a player without VIP, and resets the energy purchases.
         GuideManager.Instance().SetCurrentID(guide.Instance().num());
         new GameObject("AttendanceManager").AddComponent<AttendanceManager>();
         Engine.Step(1);
         Assert.Null(GameObject.Find("attendanceSystem"));
-        // With VIP, the day's first login resets the energy purchases and opens the board.
+        Assert.Equal(1, PlayerPrefs.GetInt("EnergyData_m_buyCount"));
+        // With VIP, the day's first login opens the board.
         Transform board = Daily.OpenSignIn();
         Assert.Equal(1, PlayerPrefs.GetInt("EnergyData_m_buyCount"));
         Transform left = board.Find("board/leftBoard");
