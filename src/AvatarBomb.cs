@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class AvatarBomb : MonoBehaviour {
   /// <summary>
-  /// The distance limit is measured from m_pos, which is never updated here, so it stays at the
-  /// world origin.
+  /// The distance limit is measured from m_pos, which is set to the launch point when the rocket
+  /// is fired.
   /// </summary>
   private Vector3 m_pos = Vector3.zero;
   private float m_CheckDistence = 150f;
@@ -59,6 +59,7 @@ public class AvatarBomb : MonoBehaviour {
   private void FireBomb() {
     AudioMusicManager.PlayEffectByID("fight_rocket", this.GetComponent<AudioSource>());
     this.m_IsFire = true;
+    this.m_pos = this.m_transform.position;
     this.m_transform.forward = (this.m_target - this.m_transform.position).normalized;
   }
 
