@@ -132,8 +132,8 @@ public class BaseEnemy : MonoBehaviour {
     /// </summary>
     /// <param name="_Crouch"></param>
 	public void RoleCrouch(bool _Crouch = true) {
-		if (m_RoleActionType == GameDefine.RoleActionType.E_CrouchLeft
-            || m_RoleActionType == GameDefine.RoleActionType.E_CrouchRight) {
+		if (_Crouch && (m_RoleActionType == GameDefine.RoleActionType.E_CrouchLeft
+            || m_RoleActionType == GameDefine.RoleActionType.E_CrouchRight)) {
 			return;
 		}
 		if (_Crouch) {
@@ -147,9 +147,10 @@ public class BaseEnemy : MonoBehaviour {
             }
 		}
 		else {
-            // Standing up from a crouch does not update m_RoleActionType, so a later crouch in the
-            // same direction can still be blocked.
+            // Standing up from a crouch sets m_RoleActionType to idle, so a later crouch plays
+            // again.
             ChangeStateRecover(GameDefine.RoleActionType.E_Idle);
+            m_RoleActionType = GameDefine.RoleActionType.E_Idle;
 		}
 	}
     /// <summary>
