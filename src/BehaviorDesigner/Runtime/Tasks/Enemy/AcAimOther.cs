@@ -63,7 +63,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
 
         private void TurnToTarget()
         {
-            if (m_target != null)
+            if (m_target.Value != null)
             {
                 // Lowers the aim point by the head-to-root height so the body turns level instead
                 // of tilting toward the target.
