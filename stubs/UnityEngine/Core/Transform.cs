@@ -5,6 +5,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum Space
+    {
+        World,
+        Self
+    }
+
     public class Transform : Component, IEnumerable
     {
         internal Transform m_parent;
@@ -262,10 +268,15 @@ namespace UnityEngine
 
         // ---- Moving ----
 
-        // Translations and rotations are in the transform's own space.
+        // Translations and rotations are in the transform's own space, unless World is given.
         public void Translate(Vector3 translation)
         {
-            position += TransformDirection(translation);
+            Translate(translation, Space.Self);
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
 
         public void Rotate(Vector3 eulerAngles)

@@ -29,15 +29,20 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
 
         private bool ret;
 
+        private float m_startSpeed;
+
         public override void OnAwake()
         {
             ret = false;
+            m_startSpeed = m_speed;
         }
 
         public override void OnStart()
         {
             m_enemy = GetComponent<EnemyModel>();
             m_effect = GetComponent<EffectOnBoss>();
+            m_speed = m_startSpeed;
+            ret = false;
             // When not loaded, the direction and distance stay zero, so the task finishes on its
             // first update.
             if (m_enemy.Loaded)
@@ -67,15 +72,14 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                     m_enemy.Animator.CrossFade(ANIM, 0.1f);
                 }
                 m_speed += m_aspeed * Time.deltaTime;
-                // Translate works in local space, so m_dir is treated as local. This matches the
-                // world direction only while the boss is unrotated.
-                transform.Translate(m_dir * s);
+                // m_dir is a world direction, so it is applied in world space.
+                transform.Translate(m_dir * s, Space.World);
                 return TaskStatus.Running;
             }
             else
             {
-                // ret is reset only in OnAwake, so the landing sound and dust play once for the
-                // lifetime of this task.
+                // ret is reset in OnStart, so the landing sound and dust play once for each
+                // run of this task.
                 if (!ret)
                 {
                     AudioMusicManager.PlayEffectByID("BOSS_dw_pound", m_enemy.Audio);
