@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -127,7 +128,7 @@ public class CSVReader
 
 	public float getFloat(int dataIdx, string typeName)
 	{
-		return float.Parse(get(dataIdx, typeName));
+		return float.Parse(get(dataIdx, typeName), CultureInfo.InvariantCulture);
 	}
 
 	public string getById(string id, string typeName)
@@ -139,7 +140,7 @@ public class CSVReader
 		m_datadic.TryGetValue(id, out var value);
 		string value2 = "-1";
 		value?.TryGetValue(typeName, out value2);
-		if (value2 == "")
+		if (string.IsNullOrEmpty(value2))
 		{
 			value2 = "-1";
 		}
@@ -166,7 +167,7 @@ public class CSVReader
 		float result = -1f;
 		try
 		{
-			result = float.Parse(byId);
+			result = float.Parse(byId, CultureInfo.InvariantCulture);
 		}
 		catch
 		{
@@ -190,7 +191,7 @@ public class CSVReader
 		string[] arrayById = getArrayById(id, typeName);
 		if (arrayById.Length == 3)
 		{
-			return new Vector3(float.Parse(arrayById[0]), float.Parse(arrayById[1]), float.Parse(arrayById[2]));
+			return new Vector3(float.Parse(arrayById[0], CultureInfo.InvariantCulture), float.Parse(arrayById[1], CultureInfo.InvariantCulture), float.Parse(arrayById[2], CultureInfo.InvariantCulture));
 		}
 		return Vector3.zero;
 	}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
@@ -209,7 +210,7 @@ public class HeroData
     private static float RowFloat(CSVReader table, int index, string column)
     {
         float value;
-        return float.TryParse(table.get(index, column), out value) ? value : 0f;
+        return float.TryParse(table.get(index, column), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0f;
     }
 
     private static int RowInt(CSVReader table, int index, string column)

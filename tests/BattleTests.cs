@@ -509,6 +509,8 @@ public class BattleTests : GameTest, IDisposable
     [Fact]
     public void AMedKitHealsAShareOfMaxHealthThenCoolsDown()
     {
+        // A phone set to a language with decimal commas reads the tables' decimal points alike.
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         BattleScene.Boot();
         Give(403, 2);
         BattleScene.Load(2);
