@@ -120,7 +120,7 @@ public class CameraAction : MonoBehaviour
             default:
                 break;
         }
-        m_camera.fieldOfView = m_TargetFOV;
+        m_camera.fieldOfView = Camera.main.fieldOfView;
         // Kept disabled until PlayAction runs.
         m_camera.enabled = false;
         // The fade image is hidden only when both fade values are negative.
@@ -256,11 +256,11 @@ public class CameraAction : MonoBehaviour
     }
 
     /// <summary>
-    /// Alpha moves 0.1 per frame and stops once it is within 0.5 of the target.
+    /// Alpha moves 0.1 per frame and stops once it is within 0.05 of the target.
     /// </summary>
     IEnumerator FadeCamera(float _target)
     {
-        while (Mathf.Abs(m_curFadeAlpha - _target) > 0.5f)
+        while (Mathf.Abs(m_curFadeAlpha - _target) > 0.05f)
         {
             m_color = GUI.color;
             m_curFadeAlpha += m_FadeDir * 0.1f;
@@ -287,8 +287,8 @@ public class CameraAction : MonoBehaviour
             _down = _TargetFOV;
             _dir = -1;
         }
-        // Signed total change of the field of view; _ChangeTime must not be 0.
-        _Fov = _dir * (_up - _down) / (_ChangeTime);
+        // Signed total change of the field of view.
+        _Fov = _dir * (_up - _down);
         switch (_ChangeType)
         {
             case 0:
