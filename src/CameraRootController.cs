@@ -170,9 +170,8 @@ public class CameraRootController
             // of the target.
             BattleUIManager.Instance.SetTouchEnable(false);
             m_transform.rotation = Quaternion.Lerp(m_transform.rotation, Quaternion.Euler(m_targetRotation), Time.deltaTime * 10f);
-            // Compares raw euler vectors, so angles near the 0/360 wrap may take longer to count
-            // as close.
-            if (Vector3.Distance(m_transform.rotation.eulerAngles, m_targetRotation) < 4.5f)
+            // Compares the rotations by angle, so the 0/360 wrap does not matter.
+            if (Quaternion.Angle(m_transform.rotation, Quaternion.Euler(m_targetRotation)) < 4.5f)
             {
                 BattleUIManager.Instance.HideEventMask(true, BattleUIManager.HideMaskType.E_CameraRoot);
                 BattleUIManager.Instance.SetTouchEnable(true);
