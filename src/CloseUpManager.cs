@@ -15,6 +15,7 @@ public class CloseUpManager : MonoBehaviour {
     float m_updateTime;
     bool m_isStartCloseUp;
     bool m_isEndCloseUp;
+    float m_savedTimeScale = 1f;
 
     public Transform m_testObject;
 
@@ -37,6 +38,7 @@ public class CloseUpManager : MonoBehaviour {
             m_sceneUI = GameObject.Find("sceneUI");
             m_sceneUI.SetActive(false);
             EnemyBornManager.Instance.showLuckBagUi(false);
+            m_savedTimeScale = Time.timeScale;
             Time.timeScale = 0.8f;
             m_updateTime = 0f;
             m_isStartCloseUp = true;
@@ -66,6 +68,7 @@ public class CloseUpManager : MonoBehaviour {
             }
             if (targetField == 60)
             {
+                Time.timeScale = m_savedTimeScale;
                 PlayerDataManager.GetInstance().m_gameState = GameDefine.E_GameState.E_GamePlay;
                 m_isEndCloseUp = false;
                 FinishGuide();
