@@ -31,6 +31,7 @@ public class CommomEffect
 		}
 		if (this.m_effectinfo.m_IsRelyOn)
 		{
+			this.m_transform = _parent;
 			this.m_effect.transform.parent = this.m_transform;
 		}
 		this.m_effect.transform.position = _parent.transform.position;
