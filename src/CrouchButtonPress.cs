@@ -80,7 +80,7 @@ public class CrouchButtonPress : MonoBehaviour, IPointerClickHandler
     public void setCrouchStatus(bool isCrouch)
     {
         m_isCrouch = isCrouch;
-        GetComponent<Button>().enabled = m_isCrouch;
+        GetComponent<Button>().enabled = !m_isCrouch;
         if (m_isCrouch)
         {
             m_showColor = new Color(1f, 1f, 1f, 0.3f);
