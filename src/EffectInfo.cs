@@ -44,15 +44,15 @@ public class EffectInfo
 		this.m_effectName = effectConfig.Instance().getById(this.m_ID.ToString(), "name");
 		// Delay and time are read as integers and so have whole-second resolution.
 		this.m_delayTime = (float)effectConfig.Instance().getIntById(this.m_ID.ToString(), "delay");
-		// m_IsLoop is read from the "relyon" column and m_IsRelyOn from the "loop" column;
+		// m_IsLoop is read from the "loop" column and m_IsRelyOn from the "relyon" column;
 		// CommomEffect parents the effect based on m_IsRelyOn.
-		this.m_IsLoop = (effectConfig.Instance().getIntById(this.m_ID.ToString(), "relyon") == 1);
+		this.m_IsLoop = (effectConfig.Instance().getIntById(this.m_ID.ToString(), "loop") == 1);
 		this.m_PosType = effectConfig.Instance().getIntById(this.m_ID.ToString(), "positionType");
 		this.m_position = effectConfig.Instance().GetVect3ById(this.m_ID.ToString(), "position");
 		this.m_rotateType = effectConfig.Instance().getIntById(this.m_ID.ToString(), "directionType");
 		this.m_rotation = effectConfig.Instance().GetVect3ById(this.m_ID.ToString(), "direction");
 		this.m_playTime = (float)effectConfig.Instance().getIntById(this.m_ID.ToString(), "time");
-		this.m_IsRelyOn = (effectConfig.Instance().getIntById(this.m_ID.ToString(), "loop") == 1);
+		this.m_IsRelyOn = (effectConfig.Instance().getIntById(this.m_ID.ToString(), "relyon") == 1);
 		this.m_effectVoice = effectConfig.Instance().getById(this.m_ID.ToString(), "effectVoice");
 		return true;
 	}
