@@ -32,8 +32,10 @@ public class EndModeF1 : MonoBehaviour
             m_feature = FeatureUI.Create();
         }
         m_feature.SetTarget(enemyModel.transform, 2.0f, s);
-        // Each handler removes itself after running, so a later SetModel call does not fire it
-        // twice.
+        // Each handler is removed before it is added and removes itself after running, so a later
+        // SetModel call does not fire it twice.
+        m_feature.m_actionMiddle -= KillPeople;
+        m_feature.m_actionOver -= SendGameOver;
         m_feature.m_actionMiddle += KillPeople;
         m_feature.m_actionOver += SendGameOver;
     }

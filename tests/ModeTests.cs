@@ -258,6 +258,25 @@ public class ModeTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
+    // Save people (level 30): a blast that kills both civilians at once fails the level once, and counts one fail.
+    [Fact]
+    public void InSaveModeBothCiviliansDyingTogetherFailTheLevelOnce()
+    {
+        SetStatic(typeof(CountDownCtrl), "m_instance", null);
+        BattleScene.Start(30);
+        EnemyModel[] people = BattleScene.Enemies().Where(e => e.ID.StartsWith("people")).ToArray();
+        for (int i = 0; i < 150 && people.Length < 2; i++)
+        {
+            Engine.Step(1);
+            people = BattleScene.Enemies().Where(e => e.ID.StartsWith("people")).ToArray();
+        }
+        Array.ForEach(people, e => Blast(e, 500));
+        Engine.Run(6f);
+        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
+        Assert.Equal("1", PlayerPrefs.GetString("gameFailNum"));
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
     // J23: a battle feeds the activity the menu opened and saved: each kill, each head kill and the cleared level
     // count towards its tasks, saved as they come.
     [Fact]
