@@ -741,8 +741,11 @@ public class EnemyModel : MonoBehaviour
 		CreateHandAttack();
 		CreateAlert();
 		CreateWeapon();
-		// Called on each CreateEnemy, so a reused object gains one more HitHand per spawn.
-		base.gameObject.AddComponent<HitHand>();
+		// Called on each CreateEnemy; a reused object keeps the HitHand it already has.
+		if (!base.gameObject.GetComponent<HitHand>())
+		{
+			base.gameObject.AddComponent<HitHand>();
+		}
     }
 
 	private void ActiveEffect(bool a)
@@ -846,6 +849,9 @@ public class EnemyModel : MonoBehaviour
 		this.def_head = defense.Instance().getFloatById("1", "def_head");
 		this.def_body = defense.Instance().getFloatById("1", "def_body");
 		this.def_limbs = defense.Instance().getFloatById("1", "def_limbs");
+		this.enemy_def_head = 0f;
+		this.enemy_def_body = 0f;
+		this.enemy_def_limbs = 0f;
 		this.wpn_all_ID = global::enemy.Instance().getById(this.enemy_ID, "wpn_all_ID");
 		this.m_weaponData = new WeaponData();
 		this.m_weaponData.LoadDataById(this.wpn_all_ID);
