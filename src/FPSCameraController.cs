@@ -628,7 +628,7 @@ public class FPSCameraController : MonoBehaviour
             m_moveper_value.x = Mathf.Abs(m_transform.localPosition.x - m_TargetPosition.x) / 10;
             m_moveper_value.y = 0f;
             m_moveper_value.z = 0f;
-            if (m_TargetPosition.x > 0)
+            if (m_TargetPosition.x > m_transform.localPosition.x)
             {
                 m_transform.localPosition = m_transform.localPosition + m_moveper_value;
             }

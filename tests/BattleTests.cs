@@ -212,6 +212,8 @@ public class BattleTests : GameTest, IDisposable
     public void DirectionButtonsRunThePlayerFromCoverToCoverUpToTheLast()
     {
         BattleScene.Start(1);
+        Transform camera = Camera.main.transform;
+        float cameraStart = camera.localPosition.x;
         Engine.Run(3f);
         Transform player = GameObject.Find("Player").transform;
         RightDirectionButtonPress right = Ui<RightDirectionButtonPress>("rightDirection");
@@ -228,6 +230,12 @@ public class BattleTests : GameTest, IDisposable
         right.OnPointerDown(new PointerEventData(null));
         Engine.Run(3f);
         Assert.Equal(BattleScene.Covers[2].x, player.position.x, 1);
+        // Running back left, the third-person camera, shifted right for the right runs, comes back
+        // to its start beside the player and stays there.
+        Ui<LeftDirectionButtonPress>("leftDirection").OnPointerDown(new PointerEventData(null));
+        Engine.Run(3f);
+        Assert.Equal(BattleScene.Covers[1].x, player.position.x, 1);
+        Assert.Equal(cameraStart, camera.localPosition.x, 1);
         NoExceptions();
     }
 
