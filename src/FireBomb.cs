@@ -164,6 +164,7 @@ public class FireBomb : MonoBehaviour
                 // the next use.
                 OnDestroyByCustom();
                 ResoucesLoading.Instance.Remove(m_FireFround.transform);
+                m_FireFround = null;
             }
         }
     }
