@@ -63,9 +63,11 @@ public class GameCommomHandle  {
 	*/ 
     public void LerpPosition(Transform _transform,Vector3 _target,float time,float _pretime,Callback func)
     {
-        // Only m_CallBack is set here. A m_ArgCallBack and m_Arguments left over from an earlier
-        // call with arguments stay in place and will also fire when this move arrives.
+        // This overload clears the argument callback and arguments, so only func fires when this
+        // move arrives.
         m_CallBack = func;
+        m_ArgCallBack = null;
+        m_Arguments = null;
         
         m_TargetTransform = _transform;
         m_targetVector3 = _target;
@@ -125,19 +127,23 @@ public class GameCommomHandle  {
             // target. Example: time 2, step 0.5 gives factors 2, 1.5, 1, 0.5.
             m_TargetTransform.localPosition = Vector3.Lerp(m_TargetTransform.localPosition,m_targetVector3, m_TimeCount);
      
-        // The callbacks run on every tick that ends within 0.5 units of the target, so they can
-        // fire more than once before the timer stops.
+        // The callbacks run on the first tick that ends within 0.5 units of the target and are
+        // then cleared, so they fire once.
         if (Vector3.Distance(m_TargetTransform.localPosition, m_targetVector3)<0.5f)
         {
+            ArgCallback argCallBack = m_ArgCallBack;
+            Callback callBack = m_CallBack;
+            m_ArgCallBack = null;
+            m_CallBack = null;
             // The argument callback is skipped when the arguments are null, even if a callback was
             // given.
-            if ((m_Arguments != null )&& (m_ArgCallBack!=null))
+            if ((m_Arguments != null )&& (argCallBack!=null))
             {
-                m_ArgCallBack(m_Arguments);
+                argCallBack(m_Arguments);
             }
-            if (m_CallBack != null)
+            if (callBack != null)
             {
-                m_CallBack();
+                callBack();
             }
         }
         // The timer stops once the remaining time reaches 0, whether or not the target was
@@ -220,8 +226,8 @@ public class GameCommomHandle  {
     }
     public void CTLerpRotation(Transform _transform, Quaternion _target, float time, float _pretime, ArgCallback func)
     {
-        // func is not forwarded; both the callback and arguments arrive as null.
-        CTLerpRotation(_transform, _target, time, _pretime, null,null);
+        // func is forwarded with null arguments.
+        CTLerpRotation(_transform, _target, time, _pretime, func,null);
     }
     public void CTLerpRotation(Transform _transform, Quaternion _target, float time, float _pretime, ArgCallback func,object arguments)
     {
@@ -242,11 +248,10 @@ public class GameCommomHandle  {
         // The same m_TimeCount-as-factor rule as PositionUpdate applies here. Quaternion.Lerp also
         // clamps the factor to 0..1.
         m_TargetTransform.localRotation = Quaternion.Lerp(m_TargetTransform.localRotation, m_TargetRotation, m_TimeCount);
-        // This compares world rotation with a target applied as a local rotation, and compares raw
-        // Euler angles, so 359 and 1 degrees count as far apart.
-        if (Vector3.Distance(m_TargetTransform.rotation.eulerAngles, m_TargetRotation.eulerAngles) < 1f)
+        // This compares the local rotation with the local target by the angle between them.
+        if (Quaternion.Angle(m_TargetTransform.localRotation, m_TargetRotation) < 1f)
         {
-            if ((m_Arguments != null) && (m_ArgCallBack != null))
+            if (m_ArgCallBack != null)
             {
                 m_ArgCallBack(m_Arguments);
             }
