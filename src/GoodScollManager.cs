@@ -114,6 +114,7 @@ public class GoodScollManager : MonoBehaviour
         for (int i = 0; i < m_infos.Length; i++)
         {
             int index = 0;
+            m_infos[i].Sort((left, right) => m_goodTypes[i].IndexOf(left.data.goodId).CompareTo(m_goodTypes[i].IndexOf(right.data.goodId)));
             for (int j = 0; j < m_infos[i].Count; j++)
             {
                 if (BuyManager.GetInstance().IsHavedByKindId(m_infos[i][j].data.kindsId))
