@@ -72,7 +72,10 @@ public class GuideEffectManager : MonoBehaviour,IPointerClickHandler {
 	{
         showJoystickPause();
         showMasking();
-        showHighlightButton();
+        if (!showHighlightButton())
+        {
+            return;
+        }
         showHand();
         showTipsBoard();
         showCloseUp();
@@ -103,9 +106,9 @@ public class GuideEffectManager : MonoBehaviour,IPointerClickHandler {
 
     /// <summary>
     /// A button id of -1 means no highlight. Any id that is not in ReturnHighLightButton gives
-    /// null, which logs and hides the whole guide.
+    /// null, which logs and hides the whole guide and returns false.
     /// </summary>
-    private void showHighlightButton()
+    private bool showHighlightButton()
     {
         if (guide.Instance().getIntById(m_currentID.ToString(), "button") != -1)
         {
@@ -114,6 +117,7 @@ public class GuideEffectManager : MonoBehaviour,IPointerClickHandler {
             {
                 LogSystem.Logger.LogError("Get m_Highlightbutton Fialed!!!!");
                 GuideManager.Instance().HideGuide();
+                return false;
             }
         }
         // The parent, sibling index, scale and position are saved first, so HighlightButtonBack
@@ -137,6 +141,7 @@ public class GuideEffectManager : MonoBehaviour,IPointerClickHandler {
                //保持坐标大小
             }
         }
+        return true;
     }
 
     /// <summary>
@@ -158,8 +163,8 @@ public class GuideEffectManager : MonoBehaviour,IPointerClickHandler {
     {
 	
 		// The hand offset is added to the button's local position, so this needs a highlighted
-		// button. With finger set to 1 and no button, m_Highlightbutton is null here.
-		if (guide.Instance().getIntById(m_currentID.ToString(), "finger") == 1)
+		// button. With finger set to 1 and no button, the hand stays hidden.
+		if (m_Highlightbutton && guide.Instance().getIntById(m_currentID.ToString(), "finger") == 1)
         {
             Transform handobj = transform.Find("hand");
 			handobj.gameObject.SetActive(true);
@@ -342,7 +347,7 @@ public class GuideEffectManager : MonoBehaviour,IPointerClickHandler {
 
     /// <summary>
     /// Maps the table's button id to a scene object by name, or by tag for 31. Find works only on
-    /// active objects, so a hidden target throws at .transform. Id 50 falls to default and gives
+    /// active objects, so a hidden target gives null. Id 50 falls to default and also gives
     /// null.
     /// </summary>
     private Transform ReturnHighLightButton()
@@ -352,115 +357,120 @@ public class GuideEffectManager : MonoBehaviour,IPointerClickHandler {
         switch (tempButtonIndex)
         {
             case 1:
-                return GameObject.Find("SceneButton").transform;
+                return transformOf(GameObject.Find("SceneButton"));
             case 2:
-                return GameObject.Find("level_1").transform;
+                return transformOf(GameObject.Find("level_1"));
             case 3:
-                return GameObject.Find("battleStart").transform;
+                return transformOf(GameObject.Find("battleStart"));
 
             case 4:
-                return GameObject.Find("itemBattleButton").transform;
+                return transformOf(GameObject.Find("itemBattleButton"));
             case 5:
 
-                return GameObject.Find("joystickImage").transform;
+                return transformOf(GameObject.Find("joystickImage"));
 
             case 6:
 
-                return GameObject.Find("fireButton").transform;
+                return transformOf(GameObject.Find("fireButton"));
             case 7:
 
-                return GameObject.Find("crouchButton").transform;
+                return transformOf(GameObject.Find("crouchButton"));
             case 8:
-                return GameObject.Find("addBulletButton").transform;
+                return transformOf(GameObject.Find("addBulletButton"));
           case 9:
-                return GameObject.Find("itemChooseBoard_4/buy").transform;
+                return transformOf(GameObject.Find("itemChooseBoard_4/buy"));
             case 10:
-                return GameObject.Find("rightDirection").transform;
+                return transformOf(GameObject.Find("rightDirection"));
             case 11:
-                return GameObject.Find("leftDirection").transform;
+                return transformOf(GameObject.Find("leftDirection"));
             case 12:
-                return GameObject.Find("itemChooseBoard_2/buy").transform;
+                return transformOf(GameObject.Find("itemChooseBoard_2/buy"));
             case 13:
-                return GameObject.Find("item_2").transform;
+                return transformOf(GameObject.Find("item_2"));
             case 14:
-                return GameObject.Find("CrouchCrosshair").transform;
+                return transformOf(GameObject.Find("CrouchCrosshair"));
 
             case 15:
-                return GameObject.Find("level_2").transform;
+                return transformOf(GameObject.Find("level_2"));
             case 16:
-                return GameObject.Find("level_3").transform;
+                return transformOf(GameObject.Find("level_3"));
             case 17:
-                return GameObject.Find("level_4").transform;
+                return transformOf(GameObject.Find("level_4"));
             case 18:
-                return GameObject.Find("level_5").transform;
+                return transformOf(GameObject.Find("level_5"));
             case 19:
-                return GameObject.Find("rightButton").transform;
+                return transformOf(GameObject.Find("rightButton"));
             case 20:
-                return GameObject.Find("level_6").transform;
+                return transformOf(GameObject.Find("level_6"));
             case 21:
-                return GameObject.Find("level_7").transform;
+                return transformOf(GameObject.Find("level_7"));
             case 22:
-                return GameObject.Find("item_3").transform;
+                return transformOf(GameObject.Find("item_3"));
             case 23:
-                return GameObject.Find("item_1").transform;
+                return transformOf(GameObject.Find("item_1"));
             case 24:
-                return GameObject.Find("wp_change_button_1").transform;
+                return transformOf(GameObject.Find("wp_change_button_1"));
             case 25:
-                return GameObject.Find("Imagefuc1").transform;
+                return transformOf(GameObject.Find("Imagefuc1"));
             case 26:
-                return GameObject.Find("Imagefuc5").transform;
+                return transformOf(GameObject.Find("Imagefuc5"));
             case 27:
-                return GameObject.Find("Imagefuc2").transform;
+                return transformOf(GameObject.Find("Imagefuc2"));
             case 28:
-                return GameObject.Find("weaponInfoPanel/upgrade").transform;
+                return transformOf(GameObject.Find("weaponInfoPanel/upgrade"));
             case 29:
-                return GameObject.Find("BackBtn").transform;
+                return transformOf(GameObject.Find("BackBtn"));
             case 30:
-                return GameObject.Find("Icon3").transform;
+                return transformOf(GameObject.Find("Icon3"));
             case 31:
-                return GameObject.FindGameObjectWithTag("AWP_Buy_Icon").transform;
+                return transformOf(GameObject.FindGameObjectWithTag("AWP_Buy_Icon"));
             case 32:
-                return GameObject.Find("BackBtn").transform;
+                return transformOf(GameObject.Find("BackBtn"));
             case 33:
-                return GameObject.Find("equip_0").transform;
+                return transformOf(GameObject.Find("equip_0"));
             case 34:
-                return GameObject.Find("upgradeButton").transform;
+                return transformOf(GameObject.Find("upgradeButton"));
             case 35:
-                return GameObject.Find("BackBtn").transform;
+                return transformOf(GameObject.Find("BackBtn"));
             case 36:
-                return GameObject.Find("resultSucessImage/ok").transform;
+                return transformOf(GameObject.Find("resultSucessImage/ok"));
             case 37:
-                return GameObject.Find("resultFailImage/exit").transform;
+                return transformOf(GameObject.Find("resultFailImage/exit"));
             case 38:
-                return GameObject.Find("shopSure").transform;
+                return transformOf(GameObject.Find("shopSure"));
             case 39:
-                return GameObject.Find("itemChooseBoard_2/buy").transform;
+                return transformOf(GameObject.Find("itemChooseBoard_2/buy"));
             case 40:
-                return GameObject.Find("itemChooseBoard_3/buy").transform;
+                return transformOf(GameObject.Find("itemChooseBoard_3/buy"));
             case 41:
-                return GameObject.Find("itemChooseBoard_1/buy").transform;
+                return transformOf(GameObject.Find("itemChooseBoard_1/buy"));
             case 42:
-                return GameObject.Find("pauseButton").transform;
+                return transformOf(GameObject.Find("pauseButton"));
             case 43:
-                return GameObject.Find("resumeGame").transform;
+                return transformOf(GameObject.Find("resumeGame"));
             case 44:
-                return GameObject.Find("difficult").transform;
+                return transformOf(GameObject.Find("difficult"));
             case 45:
-                return GameObject.Find("partInfo/buttonGrid/upgradeButton").transform;
+                return transformOf(GameObject.Find("partInfo/buttonGrid/upgradeButton"));
             case 46:
-                return GameObject.Find("aimSwitch").transform;
+                return transformOf(GameObject.Find("aimSwitch"));
             case 47:
-                return GameObject.Find("BigSkill").transform;
+                return transformOf(GameObject.Find("BigSkill"));
             case 48:
-                return GameObject.Find("ReloadSpecialBullet").transform;
+                return transformOf(GameObject.Find("ReloadSpecialBullet"));
             case 49:
-                return GameObject.Find("Imagefuc4").transform;
+                return transformOf(GameObject.Find("Imagefuc4"));
             case 51:
-                return GameObject.Find("exitButtonFirst").transform;
+                return transformOf(GameObject.Find("exitButtonFirst"));
 
             default:
                 return null;
         }
+    }
+
+    private static Transform transformOf(GameObject obj)
+    {
+        return obj ? obj.transform : null;
     }
 
     /// <summary>

@@ -28,5 +28,20 @@ public class GuideTests : GameTest
         Assert.Equal(new[] { 2, 1 }, SaveUtilty.GetIntArray("guideData"));
         Assert.Equal(2, GuideManager.Instance().GetCurrentID());
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+
+        // The player leaves and comes back on the saved step 2. Its start button is still hidden
+        // as the map opens, so the step is dropped, and no shade is left over the menu.
+        Engine.Reset();
+        vp_GlobalEventInternal.Callbacks.Clear();
+        FreshSingletons();
+        BuildTitleScene();
+        Engine.Step(2);
+        MenuScene.BuildMain();
+        Engine.Step(2);
+        MenuScene.Get<Button>("SceneButton").onClick.Invoke();
+        Engine.Run(0.5f);
+        Assert.Null(GameObject.Find("guideCanvas/guideSystem"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 }
