@@ -94,8 +94,8 @@ public class MissionDataManager
         public EN_missionState state;
 
         /// <summary>
-        /// Daily missions of type 1 sort ahead of everything, and the rest sort by state; this
-        /// never returns 0, so equal items are still ordered.
+        /// Daily missions of type 1 sort ahead of everything, and the rest sort by state; items
+        /// of equal rank return 0.
         /// </summary>
         public int CompareTo(STR_MissionContent other)
         {
@@ -111,11 +111,11 @@ public class MissionDataManager
             {
                 iThis = -1;
             }
-            if(iThis >= iOther)
+            if(iThis > iOther)
             {
                 iret = 1;
             }
-            else
+            else if(iThis < iOther)
             {
                 iret = -1;
             }
