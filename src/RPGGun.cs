@@ -127,6 +127,8 @@ public class RPGGun : MonoBehaviour {
             //打击点 设为准心
             PlayFireEf(true);
             vp_TargetEvent<Vector3>.Send(m_rpgProjectile, EventName.RPG_FIRE, target, vp_TargetEventOptions.DontRequireReceiver);
+            // The fired rocket now belongs to the pool and is removed by its own explosion.
+            m_rpgProjectile = null;
         }
         // Set even when no rocket is loaded, so RPGDestoryByCustom will then skip removal.
         m_IsRPGFireOut = true;
