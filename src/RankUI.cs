@@ -399,12 +399,11 @@ public class RankUI : MonoBehaviour {
                 items.RemoveAt(i);
             }
         }
+        m_weaponShowGo.SetActive(false);
         for (int i = 0; i < items.Count; i++) {
             // A weapon award has no item slot and shows in the separate weapon panel. That panel
-            // is switched on or off on every pass, so the last award in the list decides whether
-            // it stays visible.
+            // is hidden before the loop and shown when any award in the list is a weapon.
             if (m_curPopAwards[i].objectType != GameDefine.EN_ObjectType.ObjectWeapen) {
-                m_weaponShowGo.SetActive(false);
                 items[i].gameObject.SetActive(true);
                 items[i].UpdateUI(m_curPopAwards[i]);
             } else {
@@ -516,6 +515,7 @@ public class RankUI : MonoBehaviour {
             }
         }
         for (int i = 0; i < items.Count; i++) {
+            items[i].gameObject.SetActive(true);
             items[i].UpdateUI(m_curPowerAwards[i]);
         }
     }
