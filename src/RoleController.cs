@@ -942,10 +942,9 @@ public class RoleController : MonoBehaviour
 						m_Nextitem = m_coversManager.getNextItem(RunDir,curIndex);
 						curIndex = m_coversManager.curIndex;
 						RunDir = m_coversManager.RunDir;
-						// This path copies localEulerAngles, while RoleRunToTarget copies world
-						// eulerAngles. The two differ whenever the cover transform has a rotated
-						// parent.
-						m_PlayerData.m_TarAngle = m_Nextitem.targetTransform.localEulerAngles;
+						// This path copies world eulerAngles, like RoleRunToTarget, so a cover
+						// transform with a rotated parent gives the same facing on both paths.
+						m_PlayerData.m_TarAngle = m_Nextitem.targetTransform.eulerAngles;
 						m_PlayerData.m_TargetPos = m_Nextitem.targetPosition;
 						m_PlayerData.m_ShouldStop=m_Nextitem.ShouldStop;
 					}
