@@ -110,5 +110,7 @@ public class SelectModeUI : MonoBehaviour
     public void PlayExitAnimation(TweenCallback action = null)
     {
         anim.Play("SelectMode_tui");
+        if (action != null)
+            DOVirtual.DelayedCall(anim["SelectMode_tui"].length, action, false);
     }
 }

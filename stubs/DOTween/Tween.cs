@@ -257,6 +257,15 @@ namespace DG.Tweening
         }
     }
 
+    public static class DOVirtual
+    {
+        // A tween on no target that waits delay seconds on the frame runner, then calls callback.
+        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        {
+            return DOTween.Add(new Tweener(null, delay, () => k => { })).OnComplete(callback);
+        }
+    }
+
     // The hidden object that moves every live tween on each frame.
     internal sealed class TweenRunner : MonoBehaviour
     {
