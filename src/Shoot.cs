@@ -62,13 +62,17 @@ public class Shoot : MonoBehaviour
         }
 
         // Runs after the default flash and before the default tracer lines, so for spark types 1
-        // and 2 the Start lines below replace the ones made here.
+        // and 2 the lines made here are kept and the Start defaults below are skipped.
         InitByData();
 
-        m_line = Instantiate(Resources.Load("effect/BulletLine"), fire.position, gun.rotation) as GameObject;
-        m_Whiteline = (GameObject)Instantiate(Resources.Load("effect/Laser_Player"));
-        m_Whiteline.transform.parent = fire;
-        m_Whiteline.SetActive(true);
+        if (m_line == null)
+            m_line = Instantiate(Resources.Load("effect/BulletLine"), fire.position, gun.rotation) as GameObject;
+        if (m_Whiteline == null)
+        {
+            m_Whiteline = (GameObject)Instantiate(Resources.Load("effect/Laser_Player"));
+            m_Whiteline.transform.parent = fire;
+            m_Whiteline.SetActive(true);
+        }
         if (BulletPrefab)
         {
             m_Bullet = Instantiate(BulletPrefab) as GameObject;
