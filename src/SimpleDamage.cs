@@ -54,6 +54,11 @@ public class SimpleDamage : MonoBehaviour {
         {
             m_renders[i].enabled = true;
         }
+        Collider col = GetComponent<Collider>();
+        if (col != null)
+        {
+            col.enabled = true;
+        }
         this.gameObject.SetActive(true);
     }
 
