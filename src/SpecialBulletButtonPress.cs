@@ -187,6 +187,7 @@ public class SpecialBulletButtonPress : BaseButton
         argv.objectNum = m_PlayerData.WeaponData.BulletItem.item_number;
         argv.objectId = (int)m_PlayerData.WeaponData.BulletItem.item_ID;
         AddObjectManager.Instance.AddObjectByObjectInfo(argv);
+        m_curBulletArr[(int)m_curBulletType] = m_CurBulletnum;
         InitData();
         // Re-reads the clip count after the purchase has been added to the inventory.
         m_BulletClipnum = ItemManager.instance.getItemNumById((int)m_PlayerData.WeaponData.BulletItem.item_ID);
