@@ -22,8 +22,9 @@ public static class Tools
 
 	public static string GetTwoValueAdd(float arg0, float arg1)
 	{
-		return (Convert.ToDecimal(arg0) + Convert.ToDecimal(arg1)).ToString().TrimEnd('0')
-			.TrimEnd('.');
+		string text = (Convert.ToDecimal(arg0) + Convert.ToDecimal(arg1)).ToString();
+		return (text.IndexOf('.') >= 0) ? text.TrimEnd('0')
+			.TrimEnd('.') : text;
 	}
 
 	public static void setFitBGScale(Transform bg)
