@@ -115,7 +115,20 @@ public class cdKeyManager : MonoBehaviour
 
     private void ReadResponseData(string content)
     {
-        JSONNode jsonData = SimpleJSON.JSON.Parse(content);
+        JSONNode jsonData = null;
+        try
+        {
+            jsonData = SimpleJSON.JSON.Parse(content);
+        }
+        catch (System.Exception)
+        {
+            jsonData = null;
+        }
+        if (jsonData == null || jsonData[0] == null)
+        {
+            ShowError("未知错误");
+            return;
+        }
         //0为兑换成功 反之为兑换失败
         if (jsonData[0].AsInt != 0)
         {
