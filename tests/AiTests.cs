@@ -67,7 +67,7 @@ public class AiTests : GameTest
         SetStatic(typeof(PauseGameManager), "m_Instance", null);
     }
 
-    // J11: level 1's riflemen, on the normal enemy tree, take a point behind their covers, run there, wait their aim
+    // Level 1's riflemen, on the normal enemy tree, take a point behind their covers, run there, wait their aim
     // time from the enemyAI table, aim at the player's head and fire, and their shots hurt the player.
     [Fact]
     public void RiflemenRunBehindTheirCoversWaitTheirAimTimeAndShootThePlayer()
@@ -98,7 +98,7 @@ public class AiTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J12: level 80's Shield King shows its health bar and readies its skills on their cooldowns; its axe, the first
+    // Level 80's Shield King shows its health bar and readies its skills on their cooldowns; its axe, the first
     // ready, is thrown at the warned point and, landing there, takes its damage from the player; its jump lands before
     // the player and the slam takes the jump's damage; its shield, while his escort lives, makes the escort invincible
     // for the skill's time. Below half health it offers no tip: that is level 15's boss alone.
@@ -237,7 +237,7 @@ public class AiTests : GameTest
         Assert.True((int)Ai.Var(gunner, "m_currentBulletCount") < 100);
     }
 
-    // J11: the grenadier, at its cover, throws a grenade at the player after its aim time; it lands at the player and
+    // The grenadier, at its cover, throws a grenade at the player after its aim time; it lands at the player and
     // its blast takes the enemy grenade's damage off the player's health.
     [Fact]
     public void TheGrenadierThrowsAGrenadeThatHurtsThePlayer()
@@ -283,7 +283,7 @@ public class AiTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J13: the first endless round puts up the scene's three friendly cannons with item 801; each waits a time drawn
+    // The first endless round puts up the scene's three friendly cannons with item 801; each waits a time drawn
     // between the item's low and upper aim times, then turns to the nearest live enemy in its arc and fires at it.
     [Fact]
     public void FriendlyCannonsWaitTheirAimTimeThenTurnToTheNearestEnemyAndFire()
@@ -342,7 +342,7 @@ public class AiTests : GameTest
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J11: level 36's zombies walk up to the cover the player is at and stop their attack distance (3) before it; there
+    // Level 36's zombies walk up to the cover the player is at and stop their attack distance (3) before it; there
     // each strikes him with a hand, a blow each 1.5 s that takes its attack off his health and flashes on his screen.
     // When he runs on to the next cover, they follow and strike him there.
     [Fact]

@@ -182,7 +182,7 @@ public class BattleTests : GameTest, IDisposable
         NoExceptions();
     }
 
-    // M34: the title scene enabled Bugly's exception handler; a wave that can't spawn (the scene
+    // The title scene enabled Bugly's exception handler; a wave that can't spawn (the scene
     // lacks its spawn points) is reported.
     [Fact]
     public void AScriptErrorInTheBattleIsReportedToBugly()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The tutorial (J32), as a new player meets it in the menu.
+// The tutorial, as a new player meets it in the menu.
 public class GuideTests : GameTest
 {
     [Fact]

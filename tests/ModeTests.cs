@@ -33,7 +33,7 @@ public class ModeTests : GameTest, IDisposable
         return GameObject.Find("sceneUI").GetComponentsInChildren<Text>(true).First(t => (t.transform.parent.name + "/" + t.name).Replace("(Clone)", "") == path);
     }
 
-    // J3: an endless run continued from round 10 starts with its score, scores each kill, starts the next round
+    // An endless run continued from round 10 starts with its score, scores each kill, starts the next round
     // when one is cleared, and when it ends in death pays the coins of the rounds played. Its rounds use none of
     // the scene's cannons; the player runs to his first cover.
     [Fact]
@@ -73,7 +73,7 @@ public class ModeTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J14, bust: the bomber runs through its covers to the last and plants its bomb; when the countdown ends the blast
+    // Bust: the bomber runs through its covers to the last and plants its bomb; when the countdown ends the blast
     // hurts everyone and the level fails with no revival.
     [Fact]
     public void ABombersCountdownEndsInABlastThatFailsTheLevel()
@@ -277,7 +277,7 @@ public class ModeTests : GameTest, IDisposable
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 
-    // J23: a battle feeds the activity the menu opened and saved: each kill, each head kill and the cleared level
+    // A battle feeds the activity the menu opened and saved: each kill, each head kill and the cleared level
     // count towards its tasks, saved as they come.
     [Fact]
     public void ABattleFeedsTheOpenActivitysKillHeadshotAndClearedLevelTasks()
