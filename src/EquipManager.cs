@@ -180,7 +180,7 @@ public class EquipManager : UpgradePanel
             return;
         if (!PlayerDataManager.GetInstance().DiamondsChange(-data.m_nowData.m_need_diamond))
         {
-            PopUiManager.GetInstance().ShowDiamondGift((float)(int)data.m_nowData.m_need_diamond);
+            PopUiManager.GetInstance().ShowDiamondGift(data.m_nowData.m_need_diamond);
             return;
         }
         data.LevelUp();

@@ -123,7 +123,7 @@ public class HeroData
         {
             return;
         }
-        int cur = hero_cur_EXP + (int)(exp * (1f + (float)hero_total_ExpAdd));
+        int cur = hero_cur_EXP + (int)(exp * (1f + hero_total_ExpAdd));
         while (hero_MaxEXP > 0 && cur >= hero_MaxEXP && hero_up.Instance().Datadic.ContainsKey(LevelKey(hero_cur_level + 1)))
         {
             cur -= hero_MaxEXP;

@@ -86,7 +86,7 @@ public class HeroWeaponData : WeaponData
         {
             return;
         }
-        Weapon_crit += (float)hero.hero_total_crit;
+        Weapon_crit += hero.hero_total_crit;
         Weapon_reload_speed = Mathf.Max(0f, Weapon_reload_speed + hero.hero_total_reload_speed);
     }
 

@@ -335,7 +335,7 @@ public class PlayerDataManager
             result = balance;
             return false;
         }
-        result = (int)Math.Min(sum, (long)GameDefine.MONEY_UP_LINE);
+        result = (int)Math.Min(sum, GameDefine.MONEY_UP_LINE);
         return true;
     }
     #endregion

@@ -74,7 +74,7 @@ public class RankItem : MonoBehaviour
         ST_RANKAWARD award = manager.RankAwards[csvID - 1];
         EN_AWARDSTATE state = EN_AWARDSTATE.e_UnComplete;
         if (m_data == manager.PlayerRankData)
-            state = (EN_AWARDSTATE)(int)award.m_state;
+            state = (EN_AWARDSTATE)award.m_state;
         m_parentUI.ShowPopAward(award.m_rewardID, state, m_data, m_rank, m_rankStr);
     }
 }

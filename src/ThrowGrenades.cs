@@ -140,7 +140,7 @@ public class ThrowGrenades : MonoBehaviour, IPointerClickHandler
         HeroData hero = PlayerDataManager.GetInstance().m_playerData;
         m_curCoolTime = m_coolTime;
         if (hero != null)
-            m_curCoolTime = Mathf.Max(0f, m_coolTime - Mathf.Abs((float)hero.hero_total_item_cool));
+            m_curCoolTime = Mathf.Max(0f, m_coolTime - Mathf.Abs(hero.hero_total_item_cool));
         if (m_curCoolTime > 0)
         {
             m_isCoolingTime = true;
@@ -161,7 +161,7 @@ public class ThrowGrenades : MonoBehaviour, IPointerClickHandler
             return;
         m_updateTime += Time.deltaTime;
         if (m_coolingProgress != null)
-            m_coolingProgress.fillAmount = Mathf.Lerp(1, 0, (float)m_updateTime / m_curCoolTime);
+            m_coolingProgress.fillAmount = Mathf.Lerp(1, 0, m_updateTime / m_curCoolTime);
         if (m_updateTime >= m_curCoolTime)
             m_isCoolingTime = false;
     }

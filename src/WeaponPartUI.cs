@@ -93,7 +93,7 @@ public class WeaponPartUI : UpgradePanel
         }
         if (!manager.CheckMater())
         {
-            for (int i = 0; i < (int)manager.m_curPartData.m_reqestCount; i++)
+            for (int i = 0; i < manager.m_curPartData.m_reqestCount; i++)
             {
                 WeaponDataManager.ST_WEAPONREQUESTINFO mater = manager.m_curPartData.m_requestMaters[i];
                 if (ItemManager.instance.getItemNumById(mater.m_id) < mater.m_count)
@@ -123,7 +123,7 @@ public class WeaponPartUI : UpgradePanel
         if (manager.QuickPartUpgrade(partID))
             OnLevelUp();
         else
-            PopUiManager.GetInstance().ShowDiamondGift((float)(int)manager.m_curPartData.m_needDiamond);
+            PopUiManager.GetInstance().ShowDiamondGift(manager.m_curPartData.m_needDiamond);
     }
 
     protected override void OnBuyMaxLevel()
@@ -172,7 +172,7 @@ public class WeaponPartUI : UpgradePanel
             manager.m_curPartData.m_needGold, manager.m_curPartData.m_needDiamond, manager.m_curPartData.m_success);
         if (isMax)
             return;
-        for (int i = 0; i < (int)manager.m_curPartData.m_reqestCount; i++)
+        for (int i = 0; i < manager.m_curPartData.m_reqestCount; i++)
         {
             MaterRow(i).InitUIByPartDAta(manager.m_curPartData.m_requestMaters[i]);
         }
