@@ -24,10 +24,8 @@ public class InfoBoardManager : MonoBehaviour
         m_targetTextOne = gameObject.transform.Find("unlockInfo/target/missionOne/missionTextOne").gameObject.GetComponent<Text>();
         m_targetTextTwo = gameObject.transform.Find("unlockInfo/target/missionTwo/missionTextTwo").gameObject.GetComponent<Text>();
         m_targetTextThree = gameObject.transform.Find("unlockInfo/target/missionThree/missionTextThree").gameObject.GetComponent<Text>();
-        // The coin board text field is stored as m_expValue and the exp board as m_coinValue, so
-        // each Refresh writes exp to the coin board and coins to the exp board.
-        m_expValue = gameObject.transform.Find("unlockInfo/award/coinBoard/coinNumber").gameObject.GetComponent<Text>();
-        m_coinValue = gameObject.transform.Find("unlockInfo/award/expBoard/expNumber").gameObject.GetComponent<Text>();
+        m_coinValue = gameObject.transform.Find("unlockInfo/award/coinBoard/coinNumber").gameObject.GetComponent<Text>();
+        m_expValue = gameObject.transform.Find("unlockInfo/award/expBoard/expNumber").gameObject.GetComponent<Text>();
     }
 
     public void RefreshInfo(int levelNum)
@@ -119,8 +117,8 @@ public class InfoBoardManager : MonoBehaviour
 
     private void RefreshAwardInfo(int levelNum)
     {
-        m_expValue.text = MissionInfo.GetMissonAward(levelNum, 1).ToString();
-        m_coinValue.text = MissionInfo.GetMissonAward(levelNum, 2).ToString();
+        m_coinValue.text = MissionInfo.GetMissonAward(levelNum, 1).ToString();
+        m_expValue.text = MissionInfo.GetMissonAward(levelNum, 2).ToString();
     }
 
 }
