@@ -371,7 +371,7 @@ public class BattleTests : GameTest, IDisposable
     public void AGrenadeThrownAtTheSightBlowsUpTheEnemiesAroundWhereItLands()
     {
         BattleScene.Boot();
-        Give(401, 2);
+        Give(GameDefine.IntGRENADE_ID, 2);
         BattleScene.Load(2);
         Engine.Run(3f);
         EnemyModel[] wave = BattleScene.Enemies();
@@ -385,7 +385,7 @@ public class BattleTests : GameTest, IDisposable
         Tap<FireButtonPress>("fireButton");
         Assert.Equal(7, RoleAnimator.GetInteger("State"));
         Assert.Equal("1", Ui<Text>("itemManager/item_2/Text").text);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(1, ItemManager.instance.getItemNumById(GameDefine.IntGRENADE_ID));
         BattleScene.Role.SendMessage("AniGrenadeFire");
         RoleAnimator.Play("FireGrenadeTree");
         BattleScene.Role.SendMessage("AniGrenadeFireEnd");
@@ -405,7 +405,7 @@ public class BattleTests : GameTest, IDisposable
     public void TheRpgFiresOnlyAfterItsAimAnimationAndItsRocketBlowsUpTheTarget()
     {
         BattleScene.Boot();
-        Give(402, 1);
+        Give(GameDefine.IntRPG_ID, 1);
         BattleScene.Load(2);
         Engine.Run(3f);
         EnemyModel target = BattleScene.Enemies()[1];
@@ -419,7 +419,7 @@ public class BattleTests : GameTest, IDisposable
         BattleScene.Role.SendMessage("AniEventRPGAimEnd");
         Tap<FireButtonPress>("fireButton");
         Assert.Equal(101, RoleAnimator.GetInteger("State"));
-        Assert.Equal(0, ItemManager.instance.getItemNumById(402));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(GameDefine.IntRPG_ID));
         Engine.Run(1f);
         Assert.Equal(0, target.Enemy_CurrentHp);
         NoExceptions();
@@ -429,7 +429,7 @@ public class BattleTests : GameTest, IDisposable
     public void TheBigSkillButtonDropsSixBombsAheadOfThePlayerAndSpendsOneAndAtNoneOpensTheBuyBoard()
     {
         BattleScene.Boot();
-        Give(901, 2);
+        Give(GameDefine.IntAVATARBOMB_ID, 2);
         BattleScene.Load(2);
         Engine.Run(3f);
         Transform skill = Ui<Transform>("BigSkill");
@@ -438,7 +438,7 @@ public class BattleTests : GameTest, IDisposable
         Engine.Step(2);
         Assert.Equal(102, RoleAnimator.GetInteger("State"));
         Assert.Equal("1", skill.Find("BombNumText").GetComponent<Text>().text);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(901));
+        Assert.Equal(1, ItemManager.instance.getItemNumById(GameDefine.IntAVATARBOMB_ID));
         Engine.Run(2f);
         Vector3 player = BattleScene.Role.transform.position;
         Transform[] blasts = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name.StartsWith("ef_quanpingbaozha") && t.position.y > -100).ToArray();
@@ -466,7 +466,7 @@ public class BattleTests : GameTest, IDisposable
         Engine.Step(1);
         Assert.True(board == null);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<PresentModel>());
-        Assert.Equal(0, ItemManager.instance.getItemNumById(901));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(GameDefine.IntAVATARBOMB_ID));
         Assert.Equal(50, (int)PlayerDataManager.GetInstance().Diamonds);
         NoExceptions();
     }
@@ -520,7 +520,7 @@ public class BattleTests : GameTest, IDisposable
         // A phone set to a language with decimal commas reads the tables' decimal points alike.
         System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         BattleScene.Boot();
-        Give(403, 2);
+        Give(GameDefine.IntCURE_ID, 2);
         BattleScene.Load(2);
         Engine.Run(3f);
         PlayerData player = BattleScene.Role.GetPlayerData();
@@ -534,13 +534,13 @@ public class BattleTests : GameTest, IDisposable
         Assert.InRange(healed, 200 + 300, 200 + 500);
         Assert.False(warning.gameObject.activeSelf);
         Assert.Equal("1", kit.transform.Find("Text").GetComponent<Text>().text);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(403));
+        Assert.Equal(1, ItemManager.instance.getItemNumById(GameDefine.IntCURE_ID));
         kit.OnPointerClick(new PointerEventData(null));
         Assert.Equal(healed, (int)player.Hero_CurHP);
         Engine.Run(3.1f);
         kit.OnPointerClick(new PointerEventData(null));
         Assert.InRange((int)player.Hero_CurHP, Math.Min(1000, healed + 300), 1000);
-        Assert.Equal(0, ItemManager.instance.getItemNumById(403));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(GameDefine.IntCURE_ID));
         NoExceptions();
     }
 
@@ -557,7 +557,7 @@ public class BattleTests : GameTest, IDisposable
         Engine.Step(3);
         Assert.True(reborn == null);
         Assert.Equal("2", Ui<Text>("itemManager/item_3/Text").text);
-        Assert.Equal(2, ItemManager.instance.getItemNumById(403));
+        Assert.Equal(2, ItemManager.instance.getItemNumById(GameDefine.IntCURE_ID));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("1000/1000", Ui<Text>("hpProgress/hpProgressText").text);
         Assert.Equal(32, RoleAnimator.GetInteger("State"));

@@ -124,10 +124,10 @@ public class DailyTests : GameTest, IDisposable
         AttendanceAdd add = right.Find("scollAdd/allAddAward").GetComponent<AttendanceAdd>();
         Assert.True(right.Find("addGetAward/addGetAwardButton").gameObject.activeSelf);
 
-        int gold = Gold, grenades = ItemManager.instance.getItemNumById(401);
+        int gold = Gold, grenades = ItemManager.instance.getItemNumById(GameDefine.IntGRENADE_ID);
         add.GetAward();
         Assert.Equal(gold + 1000, Gold);
-        Assert.Equal(grenades + 2, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(grenades + 2, ItemManager.instance.getItemNumById(GameDefine.IntGRENADE_ID));
         Assert.True(right.Find("addGetAward/addGetAwardFinish").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("awardStatus_1"));
 
@@ -145,13 +145,13 @@ public class DailyTests : GameTest, IDisposable
         SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_killNum, 50);
         WeaponDataManager.instance.weaponUnLock(1304);
         GameObject ui = Daily.OpenMissions();
-        int gold = Gold, diamonds = Diamonds, grenades = ItemManager.instance.getItemNumById(401);
+        int gold = Gold, diamonds = Diamonds, grenades = ItemManager.instance.getItemNumById(GameDefine.IntGRENADE_ID);
 
         MissionModel fighter = Daily.Mission(ui, "Fight 3 levels today");
         Assert.True(fighter.transform.Find("StatePanel/State1").gameObject.activeSelf);
         fighter.ClickGetAward();
         Assert.Equal(gold + 1000, Gold);
-        Assert.Equal(grenades + 1, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(grenades + 1, ItemManager.instance.getItemNumById(GameDefine.IntGRENADE_ID));
         Assert.True(Daily.Mission(ui, "Fight 3 levels today").transform.Find("StatePanel/State3").gameObject.activeSelf);
         Assert.Equal("x1000", ui.transform.Find("AwardPop/AwardPanel/Award1/Num").GetComponent<Text>().text);
 
@@ -256,7 +256,7 @@ public class DailyTests : GameTest, IDisposable
         UDActMgr.Instance.StatisticsData(EN_CDTYPE.Act_Chapter, 1);
         Daily.SelectActivity(center, "Chapter challenge");
         Button claim = center.Find("Mode1/ScrollRect/Grid").GetChild(1).Find("GetButton").GetComponent<Button>();
-        int diamonds = Diamonds, kits = ItemManager.instance.getItemNumById(403);
+        int diamonds = Diamonds, kits = ItemManager.instance.getItemNumById(GameDefine.IntCURE_ID);
 
         m_servers.ClockShift = TimeSpan.FromDays(10);
         claim.onClick.Invoke();
@@ -266,7 +266,7 @@ public class DailyTests : GameTest, IDisposable
         claim.onClick.Invoke();
         Daily.StepUntil(() => Diamonds != diamonds);
         Assert.Equal(diamonds + 20, Diamonds);
-        Assert.Equal(kits + 2, ItemManager.instance.getItemNumById(403));
+        Assert.Equal(kits + 2, ItemManager.instance.getItemNumById(GameDefine.IntCURE_ID));
         Assert.False(claim.gameObject.activeSelf);
 
         Daily.SelectActivity(center, "Gunner's gift");

@@ -292,11 +292,11 @@ public class MenuTests : GameTest
         Assert.Null(GameObject.Find("allItem/itemChooseBoard_1/greyShader"));
         Assert.Equal("RPG", TextOf("itemChooseBoard_1/name"));
         Assert.Equal("30", TextOf("itemChooseBoard_1/buy/Text"));
-        int rockets = ItemManager.instance.getItemNumById(402);
+        int rockets = ItemManager.instance.getItemNumById(GameDefine.IntRPG_ID);
 
         shop.addItemNum(1);
         Assert.Equal(20, (int)PlayerDataManager.GetInstance().Diamonds);
-        Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(402));
+        Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(GameDefine.IntRPG_ID));
         Assert.Equal((rockets + 3).ToString(), TextOf("battleItem_1/itemNumBoard/Text"));
 
         shop.buyBuff();
@@ -309,7 +309,7 @@ public class MenuTests : GameTest
 
         shop.addItemNum(1);
         Assert.Equal(10, (int)PlayerDataManager.GetInstance().Diamonds);
-        Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(402));
+        Assert.Equal(rockets + 3, ItemManager.instance.getItemNumById(GameDefine.IntRPG_ID));
         Assert.Equal("pre_diamond_2", MenuScene.Get<Image>("PresentModel(Clone)/CurUi/PreBoard").sprite.name);
         Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }

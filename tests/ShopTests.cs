@@ -303,7 +303,7 @@ public class ShopTests : EconomyTest
         MenuScene.BuildMain();
         MainSceneControl.Instance.ShopPrefab = BuildShop(false);
         Engine.Step(2);
-        ItemManager.instance.AddItem(401, 3);
+        ItemManager.instance.AddItem(GameDefine.IntGRENADE_ID, 3);
         ItemManager.instance.AddItem(701, 2);
         ItemManager.instance.AddItem(502, 1);
         GameObject bag = new GameObject("ItemPrefab");
@@ -370,14 +370,14 @@ public class ShopTests : EconomyTest
         bag.GetComponent<ItemUiControl>().buyGoto();
         Assert.Contains("Sniper pack", Tiles(GameObject.Find("ShopPrefab(Clone)/allScoll/scoll4/content").transform, "goodName"));
 
-        ItemManager.instance.m_dicTacticItems[401].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
+        ItemManager.instance.m_dicTacticItems[GameDefine.IntGRENADE_ID].getConrtol().GetComponent<ItemSingleControl>().OnPointerClick(null);
         vp_GlobalEvent.Send(EventName.ITEMSHOWSELL);
         Assert.Equal("50", Text(sell, "TextItemPrice"));
         seller.changeSellNum(0);
         Assert.Equal("150", Text(sell, "TextItemPrice"));
         seller.sell();
         Assert.Equal(2150, Gold);
-        Assert.Equal(0, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(GameDefine.IntGRENADE_ID));
         Assert.Equal(0, PlayerPrefs.GetInt("tacticNum"));
         Assert.Equal("Gun parts", Text(panel, "PanelItemDes/TextItemName1"));
 
