@@ -9,12 +9,7 @@ public class GuideTests : GameTest
     public void ANewPlayersLevelMapShowsTheFirstStepAndChoosingLevelOneSavesTheNext()
     {
         GlobalData.levelNum = 0;
-        BuildTitleScene();
-        Engine.Step(2);
-        MenuScene.BuildMain();
-        Engine.Step(2);
-        MenuScene.Get<Button>("SceneButton").onClick.Invoke();
-        Engine.Run(0.5f);
+        OpenMap();
 
         Transform overlay = GameObject.Find("guideCanvas/guideSystem").transform;
         Transform level1 = GameObject.Find("level_1").transform;
@@ -34,14 +29,20 @@ public class GuideTests : GameTest
         Engine.Reset();
         vp_GlobalEventInternal.Callbacks.Clear();
         FreshSingletons();
+        OpenMap();
+        Assert.Null(GameObject.Find("guideCanvas/guideSystem"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+    }
+
+    // The title scene, the main menu, then a press of the map button.
+    private static void OpenMap()
+    {
         BuildTitleScene();
         Engine.Step(2);
         MenuScene.BuildMain();
         Engine.Step(2);
         MenuScene.Get<Button>("SceneButton").onClick.Invoke();
         Engine.Run(0.5f);
-        Assert.Null(GameObject.Find("guideCanvas/guideSystem"));
-        Assert.Equal(1f, Time.timeScale);
-        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
     }
 }
