@@ -62,6 +62,7 @@ public class DailyTests : GameTest, IDisposable
         PlayerPrefs.SetInt("EnergyData_first", 1);
         PlayerPrefs.SetInt("EnergyData_m_curEnergy", 5);
         PlayerPrefs.SetInt("EnergyData_m_buyCount", 1);
+        SaveUtilty.SetIntArray("Energy_TaskCondition", new int[3]);
         PlayerPrefs.SetFloat("EnergyData_m_beginTime", 360f);
         PlayerPrefs.SetString("EnergyData_lastConnetTime", DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss"));
         BuildTitleScene();
