@@ -97,14 +97,14 @@ public class AttendanceAddAward : MonoBehaviour, IPointerClickHandler
             }
         }
 
-        // Scale choice is the reverse of the inferred pressed state.
+        // Pressed cells are enlarged, as setAwardPress does; the others keep the normal scale.
         if (_isPress)
         {
-            _awardImage.transform.localScale = m_normalScale;
+            _awardImage.transform.localScale = m_pressScale;
         }
         else
         {
-            _awardImage.transform.localScale = m_pressScale;
+            _awardImage.transform.localScale = m_normalScale;
         }
     }
 

@@ -662,6 +662,7 @@ public partial class EnemyBornManager : MonoBehaviour
         if (e == null)
         {
             LogSystem.Logger.LogError("can not find currentEnemyCount id=" + id);
+            return;
         }
 
         //配置其关卡id

@@ -124,6 +124,8 @@ public class DailyTests : GameTest, IDisposable
         Transform right = Daily.OpenSignIn().Find("board/rightBoard");
         AttendanceAdd add = right.Find("scollAdd/allAddAward").GetComponent<AttendanceAdd>();
         Assert.True(right.Find("addGetAward/addGetAwardButton").gameObject.activeSelf);
+        // A cell that is not pressed keeps the normal scale.
+        Assert.Equal(0.9f, add.transform.Find("addAward_3").localScale.x);
 
         int gold = Gold, grenades = ItemManager.instance.getItemNumById(GameDefine.IntGRENADE_ID);
         add.GetAward();
